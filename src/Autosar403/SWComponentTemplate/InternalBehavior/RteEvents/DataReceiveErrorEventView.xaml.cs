@@ -1,0 +1,21 @@
+namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior.RteEvents
+{
+    /// <summary>
+    /// Interaction logic for DataReceiveErrorEventView.xaml
+    /// </summary>
+    public partial class DataReceiveErrorEventView
+    {
+        #region Constructor
+
+        /// <summary>
+        /// Builds the controls declared in the XAML; the view model binds to this view once the
+        /// generated component tree exists.
+        /// </summary>
+        public DataReceiveErrorEventView()
+        {
+            this.InitializeComponent();
+        }
+
+        #endregion
+    }
+}

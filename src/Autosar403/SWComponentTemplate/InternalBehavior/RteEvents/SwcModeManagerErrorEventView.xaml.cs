@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+using torneTec.SystemDesk.GuiFoundation.Controls.Dialogs;
+using DevExpress.Xpf.Core;
+using torneTec.SystemDesk.Common.Apis.UserSettings;
+
+namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior.RteEvents
+{
+    /// <summary>
+    /// Interaction logic for SwcModeManagerErrorEventView.xaml.
+    /// </summary>
+    public partial class SwcModeManagerErrorEventView : BaseView
+    {
+        public SwcModeManagerErrorEventView()
+        {
+            InitializeComponent();
+        }
+    }
+}
