@@ -4,7 +4,6 @@ using torneTec.SystemDesk.Components;
 using torneTec.SystemDesk.Core;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.UserControls;
 using torneTec.SystemDesk.DomainModel;
 using torneTec.SystemDesk.DomainModel.AUTOSAR;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.BaseTypes;
@@ -12,7 +11,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateCl
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.Exceptions;
 using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
-using DevExpress.Mvvm.Native;
 using IViewModel = torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs.IViewModel;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.AsamHdo.BaseTypes

@@ -1,9 +1,4 @@
 using System;
-using System.Windows.Controls;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.Constants;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants.Base;
-using torneTec.SystemDesk.Modeling.Foundation;
-using NumberStyles = System.Globalization.NumberStyles;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStructure.Constants
 {

@@ -1,0 +1,41 @@
+// Stand-in for the host application's entity foundation (torneTec.SystemDesk.DomainModel.EntityFoundation.Core):
+// not part of this project.
+using System;
+
+namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
+{
+    /// <summary>Every element of the model.</summary>
+    public partial interface IBaseElement
+    {
+        Guid SdId { get; }
+        IBaseElement Owner { get; set; }
+        void Delete();
+    }
+
+    /// <summary>The answer of a model check or change: success, or a message and the exception behind it.</summary>
+    public class ElementCheckResult
+    {
+        public static readonly ElementCheckResult Empty = new ElementCheckResult(null, null);
+
+        public ElementCheckResult(string messageText, Exception exception)
+        {
+            MessageText = messageText;
+            Exception = exception;
+        }
+
+        public string MessageText { get; }
+        public string Message => MessageText;
+        public Exception Exception { get; }
+        public bool Success => MessageText == null && Exception == null;
+
+        public static ElementCheckResult Fail(string messageText, Exception exception = null)
+        {
+            return new ElementCheckResult(messageText ?? exception?.Message ?? string.Empty, exception);
+        }
+
+        public static implicit operator bool(ElementCheckResult result)
+        {
+            return result != null && result.Success;
+        }
+    }
+}

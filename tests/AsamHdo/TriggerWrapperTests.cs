@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.AsamHdo.CommonStructure.TriggerDeclaration;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.TriggerDeclaration;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+using Xunit;
+
+namespace SoftwareSystems.Tests.AsamHdo
+{
+    public class TriggerWrapperTests
+    {
+        [Fact]
+        public void ShowsTheTriggerAndAnEmptyPeriodWhenItHasNone()
+        {
+            var trigger = ElementFactory.Create<ITrigger>();
+            trigger.ShortName.Set("Tick");
+            trigger.SdDescription.Set("every tick");
+
+            var wrapper = new TriggerWrapper { Element = trigger };
+
+            Assert.Equal("Tick", wrapper.ShortName);
+            Assert.Equal("every tick", wrapper.Desc);
+            Assert.Equal(string.Empty, wrapper.TriggerPeriod);
+        }
+
+        [Fact]
+        public void ReportsAPeriodChangeUntilDisposed()
+        {
+            var trigger = ElementFactory.Create<ITrigger>();
+            IMultidimensionalTime period = trigger.TriggerPeriod.SetNew();
+            var wrapper = new TriggerWrapper { Element = trigger };
+            var changed = new List<string>();
+            wrapper.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+
+            period.CseCode.Set(3u);
+            period.CseCodeFactor.Set(10);
+            wrapper.RemoveAndAddAdditionalEventHandler();
+            period.CseCode.Set(4u);
+            Assert.Equal(new[] { "TriggerPeriod", "TriggerPeriod", "TriggerPeriod" }, changed);
+
+            wrapper.Dispose();
+            period.CseCode.Set(5u);
+            Assert.Equal(3, changed.Count);
+        }
+    }
+}
