@@ -1,0 +1,63 @@
+// Stand-in for the host application's domain model (AUTOSAR software components and ports): not part of this project.
+using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
+{
+    public partial interface ISwComponentType : IIdentifiable
+    {
+    }
+
+    public partial interface IPortPrototype : IIdentifiable
+    {
+        IPortInterface GetInterface();
+    }
+
+    /// <summary>What the interface reference of a provided port may point to.</summary>
+    public partial interface IProvidedInterfaceTref : IIdentifiable
+    {
+    }
+
+    /// <summary>What the interface reference of a required port may point to.</summary>
+    public partial interface IRequiredInterfaceTref : IIdentifiable
+    {
+    }
+
+    /// <summary>What the interface reference of a provided-required port may point to.</summary>
+    public partial interface IProvidedRequiredInterfaceTref : IIdentifiable
+    {
+    }
+
+    public partial interface IAbstractProvidedPortPrototype : IPortPrototype
+    {
+    }
+
+    public partial interface IAbstractRequiredPortPrototype : IPortPrototype
+    {
+    }
+
+    public partial interface IPPortPrototype : IAbstractProvidedPortPrototype
+    {
+        IARPropertyDescriptor<IProvidedInterfaceTref> ProvidedInterfaceTref { get; }
+    }
+
+    public partial interface IRPortPrototype : IAbstractRequiredPortPrototype
+    {
+        IARPropertyDescriptor<IRequiredInterfaceTref> RequiredInterfaceTref { get; }
+    }
+
+    public partial interface IPRPortPrototype : IAbstractProvidedPortPrototype, IAbstractRequiredPortPrototype
+    {
+        IARPropertyDescriptor<IProvidedRequiredInterfaceTref> ProvidedRequiredInterfaceTref { get; }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface
+{
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
+
+    public partial interface IPortInterface : IIdentifiable, IProvidedInterfaceTref, IRequiredInterfaceTref, IProvidedRequiredInterfaceTref
+    {
+    }
+}
