@@ -57,7 +57,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls
         {
         }
 
-        protected virtual void OnPropertyChanged(string propertyName)
+        public virtual void OnPropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }

@@ -35,7 +35,7 @@ namespace torneTec.SystemDesk.GuiFoundation.ViewModels.DescriptorViewModels
 
         public T Value => descriptor.Value;
 
-        public void Dispose()
+        public override void Dispose()
         {
             descriptor.PropertyChanged -= DescriptorChanged;
         }
