@@ -1,5 +1,4 @@
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDialog;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.AutosarTopLevelStructure;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl;

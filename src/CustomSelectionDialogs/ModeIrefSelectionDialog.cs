@@ -11,7 +11,6 @@ using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
-using torneTec.SystemDesk.GuiFoundation.Helper.PropertyChanged;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialogs
 {

@@ -21,7 +21,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialo
             var typeElements = this.DialogManager.QueryElements<IPRPortPrototype>();
             // Union drops duplicates, so a port returned by both queries appears only once in the
             // tree.
-            IEnumerable<IPortPrototype> allElements = elements.Union(typeElements);
+            IEnumerable<IPortPrototype> allElements = elements.Union<IPortPrototype>(typeElements);
             this.FilteredTreeViewModel.CreateTreeByOwner(RemoveNonChildElements(allElements, owner).ToList());
 
             // A preselected element takes focus first; otherwise focus goes to the first root, and

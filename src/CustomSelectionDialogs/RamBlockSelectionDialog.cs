@@ -4,7 +4,6 @@ using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDialog
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
-using torneTec.SystemDesk.DomainModel.InterfaceLayer;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
 using sysDESK = torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Properties.Resources;
 

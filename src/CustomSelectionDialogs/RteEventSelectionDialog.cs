@@ -7,7 +7,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBeh
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
-using torneTec.SystemDesk.GuiFoundation.Helper.PropertyChanged;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDialog;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialogs

@@ -9,8 +9,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
-using torneTec.SystemDesk.DomainModel.EntityFoundation.ListHandling;
-using torneTec.SystemDesk.DomainModel.InterfaceLayer.Montoring;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDialog;
