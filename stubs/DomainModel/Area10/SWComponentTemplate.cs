@@ -43,9 +43,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
 {
     public partial interface IPortPrototype : IIdentifiable, IPortPrototypeRef
     {
-        /// <summary>The interface that types the port (provided, required or both).</summary>
-        IPortInterface GetInterface();
-
         /// <summary>Whether the interface may type this port.</summary>
         bool CheckSetInterface(IPortInterface portInterface);
     }
@@ -56,17 +53,14 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
 
     public partial interface IPPortPrototype : IPortPrototype
     {
-        IARPropertyDescriptor<IPortInterface> ProvidedInterfaceTref { get; }
     }
 
     public partial interface IRPortPrototype : IAbstractRequiredPortPrototype
     {
-        IARPropertyDescriptor<IPortInterface> RequiredInterfaceTref { get; }
     }
 
     public partial interface IPRPortPrototype : IAbstractRequiredPortPrototype
     {
-        IARPropertyDescriptor<IPortInterface> ProvidedRequiredInterfaceTref { get; }
     }
 
     public partial interface ISwComponentType : IIdentifiable
@@ -98,7 +92,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Compositio
 {
     public partial interface ISwComponentPrototype : IIdentifiable
     {
-        IARPropertyDescriptor<Components.ISwComponentType> TypeTref { get; }
     }
 }
 
