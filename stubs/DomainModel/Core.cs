@@ -7,7 +7,7 @@ namespace torneTec.SystemDesk.Core
     public enum Severity { NONE, Info, Question, Warning, Error, Critical }
 
     /// <summary>A message of the host: it keeps what it is given; showing it is the host's.</summary>
-    public class RawMessage
+    public partial class RawMessage
     {
         public string ModuleName { get; private set; }
         public int MainModuleNumber { get; private set; }
@@ -45,7 +45,7 @@ namespace torneTec.SystemDesk.Core
         }
     }
 
-    public static class MessageHelper
+    public static partial class MessageHelper
     {
         public class ParameterLinkItem
         {

@@ -1,6 +1,9 @@
 // Stand-in for the host application's domain model (AUTOSAR data types and data prototypes): not part of this project.
 using System.Collections.Generic;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
+using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
@@ -22,6 +25,10 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
     public partial interface IDataTypeMappingSet : IIdentifiable
     {
         ICreateableListDescriptor<IDataTypeMap> DataTypeMaps { get; }
+        ICreateableListDescriptor<IModeRequestTypeMap> ModeRequestTypeMaps { get; }
+
+        /// <summary>Maps the application data types of <paramref name="elementsToAutoAssign"/> to the given implementation data types, making new ones where none fits.</summary>
+        AutoAssignmentReport AutoAssignAndCreateIdts(IEnumerable<IImplementationDataType> implementationDataTypes, bool assignToSameName, bool assignToUnique, IEnumerable<IDataTypeMap> elementsToAutoAssign);
     }
 
     public partial interface IDataPrototype : IIdentifiable
@@ -43,6 +50,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
 
     public partial interface IDataTypeMap : IARObject
     {
+        IARPropertyDescriptor<DataTypeMapSubtypes.IApplicationDataTypeRef> ApplicationDataTypeRef { get; }
         IARPropertyDescriptor<DataTypeMapSubtypes.IImplementationDataTypeRef> ImplementationDataTypeRef { get; }
     }
 }
@@ -65,6 +73,11 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.A
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.DataTypeMapSubtypes
 {
+    /// <summary>What the application data type reference of a data type map may point to.</summary>
+    public partial interface IApplicationDataTypeRef : IIdentifiable
+    {
+    }
+
     /// <summary>What the implementation data type reference of a data type map may point to.</summary>
     public partial interface IImplementationDataTypeRef : IIdentifiable
     {

@@ -24,7 +24,8 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
         }
 
         public string MessageText { get; }
-        public string Message => MessageText;
+        /// <summary>The message of a failed check (null on success).</summary>
+        public torneTec.SystemDesk.Core.RawMessage Message => Success ? null : torneTec.SystemDesk.Core.RawMessage.FromText(MessageText);
         public Exception Exception { get; }
         public bool Success => MessageText == null && Exception == null;
 

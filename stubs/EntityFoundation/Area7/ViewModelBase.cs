@@ -10,6 +10,7 @@ using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.GuiFoundation.Controls.Dialogs;
 using torneTec.SystemDesk.GuiFoundation.Helper;
+using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
 using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
 
 namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
@@ -26,6 +27,24 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
 
     public abstract partial class PropertyViewModel<TEntity, TView> : IPropertyViewModel
     {
+        /// <summary>Opens the host's dialogs (the host sets it).</summary>
+        public DialogManager DialogManager { get; set; } = new DialogManager();
+
+        /// <summary>Called by the host once the dialog is shown.</summary>
+        public virtual void DialogOpened()
+        {
+        }
+
+        /// <summary>Called by the host when the user confirms the dialog.</summary>
+        protected virtual void OnOkButtonClicked()
+        {
+        }
+
+        /// <summary>Shows the message of a failed check at the property, or clears it on success.</summary>
+        public void UpdateErrorState(ElementCheckResult result, string propertyName)
+        {
+            UpdateErrorState(result == null || result.Success ? null : result.MessageText, propertyName);
+        }
     }
 
     public abstract partial class NamedEntityPropertyViewModel<TEntity, TView> : INamedEntityPropertyViewModel

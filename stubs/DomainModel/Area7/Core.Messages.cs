@@ -1,0 +1,60 @@
+// Stand-in for the host application's message types (torneTec.SystemDesk.Core): not part of this project.
+// Showing a message is the host's: the stand-in answers with the message's default button.
+namespace torneTec.SystemDesk.Core
+{
+    /// <summary>The buttons a message can be answered with.</summary>
+    public enum DialogResultCode { None, OK, Cancel, Yes, No }
+
+    public partial class RawMessage
+    {
+        private string text;
+
+        /// <summary>A message made of a plain text (the message of a failed model check).</summary>
+        public static RawMessage FromText(string text)
+        {
+            return new RawMessage { text = text };
+        }
+
+        public string GetMessageText()
+        {
+            return text ?? string.Empty;
+        }
+
+        /// <summary>Hands the message to the host's message system.</summary>
+        public MessageHelper.SubmittedMessageAdapter Submit()
+        {
+            return new MessageHelper.SubmittedMessageAdapter(this);
+        }
+    }
+
+    public static partial class MessageHelper
+    {
+        /// <summary>A submitted message: the host shows it on Display.</summary>
+        public class SubmittedMessageAdapter
+        {
+            public SubmittedMessageAdapter(RawMessage message)
+            {
+                Message = message;
+            }
+
+            public RawMessage Message { get; }
+
+            public DialogResultCode DefaultButton { get; private set; } = DialogResultCode.OK;
+
+            /// <summary>The answer of the last Display.</summary>
+            public DialogResultCode DialogResult { get; private set; }
+
+            public void SetDefaultButton(DialogResultCode button)
+            {
+                DefaultButton = button;
+            }
+
+            /// <summary>Shows the message; no user answers here, so the answer is the default button.</summary>
+            public SubmittedMessageAdapter Display()
+            {
+                DialogResult = DefaultButton;
+                return this;
+            }
+        }
+    }
+}
