@@ -7,11 +7,6 @@ using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl;
 using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
 
-namespace torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl
-{
-    public enum SelectionMode { Single, Multi }
-}
-
 namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
 {
     /// <summary>What a selection dialog offers: elements of type <typeparamref name="T"/>.</summary>
