@@ -12,7 +12,6 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
 {
     /// <summary>The view model of a property dialog for an element of type <typeparamref name="TEntity"/>.</summary>
     public abstract partial class PropertyViewModel<TEntity, TView> : IBaseViewModel
-        where TEntity : class
         where TView : BaseView, new()
     {
         private bool entityEventsAttached;
@@ -105,20 +104,17 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
     }
 
     public abstract partial class EntityPropertyViewModel<TEntity, TView> : PropertyViewModel<TEntity, TView>
-        where TEntity : class
         where TView : BaseView, new()
     {
     }
 
     public abstract partial class GeneralEntityPropertyViewModel<TEntity, TView> : EntityPropertyViewModel<TEntity, TView>
-        where TEntity : class
         where TView : BaseView, new()
     {
     }
 
     /// <summary>The view model of a dialog for a named element (short name, category, description tabs).</summary>
     public abstract partial class NamedEntityPropertyViewModel<TEntity, TView> : GeneralEntityPropertyViewModel<TEntity, TView>
-        where TEntity : class
         where TView : BaseView, new()
     {
     }

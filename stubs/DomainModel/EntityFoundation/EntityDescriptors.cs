@@ -54,7 +54,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
     }
 
     /// <summary>A single value of an element.</summary>
-    public class PropertyDescriptor<T> : ICreateablePropertyDescriptor<T>, ISingleValueDescriptor
+    public partial class PropertyDescriptor<T> : ICreateablePropertyDescriptor<T>, ISingleValueDescriptor
     {
         private T value;
 

@@ -1,9 +1,7 @@
 #region DependencyPackages
 using System.Linq;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Commands;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.RteEvents;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using torneTec.SystemDesk.GuiFoundation.ViewModels.DescriptorViewModels;
 #endregion

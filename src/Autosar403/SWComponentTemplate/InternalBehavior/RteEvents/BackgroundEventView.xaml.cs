@@ -1,7 +1,6 @@
 #region DependencyPackages
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.RteEvents;
 using torneTec.SystemDesk.GuiFoundation.Controls.Dialogs;
 #endregion
 

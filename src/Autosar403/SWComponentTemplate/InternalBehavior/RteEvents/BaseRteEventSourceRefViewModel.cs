@@ -180,7 +180,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
             // selection remains.
             if (this.TryGetVariableAccess(out variableAccess)
                 && this.TryGetRunnableElement(variableAccess, out runnableElement)
-                && this.TryGetVariableAccessElement(variableAccess, runnableElement, out variableAccessElement))
+                && TryGetVariableAccessElement(variableAccess, runnableElement, out variableAccessElement))
             {
                 // The element is marked selected and also placed as the sole entry of
                 // SelectedTreeElements, keeping both selection states in step.

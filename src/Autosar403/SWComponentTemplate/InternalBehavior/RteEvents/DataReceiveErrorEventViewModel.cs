@@ -1,13 +1,11 @@
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
-using torneTec.SystemDesk.DomainModel.EntityFoundation.Core.Events;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
 using torneTec.SystemDesk.GuiFoundation.Helper;
-using torneTec.SystemDesk.GuiFoundation.Properties;
 using System.Collections.Generic;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior.RteEvents

@@ -1,11 +1,9 @@
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dependencies;
 using torneTec.SystemDesk.GuiFoundation.ViewModels.DescriptorViewModels;
 using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate;
 using torneTec.SystemDesk.Components;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.AutosarTopLevelStructure.Extended;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior.RteEvents

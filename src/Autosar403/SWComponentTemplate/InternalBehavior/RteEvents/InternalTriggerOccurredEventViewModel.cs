@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Windows.Controls.Primitives;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dependencies;
 using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.GuiFoundation.ViewModels.DescriptorViewModels;
@@ -9,7 +8,6 @@ using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialogs;
 using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate;
 using torneTec.SystemDesk.Components;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.AutosarTopLevelStructure.Extended;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;

@@ -7,7 +7,6 @@ using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using torneTec.SystemDesk.GuiFoundation.Controls.Dialogs;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
-using torneTec.SystemDesk.GuiFoundation.Editor.ShortDescription;
 using torneTec.SystemDesk.GuiFoundation.Helper;
 using System;
 using System.Linq;

@@ -4,31 +4,17 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using DevExpress.Xpf.Grid;
-using torneTec.SystemDesk.Business;
-using torneTec.SystemDesk.Business.CollaborationManagement.Models;
-using torneTec.SystemDesk.Business.UserInteraction.PropertyGrid;
-using torneTec.SystemDesk.Common.Boundaries.Implementations.Logging;
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Generic;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.InternalBehavior;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl;
-using torneTec.SystemDesk.GuiFoundation.Converter;
 using torneTec.SystemDesk.GuiFoundation.Helper;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
-using torneTec.SystemDesk.GuiFoundation.CustomizedGrid;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
-using torneTec.SystemDesk.GuiFoundation.Controls.Dialogs.Validation;
-using torneTec.SystemDesk.DomainDialogs.Implementations.DataTemplates;
-using torneTec.SystemDesk.DomainDialogs.Implementations.Helper;
-using torneTec.SystemDesk.DomainModel.Common.Init.Serialization;
-using FilteredTreeView = torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.FilteredTreeView;
-using torneTec.SystemDesk.DomainModel.Common.Init.Serialization.StaticCodeGen;
+using POperationInAtomicSwcInstanceRefSubtypes = torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components.POperationInAtomicSwcInstanceRefSubtypes;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior.RteEvents
 {

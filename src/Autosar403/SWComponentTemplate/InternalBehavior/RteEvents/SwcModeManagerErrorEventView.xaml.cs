@@ -1,7 +1,5 @@
 using System.Windows.Controls;
 using torneTec.SystemDesk.GuiFoundation.Controls.Dialogs;
-using DevExpress.Xpf.Core;
-using torneTec.SystemDesk.Common.Apis.UserSettings;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior.RteEvents
 {

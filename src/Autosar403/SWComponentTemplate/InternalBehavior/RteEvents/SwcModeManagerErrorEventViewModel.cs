@@ -8,6 +8,7 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBeh
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
 using torneTec.SystemDesk.GuiFoundation.Helper;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,10 +1,8 @@
 using torneTec.SystemDesk.Components;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.WrappingClasses.DataWrappingClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.GuiFoundation.Controls.Dialogs;
-using static torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.ElementDialogManager;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior.RteEvents
 {

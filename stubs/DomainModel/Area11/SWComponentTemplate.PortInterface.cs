@@ -1,0 +1,46 @@
+// Stand-in for the host application's domain model (AUTOSAR port interfaces): not part of this project.
+using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.TriggerDeclaration;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface
+{
+    public partial interface IPortInterface : IIdentifiable
+    {
+    }
+
+    public partial interface IDataInterface : IPortInterface
+    {
+    }
+
+    public partial interface ISenderReceiverInterface : IDataInterface
+    {
+        IARListDescriptor<IVariableDataPrototype> DataElements { get; }
+    }
+
+    public partial interface INvDataInterface : IDataInterface
+    {
+        IARListDescriptor<IVariableDataPrototype> NvDatas { get; }
+    }
+
+    public partial interface IModeSwitchInterface : IPortInterface
+    {
+        IARPropertyDescriptor<IModeDeclarationGroupPrototype> ModeGroup { get; }
+    }
+
+    public partial interface ITriggerInterface : IPortInterface
+    {
+        IARListDescriptor<ITrigger> Triggers { get; }
+    }
+
+    public partial interface IClientServerInterface : IPortInterface
+    {
+        IARListDescriptor<IClientServerOperation> Operations { get; }
+    }
+
+    public partial interface IClientServerOperation : IIdentifiable
+    {
+    }
+}
