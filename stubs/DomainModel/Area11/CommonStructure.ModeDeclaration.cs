@@ -10,11 +10,9 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaratio
 
     public partial interface IModeDeclarationGroup : IIdentifiable
     {
-        IARListDescriptor<IModeDeclaration> ModeDeclarations { get; }
     }
 
     public partial interface IModeDeclarationGroupPrototype : IIdentifiable
     {
-        IARPropertyDescriptor<IModeDeclarationGroup> TypeTref { get; }
     }
 }

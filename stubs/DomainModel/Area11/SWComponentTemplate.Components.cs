@@ -11,7 +11,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
 {
     public partial interface IPortPrototype : IIdentifiable
     {
-        IPortInterface GetInterface();
     }
 
     public partial interface IAbstractRequiredPortPrototype : IPortPrototype
@@ -29,8 +28,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
 
     public partial interface IRModeInAtomicSwcInstanceRef : IARObject
     {
-        IARPropertyDescriptor<IModeDeclaration> TargetModeDeclarationRef { get; }
-        IARPropertyDescriptor<RModeInAtomicSwcInstanceRefSubtypes.IContextPortRef> ContextPortRef { get; }
         IARPropertyDescriptor<IModeDeclarationGroupPrototype> ContextModeDeclarationGroupPrototypeRef { get; }
         string GetReadableString();
     }

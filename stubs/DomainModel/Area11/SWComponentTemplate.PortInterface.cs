@@ -17,17 +17,14 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterf
 
     public partial interface ISenderReceiverInterface : IDataInterface
     {
-        IARListDescriptor<IVariableDataPrototype> DataElements { get; }
     }
 
     public partial interface INvDataInterface : IDataInterface
     {
-        IARListDescriptor<IVariableDataPrototype> NvDatas { get; }
     }
 
     public partial interface IModeSwitchInterface : IPortInterface
     {
-        IARPropertyDescriptor<IModeDeclarationGroupPrototype> ModeGroup { get; }
     }
 
     public partial interface ITriggerInterface : IPortInterface

@@ -14,16 +14,11 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
     public partial interface ISwcInternalBehavior : IIdentifiable
     {
-        IARListDescriptor<IRunnableEntity> Runnables { get; }
     }
 
     public partial interface IRunnableEntity : IIdentifiable
     {
-        IARListDescriptor<IVariableAccess> DataSendPoints { get; }
-        IARListDescriptor<IVariableAccess> DataWriteAccesss { get; }
         IARListDescriptor<IModeSwitchPoint> ModeSwitchPoints { get; }
-        IARListDescriptor<IAsynchronousServerCallResultPoint> AsynchronousServerCallResultPoints { get; }
-        IARListDescriptor<IInternalTriggeringPoint> InternalTriggeringPoints { get; }
     }
 
     public partial interface IVariableAccess : IIdentifiable
@@ -51,8 +46,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     /// <summary>An event that starts a runnable.</summary>
     public partial interface IRTEEvent : IIdentifiable
     {
-        IARPropertyDescriptor<IRunnableEntity> StartOnEventRef { get; }
-        ICreateableListDescriptor<IRModeInAtomicSwcInstanceRef> DisabledModeIrefs { get; }
         IEnumerable<IWaitPoint> GetReferencingWaitPoints();
         string GetActivationInfo();
     }
@@ -97,7 +90,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
     public partial interface IAsynchronousServerCallReturnsEvent : IRTEEvent
     {
-        IARPropertyDescriptor<IAsynchronousServerCallResultPoint> EventSourceRef { get; }
     }
 
     public partial interface IExternalTriggerOccurredEvent : IRTEEvent

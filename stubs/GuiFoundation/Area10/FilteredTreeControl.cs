@@ -21,7 +21,7 @@ namespace torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl
     }
 
     /// <summary>The tree of a selection dialog: its top nodes, the selected and the focused node.</summary>
-    public partial class FilteredTreeViewModel : INotifyPropertyChanged
+    public partial class BasicFilteredTreeViewModel : INotifyPropertyChanged
     {
         private ITreeElementViewModel focusedElement;
         private bool isExpanded;
