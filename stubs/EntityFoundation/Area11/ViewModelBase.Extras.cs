@@ -4,7 +4,6 @@ using System;
 using System.Linq.Expressions;
 using System.Windows.Controls;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
-using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
 
 namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
 {
@@ -22,9 +21,6 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
                 OnSelectedTabChange();
             }
         }
-
-        /// <summary>Opens other dialogs; the host sets it.</summary>
-        public IDialogManagerDialogs DialogManager { get; set; }
 
         protected void OnPropertyChanged<TProperty>(Expression<Func<TProperty>> property)
         {

@@ -1,39 +1,22 @@
 // Stand-in for the host application's dialog helpers (torneTec.SystemDesk.GuiFoundation.Helper.Dialogs):
-// not part of this project.
-using System.Collections.Generic;
-using System.Linq;
+// not part of this project. Showing dialogs is the host's: the stand-in answers as if the user had cancelled.
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 
 namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
 {
-    /// <summary>How the host opens a selection dialog.</summary>
+    /// <summary>How the host opens a selection dialog the plug-in builds itself.</summary>
     public partial class SelectionDialogConfiguration
     {
         /// <summary>The element whose content the dialog offers.</summary>
         public IBaseElement RootElement { get; set; }
     }
 
-    /// <summary>The answer of a selection dialog: confirmed or not, and the elements selected.</summary>
-    public partial class SelectionDialogResult
+    public partial class DialogManager
     {
-        private readonly List<object> selectedElements;
-
-        public SelectionDialogResult(bool confirmed, IEnumerable<object> selectedElements = null)
+        /// <summary>Shows a selection dialog the plug-in built (a custom selection view model); the answer is "cancelled".</summary>
+        public SelectionDialogResult ShowSelectionDialog(object selectionViewModel, SelectionDialogConfiguration configuration = null)
         {
-            Confirmed = confirmed;
-            this.selectedElements = selectedElements?.ToList();
-        }
-
-        public bool Confirmed { get; }
-
-        public IEnumerable<object> GetSelectedElements()
-        {
-            return selectedElements;
-        }
-
-        public static implicit operator bool(SelectionDialogResult result)
-        {
-            return result != null && result.Confirmed;
+            return new SelectionDialogResult(false, null);
         }
     }
 }
