@@ -7,7 +7,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateCl
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.VariantHandling;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.GuiFoundation.Helper;
-using torneTec.SystemDesk.GuiFoundation.Helper.Controls;
 using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
 using torneTec.SystemDesk.GuiFoundation.Helper.PropertyChanged;
 using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;

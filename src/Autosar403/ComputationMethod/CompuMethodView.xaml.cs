@@ -1,9 +1,5 @@
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
 using torneTec.SystemDesk.GuiFoundation.Controls.Dialogs;
-using torneTec.SystemDesk.GuiFoundation.Controls.DocumentWindow.Tabs;
-using torneTec.SystemDesk.GuiFoundation.Controls.DomainBrowser;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SwDataDef;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.SwDataDef;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using DevExpress.Xpf.Grid;
 

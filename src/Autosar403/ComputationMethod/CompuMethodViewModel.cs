@@ -2,7 +2,6 @@
 
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
-using torneTec.SystemDesk.DomainDialogs.Infrastructures;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomViewModels;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Properties;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.ComputationMethod;

@@ -6,7 +6,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
-using torneTec.SystemDesk.DomainModel.EntityFoundation.ModelEvents;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.DataDictionary
 {

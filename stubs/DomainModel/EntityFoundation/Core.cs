@@ -13,7 +13,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
     }
 
     /// <summary>The answer of a model check or change: success, or a message and the exception behind it.</summary>
-    public class ElementCheckResult
+    public partial class ElementCheckResult
     {
         public static readonly ElementCheckResult Empty = new ElementCheckResult(null, null);
 

@@ -85,7 +85,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         }
 
         /// <summary>The elements the rows show.</summary>
-        public IEnumerable<TBaseElement> Source { get; }
+        public IEnumerable<TBaseElement> Source { get; private set; }
 
         public IPropertyViewModel DialogViewModel { get; private set; }
 

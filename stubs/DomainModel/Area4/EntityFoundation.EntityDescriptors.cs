@@ -1,0 +1,32 @@
+// Stand-in for the host application's property descriptors: not part of this project.
+using System.Linq;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+
+namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
+{
+    public static partial class PropertyDescriptorExtensions
+    {
+        /// <summary>Sets the value; <paramref name="context"/> and <paramref name="variant"/> are the host's (the stand-in has none).</summary>
+        public static ElementCheckResult TrySet<T>(this IPropertyDescriptor<T> descriptor, T value, object context, object variant)
+        {
+            return descriptor.TrySet(value);
+        }
+
+        extension<T>(IPropertyDescriptor<T> descriptor)
+        {
+            /// <summary>The name of the element's property that holds this descriptor.</summary>
+            public string PropertyName
+            {
+                get
+                {
+                    object owner = (descriptor as PropertyDescriptor<T>)?.Owner;
+                    return owner?.GetType().GetInterfaces()
+                        .SelectMany(type => type.GetProperties())
+                        .FirstOrDefault(property => property.GetIndexParameters().Length == 0
+                                                    && property.PropertyType.IsInstanceOfType(descriptor)
+                                                    && ReferenceEquals(property.GetValue(owner), descriptor))?.Name;
+                }
+            }
+        }
+    }
+}
