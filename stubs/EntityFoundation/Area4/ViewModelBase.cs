@@ -37,9 +37,6 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
 
         public double DialogHeight { get; set; }
 
-        /// <summary>Opens the host's dialogs.</summary>
-        public DialogManager DialogManager { get; } = new DialogManager();
-
         public virtual void AddError(string propertyName, string message, Severity errorType = Severity.Error)
         {
             Errors[propertyName ?? string.Empty] = message;
@@ -71,11 +68,6 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         void IPropertyViewModel.UpdateErrorState<TProperty>(string message, Expression<Func<TProperty>> property, Severity errorType)
         {
             UpdateErrorState(message, (property.Body as MemberExpression)?.Member.Name, errorType);
-        }
-
-        /// <summary>Called when the user confirms the dialog.</summary>
-        protected virtual void OnOkButtonClicked()
-        {
         }
 
         /// <summary>Passes on a change reported by the element or one of its descriptors.</summary>

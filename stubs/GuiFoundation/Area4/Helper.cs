@@ -2,10 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Linq;
 using System.Linq.Expressions;
 using torneTec.SystemDesk.Core;
-using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 
 namespace torneTec.SystemDesk.GuiFoundation.Helper
 {
@@ -79,54 +77,6 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.PropertyChanged
         protected virtual void OnPropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
-    }
-}
-
-namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
-{
-    /// <summary>What a selection dialog offers and preselects.</summary>
-    public partial class SelectionDialogConfiguration<T>
-    {
-        public IBaseElement[] PreSelectedElements { get; set; }
-    }
-
-    /// <summary>The answer of a selection dialog: true when the user confirmed, with the elements chosen.</summary>
-    public partial class SelectionDialogResult
-    {
-        private readonly List<object> selectedElements;
-
-        public SelectionDialogResult(bool confirmed, IEnumerable<object> selectedElements)
-        {
-            Confirmed = confirmed;
-            this.selectedElements = selectedElements?.ToList() ?? new List<object>();
-        }
-
-        public bool Confirmed { get; }
-
-        public IEnumerable<object> GetSelectedElements()
-        {
-            return selectedElements;
-        }
-
-        public static implicit operator bool(SelectionDialogResult result)
-        {
-            return result != null && result.Confirmed;
-        }
-    }
-
-    /// <summary>Opens the host's dialogs; the stand-in shows nothing and gives the default answer (cancelled).</summary>
-    public partial class DialogManager
-    {
-        public SelectionDialogResult ShowSelectionDialog<T>(SelectionDialogConfiguration<T> configuration = null)
-        {
-            return new SelectionDialogResult(false, null);
-        }
-
-        /// <summary>Opens the property dialog of an element.</summary>
-        public bool? ShowDialog(object element, object owner)
-        {
-            return null;
         }
     }
 }
