@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using DevExpress.Xpf.Grid;
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTreeControl;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTreeControl.ViewModels;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDialog;
 using torneTec.SystemDesk.Entities.AUTOSAR403.SWComponentTemplate.Datatype;

@@ -47,7 +47,8 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 { typeof(IPropertyDescriptor<>), typeof(IARPropertyDescriptor<>), typeof(ICreateablePropertyDescriptor<>) };
 
             private static readonly Type[] ListDescriptors =
-                { typeof(IARListDescriptor<>), typeof(ICreateableListDescriptor<>), typeof(IList<>), typeof(ICollection<>), typeof(IEnumerable<>) };
+                { typeof(IARListDescriptor<>), typeof(ICreateableListDescriptor<>), typeof(IList<>), typeof(ICollection<>), typeof(IEnumerable<>),
+                  typeof(torneTec.SystemDesk.Entities.EntityFoundation.Core.ICreateableListDescriptor<>) };
 
             private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 

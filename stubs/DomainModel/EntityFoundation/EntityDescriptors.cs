@@ -116,7 +116,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
     }
 
     /// <summary>A list of an element: AddNew makes an element of the item type owned by the list's element.</summary>
-    public class ListDescriptor<T> : ObservableCollection<T>, ICreateableListDescriptor<T>
+    public partial class ListDescriptor<T> : ObservableCollection<T>, ICreateableListDescriptor<T>
     {
         public ListDescriptor(IBaseElement owner)
         {

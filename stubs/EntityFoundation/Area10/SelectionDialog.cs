@@ -37,12 +37,18 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDi
         /// <summary>The host's access to the model (set by the host before the tree is built).</summary>
         public IDialogManager DialogManager { get; set; }
 
-        /// <summary>What the host does when it shows the dialog: builds the tree anew below <paramref name="owner"/>.</summary>
+        /// <summary>
+        /// What the host does when it shows the dialog: builds the tree anew below <paramref name="owner"/> (with the
+        /// current API into <see cref="FilteredTreeViewModel"/>, or with the older one into <see cref="Elements"/>).
+        /// </summary>
         public void BuildTree(IBaseElement owner)
         {
             FilteredTreeViewModel.Elements.Clear();
             FilteredTreeViewModel.SelectedTreeElements.Clear();
+            Elements.Clear();
+            SelectedTreeElements.Clear();
             CreateTree(owner);
+            CreateTree(owner as Entities.EntityFoundation.Core.IBaseElement);
         }
 
         /// <summary>Whether the OK button is enabled.</summary>
@@ -74,7 +80,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDi
         /// <summary>By default OK needs a selected node.</summary>
         protected virtual bool CanHitOkButton()
         {
-            return FilteredTreeViewModel.SelectedTreeElements.Count > 0;
+            return FilteredTreeViewModel.SelectedTreeElements.Count > 0 || SelectedTreeElements.Count > 0;
         }
 
         /// <summary>The elements that lie below <paramref name="owner"/> (all of them when it is null).</summary>

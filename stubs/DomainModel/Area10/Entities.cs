@@ -1,0 +1,74 @@
+// Stand-in for the host application's domain model under its older namespace names (torneTec.SystemDesk.Entities.*),
+// which some selection dialogs still import: not part of this project. Declarations only; each element of the older
+// names is also an element of the current ones (IBaseElement), so ElementFactory makes and owns them alike.
+using torneTec.SystemDesk.Entities.AUTOSAR403.GenericStructure.GeneralTemplateClasses;
+using torneTec.SystemDesk.Entities.AUTOSAR403.SWComponentTemplate.Datatype;
+using torneTec.SystemDesk.Entities.EntityFoundation.Core;
+
+namespace torneTec.SystemDesk.Entities.EntityFoundation.Core
+{
+    public partial interface IBaseElement : DomainModel.EntityFoundation.Core.IBaseElement
+    {
+    }
+
+    public partial interface ICreateableListDescriptor<T> : DomainModel.EntityFoundation.EntityDescriptors.ICreateableListDescriptor<T>
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
+{
+    public partial class ListDescriptor<T> : Entities.EntityFoundation.Core.ICreateableListDescriptor<T>
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.Entities.AUTOSAR403.GenericStructure.GeneralTemplateClasses
+{
+    public partial interface IReferrable : IBaseElement
+    {
+    }
+
+    public partial interface IIdentifiable : IReferrable
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.Entities.AUTOSAR403.SWComponentTemplate.Components
+{
+    public partial interface IPortPrototype : IIdentifiable
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.Entities.AUTOSAR403.SWComponentTemplate.Datatype
+{
+    public partial interface IVariableDataPrototype : IIdentifiable
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.Entities.AUTOSAR403.SWComponentTemplate.SwcInternalBehavior
+{
+    public partial interface ISwcInternalBehavior : IIdentifiable
+    {
+        ICreateableListDescriptor<IVariableDataPrototype> ExplicitInterRunnableVariables { get; }
+        ICreateableListDescriptor<IVariableDataPrototype> ImplicitInterRunnableVariables { get; }
+    }
+
+    public partial interface IRunnableEntity : IIdentifiable
+    {
+        ICreateableListDescriptor<IVariableAccess> ReadLocalVariables { get; }
+        ICreateableListDescriptor<IVariableAccess> WrittenLocalVariables { get; }
+    }
+
+    public partial interface IVariableAccess : IIdentifiable
+    {
+        DomainModel.EntityFoundation.EntityDescriptors.ICreateablePropertyDescriptor<IAutosarVariableRef> AccessedVariable { get; }
+    }
+
+    public partial interface IAutosarVariableRef : IBaseElement
+    {
+        DomainModel.EntityFoundation.EntityDescriptors.IARPropertyDescriptor<IVariableDataPrototype> LocalVariableRef { get; }
+    }
+}

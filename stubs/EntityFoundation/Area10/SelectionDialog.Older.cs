@@ -1,0 +1,106 @@
+// Stand-in for the older part of the host application's selection dialog API (tree nodes in
+// torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTreeControl.ViewModels, the tree held by the
+// dialog itself), which some selection dialogs still use: not part of this project. Plain classes without WPF.
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTreeControl.ViewModels;
+using torneTec.SystemDesk.Entities.AUTOSAR403.GenericStructure.GeneralTemplateClasses;
+
+namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTreeControl.ViewModels
+{
+    /// <summary>A node of the tree (older API: ticked or not).</summary>
+    public partial interface ITreeElementViewModel : INotifyPropertyChanged
+    {
+        ObservableCollection<ITreeElementViewModel> Children { get; }
+
+        bool HasChildren { get; }
+
+        bool IsSelected { get; set; }
+
+        bool IsEnabled { get; set; }
+    }
+
+    /// <summary>The common part of the tree nodes (older API).</summary>
+    public abstract partial class TreeElementViewModel : ITreeElementViewModel
+    {
+        private bool isSelected;
+        private bool isEnabled = true;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public ObservableCollection<ITreeElementViewModel> Children { get; } = new ObservableCollection<ITreeElementViewModel>();
+
+        public bool HasChildren => Children.Count > 0;
+
+        public bool IsSelected
+        {
+            get { return isSelected; }
+            set
+            {
+                if (isSelected != value)
+                {
+                    isSelected = value;
+                    OnPropertyChanged(nameof(IsSelected));
+                }
+            }
+        }
+
+        public bool IsEnabled
+        {
+            get { return isEnabled; }
+            set
+            {
+                if (isEnabled != value)
+                {
+                    isEnabled = value;
+                    OnPropertyChanged(nameof(IsEnabled));
+                }
+            }
+        }
+
+        protected virtual void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+
+    /// <summary>A node for a model element with a short name (older API).</summary>
+    public partial class ReferrableTreeElementViewModel : TreeElementViewModel
+    {
+        public ReferrableTreeElementViewModel(IReferrable element)
+        {
+            Element = element;
+        }
+
+        public IReferrable Element { get; }
+    }
+
+    /// <summary>A node that shows a text, not a model element (older API).</summary>
+    public partial class CustomTreeElementViewModel : TreeElementViewModel
+    {
+        public CustomTreeElementViewModel(string text)
+        {
+            Text = text;
+        }
+
+        public string Text { get; }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDialog
+{
+    /// <summary>The older API of the selection dialog: the dialog holds the tree's top nodes and its selected nodes.</summary>
+    public partial class CustomSelectionViewModel
+    {
+        /// <summary>The top nodes of the tree (older API).</summary>
+        public ObservableCollection<ITreeElementViewModel> Elements { get; } = new ObservableCollection<ITreeElementViewModel>();
+
+        /// <summary>The nodes the user has selected (older API).</summary>
+        public ObservableCollection<ITreeElementViewModel> SelectedTreeElements { get; } = new ObservableCollection<ITreeElementViewModel>();
+
+        /// <summary>Builds the tree into <see cref="Elements"/> (older API).</summary>
+        protected virtual void CreateTree(Entities.EntityFoundation.Core.IBaseElement owner)
+        {
+        }
+    }
+}
