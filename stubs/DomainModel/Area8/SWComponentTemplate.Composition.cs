@@ -1,17 +1,20 @@
 // Stand-in for the host application's domain model (AUTOSAR compositions and connectors): not part of this project.
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition.SwComponentPrototypeSubtypes;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition.SwConnectorSubtypes;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition
 {
     public partial interface ISwComponentPrototype : IIdentifiable
     {
-        IARPropertyDescriptor<ISwComponentType> TypeTref { get; }
+        IARPropertyDescriptor<ITypeTref> TypeTref { get; }
+        ElementCheckResult TrySetTypeTref(ITypeTref value);
     }
 
-    /// <summary>What the mapping reference of a connector may point to.</summary>
-    public partial interface IMappingRef : IIdentifiable
+    public partial interface ICompositionSwComponentType : ISwComponentType
     {
     }
 
@@ -51,5 +54,21 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Compositio
     {
         IARPropertyDescriptor<IAbstractProvidedPortPrototype> ProvidedOuterPortRef { get; }
         IARPropertyDescriptor<IAbstractRequiredPortPrototype> RequiredOuterPortRef { get; }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition.SwComponentPrototypeSubtypes
+{
+    /// <summary>What the type reference of a component prototype may point to.</summary>
+    public partial interface ITypeTref : IReferrable
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition.SwConnectorSubtypes
+{
+    /// <summary>What the mapping reference of a connector may point to.</summary>
+    public partial interface IMappingRef : IIdentifiable
+    {
     }
 }

@@ -7,3 +7,26 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
     {
     }
 }
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
+{
+    using System.Collections.Generic;
+    using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+
+    public partial interface IApplicationDataType : IIdentifiable
+    {
+    }
+
+    public partial interface IDataTypeMappingSet
+    {
+        /// <summary>Adds the data type maps the given application data types lack.</summary>
+        ElementCheckResult TryUpdateDataMappings(HashSet<IApplicationDataType> applicationDataTypes);
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.InternalBehavior
+{
+    public partial interface IInternalBehavior : IIdentifiable
+    {
+    }
+}

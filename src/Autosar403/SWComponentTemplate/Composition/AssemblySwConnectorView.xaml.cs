@@ -1,10 +1,7 @@
-using DevExpress.Mvvm;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.ContainmentCollections;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition;
 using torneTec.SystemDesk.GuiFoundation.Controls;
 using torneTec.SystemDesk.GuiFoundation.Controls.Dialogs;
-using torneTec.SystemDesk.GuiFoundation.Controls.Diagram;
 using System.Windows.Controls;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Composition

@@ -4,10 +4,8 @@ using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition.SwConnectorSubtypes;
 using torneTec.SystemDesk.GuiFoundation.ViewModels.DescriptorViewModels;
-using torneTec.SystemDesk.GuiFoundation.Controls.DesignTime;
 using torneTec.SystemDesk.GuiFoundation.Controls.Dialogs;
 using torneTec.SystemDesk.GuiFoundation.Helper;
-using torneTec.SystemDesk.GuiFoundation.ViewModels.PresentationDescriptors;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CompositionSw;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Composition

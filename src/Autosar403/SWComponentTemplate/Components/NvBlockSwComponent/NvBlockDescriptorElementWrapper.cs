@@ -1,6 +1,4 @@
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.BaseStructure;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.CommonStructure;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.NvBlockComponent;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
