@@ -27,7 +27,7 @@ namespace SoftwareSystems.Tests.Area8
             var set = ElementFactory.Create<IDataTypeMappingSet>();
             set.ShortName.Set("Maps");
             sets.Add(set);
-            Assert.Equal(new[] { "Maps" }, tab.DataTypeMappingRefs.Elements.Select(w => w.ShortName));
+            Assert.Equal(new[] { "Maps" }, tab.DataTypeMappingRefs.Select(w => w.ShortName));
         }
 
         [Fact]
@@ -38,7 +38,7 @@ namespace SoftwareSystems.Tests.Area8
             sets.Add(ElementFactory.Create<IDataTypeMappingSet>());
             var gathered = new List<IInternalBehavior>();
             var tab = new DataMappingSetTabViewModelImpl(ElementFactory.Create<IPropertyViewModel>(), sets, (types, behavior) => gathered.Add(behavior));
-            foreach (var row in tab.DataTypeMappingRefs.Elements)
+            foreach (var row in tab.DataTypeMappingRefs)
             {
                 tab.DataTypeMappingRefs.SelectedElements.Add(row);
             }

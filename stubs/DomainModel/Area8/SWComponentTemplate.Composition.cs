@@ -10,8 +10,8 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Compositio
 {
     public partial interface ISwComponentPrototype : IIdentifiable
     {
-        IARPropertyDescriptor<ITypeTref> TypeTref { get; }
-        ElementCheckResult TrySetTypeTref(ITypeTref value);
+        IARPropertyDescriptor<ISwComponentType> TypeTref { get; }
+        ElementCheckResult TrySetTypeTref(ISwComponentType value);
     }
 
     public partial interface ICompositionSwComponentType : ISwComponentType
