@@ -36,7 +36,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
     /// <summary>What grids, wrappers and tab parts need of the dialog they sit in.</summary>
     public partial interface IPropertyViewModel : IBaseViewModel
     {
-        IDialogManager DialogManager { get; }
+        DialogManager DialogManager { get; }
 
         void OnPropertyChanged(string propertyName);
     }
@@ -47,9 +47,6 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
 
         /// <summary>The element the dialog was opened from (e.g. an ECU configuration), if any.</summary>
         public IBaseElement ContextElement { get; set; }
-
-        /// <summary>Opens further dialogs; the host sets it.</summary>
-        public IDialogManager DialogManager { get; set; } = new DialogManager();
 
         void IPropertyViewModel.OnPropertyChanged(string propertyName)
         {

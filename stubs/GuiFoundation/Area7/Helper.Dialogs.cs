@@ -10,13 +10,9 @@ using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
 namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
 {
     /// <summary>What a selection dialog offers: elements of type <typeparamref name="T"/>.</summary>
-    public partial class SelectionDialogConfiguration<T>
+    public partial class SelectionDialogConfiguration<T> : SelectionDialogConfiguration
     {
-        public SelectionMode SelectionMode { get; set; }
-        public bool IsExpanded { get; set; }
-        public string HeaderInfoText { get; set; }
-        public IBaseElement[] PreSelectedElements { get; set; }
-        public Func<T, bool> ElementFilter { get; set; }
+        public Predicate<T> ElementFilter { get; set; }
     }
 
     /// <summary>The answer of a selection dialog: true when confirmed.</summary>
