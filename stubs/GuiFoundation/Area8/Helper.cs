@@ -13,7 +13,6 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
     /// <summary>What a selection dialog shows (below which element) and preselects.</summary>
     public partial class SelectionDialogConfiguration
     {
-        public IBaseElement RootElement { get; set; }
         public IEnumerable<IBaseElement> PreSelectedElements { get; set; }
         public SelectionMode SelectionMode { get; set; }
         public bool IsExpanded { get; set; }
