@@ -36,38 +36,17 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
     /// <summary>What grids, wrappers and tab parts need of the dialog they sit in.</summary>
     public partial interface IPropertyViewModel : IBaseViewModel
     {
-        DialogManager DialogManager { get; }
-
         void OnPropertyChanged(string propertyName);
     }
 
     public abstract partial class PropertyViewModel<TEntity, TView> : IPropertyViewModel
     {
-        private readonly Dictionary<string, string> fieldErrors = new Dictionary<string, string>();
-
         /// <summary>The element the dialog was opened from (e.g. an ECU configuration), if any.</summary>
         public IBaseElement ContextElement { get; set; }
 
         void IPropertyViewModel.OnPropertyChanged(string propertyName)
         {
             OnPropertyChanged(propertyName);
-        }
-
-        /// <summary>Marks a field of the dialog as erroneous with the given text.</summary>
-        public void AddError(string propertyName, string message, Severity severity)
-        {
-            fieldErrors[propertyName] = message;
-        }
-
-        public void DeleteError(string propertyName)
-        {
-            fieldErrors.Remove(propertyName);
-        }
-
-        /// <summary>The error text of a field, or null.</summary>
-        public string GetFieldError(string propertyName)
-        {
-            return fieldErrors.TryGetValue(propertyName, out string message) ? message : null;
         }
     }
 }

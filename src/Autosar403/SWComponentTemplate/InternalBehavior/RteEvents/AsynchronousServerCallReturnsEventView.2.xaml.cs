@@ -9,7 +9,7 @@ using torneTec.SystemDesk.GuiFoundation.ViewModels.DescriptorViewModels;
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior.RteEvents;
 
 [EntityType(typeof(IAsynchronousServerCallReturnsEvent))]
-[License(Components.LicenseType.STANDARD_EDITION)]
+[License(torneTec.SystemDesk.Components.LicenseType.STANDARD_EDITION)]
 public class AsynchronousServerCallReturnsEventViewModel
     : BaseRteEventViewModel<IAsynchronousServerCallReturnsEvent, AsynchronousServerCallReturnsEventView>
 {

@@ -16,7 +16,7 @@ public partial class
 }
 
 [EntityType(typeof(IBackgroundEvent))]
-[License(Components.LicenseType.STANDARD_EDITION)]
+[License(torneTec.SystemDesk.Components.LicenseType.STANDARD_EDITION)]
 public class BackgroundEventViewModel
     : BaseRteEventViewModel<IBackgroundEvent, BackgroundEventView>
 {

@@ -14,7 +14,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
     /// triggers the event from a tree of the owning behavior's runnables.
     /// </summary>
     [EntityType(typeof(IDataWriteCompletedEvent))]
-    [License(Components.LicenseType.AR4_3)]
+    [License(torneTec.SystemDesk.Components.LicenseType.AR4_3)]
     public class DataWriteCompleteEventViewModel : BaseRteEventSourceRefViewModel<IDataWriteCompletedEvent, DataWriteCompletedEventView>
     {
         private RelayCommand deleteEventSourceRefCommand;

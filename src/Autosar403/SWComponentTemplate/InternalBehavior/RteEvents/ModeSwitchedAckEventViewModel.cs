@@ -19,7 +19,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
     /// <see cref="IModeSwitchedAckEvent"/> ViewModel 
     /// </summary>
     [EntityType(typeof(IModeSwitchedAckEvent))]
-    [License(Components.LicenseType.ClosedPlus)]
+    [License(torneTec.SystemDesk.Components.LicenseType.ClosedPlus)]
 
     public class ModeSwitchedAckEventViewModel:
         BaseRteEventViewModel<IModeSwitchedAckEvent,

@@ -22,7 +22,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
     /// ViewModel for RteEvent of type 'OperationInvokedEvent'.
     /// </summary>
     [EntityTypeAttribute(typeof(IOperationInvokedEvent))]
-    [License(Components.LicenseType.SystemDeskAUTOSARClassicAdvanced)]
+    [License(torneTec.SystemDesk.Components.LicenseType.SystemDeskAUTOSARClassicAdvanced)]
     public class OperationInvokedEventViewModel : BaseRteEventViewModel<IOperationInvokedEvent, OperationInvokedEventView>
     {
         #region Fields

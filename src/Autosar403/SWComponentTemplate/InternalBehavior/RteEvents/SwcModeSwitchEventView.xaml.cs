@@ -29,7 +29,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
     /// entered mode references can be selected, cleared or opened.
     /// </summary>
     [EntityType(typeof(ISwcModeSwitchEvent))]
-    [License(Components.LicenseType.BasicPlatformBase)]
+    [License(torneTec.SystemDesk.Components.LicenseType.BasicPlatformBase)]
     public class SwcModeSwitchEventViewModel : BaseRteEventViewModel<ISwcModeSwitchEvent, SwcModeSwitchEventView>
     {
         #region Fields
