@@ -78,6 +78,11 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     single.Set(invocation.Arguments[0]);
                     invocation.ReturnValue = DefaultOf(returnType);
                 }
+                else if (!invocation.Method.IsSpecialName && name.StartsWith("Get", StringComparison.Ordinal) && invocation.Arguments.Length == 0
+                         && values.TryGetValue(name.Substring("Get".Length), out object made) && returnType.IsInstanceOfType(made))
+                {
+                    invocation.ReturnValue = made;
+                }
                 else
                 {
                     invocation.ReturnValue = DefaultOf(returnType);
@@ -125,6 +130,18 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 object descriptor = Get(proxy, property, FindProperty(proxy, property)?.PropertyType ?? type);
                 if (!(descriptor is ISingleValueDescriptor single))
                 {
+                    if (descriptor == null && type.IsInterface && FindProperty(proxy, property) == null)
+                    {
+                        // No property X to hold it: the element keeps the X it makes, and GetX() returns it.
+                        descriptor = Create(type);
+                        if (descriptor is IBaseElement made)
+                        {
+                            made.Owner = proxy as IBaseElement;
+                        }
+
+                        values[property] = descriptor;
+                    }
+
                     return descriptor ?? DefaultOf(type);
                 }
 

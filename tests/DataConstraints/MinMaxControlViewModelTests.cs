@@ -1,0 +1,82 @@
+using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.DataConstraints;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Properties;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.Constraints;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+using Xunit;
+
+namespace SoftwareSystems.Tests.DataConstraints
+{
+    public class MinMaxControlViewModelTests
+    {
+        private static MinMaxControlViewModel Create(IHasSwDataDefProps owner, bool physical = false)
+        {
+            return new MinMaxControlViewModel(owner, ElementFactory.Create<IPropertyViewModel>(), physical);
+        }
+
+        [Fact]
+        public void WithoutDataDefinitionPropertiesOnlyCreateIsOffered()
+        {
+            var owner = ElementFactory.Create<IHasSwDataDefProps>();
+            var viewModel = Create(owner);
+
+            Assert.Null(viewModel.DataConstr);
+            Assert.False(viewModel.LimitEnabled);
+            Assert.Null(viewModel.Min);
+            Assert.Null(viewModel.Max);
+            Assert.True(viewModel.CreateDataConstrCommand.CanExecute(null));
+            Assert.False(viewModel.ClearDataConstrCommand.CanExecute(null));
+            Assert.Null(owner.GetSwDataDefProps());
+        }
+
+        [Fact]
+        public void AReferencedConstraintEnablesTheLimitsClearAndProperties()
+        {
+            var owner = ElementFactory.Create<IHasSwDataDefProps>();
+            var dataConstr = ElementFactory.Create<IDataConstr>();
+            dataConstr.ShortName.Set("Speed_DC");
+            owner.CreateOrGetSwDataDefProps().DataConstrRef.Set(dataConstr);
+            var viewModel = Create(owner);
+
+            Assert.Equal("Speed_DC", viewModel.DataConstr);
+            Assert.True(viewModel.LimitEnabled);
+            Assert.Equal(string.Empty, viewModel.Min);
+            Assert.False(viewModel.CreateDataConstrCommand.CanExecute(null));
+            Assert.True(viewModel.ClearDataConstrCommand.CanExecute(null));
+            Assert.True(viewModel.PropertiesDataConstrCommand.CanExecute(null));
+        }
+
+        [Fact]
+        public void TheLabelsFollowTheLimitKind()
+        {
+            var viewModel = Create(ElementFactory.Create<IHasSwDataDefProps>(), physical: true);
+            Assert.Equal(Resources.LabelPhysMin, viewModel.LabelMin);
+            Assert.Equal(Resources.LabelPhysMax, viewModel.LabelMax);
+
+            viewModel.Physical = false;
+
+            Assert.Equal(Resources.LabelInternalMin, viewModel.LabelMin);
+            Assert.Equal(Resources.LabelInternalMax, viewModel.LabelMax);
+        }
+
+        [Fact]
+        public void ClearDropsTheReferenceAndKeepsTheConstraintUnlessTheAnswerIsYes()
+        {
+            var owner = ElementFactory.Create<IHasSwDataDefProps>();
+            var package = ElementFactory.Create<IARPackage>();
+            var dataConstr = ElementFactory.Create<IDataConstr>();
+            dataConstr.Owner = package;
+            package.Elements.Add(dataConstr);
+            owner.CreateOrGetSwDataDefProps().DataConstrRef.Set(dataConstr);
+            var viewModel = Create(owner);
+
+            viewModel.ClearDataConstrCommand.Execute(null);
+
+            Assert.Null(owner.GetSwDataDefProps().DataConstrRef.Value);
+            Assert.Equal(string.Empty, viewModel.DataConstr);
+            Assert.Contains(dataConstr, package.Elements);
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.DataDictionary;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+using Xunit;
+
+namespace SoftwareSystems.Tests.DataDictionary
+{
+    public class SwDataDefPropsControlViewModelTests
+    {
+        private static SwDataDefPropsControlViewModel Create(IHasSwDataDefProps owner)
+        {
+            return new SwDataDefPropsControlViewModel(owner, ElementFactory.Create<IPropertyViewModel>());
+        }
+
+        [Fact]
+        public void ReadingMakesNoPropertiesAndShowsDefaults()
+        {
+            var owner = ElementFactory.Create<IHasSwDataDefProps>();
+            var viewModel = Create(owner);
+
+            Assert.Equal(string.Empty, viewModel.DisplayFormat);
+            Assert.Equal(SwCalibrationAccessEnum.undefined, viewModel.SwCalibrationAccess);
+            Assert.False(viewModel.SwIsVirtual);
+            Assert.Equal(string.Empty, viewModel.BaseType);
+            Assert.Null(owner.GetSwDataDefProps());
+        }
+
+        [Fact]
+        public void TheFirstEditMakesThePropertiesAndAFieldWithAValueStaysEnabled()
+        {
+            var owner = ElementFactory.Create<IHasSwDataDefProps>();
+            var viewModel = Create(owner);
+            Assert.False(viewModel.IsEnabledDisplayFormat);
+
+            viewModel.DisplayFormat = "%5.2f";
+
+            Assert.Equal("%5.2f", owner.GetSwDataDefProps().DisplayFormat.Value);
+            Assert.Equal("%5.2f", viewModel.DisplayFormat);
+            Assert.True(viewModel.IsEnabledDisplayFormat);
+        }
+
+        [Fact]
+        public void AnInvalidValueWithoutTextShowsABlankWhenTheOwnerAllowsNone()
+        {
+            var owner = ElementFactory.Create<IHasSwDataDefProps>();
+            owner.CreateOrGetSwDataDefProps().InvalidValue.SetNew();
+
+            Assert.Equal(" ", Create(owner).InvalidValue);
+        }
+
+        [Fact]
+        public void CseCodeMaxValueRemovesTheRefreshTiming()
+        {
+            var owner = ElementFactory.Create<IHasSwDataDefProps>();
+            var content = owner.CreateOrGetSwDataDefProps();
+            content.SwRefreshTiming.SetNew().CseCode.Set(5u);
+            var viewModel = Create(owner);
+            Assert.Equal(5u, viewModel.CseCode);
+
+            viewModel.CseCode = int.MaxValue;
+
+            Assert.Null(content.SwRefreshTiming.Value);
+            Assert.Null(viewModel.CseCode);
+        }
+
+        [Fact]
+        public void AnExistingSubElementIsShownByItsPropertyNameAndCannotBeCreatedAgain()
+        {
+            var owner = ElementFactory.Create<IHasSwDataDefProps>();
+            var viewModel = Create(owner);
+            Assert.Equal(string.Empty, viewModel.SwBitRepresentation);
+
+            owner.CreateOrGetSwDataDefProps().SwBitRepresentation.SetNew();
+
+            Assert.Equal("SwBitRepresentation", viewModel.SwBitRepresentation);
+            Assert.True(viewModel.HasSwBitRepresentation);
+            Assert.False(viewModel.CanCreateSwBitRepresentation);
+        }
+    }
+}
