@@ -1,0 +1,111 @@
+using System.Linq;
+using Castle.DynamicProxy;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialogs;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components.RModeInAtomicSwcInstanceRefSubtypes;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
+using Xunit;
+using ModeIrefType = torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialogs.ModeIrefSelectionDialog.ModeIrefType;
+
+namespace SoftwareSystems.Tests.Area10
+{
+    /// <summary>A required port that a mode instance ref may name as its context port.</summary>
+    public interface IModeRPort : IRPortPrototype, IContextPortRef
+    {
+    }
+
+    public class ModeIrefSelectionDialogTests
+    {
+        private readonly IAtomicSwComponentType component = ElementFactory.Create<IAtomicSwComponentType>();
+        private readonly IRTEEvent rteEvent;
+        private readonly IModeRPort port;
+        private readonly IModeDeclaration first;
+        private readonly IModeDeclaration second;
+
+        public ModeIrefSelectionDialogTests()
+        {
+            rteEvent = component.InternalBehaviors.AddNew().Events.AddNew();
+            var modeSwitch = ElementFactory.Create<IModeSwitchInterface>();
+            IModeDeclarationGroup group = ElementFactory.Create<IModeDeclarationGroup>();
+            modeSwitch.ModeGroup.SetNew().TypeTref.Set(group);
+            first = group.ModeDeclarations.AddNew();
+            second = group.ModeDeclarations.AddNew();
+            port = TypedBy<IModeRPort>(modeSwitch);
+            component.Ports.Add(TypedBy<IRPortPrototype>(ElementFactory.Create<ISenderReceiverInterface>()));
+            component.Ports.Add(port);
+        }
+
+        /// <summary>A port whose GetInterface answers <paramref name="portInterface"/>.</summary>
+        private static T TypedBy<T>(IPortInterface portInterface) where T : class, IPortPrototype
+        {
+            return (T)new ProxyGenerator().CreateInterfaceProxyWithTarget(typeof(T), ElementFactory.Create<T>(), new InterfaceAnswer(portInterface));
+        }
+
+        private static ITreeElementViewModel ModeNode(ModeIrefSelectionDialog dialog, IModeDeclaration mode)
+        {
+            ITreeElementViewModel portNode = dialog.FilteredTreeViewModel.Elements.Single().Children.Single();
+            return Model.Node(portNode.Children.Single().Children.Single(), mode);
+        }
+
+        [Fact]
+        public void DisabledModeIrefsStartFromTheEventsRefsAndFollowTheTicks()
+        {
+            IRModeInAtomicSwcInstanceRef disabled = rteEvent.DisabledModeIrefs.AddNew();
+            disabled.ContextPortRef.Set(port);
+            disabled.TargetModeDeclarationRef.Set(second);
+
+            var dialog = new ModeIrefSelectionDialog(rteEvent);
+            dialog.BuildTree(null);
+            Assert.Equal(new object[] { port }, Model.Elements(dialog.FilteredTreeViewModel.Elements.Single()));
+            Assert.Equal(new[] { second }, dialog.SelectedModeIrefs.Select(s => s.ModeDeclaration));
+            Assert.Null(dialog.FilteredTreeViewModel.Elements.Single().IsSelected);
+
+            ModeNode(dialog, first).IsSelected = true;
+            ModeNode(dialog, second).IsSelected = false;
+            ModeIrefSelection selected = dialog.SelectedModeIrefs.Single();
+            Assert.Same(first, selected.ModeDeclaration);
+            Assert.Same(port, selected.RPortPrototype);
+        }
+
+        [Fact]
+        public void ModeIrefsFocusTheGivenModeAndSelectWhatIsFocused()
+        {
+            var dialog = new ModeIrefSelectionDialog(rteEvent, ModeIrefType.ModeIrefs, port, second);
+            dialog.BuildTree(null);
+            Assert.Same(ModeNode(dialog, second), dialog.FilteredTreeViewModel.FocusedElement);
+            Assert.Equal(new[] { second }, dialog.SelectedModeIrefs.Select(s => s.ModeDeclaration));
+            Assert.False(dialog.CanConfirm);
+
+            dialog.FilteredTreeViewModel.FocusedElement = ModeNode(dialog, first).Owner;
+            Assert.Empty(dialog.SelectedModeIrefs);
+            dialog.FilteredTreeViewModel.SelectedTreeElements.Add(ModeNode(dialog, first));
+            Assert.True(dialog.CanConfirm);
+        }
+
+        private sealed class InterfaceAnswer : IInterceptor
+        {
+            private readonly IPortInterface portInterface;
+
+            public InterfaceAnswer(IPortInterface portInterface)
+            {
+                this.portInterface = portInterface;
+            }
+
+            public void Intercept(IInvocation invocation)
+            {
+                if (invocation.Method.Name == nameof(IPortPrototype.GetInterface))
+                {
+                    invocation.ReturnValue = portInterface;
+                }
+                else
+                {
+                    invocation.Proceed();
+                }
+            }
+        }
+    }
+}
