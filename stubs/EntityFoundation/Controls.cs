@@ -3,7 +3,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Controls;
-using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
+using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 
 namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls
 {
@@ -47,7 +47,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls
         }
 
         /// <summary>The dialog whose grid shows this row.</summary>
-        public IBaseViewModel DialogViewModel { get; set; }
+        public IPropertyViewModel DialogViewModel { get; set; }
 
         public virtual void RemoveAndAddAdditionalEventHandler()
         {

@@ -65,9 +65,9 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
             }
         }
 
-        public void UpdateErrorState<TProperty>(string message, Expression<Func<TProperty>> property)
+        public virtual void UpdateErrorState<TProperty>(string message, Expression<Func<TProperty>> property, Severity errorType = Severity.Error)
         {
-            UpdateErrorState(message, (property.Body as MemberExpression)?.Member.Name);
+            UpdateErrorState(message, (property.Body as MemberExpression)?.Member.Name, errorType);
         }
 
         protected virtual void OnPropertyChanged(string propertyName)
@@ -79,12 +79,12 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         {
         }
 
-        /// <summary>Follows (or, with <paramref name="remove"/>, stops following) the changes of the element.</summary>
-        protected void AddEntityPropertyChangedEvent(bool remove)
+        /// <summary>Follows (or, with <paramref name="register"/> true, stops following) the changes of the element.</summary>
+        protected void AddEntityPropertyChangedEvent(bool register)
         {
-            if (Element is INotifyPropertyChanged notifying && entityEventsAttached == remove)
+            if (Element is INotifyPropertyChanged notifying && entityEventsAttached == register)
             {
-                if (remove)
+                if (register)
                 {
                     notifying.PropertyChanged -= EntityPropertyChanged;
                 }
@@ -93,7 +93,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
                     notifying.PropertyChanged += EntityPropertyChanged;
                 }
 
-                entityEventsAttached = !remove;
+                entityEventsAttached = !register;
             }
         }
 

@@ -15,7 +15,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
     /// <summary>The answer of a model check or change: success, or a message and the exception behind it.</summary>
     public partial class ElementCheckResult
     {
-        public static readonly ElementCheckResult Empty = new ElementCheckResult(null, null);
+        public static readonly ElementCheckResult Empty = new ElementCheckResult((string)null, (Exception)null);
 
         public ElementCheckResult(string messageText, Exception exception)
         {

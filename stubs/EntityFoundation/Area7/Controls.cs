@@ -1,6 +1,6 @@
 // Stand-in for the host application's grid wrappers (torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls):
 // not part of this project.
-using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
+using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 
 namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls
 {
@@ -10,7 +10,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls
     {
         T Element { get; set; }
 
-        IBaseViewModel DialogViewModel { get; set; }
+        IPropertyViewModel DialogViewModel { get; set; }
 
         void Dispose();
     }

@@ -41,14 +41,21 @@ namespace torneTec.SystemDesk.GuiFoundation.ViewModels.DescriptorViewModels
             set { deleteCommand = value; }
         }
 
-        /// <summary>Lets the user choose the referenced element; the host's selection dialog is not here, so nothing is chosen.</summary>
+        /// <summary>Lets the user choose the referenced element: the dialog's own choice if it handed one in; the host's selection dialog is not here.</summary>
         protected virtual void SelectType(object obj)
         {
+            CustomSelectType?.Invoke(obj);
         }
 
-        /// <summary>Clears the reference.</summary>
+        /// <summary>Clears the reference (or calls the dialog's own delete).</summary>
         protected virtual void DeleteType(object obj)
         {
+            if (CustomDeleteType != null)
+            {
+                CustomDeleteType(obj);
+                return;
+            }
+
             descriptor.TrySet(default(T));
         }
     }

@@ -13,7 +13,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStr
     using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
     using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
     using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CommonStructure.Constants;
-    using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CommonStructure.ImplementationDataType;
     using torneTec.SystemDesk.DomainModel.InterfaceLayer.Exceptions;
     using torneTec.SystemDesk.GuiFoundation.Helper;
     using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;

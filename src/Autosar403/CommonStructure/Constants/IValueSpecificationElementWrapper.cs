@@ -1,13 +1,10 @@
 using System.Collections.ObjectModel;
 using System.Windows;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.Constants;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants.Base;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
-using torneTec.SystemDesk.Modeling.Foundation;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStructure.Constants
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.Constants;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants.Base;
 using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
 using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
 

@@ -458,7 +458,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStr
             // the shape changed, for example 3*4 versus 2*6.
             if (dims.Length != dimsFromData.Length || !dims.SequenceEqual(dimsFromData))
             {
-                return SoftwareSystemsMessages.ApplyValueTableDifferentDimensionsWarning(string.Join('*', dimsFromData), string.Join('*', dims));
+                return SoftwareSystemsMessages.ApplyValueTableDifferentDimensionsWarning(string.Join("*", dimsFromData), string.Join("*", dims));
             }
 
             return null;
@@ -477,7 +477,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStr
             }
 
             // Blank lines are dropped, so trailing line breaks do not add empty rows.
-            var lines = values.Split(LineBreaks, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            var lines = values.Split(LineBreaks, StringSplitOptions.None).Select(entry => entry.Trim()).Where(entry => entry.Length > 0).ToArray();
             rows = lines.Length;
 
             // Check for equal amount of doubles        
@@ -485,7 +485,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStr
             doubles = null;
             for (var line = 0; line < rows; line++)
             {
-                var tokens = lines[line].Split(ValueSeparators, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+                var tokens = lines[line].Split(ValueSeparators, StringSplitOptions.None).Select(entry => entry.Trim()).Where(entry => entry.Length > 0).ToArray();
                 // The first line fixes the column count and allocates rows*columns values.
                 if (doubles == null)
                 {
@@ -535,7 +535,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStr
                     numberFormat.NumberGroupSeparator = ".";
                     break;
                 default:
-                    throw new ArgumentOutOfRangeException(nameof(format), Enum.GetName(format) ?? format as object, null);
+                    throw new ArgumentOutOfRangeException(nameof(format), Enum.GetName(typeof(DecimalSeparator), format) ?? format as object, null);
             }
             
             return double.Parse(value, numberFormat);

@@ -4,7 +4,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStr
     using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
     using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Filter;
-    using torneTec.SystemDesk.DomainModel.DomainDefinition.Helper;
     using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
 
     /// <summary>
@@ -29,12 +28,12 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStr
         /// </summary>
         public DataFilterTypeEnumWrapper DataFilterType
         {
-            get => this.Element.DataFilterType.Value;
+            get => GeneralHelper.ConvertEnumToEnum<DataFilterTypeEnumWrapper>(this.Element.DataFilterType.Value);
             set
             {
                 // The type must be stored first. The Is*Supported checks below read the stored
                 // type, not the incoming value.
-                this.Element.DataFilterType.TrySet(value);
+                this.Element.DataFilterType.TrySet(GeneralHelper.ConvertEnumToEnum<DataFilterTypeEnum>(value));
                 // Any parameter the new filter kind does not use is cleared, so the model never
                 // keeps stale values for a kind that ignores them.
                 if (!this.IsMaskSupported)
