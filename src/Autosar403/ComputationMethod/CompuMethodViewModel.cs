@@ -1394,7 +1394,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.Computati
     {
       // Limit errors from an earlier OK click are removed first, so pressing OK again does not
       // pile up stale entries.
-      foreach (var keyVale in errorList.Keys)
+      foreach (var keyVale in errorList.Keys.ToList())
       {
         if (keyVale.Contains("LowerLimit_") ||
             keyVale.Contains("Upper_"))
