@@ -1,5 +1,4 @@
 using System.Linq;
-using Castle.DynamicProxy;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialogs;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
@@ -34,15 +33,9 @@ namespace SoftwareSystems.Tests.Area10
             modeSwitch.ModeGroup.SetNew().TypeTref.Set(group);
             first = group.ModeDeclarations.AddNew();
             second = group.ModeDeclarations.AddNew();
-            port = TypedBy<IModeRPort>(modeSwitch);
-            component.Ports.Add(TypedBy<IRPortPrototype>(ElementFactory.Create<ISenderReceiverInterface>()));
+            port = Model.Answering<IModeRPort>(nameof(IPortPrototype.GetInterface), modeSwitch);
+            component.Ports.Add(Model.Answering<IRPortPrototype>(nameof(IPortPrototype.GetInterface), ElementFactory.Create<ISenderReceiverInterface>()));
             component.Ports.Add(port);
-        }
-
-        /// <summary>A port whose GetInterface answers <paramref name="portInterface"/>.</summary>
-        private static T TypedBy<T>(IPortInterface portInterface) where T : class, IPortPrototype
-        {
-            return (T)new ProxyGenerator().CreateInterfaceProxyWithTarget(typeof(T), ElementFactory.Create<T>(), new InterfaceAnswer(portInterface));
         }
 
         private static ITreeElementViewModel ModeNode(ModeIrefSelectionDialog dialog, IModeDeclaration mode)
@@ -84,28 +77,6 @@ namespace SoftwareSystems.Tests.Area10
             Assert.Empty(dialog.SelectedModeIrefs);
             dialog.FilteredTreeViewModel.SelectedTreeElements.Add(ModeNode(dialog, first));
             Assert.True(dialog.CanConfirm);
-        }
-
-        private sealed class InterfaceAnswer : IInterceptor
-        {
-            private readonly IPortInterface portInterface;
-
-            public InterfaceAnswer(IPortInterface portInterface)
-            {
-                this.portInterface = portInterface;
-            }
-
-            public void Intercept(IInvocation invocation)
-            {
-                if (invocation.Method.Name == nameof(IPortPrototype.GetInterface))
-                {
-                    invocation.ReturnValue = portInterface;
-                }
-                else
-                {
-                    invocation.Proceed();
-                }
-            }
         }
     }
 }

@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+using System.Linq;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialogs;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.PortAPIOptionSubtypes;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
+using Xunit;
+
+namespace SoftwareSystems.Tests.Area10
+{
+    /// <summary>A provided port that a port API option may refer to.</summary>
+    public interface IApiPPort : IPPortPrototype, IPortRef
+    {
+    }
+
+    public class PortTreeSelectionTests
+    {
+        private const string GetInterface = nameof(IPortPrototype.GetInterface);
+
+        private static void Own(IBaseElement owner, params IBaseElement[] owned)
+        {
+            foreach (IBaseElement element in owned)
+            {
+                ((IList<IBaseElement>)owner.OwnedEntities).Add(element);
+            }
+        }
+
+        [Fact]
+        public void InterfaceDialogPrunesEmptyBranchesAndPreselectsByPortAndElement()
+        {
+            var senderReceiver = ElementFactory.Create<ISenderReceiverInterface>();
+            var element = ElementFactory.Create<IVariableDataPrototype>();
+            Own(senderReceiver, element, ElementFactory.Create<IModeDeclaration>());
+            var port = Model.Answering<IRPortPrototype>(GetInterface, senderReceiver);
+            var emptyPort = Model.Answering<IRPortPrototype>(GetInterface, ElementFactory.Create<ISenderReceiverInterface>());
+            var package = ElementFactory.Create<IIdentifiable>();
+            Own(package, emptyPort, port);
+            var preselection = new List<PortElementAssociation> { new PortElementAssociation(port, element) };
+
+            var dialog = new InterfaceSelectionDialog("Ports", e => true, preselection,
+                typeof(IRPortPrototype), typeof(ISenderReceiverInterface), typeof(IVariableDataPrototype));
+            dialog.BuildTree(package);
+
+            ITreeElementViewModel root = dialog.FilteredTreeViewModel.Elements.Single();
+            Assert.Equal(new object[] { port }, Model.Elements(root));
+            ITreeElementViewModel elementNode = Model.Node(Model.Node(Model.Node(root, port), senderReceiver), element);
+            Assert.True(elementNode.IsSelected);
+            Assert.Same(element, dialog.GetSelectedElementsWithPortAssosiation().Single().Element);
+            Assert.Empty(dialog.GetRemovedElementsWithPortAssosiation());
+
+            elementNode.IsSelected = false;
+            Assert.Same(element, dialog.GetRemovedElementsWithPortAssosiation().Single().Element);
+        }
+
+        [Fact]
+        public void ComAxisDialogOffersOnlyComAxisParametersAndSelectsThePreselectedInstance()
+        {
+            var component = ElementFactory.Create<IAtomicSwComponentType>();
+            ISwcInternalBehavior behavior = component.InternalBehaviors.AddNew();
+            var constant = Model.Answering<IParameterDataPrototype>("IsComAxis", true);
+            var shared = Model.Answering<IParameterDataPrototype>("IsComAxis", true);
+            var portParameter = Model.Answering<IParameterDataPrototype>("IsComAxis", true);
+            behavior.ConstantMemorys.Add(constant);
+            behavior.ConstantMemorys.AddNew();
+            behavior.SharedParameters.Add(shared);
+            var parameterInterface = ElementFactory.Create<IParameterInterface>();
+            parameterInterface.Parameters.Add(portParameter);
+            var port = Model.Answering<IRPortPrototype>(GetInterface, parameterInterface);
+            component.Ports.Add(port);
+            component.Ports.Add(Model.Answering<IRPortPrototype>(GetInterface, ElementFactory.Create<ISenderReceiverInterface>()));
+
+            var dialog = new ComAxisParameterSelectionDialog(behavior, new ParameterInstance(port, portParameter));
+            dialog.BuildTree(null);
+
+            var folders = dialog.FilteredTreeViewModel.Elements;
+            Assert.Equal(new object[] { constant }, Model.Elements(folders[0]));
+            Assert.Empty(folders[1].Children);
+            Assert.Equal(new object[] { shared }, Model.Elements(folders[3]));
+            Assert.Equal(new object[] { port }, Model.Elements(folders[2]));
+            ParameterInstance? selected = dialog.GetSelectedParameterInstance();
+            Assert.Same(port, selected.Value.Port);
+            Assert.Same(portParameter, selected.Value.Parameter);
+            Assert.True(dialog.CanConfirm);
+        }
+
+        [Fact]
+        public void PortApiOptionDialogTicksThePortsThatHaveAnOption()
+        {
+            var component = ElementFactory.Create<IAtomicSwComponentType>();
+            ISwcInternalBehavior behavior = component.InternalBehaviors.AddNew();
+            var withOption = Model.Answering<IApiPPort>(GetInterface, ElementFactory.Create<ISenderReceiverInterface>());
+            var withoutOption = Model.Answering<IApiPPort>(GetInterface, ElementFactory.Create<ISenderReceiverInterface>());
+            component.Ports.Add(withoutOption);
+            component.Ports.Add(ElementFactory.Create<IPPortPrototype>());
+            component.Ports.Add(withOption);
+            behavior.PortApiOptions.AddNew().PortRef.Set(withOption);
+            behavior.PortApiOptions.AddNew();
+
+            var dialog = new PortApiOptionSelectionDialog(behavior);
+            dialog.BuildTree(null);
+
+            ITreeElementViewModel root = dialog.FilteredTreeViewModel.Elements.Single();
+            Assert.Equal(new object[] { withoutOption, withOption }, Model.Elements(root));
+            Assert.Equal(new IBaseElement[] { withOption }, dialog.GetSelectedElements());
+            Model.Node(root, withoutOption).IsSelected = true;
+            Model.Node(root, withOption).IsSelected = false;
+            Assert.Equal(new IBaseElement[] { withoutOption }, dialog.GetSelectedElements());
+        }
+    }
+}
