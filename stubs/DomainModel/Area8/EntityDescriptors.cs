@@ -24,6 +24,8 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
     {
         IAUTOSARReference AUTOSARReference { get; }
         bool CheckClear();
+        void Set(T value, uint? index, string path);
+        ElementCheckResult TrySet(T value, uint? index, string path);
     }
 
     public partial interface IARListDescriptor<T>
@@ -53,6 +55,10 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
         public IAUTOSARReference AUTOSARReference => new ValueReference(Value);
 
         public bool CheckClear() => true;
+
+        public void Set(T newValue, uint? index, string path) => Set(newValue);
+
+        public ElementCheckResult TrySet(T newValue, uint? index, string path) => TrySet(newValue);
     }
 
     public partial class ListDescriptor<T>

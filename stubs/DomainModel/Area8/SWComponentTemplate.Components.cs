@@ -13,7 +13,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
     {
     }
 
-    public partial interface IPortPrototype : IIdentifiable
+    public partial interface IPortPrototype : IIdentifiable, Composition.DelegationSwConnectorSubtypes.IOuterPortRef
     {
         IPortInterface GetInterface();
     }
@@ -26,17 +26,18 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
     {
     }
 
-    public partial interface IPPortPrototype : IAbstractProvidedPortPrototype
+    public partial interface IPPortPrototype : IAbstractProvidedPortPrototype, Composition.PPortInCompositionInstanceRefSubtypes.ITargetPPortRef
     {
         IARPropertyDescriptor<IProvidedInterfaceTref> ProvidedInterfaceTref { get; }
     }
 
-    public partial interface IRPortPrototype : IAbstractRequiredPortPrototype
+    public partial interface IRPortPrototype : IAbstractRequiredPortPrototype, Composition.RPortInCompositionInstanceRefSubtypes.ITargetRPortRef
     {
         IARPropertyDescriptor<IRequiredInterfaceTref> RequiredInterfaceTref { get; }
     }
 
-    public partial interface IPRPortPrototype : IAbstractProvidedPortPrototype, IAbstractRequiredPortPrototype
+    public partial interface IPRPortPrototype : IAbstractProvidedPortPrototype, IAbstractRequiredPortPrototype,
+        Composition.PPortInCompositionInstanceRefSubtypes.ITargetPPortRef, Composition.RPortInCompositionInstanceRefSubtypes.ITargetRPortRef
     {
         IARPropertyDescriptor<IProvidedRequiredInterfaceTref> ProvidedRequiredInterfaceTref { get; }
     }

@@ -26,20 +26,26 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Compositio
     public partial interface IPortInCompositionTypeInstanceRef : IARObject
     {
         IARPropertyDescriptor<ISwComponentPrototype> ContextComponentRef { get; }
+        ISwComponentPrototype GetComponentPrototype();
+        IPortPrototype GetPortPrototype();
+        /// <summary>Deletes the reference (and what only it holds); true on success.</summary>
+        ElementCheckResult DeleteForComfortableAccess();
     }
 
     public partial interface IPPortInCompositionInstanceRef : IPortInCompositionTypeInstanceRef
     {
-        IARPropertyDescriptor<IAbstractProvidedPortPrototype> TargetPPortRef { get; }
+        IARPropertyDescriptor<PPortInCompositionInstanceRefSubtypes.ITargetPPortRef> TargetPPortRef { get; }
     }
 
     public partial interface IRPortInCompositionInstanceRef : IPortInCompositionTypeInstanceRef
     {
-        IARPropertyDescriptor<IAbstractRequiredPortPrototype> TargetRPortRef { get; }
+        IARPropertyDescriptor<RPortInCompositionInstanceRefSubtypes.ITargetRPortRef> TargetRPortRef { get; }
     }
 
     public partial interface IAssemblySwConnector : ISwConnector
     {
+        ISwComponentPrototype GetLeftComponentPrototype();
+        ISwComponentPrototype GetRightComponentPrototype();
         ICreateablePropertyDescriptor<IPPortInCompositionInstanceRef> ProviderIref { get; }
         ICreateablePropertyDescriptor<IRPortInCompositionInstanceRef> RequesterIref { get; }
     }
@@ -47,7 +53,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Compositio
     public partial interface IDelegationSwConnector : ISwConnector
     {
         ICreateablePropertyDescriptor<IPortInCompositionTypeInstanceRef> InnerPortIref { get; }
-        IARPropertyDescriptor<IPortPrototype> OuterPortRef { get; }
+        IARPropertyDescriptor<DelegationSwConnectorSubtypes.IOuterPortRef> OuterPortRef { get; }
     }
 
     public partial interface IPassThroughSwConnector : ISwConnector
@@ -70,5 +76,53 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Compositio
     /// <summary>What the mapping reference of a connector may point to.</summary>
     public partial interface IMappingRef : IIdentifiable
     {
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition.PPortInCompositionInstanceRefSubtypes
+{
+    /// <summary>The ports a provided-port instance reference may target.</summary>
+    public partial interface ITargetPPortRef : IPortPrototype
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition.RPortInCompositionInstanceRefSubtypes
+{
+    /// <summary>The ports a required-port instance reference may target.</summary>
+    public partial interface ITargetRPortRef : IPortPrototype
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition.DelegationSwConnectorSubtypes
+{
+    /// <summary>The ports a delegation connector may name as its outer port.</summary>
+    public partial interface IOuterPortRef : IReferrable
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition
+{
+    /// <summary>Makes the inner port reference of a delegation connector of the given kind.</summary>
+    public static partial class PortInCompositionInstanceRefDescriptorExtensions
+    {
+        public static IPPortInCompositionInstanceRef SetNewPPortInCompositionInstanceRef(this ICreateablePropertyDescriptor<IPortInCompositionTypeInstanceRef> descriptor, bool commitTransaction = true)
+        {
+            return SetNew<IPPortInCompositionInstanceRef>(descriptor);
+        }
+
+        public static IRPortInCompositionInstanceRef SetNewRPortInCompositionInstanceRef(this ICreateablePropertyDescriptor<IPortInCompositionTypeInstanceRef> descriptor, bool commitTransaction = true)
+        {
+            return SetNew<IRPortInCompositionInstanceRef>(descriptor);
+        }
+
+        private static T SetNew<T>(ICreateablePropertyDescriptor<IPortInCompositionTypeInstanceRef> descriptor) where T : class, IPortInCompositionTypeInstanceRef
+        {
+            T value = ElementFactory.CreateOwned<T>((descriptor as PropertyDescriptor<IPortInCompositionTypeInstanceRef>)?.Owner);
+            descriptor.Set(value);
+            return value;
+        }
     }
 }

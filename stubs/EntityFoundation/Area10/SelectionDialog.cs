@@ -21,7 +21,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDi
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>The tree the user picks from.</summary>
-        public FilteredTreeViewModel FilteredTreeViewModel { get; } = new FilteredTreeViewModel();
+        public override FilteredTreeViewModel FilteredTreeViewModel { get; } = new FilteredTreeViewModel();
 
         /// <summary>Whether the dialog shows the properties of the focused element beside the tree.</summary>
         public bool ShowPropertyView
@@ -55,7 +55,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDi
         public bool CanConfirm => CanHitOkButton();
 
         /// <summary>The elements of the selected nodes, in selection order.</summary>
-        public IEnumerable<IBaseElement> GetSelectedElements()
+        public override IEnumerable<IBaseElement> GetSelectedElements()
         {
             var elements = new List<IBaseElement>();
             foreach (ITreeElementViewModel node in FilteredTreeViewModel.SelectedTreeElements)

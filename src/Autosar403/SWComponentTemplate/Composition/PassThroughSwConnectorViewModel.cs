@@ -1,8 +1,6 @@
 using System.Linq;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDialog;
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogUtil;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialogs;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition;
