@@ -56,13 +56,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary
     /// <summary>How many values an element allows for one of its data definition properties.</summary>
     public partial struct Multiplicity
     {
-        public Multiplicity(int min, int max)
-        {
-            Min = min;
-            Max = max;
-        }
-
-        public int Min { get; }
         public int Max { get; }
     }
 

@@ -143,9 +143,6 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
             addNewElements = addNewElementDictionary ?? new Dictionary<string, AddNewElement>();
         }
 
-        /// <summary>The kinds of element the user can add.</summary>
-        public IEnumerable<string> NewTypes => addNewElements.Keys;
-
         /// <summary>The kind of element the user picked.</summary>
         public string SelectedNewType { get; set; }
 
