@@ -1,7 +1,5 @@
 using System;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.VariantHandling;
-using torneTec.SystemDesk.Components.Internal.AUTOSAR.SWComponentTemplate.IB.
-  SystemConditions;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.
   Autosar403.SWComponentTemplate.IB.SystemConditions {

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 namespace torneTec.SystemDesk.GuiFoundation.Controls.Dialogs
 {
     /// <summary>The view of a property dialog; the host shows it with its view model as DataContext.</summary>
-    public class BaseView : UserControl
+    public partial class BaseView : UserControl
     {
     }
 }

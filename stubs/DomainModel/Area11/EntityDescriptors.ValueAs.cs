@@ -5,13 +5,26 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
     {
         /// <summary>The value as <typeparamref name="TResult"/>, or null when it is none.</summary>
         TResult ValueAs<TResult>() where TResult : class;
+
+        /// <summary>Sets the value; the two further arguments are the host's (transaction and options).</summary>
+        void Set(T value, object transaction, object options);
     }
 
-    public partial class PropertyDescriptor<T>
+    /// <summary>A descriptor of a plain value (number, text, flag).</summary>
+    public partial interface IPrimitiveDescriptor<T> : IARPropertyDescriptor<T>
+    {
+    }
+
+    public partial class PropertyDescriptor<T> : IPrimitiveDescriptor<T>
     {
         public TResult ValueAs<TResult>() where TResult : class
         {
             return Value as TResult;
+        }
+
+        public void Set(T newValue, object transaction, object options)
+        {
+            Set(newValue);
         }
     }
 }

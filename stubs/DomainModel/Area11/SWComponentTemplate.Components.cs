@@ -50,7 +50,20 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
         IARPropertyDescriptor<POperationInAtomicSwcInstanceRefSubtypes.IContextPPortRef> ContextPPortRef { get; }
     }
 
-    public partial interface IPModeGroupInAtomicSwcInstanceRef : IARObject
+    /// <summary>A mode group of a port of the component: through a provided or a required port.</summary>
+    public partial interface IModeGroupInAtomicSwcInstanceRef : IARObject
+    {
+        IPortPrototype GetContextPort();
+        IModeDeclarationGroupPrototype GetTargetModeGroup();
+    }
+
+    public partial interface IRModeGroupInAtomicSWCInstanceRef : IModeGroupInAtomicSwcInstanceRef
+    {
+        IARPropertyDescriptor<RModeGroupInAtomicSWCInstanceRefSubtypes.IContextRPortRef> ContextRPortRef { get; }
+        IARPropertyDescriptor<IModeDeclarationGroupPrototype> TargetModeGroupRef { get; }
+    }
+
+    public partial interface IPModeGroupInAtomicSwcInstanceRef : IModeGroupInAtomicSwcInstanceRef
     {
         IARPropertyDescriptor<IModeDeclarationGroupPrototype> TargetModeGroupRef { get; }
         IARPropertyDescriptor<PModeGroupInAtomicSwcInstanceRefSubtypes.IContextPPortRef> ContextPPortRef { get; }
@@ -82,6 +95,13 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components.PModeGroupInAtomicSwcInstanceRefSubtypes
 {
     public partial interface IContextPPortRef : IReferrable
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components.RModeGroupInAtomicSWCInstanceRefSubtypes
+{
+    public partial interface IContextRPortRef : IReferrable
     {
     }
 }

@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
@@ -18,6 +19,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
     public partial interface IRunnableEntity : IIdentifiable
     {
+        ICreateableListDescriptor<IModeAccessPoint> ModeAccessPoints { get; }
         IARListDescriptor<IModeSwitchPoint> ModeSwitchPoints { get; }
     }
 
@@ -31,12 +33,79 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         bool IsDeleted { get; }
     }
 
+    public partial interface IAsynchronousServerCallPoint : IIdentifiable
+    {
+        IPrimitiveDescriptor<double?> Timeout { get; }
+    }
+
     public partial interface IAsynchronousServerCallResultPoint : IIdentifiable
     {
+        IARPropertyDescriptor<IAsynchronousServerCallPoint> AsynchronousServerCallPointRef { get; }
+        bool DeleteForComfortableAccess();
     }
 
     public partial interface IInternalTriggeringPoint : IIdentifiable
     {
+        IARPropertyDescriptor<SwImplPolicyEnum> SwImplPolicy { get; }
+    }
+
+    /// <summary>The access of a runnable to the mode group of a port.</summary>
+    public partial interface IModeAccessPoint : IARObject
+    {
+        ICreateablePropertyDescriptor<IModeGroupInAtomicSwcInstanceRef> ModeGroupIref { get; }
+        ICreateablePropertyDescriptor<IModeAccessPointIdent> Ident { get; }
+    }
+
+    /// <summary>The name and description of a mode access point.</summary>
+    public partial interface IModeAccessPointIdent : IIdentifiable
+    {
+    }
+
+    /// <summary>The host's ways to make the mode group reference of a mode access point: the provided- or the required-port kind.</summary>
+    public static class ModeGroupIrefDescriptorExtension
+    {
+        public static IPModeGroupInAtomicSwcInstanceRef SetNewPModeGroupInAtomicSwcInstanceRef(this IPropertyDescriptor<IModeGroupInAtomicSwcInstanceRef> modeGroupIref, bool commitTransaction)
+        {
+            return SetNew<IPModeGroupInAtomicSwcInstanceRef>(modeGroupIref);
+        }
+
+        public static IRModeGroupInAtomicSWCInstanceRef SetNewRModeGroupInAtomicSWCInstanceRef(this IPropertyDescriptor<IModeGroupInAtomicSwcInstanceRef> modeGroupIref, bool commitTransaction)
+        {
+            return SetNew<IRModeGroupInAtomicSWCInstanceRef>(modeGroupIref);
+        }
+
+        private static T SetNew<T>(IPropertyDescriptor<IModeGroupInAtomicSwcInstanceRef> modeGroupIref)
+            where T : IModeGroupInAtomicSwcInstanceRef
+        {
+            T instanceRef = ElementFactory.CreateOwned<T>((modeGroupIref as PropertyDescriptor<IModeGroupInAtomicSwcInstanceRef>)?.Owner);
+            modeGroupIref.Set(instanceRef);
+            return instanceRef;
+        }
+    }
+
+    /// <summary>The host's helpers for mode access points.</summary>
+    public static class ModeAccessPointExtension
+    {
+        /// <summary>Names the access point after its port and mode group ("Port_ModeGroup").</summary>
+        public static ElementCheckResult TrySetGeneratedShortName(IModeAccessPoint accessPoint)
+        {
+            IModeGroupInAtomicSwcInstanceRef modeGroupIref = accessPoint.ModeGroupIref?.Value;
+            IModeAccessPointIdent ident = accessPoint.Ident.Value ?? accessPoint.Ident.SetNew();
+            return ident.ShortName.TrySet($"{modeGroupIref?.GetContextPort()?.ShortName.Value}_{modeGroupIref?.GetTargetModeGroup()?.ShortName.Value}");
+        }
+    }
+
+    /// <summary>The host's helpers for the event list of an internal behavior.</summary>
+    public static class RteEventListExtension
+    {
+        /// <summary>Adds a new asynchronous server call returns event to the list.</summary>
+        public static IAsynchronousServerCallReturnsEvent AddNewAsynchronousServerCallReturnsEvent(this ICreateableListDescriptor<IRTEEvent> events, bool commitTransaction = true)
+        {
+            var owner = (events as ListDescriptor<IRTEEvent>)?.Owner;
+            IAsynchronousServerCallReturnsEvent returnsEvent = ElementFactory.CreateOwned<IAsynchronousServerCallReturnsEvent>(owner);
+            events.Add(returnsEvent);
+            return returnsEvent;
+        }
     }
 
     public partial interface IWaitPoint : IIdentifiable
@@ -90,6 +159,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
     public partial interface IAsynchronousServerCallReturnsEvent : IRTEEvent
     {
+        bool DeleteForComfortableAccess();
     }
 
     public partial interface IExternalTriggerOccurredEvent : IRTEEvent
@@ -164,5 +234,73 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
             modeIref.TargetModeDeclarationRef.TrySet(mode);
             return modeIref.ContextPortRef.TrySet(port as Components.RModeInAtomicSwcInstanceRefSubtypes.IContextPortRef);
         }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior
+{
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
+
+    public partial interface IVariableInAtomicSWCTypeInstanceRef
+    {
+        IARPropertyDescriptor<IVariableDataPrototype> RootVariableDataPrototypeRef { get; }
+        IARListDescriptor<VariableInAtomicSWCTypeInstanceRefSubtypes.IContextDataPrototypeRef> ContextDataPrototypeRef { get; }
+    }
+
+    public partial interface IAutosarVariableRef
+    {
+        ICreateablePropertyDescriptor<IArVariableInImplementationDataInstanceRef> AutosarVariableInImplDatatype { get; }
+    }
+
+    /// <summary>A variable inside an implementation data type (not supported by the dialogs).</summary>
+    public partial interface IArVariableInImplementationDataInstanceRef : IARObject
+    {
+    }
+
+    public partial interface IParameterInAtomicSWCTypeInstanceRef
+    {
+        IARPropertyDescriptor<IParameterDataPrototype> RootParameterDataPrototypeRef { get; }
+        IARListDescriptor<ParameterInAtomicSWCTypeInstanceRefSubtypes.IContextDataPrototypeRef> ContextDataPrototypeRef { get; }
+        IARPropertyDescriptor<ParameterInAtomicSWCTypeInstanceRefSubtypes.IPortPrototypeRef> PortPrototypeRef { get; }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.VariableInAtomicSWCTypeInstanceRefSubtypes
+{
+    public partial interface IPortPrototypeRef : IReferrable
+    {
+    }
+
+    public partial interface ITargetDataPrototypeRef : IReferrable
+    {
+    }
+
+    /// <summary>What a variable instance ref's context data prototypes may refer to.</summary>
+    public partial interface IContextDataPrototypeRef : IReferrable
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.ParameterInAtomicSWCTypeInstanceRefSubtypes
+{
+    public partial interface ITargetDataPrototypeRef : IReferrable
+    {
+    }
+
+    /// <summary>What a parameter instance ref's port may refer to.</summary>
+    public partial interface IPortPrototypeRef : IReferrable
+    {
+    }
+
+    /// <summary>What a parameter instance ref's context data prototypes may refer to.</summary>
+    public partial interface IContextDataPrototypeRef : IReferrable
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.AutosarParameterRefSubtypes
+{
+    public partial interface ILocalParameterRef : IReferrable
+    {
     }
 }

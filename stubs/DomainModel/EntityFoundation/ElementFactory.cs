@@ -44,7 +44,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
         private sealed class ElementInterceptor : IInterceptor
         {
             private static readonly Type[] ValueDescriptors =
-                { typeof(IPropertyDescriptor<>), typeof(IARPropertyDescriptor<>), typeof(ICreateablePropertyDescriptor<>) };
+                { typeof(IPropertyDescriptor<>), typeof(IARPropertyDescriptor<>), typeof(ICreateablePropertyDescriptor<>), typeof(IPrimitiveDescriptor<>) };
 
             private static readonly Type[] ListDescriptors =
                 { typeof(IARListDescriptor<>), typeof(ICreateableListDescriptor<>), typeof(IList<>), typeof(ICollection<>), typeof(IEnumerable<>),

@@ -6,6 +6,7 @@ using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialogs;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Properties;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using torneTec.SystemDesk.GuiFoundation.Helper;
 using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
@@ -385,7 +386,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
             IAsynchronousServerCallResultPoint resultPoint = GetResultPoint();
             if (resultPoint != null)
             {
-                AsynchronousServerCallReturnsEventDialog viewModel = new AsynchronousServerCallReturnsEventDialog(resultPoint.Owner.Owner as ISwcInternalBehavior, createEvent: false);
+                AsynchronousServerCallReturnsEventDialog viewModel = new AsynchronousServerCallReturnsEventDialog(resultPoint.Owner.Owner as ISwcInternalBehavior, false);
                 SelectionDialogResult dialogResult = DialogManager.ShowSelectionDialog(viewModel);
                 if (dialogResult)
                 {

@@ -1,7 +1,5 @@
-using torneTec.SystemDesk.DomainDialogs.Controls.Controls;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.Layer;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.GuiFoundation.Controls.Dialogs;
 using System.Windows;

@@ -3,7 +3,6 @@ using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.GuiFoundation.Helper.PropertyChanged;
-using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs.DialogBase;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.IB.Runnable.TrigPoint
 {
@@ -61,7 +60,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
         {
             // Subscribes to model property changes while the dialog is open; the matching call
             // with removeProperty true on closing must stay paired with it.
-            AddEntityPropertyChangedEvent(removeProperty: false);
+            AddEntityPropertyChangedEvent(false);
             base.BeforeOpeningDialog();
         }
 
@@ -70,7 +69,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
         /// </summary>
         public override void BeforeClosingDialog()
         {
-            AddEntityPropertyChangedEvent(removeProperty: true);
+            AddEntityPropertyChangedEvent(true);
             base.BeforeClosingDialog();
         }
 
