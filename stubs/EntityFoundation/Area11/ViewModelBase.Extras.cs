@@ -34,14 +34,3 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         }
     }
 }
-
-namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
-{
-    public abstract partial class PropertyViewModel<TEntity, TView>
-    {
-        public void UpdateErrorState<TProperty>(string message, System.Linq.Expressions.Expression<System.Func<TProperty>> property, torneTec.SystemDesk.Core.Severity errorType)
-        {
-            UpdateErrorState(message, (property.Body as System.Linq.Expressions.MemberExpression)?.Member.Name, errorType);
-        }
-    }
-}

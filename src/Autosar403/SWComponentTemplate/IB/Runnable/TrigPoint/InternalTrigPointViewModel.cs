@@ -10,7 +10,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
     /// View model of the internal triggering point dialog.
     /// </summary>
     [EntityType(typeof(IInternalTriggeringPoint))]
-    [License(Components.LicenseType.MassProduction)]
+    [License(torneTec.SystemDesk.Components.LicenseType.MassProduction)]
     public class InternalTrigPointViewModel : NamedEntityPropertyViewModel<IInternalTriggeringPoint, InternalTrigPointView>
     {
         /// <summary>
