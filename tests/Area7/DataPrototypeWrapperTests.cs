@@ -30,6 +30,24 @@ namespace SoftwareSystems.Tests.Area7
         {
             Assert.Equal(string.Empty, new ParameterDataWrapper { Element = ElementFactory.Create<IParameterDataPrototype>() }.TypeTref);
             Assert.Equal(string.Empty, new VariableDataWrapper { Element = ElementFactory.Create<IVariableDataPrototype>() }.TypeTref);
+            Assert.Equal(string.Empty, new ApplicationRecordElementWrapper { Element = ElementFactory.Create<IApplicationRecordElement>() }.TypeTref);
+        }
+
+        [Fact]
+        public void RecordElementRowShowsNameTypeAndDescription()
+        {
+            var type = ElementFactory.Create<IApplicationPrimitiveDataType>();
+            type.ShortName.Set("Speed_T");
+            var element = ElementFactory.Create<IApplicationRecordElement>();
+            element.ShortName.Set("Speed");
+            element.SdDescription.Set("vehicle speed");
+            element.TypeTref.Set(type);
+
+            var wrapper = new ApplicationRecordElementWrapper { Element = element };
+
+            Assert.Equal("Speed", wrapper.ShortName);
+            Assert.Equal("Speed_T", wrapper.TypeTref);
+            Assert.Equal("vehicle speed", wrapper.Desc);
         }
     }
 }

@@ -228,6 +228,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
     {
     }
 
-    public enum ArraySizeSemanticsEnum { UNDEFINED, FIXED_SIZE, VARIABLE_SIZE }
+    public enum ArraySizeSemanticsEnum { UNDEFINED, FIXED_SIZE, VARIABLE_SIZE, VARIABLESIZE }
 }
 

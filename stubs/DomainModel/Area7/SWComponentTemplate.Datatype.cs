@@ -2,7 +2,14 @@
 using System.Collections.Generic;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.ComputationMethod;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.Constraints;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.Units;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.VariantHandling;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 
@@ -12,7 +19,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
     {
     }
 
-    public partial interface IApplicationDataType : IAutosarDataType
+    public partial interface IApplicationDataType : IAutosarDataType, IHasSwDataDefProps
     {
         /// <summary>Adds to <paramref name="maps"/> the data type maps that map this type.</summary>
         void GatherUsedInDataTypeMaps(List<IDataTypeMap> maps);
@@ -20,7 +27,78 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
 
     public partial interface IApplicationPrimitiveDataType : IApplicationDataType
     {
+        ICompuMethod CompuMethod { get; }
+        IUnit Unit { get; }
+        IDataConstr DataConstr { get; }
+        IValueSpecification InvalidValue { get; }
+        IIntegerValueVariationPoint SwMaxTextSize { get; }
+        INumericalValueVariationPoint BlockSize { get; }
+        ArraySizeSemanticsEnum ArraySizeSemantics { get; }
+        IApplicationPrimitiveDataType SharedXInputAxis { get; set; }
+        IApplicationPrimitiveDataType SharedYInputAxis { get; set; }
+        ISwRecordLayout RecordLayout { get; set; }
+        IApplicationPrimitiveDataType InputVariableType { get; set; }
+        IApplicationPrimitiveDataType ValueAxisDataType { get; set; }
+        int? NumberOfBasePoints { get; set; }
+
+        ElementCheckResult TrySetCompuMethod(ICompuMethod compuMethod);
+        ElementCheckResult TrySetUnit(IUnit unit);
+        ElementCheckResult TrySetInvalidValue(string value);
+        ElementCheckResult TrySetSwMaxTextSize(string value);
+        ElementCheckResult TrySetBlockSize(string value);
+        ElementCheckResult TrySetArraySizeSemantics(ArraySizeSemanticsEnum value);
+        ElementCheckResult CheckCanEditSharedXInputAxis();
+        ElementCheckResult CheckCanEditSharedYInputAxis();
+        ElementCheckResult CheckCanEditNumberOfBasePoints();
     }
+
+    public partial interface IApplicationCompositeDataType : IApplicationDataType
+    {
+    }
+
+    public partial interface IApplicationArrayDataType : IApplicationCompositeDataType
+    {
+        /// <summary>The type of the array's element (of its element prototype).</summary>
+        IApplicationDataType ElementTypeTRef { get; }
+
+        ICreateablePropertyDescriptor<IApplicationArrayElement> Element { get; }
+        IPositiveIntegerValueVariationPoint MaxNumberOfElements { get; }
+        ArraySizeSemanticsEnum ArraySizeSemantics { get; }
+        ArraySizeHandlingEnum ArraySizeHandling { get; }
+        IARPropertyDescriptor<string> DynamicArraySizeProfile { get; }
+
+        ElementCheckResult TrySetElementTypeTRef(IApplicationDataType type);
+        ElementCheckResult TrySetMaxNumberOfElements(string value);
+        ElementCheckResult TrySetArraySizeSemantics(ArraySizeSemanticsEnum value);
+        ElementCheckResult TrySetArraySizeHandling(ArraySizeHandlingEnum value);
+    }
+
+    public partial interface IApplicationRecordDataType : IApplicationCompositeDataType
+    {
+        ICreateableListDescriptor<IApplicationRecordElement> Elements { get; }
+
+        void MoveUp(IApplicationRecordElement element);
+        void MoveDown(IApplicationRecordElement element);
+    }
+
+    public partial interface IApplicationCompositeElementDataPrototype : IDataPrototype, IHasSwDataDefProps
+    {
+        IARPropertyDescriptor<ApplicationCompositeElementDataPrototypeSubtypes.ITypeTref> TypeTref { get; }
+
+        ElementCheckResult TrySetTypeTref(IApplicationDataType type);
+    }
+
+    public partial interface IApplicationArrayElement : IApplicationCompositeElementDataPrototype
+    {
+    }
+
+    public partial interface IApplicationRecordElement : IApplicationCompositeElementDataPrototype
+    {
+        /// <summary>Deletes the element after asking the user where needed; true when it is gone.</summary>
+        bool DeleteForComfortableAccess();
+    }
+
+    public enum ArraySizeHandlingEnum { ALL_INDICES_DIFFERENT_ARRAY_SIZE, ALL_INDICES_SAME_ARRAY_SIZE, INHERITED_FROM_ARRAY_ELEMENT_TYPE_SIZE }
 
     public partial interface IDataTypeMappingSet : IIdentifiable
     {

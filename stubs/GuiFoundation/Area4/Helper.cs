@@ -74,7 +74,7 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.PropertyChanged
             DeleteError(propertyName);
         }
 
-        protected virtual void OnPropertyChanged(string propertyName)
+        public virtual void OnPropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }

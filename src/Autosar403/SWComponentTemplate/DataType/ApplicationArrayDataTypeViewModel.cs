@@ -7,11 +7,9 @@ using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.DataDictionar
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.ApplicationCompositeElementDataPrototypeSubtypes;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.ValueSpecification;
 using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
 using torneTec.SystemDesk.GuiFoundation.Helper;
 using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
-using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs.DialogBase;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.DataType
 {

@@ -24,8 +24,6 @@ using System.ComponentModel;
 using System.Linq;
 using torneTec.SystemDesk.DomainDialogs.LMCoupleAccess;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.DataDictionary;
-using torneTec.SystemDesk.DomainModel.EntityFoundation.AdaptiveExtensions;
-using torneTec.SystemDesk.DomainModel.EntityFoundation.Core.Extensions;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.DataType

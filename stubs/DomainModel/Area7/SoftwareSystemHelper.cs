@@ -1,0 +1,39 @@
+// Stand-in for the host application's domain model helpers (torneTec.SystemDesk.DomainModel.SoftwareSystemHelper):
+// not part of this project.
+using System;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
+
+namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
+{
+    /// <summary>Where the value of a property comes from.</summary>
+    public enum PropertyInheritanceEnum { NotInherited, Inherited, Redefined }
+
+    /// <summary>Where the value of a property comes from, and a text that tells it.</summary>
+    public partial class PropertyInheritance
+    {
+        public PropertyInheritance(PropertyInheritanceEnum kind, string readableInfo)
+        {
+            Kind = kind;
+            ReadableInfo = readableInfo;
+        }
+
+        public PropertyInheritanceEnum Kind { get; }
+
+        public string ReadableInfo { get; }
+    }
+
+    /// <summary>What the host knows of application data types.</summary>
+    public static partial class ApplicationDataTypeInfo
+    {
+        public static readonly string[] ValidPrimitiveCategories = { "BOOLEAN", "VALUE", "VAL_BLK", "STRING", "CURVE", "MAP", "COM_AXIS" };
+
+        /// <summary>The profiles of variable-size arrays.</summary>
+        public static readonly Array VsaProfiles = new[] { "VSA_LINEAR", "VSA_SQUARE", "VSA_RECTANGULAR", "VSA_FULLY_FLEXIBLE" };
+
+        /// <summary>Where the unit of the type comes from: the stand-in has no inheritance, the unit is the type's own.</summary>
+        public static PropertyInheritance UnitInheritance(this IApplicationPrimitiveDataType dataType)
+        {
+            return new PropertyInheritance(PropertyInheritanceEnum.NotInherited, string.Empty);
+        }
+    }
+}
