@@ -17,7 +17,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
     /// View model of the application array data type dialog.
     /// </summary>
     [EntityType(typeof(IApplicationArrayDataType))]
-    [License(Components.LicenseType.MassProduction)]
+    [License(torneTec.SystemDesk.Components.LicenseType.MassProduction)]
     public class ApplicationArrayDataTypeViewModel : NamedEntityPropertyViewModel<IApplicationArrayDataType, ApplicationArrayDataTypeView>, IConsistentAdtRemapViewModel
     {
         public ApplicationArrayDataTypeViewModel()
