@@ -249,12 +249,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         public Components.IRPortPrototype Port { get; }
 
         public IParameterDataPrototype Parameter { get; }
-
-        /// <summary>An instance without a parameter stands for nothing.</summary>
-        public bool IsInvalid()
-        {
-            return Parameter == null;
-        }
     }
 }
 

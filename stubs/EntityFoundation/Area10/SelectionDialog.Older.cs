@@ -13,11 +13,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTr
     {
         ObservableCollection<ITreeElementViewModel> Children { get; }
 
-        bool HasChildren { get; }
-
         bool IsSelected { get; set; }
-
-        bool IsEnabled { get; set; }
     }
 
     /// <summary>The common part of the tree nodes (older API).</summary>

@@ -156,8 +156,6 @@ namespace torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewMod
 
         bool IsEnabled { get; set; }
 
-        bool IsExpanded { get; set; }
-
         /// <summary>Gives every parent node up the tree the state <paramref name="isSelected"/>.</summary>
         void SelectMinBranchOfParents(bool? isSelected);
     }
