@@ -2,7 +2,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationData
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
-using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CommonStructure.ImplementationDataType;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
 using System;
 using System.Linq;
