@@ -76,23 +76,6 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
         public static readonly string[] ValidCategories =
             { "VALUE", "TYPE_REFERENCE", "DATA_REFERENCE", "FUNCTION_REFERENCE", "STRUCTURE", "UNION", "ARRAY" };
     }
-
-    /// <summary>
-    /// Whether a property is the element's own or comes from the type it refers to. The dialogs name the three states in
-    /// three ways (NotInherited/None/NoInheritance, Inherited/Inherit, Redefined/Redefine): the names of one state are one value.
-    /// </summary>
-    public enum PropertyInheritanceEnum
-    {
-        NotInherited, Inherited, Redefined,
-        None = NotInherited, NoInheritance = NotInherited, Inherit = Inherited, Redefine = Redefined
-    }
-
-    /// <summary>Where a property of an element comes from, and a text that tells it.</summary>
-    public partial struct PropertyInheritance
-    {
-        public PropertyInheritanceEnum Kind { get; set; }
-        public string ReadableInfo { get; set; }
-    }
 }
 
 namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core

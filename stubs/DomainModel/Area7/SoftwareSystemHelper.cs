@@ -5,8 +5,15 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 
 namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
 {
-    /// <summary>Where the value of a property comes from.</summary>
-    public enum PropertyInheritanceEnum { NotInherited, Inherited, Redefined }
+    /// <summary>
+    /// Where the value of a property comes from. The dialogs name the three states in three ways (NotInherited/None/
+    /// NoInheritance, Inherited/Inherit, Redefined/Redefine): the names of one state are one value.
+    /// </summary>
+    public enum PropertyInheritanceEnum
+    {
+        NotInherited, Inherited, Redefined,
+        None = NotInherited, NoInheritance = NotInherited, Inherit = Inherited, Redefine = Redefined
+    }
 
     /// <summary>Where the value of a property comes from, and a text that tells it.</summary>
     public partial class PropertyInheritance
