@@ -217,7 +217,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
     public partial interface IVariableInAtomicSWCTypeInstanceRef : IARObject
     {
-        IARPropertyDescriptor<IPortPrototypeRef> PortPrototypeRef { get; }
+        IARPropertyDescriptor<Components.IPortPrototype> PortPrototypeRef { get; }
         IARPropertyDescriptor<ITargetDataPrototypeRef> TargetDataPrototypeRef { get; }
     }
 
