@@ -30,13 +30,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.NvBlockCom
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior
 {
-    public partial interface IAutosarVariableRef
-    {
-        ICreateablePropertyDescriptor<IArVariableInImplementationDataInstanceRef> AutosarVariableInImplDatatype { get; }
-    }
-
-    /// <summary>A variable inside an implementation data type instance (an element of a RAM block).</summary>
-    public partial interface IArVariableInImplementationDataInstanceRef : IARObject
+    public partial interface IArVariableInImplementationDataInstanceRef
     {
         IARPropertyDescriptor<IPortPrototype> PortPrototypeRef { get; }
         IARPropertyDescriptor<IVariableDataPrototype> RootVariableDataPrototypeRef { get; }
