@@ -9,11 +9,12 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
     public enum ConstantValuePattern
     {
         None, Invalid, Number, Numerical, Text, String, Ascii, Reference, SymbolicReference, CapsuledElement, Array, Record,
-        Matrix, CompoundPrimitive
+        Matrix, CompoundPrimitive, Application, BooleanLiteral, NumericalLiteral, RecordConstant, none, literal, functionCall,
+        constantReference, noLiteral
     }
 
     /// <summary>Whether a constant can be made for a data type, or why not.</summary>
-    public enum CanCreateConstantKind { Ok, DynamicArrayLength, VariableArrayLength }
+    public enum CanCreateConstantKind { Ok, DynamicArrayLength, VariableArrayLength, Yes, kYes }
 
     /// <summary>Edits one node of a constant value: its label, its scalar text and its sub-values.</summary>
     public partial interface IConstantValueHelper

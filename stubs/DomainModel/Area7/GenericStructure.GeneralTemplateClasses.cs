@@ -6,4 +6,9 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTempla
         /// <summary>The icon of the element (a WPF image; typed dynamic so that no domain interface names a WPF type).</summary>
         dynamic ActualWpfImage { get; }
     }
+
+    /// <summary>An element that may stand in a package.</summary>
+    public partial interface IARElement : IIdentifiable
+    {
+    }
 }

@@ -12,6 +12,7 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.VariantHandling;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
+using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
 {
@@ -113,17 +114,28 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
     {
     }
 
-    public partial interface IAutosarDataPrototype : IDataPrototype
+    public partial interface IAutosarDataPrototype : IDataPrototype, IHasSwDataDefProps
     {
         IARPropertyDescriptor<AutosarDataPrototypeSubtypes.ITypeTref> TypeTref { get; }
+
+        /// <summary>Whether the prototype belongs to the classic platform.</summary>
+        bool IsClassic();
     }
 
     public partial interface IParameterDataPrototype : IAutosarDataPrototype
     {
+        IARPropertyDescriptor<IValueSpecification> InitValue { get; }
+
+        /// <summary>The helper that edits the init value.</summary>
+        IConstantValueHelper GetInitValueProxy();
     }
 
     public partial interface IVariableDataPrototype : IAutosarDataPrototype
     {
+        IARPropertyDescriptor<IValueSpecification> InitValue { get; }
+
+        /// <summary>The helper that edits the init value.</summary>
+        IConstantValueHelper GetInitValueProxy();
     }
 
     public partial interface IDataTypeMap : IARObject
@@ -138,6 +150,8 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.A
     /// <summary>What the type reference of a data prototype may point to.</summary>
     public partial interface ITypeTref : IIdentifiable
     {
+        /// <summary>Whether the type belongs to the classic platform.</summary>
+        bool IsClassicDataType { get; }
     }
 }
 

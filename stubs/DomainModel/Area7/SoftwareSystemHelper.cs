@@ -44,3 +44,12 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
         }
     }
 }
+
+namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
+{
+    public partial interface IConstantValueHelper
+    {
+        /// <summary>The value the helper edits.</summary>
+        EntityFoundation.Core.IBaseElement ThisValue();
+    }
+}

@@ -1,6 +1,5 @@
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonElements;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.DataDictionary;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Components.PortPrototype;
 using torneTec.SystemDesk.DomainModel;
@@ -9,7 +8,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.InternalBehavior;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communication;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
@@ -19,7 +17,6 @@ using torneTec.SystemDesk.DomainModel.EntityFoundation;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
-using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CommonStructure.ImplementationDataType;
 using torneTec.SystemDesk.GuiFoundation.Helper;
 using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
 using torneTec.SystemDesk.GuiFoundation.ViewModels;
@@ -57,7 +54,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
     {
       get
       {
-        return SoftwareSystemHelper.ApplicationDataTypeInfo.ValidPrimitiveCategories;
+        return torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.ApplicationDataTypeInfo.ValidPrimitiveCategories;
       }
     }
 
