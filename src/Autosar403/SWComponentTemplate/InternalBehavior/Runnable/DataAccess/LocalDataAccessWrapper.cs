@@ -1,11 +1,9 @@
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DisplayInfo;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Runnable;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.AutosarDataPrototypeSubtypes;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.AutosarDataTypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using System.Collections.Generic;

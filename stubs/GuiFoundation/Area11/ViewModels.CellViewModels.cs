@@ -1,0 +1,59 @@
+// Stand-in for the host application's grid cell view models (torneTec.SystemDesk.GuiFoundation.ViewModels.CellViewModels):
+// not part of this project.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+
+namespace torneTec.SystemDesk.GuiFoundation.ViewModels.CellViewModels
+{
+    /// <summary>A grid cell that offers a choice of items; it raises PropertyChanged when another item is selected.</summary>
+    public partial class ComboBoxCellViewModel : INotifyPropertyChanged, IDisposable
+    {
+        private object selectedItem;
+
+        public ComboBoxCellViewModel(IEnumerable items)
+        {
+            Items = items?.Cast<object>().ToList() ?? new List<object>();
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public IList<object> Items { get; }
+
+        public object SelectedItem
+        {
+            get { return selectedItem; }
+            set
+            {
+                selectedItem = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(SelectedItem)));
+            }
+        }
+
+        public void Dispose()
+        {
+            PropertyChanged = null;
+        }
+    }
+
+    /// <summary>An item of a choice: its text and the tool tip shown with it.</summary>
+    public partial class ToolTipWrapper
+    {
+        public ToolTipWrapper(string text, string toolTip)
+        {
+            Text = text;
+            ToolTip = toolTip;
+        }
+
+        public string Text { get; }
+
+        public string ToolTip { get; }
+
+        public override string ToString()
+        {
+            return Text;
+        }
+    }
+}
