@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.VariableInAtomicSWCTypeInstanceRefSubtypes;
@@ -66,7 +67,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
         public abstract ComboBoxCellViewModel AccessOrDirection { get; }
 
         /// <summary>The port the merged accesses reach the data through (null for local variables).</summary>
-        protected IPortPrototypeRef PortPrototypeRef { get; private set; }
+        protected IPortPrototype PortPrototypeRef { get; private set; }
 
         /// <summary>The data element the merged accesses reach (null for local variables).</summary>
         protected ITargetDataPrototypeRef TargetDataPrototypeRef { get; private set; }
