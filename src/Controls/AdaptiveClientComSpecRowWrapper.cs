@@ -4,7 +4,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communication;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Components.PortPrototype;
-using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CommonStructure.ImplementationDataType;
 using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDesign.PortInterface;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDesign.ComSpec;
@@ -12,9 +11,7 @@ using System.Windows.Input;
 using torneTec.SystemDesk.GuiFoundation.Helper;
 using System.Windows;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.VFBViews.ViewModelInternals;
 using torneTec.SystemDesk.Core;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.ComSpec;
 using IField = torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDesign.PortInterface.IField;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Controls

@@ -3,16 +3,12 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDesign
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDesign.PortInterface;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses.AdminData;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communication;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.AutosarDataPrototypeSubtypes;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
-using torneTec.SystemDesk.DomainModel.InterfaceLayer.Sophisticated;
 using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
-using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CommonStructure.ImplementationDataType;
 using torneTec.SystemDesk.GuiFoundation.Helper;
 using System.Windows;
 using System.Windows.Input;

@@ -3,7 +3,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDesign
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communication;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
-using torneTec.SystemDesk.DomainModel.Common.Sophisticated.VFC;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Controls
 {

@@ -1,5 +1,4 @@
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDesign.ComSpec;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Identifier;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDesign.PortInterface;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communication;

@@ -1,11 +1,8 @@
 using System.Windows;
 using DevExpress.Xpf.Grid;
-using torneTec.SystemDesk.Common.Model.Cal;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Controls;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.BaseStructure;
 using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
 using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
-using GridControlBounded = DevExpress.Xpf.Grid.GridControl;
 #if USE_NEW_TREELIST
 using TreeListColumn = DevExpress.Xpf.Grid.TreeListColumn;
 using TreeListView = DevExpress.Xpf.Grid.TreeListView;

@@ -7,10 +7,8 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Controls
     using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communication;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
-    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.AutosarDataPrototypeSubtypes;
     using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
     using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
-    using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CommonStructure.ImplementationDataType;
     using torneTec.SystemDesk.GuiFoundation.Helper;
     using System.Windows;
     using System.Windows.Input;

@@ -11,11 +11,9 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Controls
 {
     using torneTec.SystemDesk.Core;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
-    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.AutosarDataPrototypeSubtypes;
     using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
     using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
     using Autosar403.SWComponentTemplate.Components.PortPrototype;
-    using DomainModel.SoftwareSystemHelper.CommonStructure.ImplementationDataType;
 
     /// <summary>
     /// Class implementing row data type used inside the grid control.

@@ -4,22 +4,14 @@ using torneTec.SystemDesk.Core;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communication;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.AutosarDataPrototypeSubtypes;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.ImplementationDataType.DataType;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
-using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityAnnotations;
-using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityProxyFactory;
 using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
-using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CommonStructure.ImplementationDataType;
 using torneTec.SystemDesk.GuiFoundation.Helper;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Components.PortPrototype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.AutosarDataPrototypeSubtypes.Autosar40;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SoftwareComponent;
-using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityContainer;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Controls
 {

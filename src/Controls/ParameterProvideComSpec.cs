@@ -1,10 +1,6 @@
 using System.Linq;
 using torneTec.SystemDesk.Core;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.ComponentPrototypeConfigurations;
-using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.UIAspects.SwComponentTemplate;
-using torneTec.SystemDesk.DomainModel.SwAcConsistency;
 using torneTec.SystemDesk.GuiFoundation.Helper;
-using torneTec.SystemDesk.GuiFoundation.Model;
 using DevExpress.Xpf.Grid;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Components.PortPrototype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
@@ -12,28 +8,13 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communication;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
-using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CommonStructure.ImplementationDataType;
-using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.UIAspects.Input;
 using System.Windows.Input;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using System.Windows;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.AutosarDataPrototypeSubtypes;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CommonDialogsAR4;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components.PortPrototypeAutosarConfiguration;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants;
-using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.UIAspects.DomainViews;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Block;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Dialogs;
-using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CommonStructure;
-using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CommonStructure.ServicesAndConditions.ApplicationSoftwareComponent.PortPrototypes;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Properties;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.SoftwareConstraints;
-using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.UIAspects.PortAndSR;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constraints;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStructure.DataConstraints;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface.SenderReceiverInterface;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Controls
 {

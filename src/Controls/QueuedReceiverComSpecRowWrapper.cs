@@ -1,5 +1,3 @@
-using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataType;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.SystemSignalGroup;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communication;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;

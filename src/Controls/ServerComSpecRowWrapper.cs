@@ -1,27 +1,17 @@
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communication;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
-using torneTec.SystemDesk.GuiFoundation.Controls.DataGrid;
 using torneTec.SystemDesk.GuiFoundation.Helper;
 using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
 using torneTec.SystemDesk.GuiFoundation.ViewModels;
 using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
 using System.Windows;
-using torneTec.SystemDesk.DomainModel.EntityFoundation.Base;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDesign.ComSpec;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.DataTypes;
-using torneTec.SystemDesk.DomainModel.EntityFoundation.Base.ScaleLinearAndTextTables;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
-using torneTec.SystemDesk.DomainModel.EntityFoundation.Align;
-using torneTec.SystemDesk.DomainModel.AutomationFramework;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.AbstractStructure;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.UserDefinedExtensions;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
 using torneTec.SystemDesk.Core;
-using torneTec.SystemDesk.DomainModel.EntityFoundation.VariantHandling;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.VariantHandling;
-using torneTec.SystemDesk.DomainModel.VariantBinding;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Controls
 {

@@ -10,11 +10,19 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
     {
         None, Invalid, Number, Numerical, Text, String, Ascii, Reference, SymbolicReference, CapsuledElement, Array, Record,
         Matrix, CompoundPrimitive, Application, BooleanLiteral, NumericalLiteral, RecordConstant, none, literal, functionCall,
-        constantReference, noLiteral
+        constantReference, noLiteral, NoExistingElement, LocalReference
     }
 
     /// <summary>Whether a constant can be made for a data type, or why not.</summary>
-    public enum CanCreateConstantKind { Ok, DynamicArrayLength, VariableArrayLength, Yes, kYes }
+    /// <remarks>
+    /// The callers name the positive answer in several ways (Ok, NoError, NoProblems, CanBeCreated, True, Yes, kYes): one value
+    /// under all these names. <c>No</c> is the answer "no constant can be made".
+    /// </remarks>
+    public enum CanCreateConstantKind
+    {
+        Ok, DynamicArrayLength, VariableArrayLength, No,
+        NoError = Ok, NoProblems = Ok, CanBeCreated = Ok, True = Ok, Yes = Ok, kYes = Ok
+    }
 
     /// <summary>Edits one node of a constant value: its label, its scalar text and its sub-values.</summary>
     public partial interface IConstantValueHelper

@@ -579,7 +579,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
         /// type yet, or a type that cannot hold a constant. An empty string means a value could be
         /// created.
         /// </summary>
-        internal static string ReadableInitValue(IValueSpecification value, IAutosarDataType dataType)
+        internal static string ReadableInitValue(IValueSpecification value, DomainModel.AUTOSAR.SWComponentTemplate.Datatype.AutosarDataPrototypeSubtypes.ITypeTref dataType)
         {
             if (value != null)
             {

@@ -1,0 +1,36 @@
+// Stand-in for the host application's domain model (AUTOSAR constants, value specifications, data filters,
+// variation points) and its constant value helpers: not part of this project.
+using System.Collections.Generic;
+using torneTec.SystemDesk.Core;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants
+{
+    public partial interface IValueSpecification
+    {
+        string ReadableConstantString();
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Filter
+{
+    public partial interface IDataFilter : IARObject
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.VariantHandling
+{
+    public partial interface IBooleanValueVariationPoint : IARObject
+    {
+        bool? CalculatedValue(IList<RawMessage> messages, object context = null);
+        ElementCheckResult TrySetValue(bool value);
+    }
+
+    public partial interface IPositiveIntegerValueVariationPoint : IARObject
+    {
+        ElementCheckResult TrySetReadableContent(string content);
+    }
+}
