@@ -308,3 +308,36 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     {
     }
 }
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior
+{
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants;
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes;
+
+    public partial interface IPortAPIOption
+    {
+        ICreateableListDescriptor<IPortDefinedArgumentValue> PortArgValues { get; }
+        IARPropertyDescriptor<bool?> EnableTakeAddress { get; }
+        IARPropertyDescriptor<bool?> IndirectApi { get; }
+
+        /// <summary>The name of the element the option refers to (its port); false when there is none.</summary>
+        bool TryGetReferredElement(out string referredElement);
+    }
+
+    /// <summary>A value a port passes to the runnables of its server operations.</summary>
+    public partial interface IPortDefinedArgumentValue : IARObject
+    {
+        IARPropertyDescriptor<IImplementationDataType> ValueTypeTref { get; }
+        ICreateablePropertyDescriptor<IValueSpecification> Value { get; }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.PortAPIOptionSubtypes
+{
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
+
+    public partial interface IPortRef
+    {
+        IPortInterface GetInterface();
+    }
+}

@@ -41,7 +41,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
     public partial interface ICreateableListDescriptor<T> : IARListDescriptor<T>
     {
         T AddNew(bool commitTransaction = true);
-        ElementCheckResult TryAddNew(out T result, bool commitTransaction);
+        ElementCheckResult TryAddNew(out T result, bool commitTransaction = true);
     }
 
     /// <summary>What the element stand-in needs of a single-value descriptor whatever its value type.</summary>
@@ -132,7 +132,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
             return item;
         }
 
-        public ElementCheckResult TryAddNew(out T result, bool commitTransaction)
+        public ElementCheckResult TryAddNew(out T result, bool commitTransaction = true)
         {
             result = AddNew(commitTransaction);
             return ElementCheckResult.Empty;
