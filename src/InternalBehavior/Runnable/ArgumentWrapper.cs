@@ -4,7 +4,7 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateCl
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.RunnableEntities;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Runnable
 {
