@@ -2,15 +2,12 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.AtomicSwComponent
 {
     using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
     using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
-    using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Base;
     using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
     using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Components.AtomicSwComponent;
-    using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Generator;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
     using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
-    using torneTec.SystemDesk.GuiFoundation.ViewModels.Units;
     using System.Windows.Media;
 
     /// <summary>

@@ -1,8 +1,6 @@
 using System.Windows.Controls;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Extensions;
-using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs.TabbedView;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Components.AtomicSwComponent
 {
