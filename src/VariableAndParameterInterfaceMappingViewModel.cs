@@ -1,9 +1,7 @@
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.PortInterface;
 using System.Collections.Generic;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.ViewModels.DetailDialog;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.Unit;
 using torneTec.SystemDesk.DomainModel;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition;
@@ -16,7 +14,6 @@ using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Windows.Input;
-using torneTec.SystemDesk.Components.AUTOSAR;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.
   Autosar403.SWComponentTemplate.PortInterfaceMapping {

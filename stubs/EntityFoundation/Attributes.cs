@@ -19,7 +19,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attribut
 
     /// <summary>The licence the host asks for before it opens the dialog.</summary>
     [AttributeUsage(AttributeTargets.Class)]
-    public class LicenseAttribute : Attribute
+    public partial class LicenseAttribute : Attribute
     {
         public LicenseAttribute(LicenseType licenseType)
         {

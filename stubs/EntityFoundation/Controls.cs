@@ -8,7 +8,7 @@ using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls
 {
     /// <summary>The general tab (short name, category, description) of a named element's dialog.</summary>
-    public class NamedEntityPropertyViewControl : UserControl
+    public partial class NamedEntityPropertyViewControl : UserControl
     {
     }
 

@@ -29,12 +29,12 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterf
 
     public partial interface ITriggerInterface : IPortInterface
     {
-        IARListDescriptor<ITrigger> Triggers { get; }
+        ICreateableListDescriptor<ITrigger> Triggers { get; }
     }
 
     public partial interface IClientServerInterface : IPortInterface
     {
-        IARListDescriptor<IClientServerOperation> Operations { get; }
+        ICreateableListDescriptor<IClientServerOperation> Operations { get; }
     }
 
     public partial interface IClientServerOperation : IIdentifiable

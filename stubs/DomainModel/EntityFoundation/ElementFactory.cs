@@ -121,7 +121,8 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 Type definition = type.GetGenericTypeDefinition();
                 Type itemType = type.GetGenericArguments()[0];
                 Type descriptorType = ValueDescriptors.Contains(definition) ? typeof(PropertyDescriptor<>)
-                    : ListDescriptors.Contains(definition) ? typeof(ListDescriptor<>) : null;
+                    : ListDescriptors.Contains(definition) ? typeof(ListDescriptor<>)
+                    : type.IsAssignableFrom(typeof(PropertyDescriptor<>).MakeGenericType(itemType)) ? typeof(PropertyDescriptor<>) : null;
                 return descriptorType == null ? null : Activator.CreateInstance(descriptorType.MakeGenericType(itemType), proxy as IBaseElement);
             }
 

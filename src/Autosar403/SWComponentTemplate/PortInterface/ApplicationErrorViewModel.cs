@@ -10,7 +10,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
     /// Fibex license.
     /// </summary>
     [EntityType(typeof(IApplicationError))]
-    [License(Components.LicenseType.Fibex)]
+    [License(torneTec.SystemDesk.Components.LicenseType.Fibex)]
     public class ApplicationErrorViewModel : NamedEntityPropertyViewModel<IApplicationError, ApplicationErrorView>
     {
         public ApplicationErrorViewModel()

@@ -16,7 +16,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
     /// implementation policy.
     /// </summary>
     [EntityType(typeof(IArgumentDataPrototype))]
-    [License(Components.LicenseType.Fibex)]
+    [License(torneTec.SystemDesk.Components.LicenseType.Fibex)]
     public class ArgumentDataViewModel : NamedEntityPropertyViewModel<IArgumentDataPrototype, ArgumentDataView>
     {
         /// <summary>

@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using torneTec.SystemDesk.Components;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Services;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Properties;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;

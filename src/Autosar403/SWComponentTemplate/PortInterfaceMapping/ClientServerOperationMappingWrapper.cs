@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase;
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Services;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Properties;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;

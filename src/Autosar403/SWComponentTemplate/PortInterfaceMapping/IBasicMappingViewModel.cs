@@ -1,5 +1,4 @@
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
-using IPortInterfaceMapping = torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterfaceMapping.IPortInterfaceMapping;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.PortInterfaceMapping
 {

@@ -7,10 +7,8 @@ using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
-using torneTec.SystemDesk.GuiFoundation.Gui.Providers;
 using torneTec.SystemDesk.GuiFoundation.Helper;
 using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
-using Icon = torneTec.SystemDesk.GuiFoundation.Gui.Icon;
 
 #pragma warning disable 66
 

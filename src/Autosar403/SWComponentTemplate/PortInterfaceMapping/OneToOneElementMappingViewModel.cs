@@ -1,10 +1,7 @@
 using System.Windows;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.DialogWrapper;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.UserControls;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterfaceMapping;
 #if SUPPORT_SYSTEMDOC_EEA
 using torneTec.SystemDesk.DomainModel.AUTOSAR.Systemdocumentation.EEA;
 #endif
@@ -13,9 +10,6 @@ using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 #endif
 using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
 using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
-using torneTec.SystemDesk.GuiFoundation.ViewModels.Windows;
-using torneTec.SystemDesk.ModelBrowserServices;
-using torneTec.SystemDesk.Modeling.Foundation;
 using DomainModel = torneTec.SystemDesk.DomainModel;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.PortInterfaceMapping

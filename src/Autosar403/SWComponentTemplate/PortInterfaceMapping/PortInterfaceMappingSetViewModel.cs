@@ -10,7 +10,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
     /// commands.
     /// </summary>
     [EntityType(typeof(IPortInterfaceMappingSet))]
-    [License(Components.LicenseType.Base)]
+    [License(torneTec.SystemDesk.Components.LicenseType.Base)]
     public class PortInterfaceMappingSetViewModel : NamedEntityPropertyViewModel<IPortInterfaceMappingSet, PortInterfaceMappingSetView>
     {
         protected MultiGridCollectionViewModel<IPortInterfaceMapping, PortInterfaceMappingWrapper>
