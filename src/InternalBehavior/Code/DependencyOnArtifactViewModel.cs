@@ -17,9 +17,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Cod
     using torneTec.SystemDesk.GuiFoundation.Controls;
     using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
     using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs.PersistentFile;
-    using torneTec.SystemDesk.GuiFoundation.Helper.Layouting.Descriptors;
     using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
-    using torneTec.SystemDesk.GuiFoundation.ViewModels.Units;
     using System;
     using System.Collections.Generic;
     using System.Linq;
@@ -348,14 +346,14 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Cod
             // While the dialog is open, entity property change events are registered without
             // create; the flag is switched to true just before closing, and both calls come before
             // the base call.
-            AddEntityPropertyChangedEvent(create:false);
+            AddEntityPropertyChangedEvent(false);
             base.BeforeOpeningDialog();
         }
 
         /// <inheritdoc/>
         public override void BeforeClosingDialog()
         {
-            AddEntityPropertyChangedEvent(create: true);
+            AddEntityPropertyChangedEvent(true);
             base.BeforeClosingDialog();
         }
         #endregion Overridden methods

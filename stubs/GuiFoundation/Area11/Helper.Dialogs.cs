@@ -20,3 +20,51 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
         }
     }
 }
+
+namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
+{
+    using System.Collections.Generic;
+    using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs.PersistentFile;
+
+    /// <summary>How the host's open-file dialog is shown.</summary>
+    public partial class OpenFileDialogConfiguration
+    {
+        public bool Multiselect { get; set; }
+        public string Title { get; set; }
+        public string Filter { get; set; }
+    }
+
+    /// <summary>The answer of the open-file dialog: true when confirmed, and the files chosen.</summary>
+    public partial class OpenFileDialogResult
+    {
+        public OpenFileDialogResult(bool confirmed, IEnumerable<string> fileNames)
+        {
+            Confirmed = confirmed;
+            FileNames = new List<string>(fileNames ?? new string[0]);
+        }
+
+        public bool Confirmed { get; }
+
+        public IList<string> FileNames { get; }
+
+        public static implicit operator bool(OpenFileDialogResult result)
+        {
+            return result != null && result.Confirmed;
+        }
+    }
+
+    public partial class DialogManager
+    {
+        /// <summary>Lets the user choose files; the answer is "cancelled", nothing chosen.</summary>
+        public OpenFileDialogResult ShowOpenFileDialog(PersistentFileDialogCategories category, OpenFileDialogConfiguration configuration)
+        {
+            return new OpenFileDialogResult(false, null);
+        }
+    }
+}
+
+namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs.PersistentFile
+{
+    /// <summary>Under which category the host remembers the folder of a file dialog.</summary>
+    public enum PersistentFileDialogCategories { None }
+}

@@ -1,7 +1,6 @@
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.DependencyOnArtifact;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SoftwareSystems.SWComponentTemplate.InternalBehavior.Implementation;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior.Implementation
 {

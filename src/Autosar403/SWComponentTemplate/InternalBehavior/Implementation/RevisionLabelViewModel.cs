@@ -1,6 +1,5 @@
 using torneTec.SystemDesk.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
-using torneTec.SystemDesk.DomainModel.SoftwareSystems.SoftwareArtifacts.Implementation;
 using torneTec.SystemDesk.GuiFoundation.Helper;
 using torneTec.SystemDesk.GuiFoundation.Helper.PropertyChanged;
 using System;
