@@ -34,15 +34,3 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         }
     }
 }
-
-namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
-{
-    public abstract partial class BaseGridCollectionViewModel<TBaseElement, TElementWrapper>
-    {
-        /// <summary>Adds a row through the dialog's add delegate (the same as <c>NewCommand</c>).</summary>
-        public System.Windows.Input.ICommand NewElementCommand => NewCommand;
-
-        /// <summary>Deletes the selected rows' elements (the same as <c>DeleteCommand</c>).</summary>
-        public System.Windows.Input.ICommand DeleteElementCommand => DeleteCommand;
-    }
-}
