@@ -32,7 +32,7 @@ namespace DevExpress.Xpf.Core
 
 namespace DevExpress.XtraEditors.DXErrorProvider
 {
-    public enum ErrorType { None, Default, Information, Warning, Critical, User1, User2, User3, User4, User5, User6, User7, User8, User9 }
+    public enum ErrorType { None, Critical }
 }
 
 namespace DevExpress.Xpf.Editors

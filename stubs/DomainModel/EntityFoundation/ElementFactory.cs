@@ -52,6 +52,9 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 
             private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
+            /// <summary>What CreateOrGetX(item) made, per X and item (e.g. the com spec of a port for one data element).</summary>
+            private readonly List<Tuple<string, object, object>> madeFor = new List<Tuple<string, object, object>>();
+
             public void Intercept(IInvocation invocation)
             {
                 string name = invocation.Method.Name;
@@ -82,6 +85,21 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                          && values.TryGetValue(name.Substring("Get".Length), out object made) && returnType.IsInstanceOfType(made))
                 {
                     invocation.ReturnValue = made;
+                }
+                else if (name.StartsWith("TrySet", StringComparison.Ordinal) && invocation.Arguments.Length == 1
+                         && FindProperty(invocation.Proxy, name.Substring("TrySet".Length)) == null)
+                {
+                    // No property X to hold it: the element keeps the X it is given, and GetX() returns it.
+                    values[name.Substring("TrySet".Length)] = invocation.Arguments[0];
+                    invocation.ReturnValue = DefaultOf(returnType);
+                }
+                else if (name.StartsWith("CreateOrGet", StringComparison.Ordinal) && invocation.Arguments.Length == 1 && returnType.IsInterface)
+                {
+                    invocation.ReturnValue = CreateOrGetFor(invocation.Proxy, name.Substring("CreateOrGet".Length), invocation.Arguments[0], returnType);
+                }
+                else if (!invocation.Method.IsSpecialName && name.StartsWith("Get", StringComparison.Ordinal) && invocation.Arguments.Length == 1)
+                {
+                    invocation.ReturnValue = MadeFor(name.Substring("Get".Length), invocation.Arguments[0], returnType) ?? DefaultOf(returnType);
                 }
                 else
                 {
@@ -149,6 +167,27 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 return single.BoxedValue ?? single.SetNewValue();
             }
 
+            /// <summary>CreateOrGetX(item): the X made for the item before, else a new X owned by this element.</summary>
+            private object CreateOrGetFor(object proxy, string kind, object item, Type type)
+            {
+                object made = madeFor.FirstOrDefault(entry => entry.Item1 == kind && ReferenceEquals(entry.Item2, item))?.Item3;
+                if (made == null)
+                {
+                    made = Create(type);
+                    ((IBaseElement)made).Owner = proxy as IBaseElement;
+                    madeFor.Add(Tuple.Create(kind, item, made));
+                }
+
+                return made;
+            }
+
+            /// <summary>GetX(item): what CreateOrGetX(item), or CreateOrGet...X(item) (a kind of X), made for the item.</summary>
+            private object MadeFor(string kind, object item, Type type)
+            {
+                return madeFor.Where(entry => ReferenceEquals(entry.Item2, item) && entry.Item1.EndsWith(kind, StringComparison.Ordinal) && type.IsInstanceOfType(entry.Item3))
+                    .OrderBy(entry => entry.Item1 == kind ? 0 : 1).Select(entry => entry.Item3).FirstOrDefault();
+            }
+
             private static System.Reflection.PropertyInfo FindProperty(object proxy, string property)
             {
                 return proxy.GetType().GetInterfaces().Select(i => i.GetProperty(property)).FirstOrDefault(p => p != null);
@@ -164,6 +203,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 
                 foreach (ElementInterceptor ownerInterceptor in accessor.GetInterceptors().OfType<ElementInterceptor>())
                 {
+                    ownerInterceptor.madeFor.RemoveAll(entry => ReferenceEquals(entry.Item3, proxy));
                     foreach (object held in ownerInterceptor.values.Values.ToList())
                     {
                         if (held is IList list && list.Contains(proxy))
