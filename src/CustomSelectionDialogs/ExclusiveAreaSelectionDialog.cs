@@ -5,6 +5,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialo
     using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTreeControl;
     using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTreeControl.ViewModels;
     using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDialog;
+    using SelectionMode = torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.SelectionMode;
     using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Runnable;
     using torneTec.SystemDesk.Entities.AUTOSAR403.SWComponentTemplate.SwcInternalBehavior;
     using torneTec.SystemDesk.Entities.EntityFoundation.Core;

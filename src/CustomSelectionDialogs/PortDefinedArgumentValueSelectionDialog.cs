@@ -6,6 +6,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialo
     using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTreeControl;
     using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTreeControl.ViewModels;
     using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDialog;
+    using SelectionMode = torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.SelectionMode;
     using torneTec.SystemDesk.Entities.AUTOSAR403.AutosarTopLevelStructure;
     using torneTec.SystemDesk.Entities.AUTOSAR403.CommonStructure.ImplementationDataTypes;
     using torneTec.SystemDesk.Entities.AUTOSAR403.GenericStructure.GeneralTemplateClasses;

@@ -72,3 +72,93 @@ namespace torneTec.SystemDesk.Entities.AUTOSAR403.SWComponentTemplate.SwcInterna
         DomainModel.EntityFoundation.EntityDescriptors.IARPropertyDescriptor<IVariableDataPrototype> LocalVariableRef { get; }
     }
 }
+
+namespace torneTec.SystemDesk.Entities.AUTOSAR403.GenericStructure.GeneralTemplateClasses
+{
+    public partial interface IReferrable : DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses.IReferrable
+    {
+    }
+
+    public partial interface IIdentifiable : DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses.IIdentifiable
+    {
+    }
+
+    public partial interface IARPackage : IIdentifiable
+    {
+        ICreateableListDescriptor<IARPackage> ArPackages { get; }
+        ICreateableListDescriptor<IIdentifiable> Elements { get; }
+    }
+}
+
+namespace torneTec.SystemDesk.Entities.AUTOSAR403.AutosarTopLevelStructure
+{
+    public partial interface IAUTOSAR : IBaseElement
+    {
+        ICreateableListDescriptor<IARPackage> ArPackages { get; }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
+{
+    public partial interface IProject
+    {
+        /// <summary>The root of the project's model (older name).</summary>
+        EntityDescriptors.IARPropertyDescriptor<Entities.AUTOSAR403.AutosarTopLevelStructure.IAUTOSAR> RootAUTOSAR { get; }
+    }
+}
+
+namespace torneTec.SystemDesk.Entities.AUTOSAR403.CommonStructure.ImplementationDataTypes
+{
+    public partial interface IImplementationDataType : IIdentifiable
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.Entities.AUTOSAR403.SWComponentTemplate.PortInterface
+{
+    public partial interface IPortInterface : IIdentifiable
+    {
+    }
+
+    public partial interface ISenderReceiverInterface : IPortInterface
+    {
+        ICreateableListDescriptor<IVariableDataPrototype> DataElements { get; }
+    }
+}
+
+namespace torneTec.SystemDesk.Entities.AUTOSAR403.SWComponentTemplate.Components
+{
+    public partial interface ISwComponentType : IIdentifiable
+    {
+        ICreateableListDescriptor<IPortPrototype> Ports { get; }
+    }
+
+    public partial interface IRPortPrototype : IPortPrototype
+    {
+        DomainModel.EntityFoundation.EntityDescriptors.IARPropertyDescriptor<PortInterface.IPortInterface> RequiredInterfaceTref { get; }
+    }
+}
+
+namespace torneTec.SystemDesk.Entities.AUTOSAR403.SWComponentTemplate.SwcInternalBehavior
+{
+    public partial interface IRunnableEntity
+    {
+        ICreateableListDescriptor<IVariableAccess> DataReceivePointByValues { get; }
+        ICreateableListDescriptor<IExclusiveArea> CanEnterExclusiveAreaRefs { get; }
+        ICreateableListDescriptor<IExclusiveArea> RunsInsideExclusiveAreaRefs { get; }
+    }
+
+    public partial interface IExclusiveArea : IIdentifiable
+    {
+    }
+
+    public partial interface ISwcInternalBehavior
+    {
+        ICreateableListDescriptor<IExclusiveArea> ExclusiveAreas { get; }
+    }
+
+    public partial interface IPortDefinedArgumentValue : IBaseElement
+    {
+        DomainModel.EntityFoundation.EntityDescriptors.IARPropertyDescriptor<CommonStructure.ImplementationDataTypes.IImplementationDataType> ValueTypeTref { get; }
+    }
+}

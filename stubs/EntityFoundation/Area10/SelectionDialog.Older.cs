@@ -26,7 +26,19 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTr
 
         public ObservableCollection<ITreeElementViewModel> Children { get; } = new ObservableCollection<ITreeElementViewModel>();
 
+        /// <summary>The parent node, set by the dialog that builds the tree.</summary>
+        public TreeElementViewModel Owner { get; set; }
+
         public bool HasChildren => Children.Count > 0;
+
+        /// <summary>Gives every parent node up the tree the selection state <paramref name="isSelected"/>.</summary>
+        public void SelectMinBranchOfParents(bool isSelected)
+        {
+            for (TreeElementViewModel parent = Owner; parent != null; parent = parent.Owner)
+            {
+                parent.IsSelected = isSelected;
+            }
+        }
 
         public bool IsSelected
         {
@@ -71,6 +83,17 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTr
         public IReferrable Element { get; }
     }
 
+    /// <summary>A node for any model element (older API).</summary>
+    public partial class BaseElementTreeElementViewModel : TreeElementViewModel
+    {
+        public BaseElementTreeElementViewModel(Entities.EntityFoundation.Core.IBaseElement element)
+        {
+            Element = element;
+        }
+
+        public Entities.EntityFoundation.Core.IBaseElement Element { get; }
+    }
+
     /// <summary>A node that shows a text, not a model element (older API).</summary>
     public partial class CustomTreeElementViewModel : TreeElementViewModel
     {
@@ -90,6 +113,20 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDi
     {
         /// <summary>The top nodes of the tree (older API).</summary>
         public ObservableCollection<ITreeElementViewModel> Elements { get; } = new ObservableCollection<ITreeElementViewModel>();
+
+        /// <summary>How many nodes the user may pick (older API): the mode of the dialog's tree.</summary>
+        public GuiFoundation.Controls.FilteredTreeControl.SelectionMode SelectionMode
+        {
+            get { return FilteredTreeViewModel.SelectionMode; }
+            set { FilteredTreeViewModel.SelectionMode = value; }
+        }
+
+        /// <summary>Whether the tree shows expanded (older API).</summary>
+        public bool IsExpanded
+        {
+            get { return FilteredTreeViewModel.IsExpanded; }
+            set { FilteredTreeViewModel.IsExpanded = value; }
+        }
 
         /// <summary>The nodes the user has selected (older API).</summary>
         public ObservableCollection<ITreeElementViewModel> SelectedTreeElements { get; } = new ObservableCollection<ITreeElementViewModel>();
