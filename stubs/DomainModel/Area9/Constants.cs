@@ -1,5 +1,5 @@
-// Stand-in for the host application's domain model (AUTOSAR constants, value specifications, data filters,
-// variation points) and its constant value helpers: not part of this project.
+// Stand-in for the host application's domain model (AUTOSAR value specifications, data filters, variation points):
+// not part of this project.
 using System.Collections.Generic;
 using torneTec.SystemDesk.Core;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;

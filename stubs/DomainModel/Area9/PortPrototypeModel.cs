@@ -1,6 +1,5 @@
-// Stand-in for the host application's domain model and messages (what the port prototype dialog and the
-// communication specification grid call on ports, components, init value helpers and messages):
-// not part of this project.
+// Stand-in for the host application's domain model (what the port prototype dialog and the communication
+// specification grid call on ports, components and init value helpers): not part of this project.
 using System;
 using System.Collections.Generic;
 using torneTec.SystemDesk.Core;
