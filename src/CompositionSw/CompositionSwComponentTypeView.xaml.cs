@@ -5,7 +5,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CompositionSw
     using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
     using System.Windows.Controls;
     using torneTec.SystemDesk.GuiFoundation.Controls.Dialogs;
-    using DomainModel.AUTOSAR.SWComponentTemplate.CompositionSw;
 
     /// <summary>
     /// Interaction logic for CompositionSwComponentTypeView.xaml

@@ -77,3 +77,107 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterf
     {
     }
 }
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
+{
+    public partial interface IParameterSwComponentType : ISwComponentType
+    {
+    }
+
+    public partial interface INvBlockSwComponentType : IAtomicSwComponentType
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
+{
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.NvBlockComponent;
+    using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+
+    /// <summary>The symbol properties of an atomic component (its symbol in the generated code).</summary>
+    public partial interface ISymbolProps : IARObject
+    {
+    }
+
+    public partial interface IAtomicSwComponentType
+    {
+        ICreateablePropertyDescriptor<ISymbolProps> SymbolProps { get; }
+
+        /// <summary>The component's symbol: the symbol of its symbol properties.</summary>
+        string Symbol();
+
+        ElementCheckResult TrySetSymbol(string symbol);
+    }
+
+    public partial interface INvBlockSwComponentType
+    {
+        ICreateableListDescriptor<INvBlockDescriptor> NvBlockDescriptors { get; }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior
+{
+    using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+
+    public partial interface ISwcInternalBehavior
+    {
+        ElementCheckResult DeleteForComfortableAccess();
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
+{
+    using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+
+    /// <summary>Adds a port of the named kind to a component's port list (owned by the component).</summary>
+    public static partial class PortListExtensions
+    {
+        public static IPPortPrototype AddNewPPortPrototype(this ICreateableListDescriptor<IPortPrototype> ports, bool commitTransaction = true) => ports.AddNewOfKind<IPortPrototype, IPPortPrototype>();
+
+        public static IRPortPrototype AddNewRPortPrototype(this ICreateableListDescriptor<IPortPrototype> ports, bool commitTransaction = true) => ports.AddNewOfKind<IPortPrototype, IRPortPrototype>();
+
+        public static IPRPortPrototype AddNewPRPortPrototype(this ICreateableListDescriptor<IPortPrototype> ports, bool commitTransaction = true) => ports.AddNewOfKind<IPortPrototype, IPRPortPrototype>();
+
+        public static ElementCheckResult TryAddNewPPortPrototype(this ICreateableListDescriptor<IPortPrototype> ports, out IPPortPrototype port, bool commitTransaction = true)
+        {
+            port = ports.AddNewPPortPrototype(commitTransaction);
+            return ElementCheckResult.Empty;
+        }
+
+        /// <summary>Adds a new element of kind <typeparamref name="TItem"/> owned by the list's element.</summary>
+        public static TItem AddNewOfKind<TList, TItem>(this ICreateableListDescriptor<TList> list) where TItem : class, TList
+        {
+            TItem item = ElementFactory.CreateOwned<TItem>((list as ListDescriptor<TList>)?.Owner);
+            list.Add(item);
+            return item;
+        }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition
+{
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
+    using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+
+    /// <summary>Adds a connector of the named kind to a composition's connector list (owned by the composition).</summary>
+    public static partial class ConnectorListExtensions
+    {
+        public static ElementCheckResult TryAddNewAssemblySwConnector(this ICreateableListDescriptor<ISwConnector> connectors, out IAssemblySwConnector connector, bool commitTransaction = true)
+        {
+            connector = connectors.AddNewOfKind<ISwConnector, IAssemblySwConnector>();
+            return ElementCheckResult.Empty;
+        }
+
+        public static ElementCheckResult TryAddNewDelegationSwConnector(this ICreateableListDescriptor<ISwConnector> connectors, out IDelegationSwConnector connector, bool commitTransaction = true)
+        {
+            connector = connectors.AddNewOfKind<ISwConnector, IDelegationSwConnector>();
+            return ElementCheckResult.Empty;
+        }
+
+        public static ElementCheckResult TryAddNewPassThroughSwConnector(this ICreateableListDescriptor<ISwConnector> connectors, out IPassThroughSwConnector connector, bool commitTransaction = true)
+        {
+            connector = connectors.AddNewOfKind<ISwConnector, IPassThroughSwConnector>();
+            return ElementCheckResult.Empty;
+        }
+    }
+}

@@ -16,6 +16,8 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Compositio
 
     public partial interface ICompositionSwComponentType : ISwComponentType
     {
+        ICreateableListDescriptor<ISwComponentPrototype> Components { get; }
+        ICreateableListDescriptor<ISwConnector> Connectors { get; }
     }
 
     public partial interface ISwConnector : IIdentifiable

@@ -20,3 +20,19 @@ namespace torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewMod
         }
     }
 }
+
+namespace torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl
+{
+    using System.Linq;
+    using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
+
+    public partial class FilteredTreeViewModel
+    {
+        /// <summary>The element of the first selected node, when it is a <typeparamref name="T"/>.</summary>
+        public T GetSelectedElement<T>() where T : class
+        {
+            ITreeElementViewModel node = SelectedTreeElements.FirstOrDefault();
+            return (node as ReferrableTreeElementViewModel)?.Element as T ?? (node as BaseElementTreeElementViewModel)?.Element as T;
+        }
+    }
+}

@@ -2,10 +2,7 @@ using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTe
 using torneTec.SystemDesk.GuiFoundation.Controls.Dialogs;
 using System.Windows.Controls;
 using System.Windows;
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Tabs;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
-using torneTec.SystemDesk.GuiFoundation.RemoteInterfaces;
-using torneTec.SystemDesk.GuiFoundation.WpfApiSupport;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Components.ParamSwComp
 {

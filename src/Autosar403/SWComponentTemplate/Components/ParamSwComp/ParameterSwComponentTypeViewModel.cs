@@ -1,14 +1,11 @@
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase.Tabs;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Controls;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Annotations;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Components.AtomicSwComponent;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Composition;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Components.ParamSwComp.ParamSwCompType.Tabs.Advanced;
 
 using System;
 using System.Collections.ObjectModel;
