@@ -67,32 +67,9 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         }
     }
 
-    public abstract partial class BaseGridCollectionViewModel<TBaseElement, TElementWrapper>
-    {
-        /// <summary>Adds a row through the dialog's add delegate.</summary>
-        public ICommand NewElementCommand => NewCommand;
-
-        /// <summary>Deletes the selected rows through the dialog's delete delegates.</summary>
-        public ICommand DeleteElementCommand => DeleteCommand;
-    }
-
     public partial class MultiGridCollectionViewModel<TBaseElement, TElementWrapper>
     {
         private RelayCommand newElementOfTypeCommand;
-
-        /// <summary>Makes an element of the kind named by the text the user picks.</summary>
-        public new delegate TBaseElement AddNewElementDelegate(string type);
-
-        /// <summary>A grid whose elements are deleted by deleting them, with one add delegate per kind.</summary>
-        public MultiGridCollectionViewModel(IEnumerable<TBaseElement> enumerable, Dictionary<string, AddNewElementDelegate> addNewElementDictionary, IPropertyViewModel dialogViewModel)
-            : base(enumerable, element => { (element as IBaseElement)?.Delete(); return true; }, null, null, dialogViewModel)
-        {
-            addNewElements = (addNewElementDictionary ?? new Dictionary<string, AddNewElementDelegate>())
-                .ToDictionary(entry => entry.Key, entry => new AddNewElement(entry.Value));
-        }
-
-        /// <summary>The kinds the user may add, by their menu text.</summary>
-        public IEnumerable<string> NewElementTypes => addNewElements.Keys;
 
         /// <summary>Adds an element of the kind given as parameter (or the selected kind).</summary>
         public new ICommand NewElementCommand => newElementOfTypeCommand ?? (newElementOfTypeCommand =
