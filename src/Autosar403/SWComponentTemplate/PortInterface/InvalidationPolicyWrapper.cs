@@ -13,7 +13,7 @@ public class InvalidationPolicyWrapper : ElementWrapperBase<IInvalidationPolicy>
     [WrapperProperty( Header = "")]
     public ImageSource Image { get { return Element.ActualWpfImage.Source; } }
     [WrapperProperty( Header = "Data Element Ref")]
-    public string DataElementRef { get { return Element.DataElementRef != null ? Element.DataElementRef.Value.ShortName.Value : string.Empty;} }
+    public string DataElementRef { get { return Element.DataElementRef.Value != null ? Element.DataElementRef.Value.ShortName.Value : string.Empty;} }
 
     [WrapperProperty( Header = "Handle Invalid")]
     public string HandleInvalid { get { return GeneralHelper.GetEnumName(Element.HandleInvalid.Value); } }
