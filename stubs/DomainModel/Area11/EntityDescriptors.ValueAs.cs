@@ -28,3 +28,22 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
         }
     }
 }
+
+namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
+{
+    using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+
+    public partial interface IARListDescriptor<T>
+    {
+        /// <summary>Adds the item; the two further arguments are the host's (transaction and options).</summary>
+        ElementCheckResult TryAdd(T item, object transaction, object options);
+    }
+
+    public partial class ListDescriptor<T>
+    {
+        public ElementCheckResult TryAdd(T item, object transaction, object options)
+        {
+            return TryAdd(item);
+        }
+    }
+}

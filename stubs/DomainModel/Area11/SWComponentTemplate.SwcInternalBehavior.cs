@@ -341,3 +341,23 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         IPortInterface GetInterface();
     }
 }
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior
+{
+    /// <summary>The data types an internal behavior includes (and the prefix of their literals).</summary>
+    public partial interface IIncludedDataTypeSet : IARObject
+    {
+        ICreateableListDescriptor<IncludedDataTypeSetSubtypes.IDataTypeRefs> DataTypeRefs { get; }
+        IARPropertyDescriptor<string> LiteralPrefix { get; }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.IncludedDataTypeSetSubtypes
+{
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
+
+    /// <summary>What an included data type set may refer to: data types.</summary>
+    public partial interface IDataTypeRefs : IAutosarDataType
+    {
+    }
+}

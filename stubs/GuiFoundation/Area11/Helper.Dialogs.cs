@@ -68,3 +68,56 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs.PersistentFile
     /// <summary>Under which category the host remembers the folder of a file dialog.</summary>
     public enum PersistentFileDialogCategories { None }
 }
+
+namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
+{
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+
+    public partial class SelectionDialogConfiguration<T>
+    {
+        /// <summary>The filters the dialog starts with.</summary>
+        public InitialSelectionConfiguration InitialSelection { get; } = new InitialSelectionConfiguration();
+    }
+
+    /// <summary>What a selection dialog starts with.</summary>
+    public partial class InitialSelectionConfiguration
+    {
+        public SelectionFilterItems ActivatedFilterItems { get; } = new SelectionFilterItems();
+    }
+
+    /// <summary>The filters switched on in a selection dialog.</summary>
+    public partial class SelectionFilterItems : IEnumerable<SelectionFilterItem>
+    {
+        private readonly List<SelectionFilterItem> items = new List<SelectionFilterItem>();
+
+        /// <summary>Switches on the filter of this name and returns it, to set its conditions.</summary>
+        public SelectionFilterItem Add(string filterName)
+        {
+            var item = new SelectionFilterItem(filterName);
+            items.Add(item);
+            return item;
+        }
+
+        public IEnumerator<SelectionFilterItem> GetEnumerator() => items.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    /// <summary>A filter of a selection dialog: which elements it lets through, and which are shown at first.</summary>
+    public partial class SelectionFilterItem
+    {
+        public SelectionFilterItem(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
+
+        public Func<IBaseElement, string, bool> FilterCondition { get; set; }
+
+        public Func<IBaseElement, string, bool> DefaultCondition { get; set; }
+    }
+}

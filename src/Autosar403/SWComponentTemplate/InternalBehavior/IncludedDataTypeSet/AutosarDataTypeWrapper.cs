@@ -1,7 +1,5 @@
-using torneTec.SystemDesk.DataDictionary;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
-using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.Visual;
 using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
 using System.Windows.Media;
 
