@@ -123,16 +123,6 @@ namespace DevExpress.Xpf.Grid.DragDrop
         public event GridDragOverEventHandler DragOver;
 
         public event GridDropEventHandler Drop;
-
-        public void RaiseDragOver(GridDragOverEventArgs e)
-        {
-            DragOver?.Invoke(this, e);
-        }
-
-        public void RaiseDrop(GridDropEventArgs e)
-        {
-            Drop?.Invoke(this, e);
-        }
     }
 
     public delegate void GridDragOverEventHandler(object sender, GridDragOverEventArgs e);
