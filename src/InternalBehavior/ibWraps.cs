@@ -6,7 +6,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateCl
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CommonGui;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 

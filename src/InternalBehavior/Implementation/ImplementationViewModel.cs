@@ -1,5 +1,4 @@
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CommonStructure;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ResourceConsumption;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
@@ -11,7 +10,7 @@ using System.Windows.Input;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Implementation;
 
-public abstract class ImplementationViewModel<T1, T2> : NamedEntityPropertyViewModel<T1, T2> where T1 : IImplementation where T2 : BaseView, new()
+public abstract partial class ImplementationViewModel<T1, T2> : NamedEntityPropertyViewModel<T1, T2> where T1 : IImplementation where T2 : BaseView, new()
 {
 	private RelayCommand newResourceConsumption;
 

@@ -28,7 +28,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Imp
     /// </summary>
     [EntityType(typeof(ISwcImplementation))]
     [License(LicenseType.BasicDialogs)]
-    public class SwcImplementationViewModel : ImplementationViewModel<ISwcImplementation, SwcImplementationView> {
+    public partial class SwcImplementationViewModel : ImplementationViewModel<ISwcImplementation, SwcImplementationView> {
 
         /// <summary>
         /// Created on first read of BehaviorRef and disposed in BeforeClosingDialog; stays null if
@@ -64,16 +64,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Imp
                 }
                 return behaviorRef;
             }
-        }
-
-        /// <summary>
-        /// Actions to be performed before closing the dialog.
-        /// </summary>
-        public override void BeforeClosingDialog() {
-            // The null-conditional skips disposal when BehaviorRef was never read and so never
-            // created.
-            behaviorRef?.Dispose();
-            base.BeforeClosingDialog();
         }
     }
 }

@@ -6,7 +6,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
 using torneTec.SystemDesk.GuiFoundation.Controls.Dialogs;
-using torneTec.SystemDesk.GuiFoundation.Services;
 using System.ComponentModel;
 using System.Windows.Controls;
 

@@ -91,12 +91,12 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
     {
         public delegate bool RemoveElement(TBaseElement element);
 
-        /// <summary>Adds an element through the dialog's delegate and shows its row; returns the element (null when refused).</summary>
-        public TBaseElement AddNew()
+        /// <summary>Adds an element through the dialog's delegate and shows its row; returns the row (null when refused).</summary>
+        public TElementWrapper AddNew()
         {
             TBaseElement element = addNewElement?.Invoke();
             AddRow(element);
-            return element;
+            return element == null ? default(TElementWrapper) : this.FirstOrDefault(wrapper => ReferenceEquals(wrapper.Element, element));
         }
 
         /// <summary>Shows the elements of <paramref name="enumerable"/> from now on and rebuilds the rows.</summary>
