@@ -6,6 +6,7 @@ using torneTec.SystemDesk.Core.WorkingDirectory;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Properties;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation;
+using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
 using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs.PersistentFile;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Implementation;

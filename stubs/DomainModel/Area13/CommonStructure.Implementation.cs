@@ -32,12 +32,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         IARPropertyDescriptor<string> Version { get; }
     }
 
-    /// <summary>An artifact an implementation depends on.</summary>
-    public partial interface IDependencyOnArtifact : IIdentifiable
-    {
-        ICreateablePropertyDescriptor<IAutosarEngineeringObject> ArtifactDescriptor { get; }
-    }
-
     /// <summary>The programming language of an implementation.</summary>
     public enum ProgramminglanguageEnum
     {

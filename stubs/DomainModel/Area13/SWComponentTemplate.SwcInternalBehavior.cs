@@ -72,12 +72,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         IIdentifiable GetVariable();
     }
 
-    public partial interface IAutosarParameterRef
-    {
-        /// <summary>The parameter the reference reaches (null when it reaches none).</summary>
-        IParameterDataPrototype GetParameter();
-    }
-
     /// <summary>A port assigned to a service need in a role.</summary>
     public partial interface IRoleBasedPortAssignment : IARObject
     {

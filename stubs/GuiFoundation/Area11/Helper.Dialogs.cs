@@ -56,7 +56,7 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
     public partial class DialogManager
     {
         /// <summary>Lets the user choose files; the answer is "cancelled", nothing chosen.</summary>
-        public OpenFileDialogResult ShowOpenFileDialog(PersistentFileDialogCategories category, OpenFileDialogConfiguration configuration)
+        public OpenFileDialogResult ShowOpenFileDialog(PersistentFileDialogCategories category, OpenFileDialogConfiguration configuration, object owner = null)
         {
             return new OpenFileDialogResult(false, null);
         }
@@ -66,7 +66,7 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
 namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs.PersistentFile
 {
     /// <summary>Under which category the host remembers the folder of a file dialog.</summary>
-    public enum PersistentFileDialogCategories { None }
+    public enum PersistentFileDialogCategories { None, CustomFiles }
 }
 
 namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
