@@ -50,13 +50,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         ICreateablePropertyDescriptor<IServiceNeeds> ServiceNeeds { get; }
     }
 
-    /// <summary>A set of data types whose declarations the RTE includes.</summary>
-    public partial interface IIncludedDataTypeSet : IARObject
-    {
-        IARListDescriptor<IAutosarDataType> DataTypeRefs { get; }
-        IARPropertyDescriptor<string> LiteralPrefix { get; }
-    }
-
     /// <summary>A data element assigned to a service need in a role.</summary>
     public partial interface IRoleBasedDataAssignment : IARObject
     {

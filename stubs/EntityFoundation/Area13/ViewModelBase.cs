@@ -1,9 +1,5 @@
 // Stand-in for the host application's dialog view-model bases
 // (torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase): not part of this project.
-using System;
-using System.Linq.Expressions;
-using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
-
 namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
 {
     public abstract partial class PropertyViewModel<TEntity, TView>
@@ -15,12 +11,6 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         protected void AddEntityPropertyChangedEvent(bool? remove = null, bool? attach = null, bool? create = null)
         {
             AddEntityPropertyChangedEvent(remove ?? attach ?? create ?? false);
-        }
-
-        /// <summary>Shows the message of a failed check at the named property, or clears its error on success.</summary>
-        public void UpdateErrorState<TProperty>(ElementCheckResult result, Expression<Func<TProperty>> property)
-        {
-            UpdateErrorState(result, (property.Body as MemberExpression)?.Member.Name);
         }
     }
 }

@@ -1,6 +1,5 @@
-// Stand-in for the host application's dialog manager and property-change helpers (torneTec.SystemDesk.GuiFoundation):
+// Stand-in for the host application's dialog manager (torneTec.SystemDesk.GuiFoundation):
 // not part of this project.
-using System.ComponentModel;
 using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
 
 namespace torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs
@@ -23,20 +22,6 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
     public partial class DialogManager : torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs.IDialogManagerDialogs,
         torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs.IDialogManagerPropertyDialogs
     {
-    }
-}
-
-namespace torneTec.SystemDesk.GuiFoundation.Helper.PropertyChanged
-{
-    /// <summary>A base class that raises <see cref="INotifyPropertyChanged.PropertyChanged"/>.</summary>
-    public abstract partial class NotifyPropertyChanged : INotifyPropertyChanged
-    {
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        protected virtual void OnPropertyChanged(string propertyName)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
     }
 }
 

@@ -2,15 +2,23 @@
 // not part of this project.
 namespace torneTec.SystemDesk.GuiFoundation.Helper.PropertyChanged
 {
+    using System.ComponentModel;
+
     /// <summary>An object that reports changes of its properties; <see cref="OnPropertyChanged"/> reports one.</summary>
-    public abstract partial class NotifyPropertyChanged
+    public abstract partial class NotifyPropertyChanged : INotifyPropertyChanged
     {
+        public event PropertyChangedEventHandler PropertyChanged;
+
         public void OnPropertyChanged(string propertyName)
         {
             RaisePropertyChanged(propertyName);
         }
 
-        protected abstract void RaisePropertyChanged(string propertyName);
+        /// <summary>Raises <see cref="PropertyChanged"/>; a subclass with its own event raises that one instead.</summary>
+        protected virtual void RaisePropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
     }
 
     public partial class BasePropertyChanged : NotifyPropertyChanged
