@@ -329,16 +329,19 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     {
         IARPropertyDescriptor<IImplementationDataType> ValueTypeTref { get; }
         ICreateablePropertyDescriptor<IValueSpecification> Value { get; }
+
+        /// <summary>The helper that edits the argument's value.</summary>
+        torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.IConstantValueHelper GetValueProxy();
     }
 }
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.PortAPIOptionSubtypes
 {
-    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 
-    public partial interface IPortRef
+    /// <summary>The port a port API option is for.</summary>
+    public partial interface IPortRef : IPortPrototype
     {
-        IPortInterface GetInterface();
     }
 }
 
@@ -359,5 +362,33 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     /// <summary>What an included data type set may refer to: data types.</summary>
     public partial interface IDataTypeRefs : IAutosarDataType
     {
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes
+{
+    public partial interface IImplementationDataType
+    {
+        /// <summary>The data type a TYPE_REFERENCE type refers to (null when it resolves to none).</summary>
+        IImplementationDataType ResolveReference();
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
+{
+    /// <summary>The host's deletion of any element for the dialogs.</summary>
+    public static class BaseElementDeletionExtension
+    {
+        /// <summary>Deletes the element (removes it from its owner); true when done.</summary>
+        public static bool DeleteForComfortableAccess(this IBaseElement element)
+        {
+            if (element == null)
+            {
+                return false;
+            }
+
+            element.Delete();
+            return true;
+        }
     }
 }

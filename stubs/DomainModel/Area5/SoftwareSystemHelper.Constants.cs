@@ -10,7 +10,7 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
     {
         None, Invalid, Number, Numerical, Text, String, Ascii, Reference, SymbolicReference, CapsuledElement, Array, Record,
         Matrix, CompoundPrimitive, Application, BooleanLiteral, NumericalLiteral, RecordConstant, none, literal, functionCall,
-        constantReference, noLiteral, NoExistingElement, LocalReference
+        constantReference, noLiteral, NoExistingElement, LocalReference, NullRef, VariableDataPrototypeIRef
     }
 
     /// <summary>Whether a constant can be made for a data type, or why not.</summary>

@@ -12,6 +12,9 @@ namespace torneTec.SystemDesk.GuiFoundation.ViewModels.DescriptorViewModels
         /// <summary>Raised by the host when a property of the referenced element changes.</summary>
         public event Action ElementPropertiesChanged;
 
+        /// <summary>Raised by the host when the referenced element is deleted.</summary>
+        public event Action ElementDeleted;
+
         /// <summary>Raised when another element is referenced.</summary>
         public event Action SelectedElementChanged
         {
@@ -48,6 +51,11 @@ namespace torneTec.SystemDesk.GuiFoundation.ViewModels.DescriptorViewModels
         internal void RaiseElementPropertiesChanged()
         {
             ElementPropertiesChanged?.Invoke();
+        }
+
+        internal void RaiseElementDeleted()
+        {
+            ElementDeleted?.Invoke();
         }
     }
 }

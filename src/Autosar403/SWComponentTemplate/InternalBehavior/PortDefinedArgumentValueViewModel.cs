@@ -264,7 +264,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                 if (dataElement != null && dataType.CheckCanCreateConstant() == CanCreateConstantKind.True)
                 {
                     if (proxy.GetPattern() == ConstantValuePattern.NullRef ||
-                        !proxy.CheckCompatibilityToDataType(dataType).Value)
+                        !proxy.CheckCompatibilityToDataType(dataType))
                     {
                         // The value is rebuilt for the type only after the user agrees, since
                         // recreating it discards the current content.
