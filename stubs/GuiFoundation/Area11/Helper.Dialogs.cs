@@ -121,19 +121,3 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
         public Func<IBaseElement, string, bool> DefaultCondition { get; set; }
     }
 }
-
-namespace torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs
-{
-    /// <summary>What a dialog hands on to code that opens further dialogs.</summary>
-    public partial interface IDialogManagerDialogs
-    {
-        bool? ShowDialog(object element, IBaseViewModel owner, object context = null, object options = null);
-    }
-}
-
-namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
-{
-    public partial class DialogManager : torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs.IDialogManagerDialogs
-    {
-    }
-}
