@@ -1,10 +1,6 @@
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialogs;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.ModeSwitchPoint;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.ParameterAccessDialog;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.SoftwareComposition;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.SoftwareComposition.BasicSoftware.AtomicSWC;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Properties;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
@@ -18,7 +14,6 @@ using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl;
 using torneTec.SystemDesk.GuiFoundation.Helper;
 using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
 
-using torneTec.SystemDesk.Core.Utilities.Extensions;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDialog;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.ParameterInAtomicSWCTypeInstanceRefSubtypes;
 using System.Collections.Generic;

@@ -147,6 +147,52 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
             }
         }
 
+        // ServerCallPoint, UnhookServerCallPointEventHandler and AddEntityPropertyChangedEvent stand in none of the
+        // nine pieces of this class; they are written from their callers.
+
+        /// <summary>
+        /// The server call points of the runnable and its asynchronous server call result points, one row each.
+        /// Built on first read; the rows follow the runnable's two lists until the collection is cleared.
+        /// </summary>
+        public Autosar403.SWComponentTemplate.InternalBehavior.Runnable.OperationGridCollectionViewModel ServerCallPoint
+        {
+            get
+            {
+                if (serverCallPoint == null)
+                {
+                    operations = new ObservableCollection<IIdentifiable>(
+                        Element.ServerCallPoints.Cast<IIdentifiable>().Concat(Element.AsynchronousServerCallResultPoints));
+                    serverCallPoint = new Autosar403.SWComponentTemplate.InternalBehavior.Runnable.OperationGridCollectionViewModel(
+                        operations, AddSynchronousServerCallPoint, this);
+                    UnhookServerCallPointEventHandler();
+                    Element.ServerCallPoints.CollectionChanged += ServerCallPointsOnCollectionChanged;
+                    Element.AsynchronousServerCallResultPoints.CollectionChanged += AsynchronousServerCallPointsOnCollectionChanged;
+                }
+
+                return serverCallPoint;
+            }
+        }
+
+        /// <summary>
+        /// Stops following the runnable's server call points and result points.
+        /// </summary>
+        private void UnhookServerCallPointEventHandler()
+        {
+            Element.ServerCallPoints.CollectionChanged -= ServerCallPointsOnCollectionChanged;
+            Element.AsynchronousServerCallResultPoints.CollectionChanged -= AsynchronousServerCallPointsOnCollectionChanged;
+        }
+
+        /// <summary>
+        /// Follows renames of the runnable, so that OnShortNameChanged can carry the symbol along; the short name
+        /// at opening is the first old name.
+        /// </summary>
+        private void AddEntityPropertyChangedEvent()
+        {
+            oldShortName = Element.ShortName.Value;
+            Element.ShortName.PropertyChanged -= OnShortNameChanged;
+            Element.ShortName.PropertyChanged += OnShortNameChanged;
+        }
+
         /// <summary>
         /// Result Point
         /// </summary>

@@ -24,7 +24,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         ElementCheckResult RemoveCanEnterExclusiveArea(CommonStructure.InternalBehavior.IExclusiveArea exclusiveArea);
         ElementCheckResult AddRunsInsideExclusiveArea(CommonStructure.InternalBehavior.IExclusiveArea exclusiveArea);
         ElementCheckResult RemoveRunsInsideExclusiveArea(CommonStructure.InternalBehavior.IExclusiveArea exclusiveArea);
-        IARListDescriptor<IModeSwitchPoint> ModeSwitchPoints { get; }
+        ICreateableListDescriptor<IModeSwitchPoint> ModeSwitchPoints { get; }
     }
 
     public partial interface IVariableAccess : IIdentifiable
@@ -39,7 +39,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
     public partial interface IAsynchronousServerCallPoint : IIdentifiable
     {
-        IPrimitiveDescriptor<double?> Timeout { get; }
     }
 
     public partial interface IAsynchronousServerCallResultPoint : IIdentifiable

@@ -100,7 +100,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
 
         public ICommand NewCommand => newCommand ?? (newCommand = new RelayCommand(NewElement, obj => addNewElement != null));
 
-        public ICommand DeleteCommand => deleteCommand ?? (deleteCommand = new RelayCommand(DeleteElement, obj => SelectedElements.Count > 0));
+        public ICommand DeleteCommand => deleteCommand ?? (deleteCommand = new RelayCommand(DeleteElement, CanDelete));
 
         public ICommand PropertiesCommand => propertiesCommand ?? (propertiesCommand = new RelayCommand(PropertiesElement, obj => SelectedElement != null));
 

@@ -9,7 +9,7 @@ using System.Linq;
 namespace torneTec.SystemDesk.GuiFoundation.ViewModels.CellViewModels
 {
     /// <summary>A grid cell that offers a choice of items; it raises PropertyChanged when another item is selected.</summary>
-    public partial class ComboBoxCellViewModel : INotifyPropertyChanged, IDisposable
+    public partial class ComboBoxCellViewModel : Helper.PropertyChanged.NotifyPropertyChanged, IDisposable
     {
         private object selectedItem;
 
@@ -17,8 +17,6 @@ namespace torneTec.SystemDesk.GuiFoundation.ViewModels.CellViewModels
         {
             Items = items?.Cast<object>().ToList() ?? new List<object>();
         }
-
-        public event PropertyChangedEventHandler PropertyChanged;
 
         public IList<object> Items { get; }
 
@@ -28,13 +26,13 @@ namespace torneTec.SystemDesk.GuiFoundation.ViewModels.CellViewModels
             set
             {
                 selectedItem = value;
-                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(SelectedItem)));
+                OnPropertyChanged(nameof(SelectedItem));
             }
         }
 
         public void Dispose()
         {
-            PropertyChanged = null;
+            ClearPropertyChanged();
         }
     }
 
