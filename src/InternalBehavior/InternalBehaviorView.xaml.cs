@@ -1,7 +1,6 @@
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using torneTec.SystemDesk.GuiFoundation.Controls.Dialogs;
-using torneTec.SystemDesk.GuiFoundation.Controls.IdentifiableListView;
 
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior
 {

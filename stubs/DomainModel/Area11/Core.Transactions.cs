@@ -4,7 +4,7 @@ using System;
 namespace torneTec.SystemDesk.Core
 {
     /// <summary>Groups model changes into one undoable user action; this stand-in has no undo stack.</summary>
-    public static class UserTransactionManager
+    public static partial class UserTransactionManager
     {
         public static IDisposable CreateTransaction(string id, string displayText)
         {

@@ -12,6 +12,13 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface ISwcInternalBehavior
     {
         ICreateableListDescriptor<ISwcExclusiveAreaPolicy> ExclusiveAreaPolicys { get; }
+        ICreateableListDescriptor<IExclusiveArea> ExclusiveAreas { get; }
+        ICreateableListDescriptor<IIncludedDataTypeSet> IncludedDataTypeSets { get; }
+        ICreateableListDescriptor<ISwcServiceDependency> ServiceDependencys { get; }
+        ICreateableListDescriptor<IVariationPointProxy> VariationPointProxys { get; }
+        IARPropertyDescriptor<bool?> SupportsMultipleInstantiation { get; }
+        /// <summary>The shared axes of the behavior's parameters, each with the parameter it is mapped to.</summary>
+        IEnumerable<ISharedAxisMapping> SharedAxisMappings { get; }
     }
 
     /// <summary>The API principle of an exclusive area of a component.</summary>
@@ -31,6 +38,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
         IEnumerable<IExclusiveArea> GetCanEnterExclusiveAreas();
         IEnumerable<IExclusiveArea> GetRunsInsideExclusiveAreas();
+        bool DeleteForComfortableAccess();
     }
 
     public partial interface IWaitPoint
@@ -80,6 +88,9 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         ParameterInstance? SharedYAxisParameter { get; set; }
         bool CanEditSharedXAxisParameter { get; }
         bool CanEditSharedYAxisParameter { get; }
+
+        /// <summary>Removes the mapping of both axes.</summary>
+        void Clear();
     }
 
     public partial struct ParameterInstance
@@ -89,6 +100,19 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         {
             return Parameter == null;
         }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
+{
+    public partial interface IParameterDataPrototype
+    {
+        bool DeleteForComfortableAccess();
+    }
+
+    public partial interface IVariableDataPrototype
+    {
+        bool DeleteForComfortableAccess();
     }
 }
 

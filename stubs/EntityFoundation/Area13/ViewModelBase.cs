@@ -1,5 +1,8 @@
 // Stand-in for the host application's dialog view-model bases
 // (torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase): not part of this project.
+using System.Collections.Generic;
+using System.Linq;
+
 namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
 {
     public abstract partial class PropertyViewModel<TEntity, TView>
@@ -11,6 +14,34 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         protected void AddEntityPropertyChangedEvent(bool? remove = null, bool? attach = null, bool? create = null)
         {
             AddEntityPropertyChangedEvent(remove ?? attach ?? create ?? false);
+        }
+    }
+
+    public abstract partial class BaseGridCollectionViewModel<TBaseElement, TElementWrapper>
+    {
+        /// <summary>The columns (wrapper properties) the grid sorts its rows by, first to last.</summary>
+        public IReadOnlyList<string> SortPropertyNames { get; private set; } = new string[0];
+
+        /// <summary>Whether a deletion of several rows is done as one data update of the grid.</summary>
+        public bool DoBeginEndDataUpdateForMultiDelete { get; set; } = true;
+
+        /// <summary>Makes the grid sort its rows by the named columns.</summary>
+        public void SortBy(params string[] propertyNames)
+        {
+            SortPropertyNames = (propertyNames ?? new string[0]).ToList();
+        }
+    }
+
+    public partial class MultiGridCollectionViewModel<TBaseElement, TElementWrapper>
+    {
+        /// <summary>A grid that removes its elements through the given delegates; one add delegate per kind of element.</summary>
+        public MultiGridCollectionViewModel(IEnumerable<TBaseElement> enumerable, RemoveElementDelegate removeElementDelegate,
+            MultiRemoveElementDelegate multiRemoveElement, IDictionary<string, AddNewElementDelegate> addNewElementDictionary,
+            IPropertyViewModel dialogViewModel)
+            : base(enumerable, removeElementDelegate, multiRemoveElement, null, dialogViewModel)
+        {
+            addNewElements = (addNewElementDictionary ?? new Dictionary<string, AddNewElementDelegate>())
+                .ToDictionary(pair => pair.Key, pair => new AddNewElement(pair.Value));
         }
     }
 }
