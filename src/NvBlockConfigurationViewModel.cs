@@ -16,7 +16,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBeh
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.AutosarParameterRefSubtypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.RoleBasedPortAssignmentSubtypes;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
-using torneTec.SystemDesk.DomainModel.VariantBinding;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl;
 using torneTec.SystemDesk.GuiFoundation.Helper;
 using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;

@@ -29,12 +29,10 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
     public partial interface IVariableAccess : IIdentifiable
     {
-        bool IsDeleted { get; }
     }
 
     public partial interface IModeSwitchPoint : IIdentifiable
     {
-        bool IsDeleted { get; }
     }
 
     public partial interface IAsynchronousServerCallPoint : IIdentifiable

@@ -12,6 +12,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTempla
     public partial interface IARObject
     {
         /// <summary>The root AUTOSAR element of the model the element belongs to.</summary>
-        IBaseElement RootAutosar { get; }
+        torneTec.SystemDesk.DomainModel.AUTOSAR.AutosarTopLevelStructure.IAutosar RootAutosar { get; }
     }
 }

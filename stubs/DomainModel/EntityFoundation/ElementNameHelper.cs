@@ -4,7 +4,7 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateCl
 
 namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 {
-    public static class ElementNameHelper
+    public static partial class ElementNameHelper
     {
         /// <summary>The short name of an element, and its location: the short names of its owners, outermost first.</summary>
         public static void GetMessageInfos(IBaseElement element, out string name, out string location)

@@ -121,3 +121,21 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
         public Func<IBaseElement, string, bool> DefaultCondition { get; set; }
     }
 }
+
+namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
+{
+    public partial class SelectionDialogConfiguration<T>
+    {
+        /// <summary>The title of the selection dialog.</summary>
+        public string DialogTitle { get; set; }
+    }
+
+    public partial class DialogManager
+    {
+        /// <summary>Imports an AUTOSAR file into the model; importing is the host's, the stand-in imports nothing.</summary>
+        public bool ImportAutosar(torneTec.SystemDesk.DomainModel.AUTOSAR.AutosarTopLevelStructure.IAutosar root, string path, bool silent)
+        {
+            return false;
+        }
+    }
+}

@@ -1,6 +1,3 @@
-using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Contracts.DialogModel;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.Swc;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SystemTemplate.SystemMapping.Asw;
 using DevExpress.Xpf.Grid;
 using System.Windows;
 using System.Windows.Controls;
