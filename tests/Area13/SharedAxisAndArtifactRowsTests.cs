@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Implementation;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
+using Xunit;
+
+namespace SoftwareSystems.Tests.Area13
+{
+    public class SharedAxisAndArtifactRowsTests
+    {
+        private static IParameterDataPrototype Parameter(string name)
+        {
+            var parameter = ElementFactory.Create<IParameterDataPrototype>();
+            parameter.ShortName.Set(name);
+            return parameter;
+        }
+
+        [Fact]
+        public void AxisParameterIsNamedThroughItsPortAndMissingOnesAreMarked()
+        {
+            var port = ElementFactory.Create<IRPortPrototype>();
+            port.ShortName.Set("Calib");
+
+            Assert.Null(SharedAxisMappingWrapper.ParameterInstanceToString(null));
+            Assert.Null(SharedAxisMappingWrapper.ParameterInstanceToString(new ParameterInstance(port, null)));
+            Assert.Equal("Axis", SharedAxisMappingWrapper.ParameterInstanceToString(new ParameterInstance(null, Parameter("Axis"))));
+            Assert.Equal("Calib.Axis", SharedAxisMappingWrapper.ParameterInstanceToString(new ParameterInstance(port, Parameter("Axis"))));
+            Assert.Equal("~MissingParameter~", SharedAxisMappingWrapper.ParameterToString(null));
+        }
+
+        [Fact]
+        public void AxisCellClearsTheAxisAndCanSelectOnlyWhereTheMappingAllows()
+        {
+            ParameterInstance? axis = new ParameterInstance(null, Parameter("Axis"));
+            bool editable = false;
+            var cell = new SharedAxisParameterCellViewModel
+            {
+                CanEditAxisParameter = () => editable,
+                GetAxisParameter = () => axis,
+                SetAxisParameter = value => axis = value,
+                DialogViewModel = ElementFactory.Create<IBaseViewModel>(),
+            };
+            var changed = new List<string>();
+            cell.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+
+            Assert.Equal("Axis", cell.DisplayName);
+            Assert.False(cell.SelectCommand.CanExecute(null));
+            editable = true;
+            Assert.True(cell.SelectCommand.CanExecute(null));
+
+            Assert.True(cell.DeleteCommand.CanExecute(null));
+            cell.DeleteCommand.Execute(null);
+            Assert.Null(axis);
+            Assert.Null(cell.DisplayName);
+            Assert.Equal(new[] { "DisplayName" }, changed);
+            Assert.False(cell.DeleteCommand.CanExecute(null));
+        }
+
+        [Fact]
+        public void ArtifactRowShowsItsDescriptorOrEmptyTexts()
+        {
+            var dependency = ElementFactory.Create<IDependencyOnArtifact>();
+            var wrapper = new DependencyOnArtifactWrap { Element = dependency };
+            Assert.Equal(string.Empty, wrapper.ShortLabel);
+            Assert.Equal(string.Empty, wrapper.Category);
+            Assert.Equal(string.Empty, wrapper.Domain);
+
+            var descriptor = dependency.ArtifactDescriptor.SetNew();
+            descriptor.ShortLabel.Set("Rte_c");
+            descriptor.Category.Set("SWSRC");
+            descriptor.Domain.Set("AUTOSAR");
+            Assert.Equal("Rte_c", wrapper.ShortLabel);
+            Assert.Equal("SWSRC", wrapper.Category);
+            Assert.Equal("AUTOSAR", wrapper.Domain);
+        }
+    }
+}
