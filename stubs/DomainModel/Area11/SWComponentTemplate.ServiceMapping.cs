@@ -87,8 +87,8 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
 
     public partial interface IPortPrototype
     {
-        /// <summary>Types the port by the interface; with <paramref name="checkCompatibility"/> the host checks the port's connections first.</summary>
-        ElementCheckResult TrySetInterface(IPortInterface portInterface, bool checkCompatibility);
+        /// <summary>Types the port by the interface; <paramref name="reuse"/> is the host's.</summary>
+        ElementCheckResult TrySetInterface(IPortInterface portInterface, bool reuse);
     }
 }
 
@@ -128,5 +128,91 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
     {
         /// <summary>Whether the element has been deleted from the model.</summary>
         bool IsDeleted { get; }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.VariantBinding
+{
+    /// <summary>The values of the system constants a variant is computed with.</summary>
+    public partial class BindingData
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior
+{
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ServiceNeeds;
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
+
+    public partial interface IRoleBasedPortAssignment
+    {
+        /// <summary>The assigned port as the dialogs show it ("port: interface").</summary>
+        string GetPortDescription();
+    }
+
+    public partial interface ISwcInternalBehavior
+    {
+        IARListDescriptor<IDataTypeMappingSet> DataTypeMappingRefs { get; }
+    }
+
+    /// <summary>The host's ways to make the service needs of a dependency.</summary>
+    public static class ServiceNeedsDescriptorExtension
+    {
+        /// <summary>Makes NV block needs the service needs of the dependency.</summary>
+        public static INvBlockNeeds SetNewNvBlockNeeds(this IPropertyDescriptor<IServiceNeeds> serviceNeeds, bool commitTransaction)
+        {
+            var needs = EntityFoundation.Core.ElementFactory.CreateOwned<INvBlockNeeds>((serviceNeeds as PropertyDescriptor<IServiceNeeds>)?.Owner);
+            serviceNeeds.Set(needs as IServiceNeeds);
+            return needs;
+        }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior
+{
+    public static class PropertyDescriptorTryGetExtension
+    {
+        /// <summary>The value of the descriptor; false when it has none.</summary>
+        public static bool TryGet<T>(this IPropertyDescriptor<T> descriptor, out T value)
+        {
+            value = descriptor.Value;
+            return value != null;
+        }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.NvBlockComponent
+{
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ServiceNeeds;
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
+
+    public partial interface INvBlockDescriptor
+    {
+        ICreateablePropertyDescriptor<INvBlockNeeds> NvBlockNeeds { get; }
+        ICreateablePropertyDescriptor<IParameterDataPrototype> RomBlock { get; }
+        IARPropertyDescriptor<ITimingEvent> TimingEventRef { get; }
+        IARPropertyDescriptor<bool?> SupportDirtyFlag { get; }
+        ICreateableListDescriptor<IRoleBasedPortAssignment> ClientServerPorts { get; }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ServiceNeeds
+{
+    public partial interface IEcuStateMgrUserNeeds
+    {
+        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment GetCurrentModePort();
+        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment SetCurrentModePort(SWComponentTemplate.Components.IPortPrototype port);
+        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment GetBootTargetPort();
+        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment SetBootTargetPort(SWComponentTemplate.Components.IPortPrototype port);
+        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment GetShutdownTargetPort();
+        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment SetShutdownTargetPort(SWComponentTemplate.Components.IPortPrototype port);
+        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment GetStateRequestPort();
+        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment SetStateRequestPort(SWComponentTemplate.Components.IPortPrototype port);
+        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment GetAlarmClockPort();
+        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment SetAlarmClockPort(SWComponentTemplate.Components.IPortPrototype port);
+        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment GetTimePort();
+        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment SetTimePort(SWComponentTemplate.Components.IPortPrototype port);
     }
 }

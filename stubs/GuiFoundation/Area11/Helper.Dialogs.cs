@@ -133,7 +133,7 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
     public partial class DialogManager
     {
         /// <summary>Imports an AUTOSAR file into the model; importing is the host's, the stand-in imports nothing.</summary>
-        public bool ImportAutosar(torneTec.SystemDesk.DomainModel.AUTOSAR.AutosarTopLevelStructure.IAutosar root, string path, bool silent)
+        public bool ImportAutosar(torneTec.SystemDesk.DomainModel.AUTOSAR.AutosarTopLevelStructure.IAutosar root, string path, bool usexmlnamespaces = false, object importOptions = null, bool showReport = false)
         {
             return false;
         }

@@ -1,5 +1,6 @@
 using torneTec.SystemDesk.Components;
 using torneTec.SystemDesk.Core;
+using torneTec.SystemDesk.Core.Special;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStructure.ServiceNeeds;
