@@ -1,9 +1,12 @@
 using System.Linq;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior.Runnable.DataAccess;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior.Runnable.ExclusiveArea;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Runnable;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.AutosarDataPrototypeSubtypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.VariableInAtomicSWCTypeInstanceRefSubtypes;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using torneTec.SystemDesk.GuiFoundation.ViewModels.CellViewModels;
@@ -39,6 +42,33 @@ namespace SoftwareSystems.Tests.Area11
         }
 
         [Fact]
+        public void PortAccessRowShowsPortAndElementAndAddsOneAccessPerCollectionAndRemovesIt()
+        {
+            var runnable = ElementFactory.Create<IRunnableEntity>();
+            var port = ElementFactory.Create<IPortPrototype>();
+            port.ShortName.Set("Speed");
+            var dataElement = ElementFactory.Create<ITargetDataPrototypeRef>();
+            dataElement.ShortName.Set("Value");
+            var access = ElementFactory.Create<IVariableAccess>();
+            access.ShortName.Set("Read_Speed");
+            var instanceRef = access.AccessedVariable.SetNew().AutosarVariableIref.SetNew();
+            instanceRef.PortPrototypeRef.Set(port);
+            instanceRef.TargetDataPrototypeRef.Set(dataElement);
+            var row = new PortRow(runnable, access);
+            Assert.Equal("Speed.Value", row.ElementDisplayText);
+            Assert.Equal("Read_Speed", row.Names);
+
+            row.AddTo(runnable.DataSendPoints);
+            row.AddTo(runnable.DataSendPoints);
+            Assert.Single(runnable.DataSendPoints);
+            Assert.Same(port, runnable.DataSendPoints[0].AccessedVariable.Value.AutosarVariableIref.Value.PortPrototypeRef.Value);
+
+            row.RemoveFrom(runnable.DataSendPoints);
+            Assert.Empty(runnable.DataSendPoints);
+            Assert.Single(row.Elements);
+        }
+
+        [Fact]
         public void AccessKindTextsMapBackToTheirKinds()
         {
             Assert.All(AccessDirection.ReadAccessDict, pair => Assert.Equal(pair.Key, AccessDirection.StringToReadAccessDict[pair.Value.ToString()]));
@@ -63,6 +93,22 @@ namespace SoftwareSystems.Tests.Area11
             var access = ElementFactory.Create<IVariableAccess>();
             access.AccessedVariable.SetNew().LocalVariableRef.Set(variable);
             return access;
+        }
+
+        private sealed class PortRow : DataAccessWrapper
+        {
+            public PortRow(IRunnableEntity runnable, IVariableAccess access)
+                : base(runnable)
+            {
+                Elements.Add(access);
+                UpdateVariableAccessRefs();
+            }
+
+            public override ComboBoxCellViewModel AccessOrDirection => null;
+
+            public void AddTo(ICreateableListDescriptor<IVariableAccess> accesses) => AddNewVariableAccessTo(accesses);
+
+            public void RemoveFrom(ICreateableListDescriptor<IVariableAccess> accesses) => RemoveVariableAccessFrom(accesses);
         }
 
         private sealed class LocalRow : LocalDataAccessWrapper
