@@ -2,7 +2,6 @@ using System.Linq;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTreeControl.ViewModels;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDialog;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Runnable;
-using torneTec.SystemDesk.Entities.AUTOSAR403.CommonStructure.InternalBehavior;
 using torneTec.SystemDesk.Entities.AUTOSAR403.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.Entities.EntityFoundation.Core;
 

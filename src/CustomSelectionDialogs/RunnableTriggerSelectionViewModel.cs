@@ -1,4 +1,3 @@
-using torneTec.SystemDesk.DialogFoundationWPF.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTreeControl.ViewModels;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDialog;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Runnable;

@@ -162,3 +162,22 @@ namespace torneTec.SystemDesk.Entities.AUTOSAR403.SWComponentTemplate.SwcInterna
         DomainModel.EntityFoundation.EntityDescriptors.IARPropertyDescriptor<CommonStructure.ImplementationDataTypes.IImplementationDataType> ValueTypeTref { get; }
     }
 }
+
+namespace torneTec.SystemDesk.Entities.AUTOSAR403.SWComponentTemplate.SwcInternalBehavior
+{
+    public partial interface IRTEEvent : IIdentifiable
+    {
+        DomainModel.EntityFoundation.EntityDescriptors.IARPropertyDescriptor<IRunnableEntity> StartOnEventRef { get; }
+    }
+
+    public partial interface IWaitPoint : IIdentifiable
+    {
+        /// <summary>The event the wait point waits on.</summary>
+        IRTEEvent TriggerRef { get; }
+    }
+
+    public partial interface IRunnableEntity
+    {
+        ICreateableListDescriptor<IWaitPoint> WaitPoints { get; }
+    }
+}

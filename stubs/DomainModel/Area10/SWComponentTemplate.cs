@@ -166,6 +166,8 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         ICreateableListDescriptor<IVariableAccess> DataReceivePointByArguments { get; }
         ICreateableListDescriptor<IVariableAccess> ReadLocalVariables { get; }
         ICreateableListDescriptor<IVariableAccess> WrittenLocalVariables { get; }
+        IARListDescriptor<CommonStructure.InternalBehavior.IExclusiveArea> CanEnterExclusiveAreaRefs { get; }
+        IARListDescriptor<CommonStructure.InternalBehavior.IExclusiveArea> RunsInsideExclusiveAreaRefs { get; }
     }
 
     public partial interface IRTEEvent : IIdentifiable, ITriggerRef

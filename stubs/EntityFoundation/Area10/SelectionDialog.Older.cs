@@ -1,8 +1,10 @@
 // Stand-in for the older part of the host application's selection dialog API (tree nodes in
 // torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTreeControl.ViewModels, the tree held by the
-// dialog itself), which some selection dialogs still use: not part of this project. Plain classes without WPF.
+// dialog itself, the dialog that opened it), which some selection dialogs still use: not part of this project. Plain classes without WPF.
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTreeControl.ViewModels;
 using torneTec.SystemDesk.Entities.AUTOSAR403.GenericStructure.GeneralTemplateClasses;
 
@@ -14,6 +16,8 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTr
         ObservableCollection<ITreeElementViewModel> Children { get; }
 
         bool IsSelected { get; set; }
+
+        bool IsEnabled { get; set; }
     }
 
     /// <summary>The common part of the tree nodes (older API).</summary>
@@ -135,5 +139,53 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDi
         protected virtual void CreateTree(Entities.EntityFoundation.Core.IBaseElement owner)
         {
         }
+    }
+
+    public partial class GenericSelectionViewModel
+    {
+        /// <summary>
+        /// Shows the elements of type <typeparamref name="TInterface"/> below <paramref name="owner"/> in <see cref="Elements"/>,
+        /// each below nodes for its owners (older API).
+        /// </summary>
+        protected virtual void CreateTree<TInterface>(Entities.EntityFoundation.Core.IBaseElement owner) where TInterface : class, Entities.EntityFoundation.Core.IBaseElement
+        {
+            IEnumerable<TInterface> elements = DialogManager?.QueryElements<TInterface>() ?? Enumerable.Empty<TInterface>();
+            var nodes = new Dictionary<Entities.EntityFoundation.Core.IBaseElement, TreeElementViewModel>();
+            foreach (TInterface element in RemoveNonChildElements(elements, owner))
+            {
+                OlderNodeFor(element, nodes);
+            }
+        }
+
+        private TreeElementViewModel OlderNodeFor(Entities.EntityFoundation.Core.IBaseElement element, Dictionary<Entities.EntityFoundation.Core.IBaseElement, TreeElementViewModel> nodes)
+        {
+            if (nodes.TryGetValue(element, out TreeElementViewModel node))
+            {
+                return node;
+            }
+
+            node = element is IReferrable referrable
+                ? new ReferrableTreeElementViewModel(referrable)
+                : (TreeElementViewModel)new BaseElementTreeElementViewModel(element);
+            nodes[element] = node;
+            if (element.Owner is Entities.EntityFoundation.Core.IBaseElement owner)
+            {
+                TreeElementViewModel ownerNode = OlderNodeFor(owner, nodes);
+                node.Owner = ownerNode;
+                ownerNode.Children.Add(node);
+            }
+            else
+            {
+                Elements.Add(node);
+            }
+
+            return node;
+        }
+    }
+
+    public partial class ComplexSelectionViewModel
+    {
+        /// <summary>The dialog that opened this selection dialog (set by the caller).</summary>
+        public GuiFoundation.ViewModels.Dialogs.IViewModel CallerViewModel { get; set; }
     }
 }
