@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Properties;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Components.NvBlockSwComponent;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
@@ -38,6 +40,32 @@ namespace SoftwareSystems.Tests.Area8
             mapping.NvRamBlockElement.SetNew().LocalVariableRef.Set(local);
             Assert.Equal("Local", wrapper.RamBlock);
             Assert.True(wrapper.ExistsRAMBlock);
+        }
+
+        [Fact]
+        public void DeletingTheRamBlockClearsTheMappedElementAndReportsIt()
+        {
+            var descriptor = ElementFactory.Create<INvBlockDescriptor>();
+            INvBlockDataMapping mapping = descriptor.NvBlockDataMappings.AddNew();
+            var wrapper = new NvBlockDataMappingWrapper { Element = mapping };
+            Assert.False(wrapper.CmdDeleteNvDataMappingRamBlock.CanExecute(null));
+
+            mapping.NvRamBlockElement.SetNew().AutosarVariableInImplDatatype.SetNew().TargetDataPrototypeRef.Set(StructureRamBlock(descriptor, "Counter"));
+            var changed = new List<string>();
+            wrapper.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            Assert.True(wrapper.CmdDeleteNvDataMappingRamBlock.CanExecute(null));
+            wrapper.CmdDeleteNvDataMappingRamBlock.Execute(null);
+
+            Assert.Null(mapping.NvRamBlockElement.Value);
+            Assert.Contains(nameof(NvBlockDataMappingWrapper.RamBlock), changed);
+        }
+
+        [Fact]
+        public void AMappingWithoutRoleShowsTheNoRoleToolTip()
+        {
+            var wrapper = new NvBlockDataMappingWrapper { Element = ElementFactory.Create<INvBlockDataMapping>() };
+
+            Assert.Equal(Resources.ToolTipNvBlockDataMappingInvalidPortRoleNoRoleDefined, wrapper.WrenchIconToolTip);
         }
 
         [Fact]
