@@ -1,8 +1,16 @@
+using System.Windows.Input;
+using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDialog;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+using torneTec.SystemDesk.GuiFoundation.Helper;
+using SelectionMode = torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.SelectionMode;
+
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Implementation
 {
     /// <summary>
     /// The 'Implemnation' dialog's older version: what it adds to the software component implementation dialog
-    /// (following the element's properties, clearing the reference errors on a tab change).
+    /// (following the element's properties, the select/clear commands of the behavior reference, clearing the reference
+    /// errors on a tab change).
     /// </summary>
     public partial class SwcImplementationViewModel
     {
@@ -46,6 +54,118 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Imp
 
             base.OnSelectedTabChange();
         }
+        #endregion
+
+        #region | Properties |
+
+        /// <summary>
+        /// Create a new InternalBehavior against given element
+        /// </summary>
+        private RelayCommand newInternalBehavior;
+        public ICommand NewInternalBehaviorCommand
+        {
+            get
+            {
+                if (newInternalBehavior == null)
+                {
+                    newInternalBehavior = new RelayCommand(NewInternalBehavior, CanInternalBehavior);
+                }
+                return newInternalBehavior;
+            }
+        }
+
+        /// <summary>
+        ///  Delete Reference from internalBehavior 
+        /// </summary>
+        private RelayCommand deleteInternalBehavior;
+        public ICommand DeleteInternalBehaviorCommand
+        {
+            get
+            {
+                if (deleteInternalBehavior == null)
+                {
+                    deleteInternalBehavior = new RelayCommand(DeleteInternalBehavior, CanDeleteInternalBehavior);
+                }
+                return deleteInternalBehavior;
+            }
+        }
+        #endregion
+
+        #region | Methods |
+
+        /// <summary>
+        /// Selects the internal behavior to be referenced.
+        /// </summary>
+        /// <param name="obj">Not used</param>
+        private void NewInternalBehavior(object obj)
+        {
+            ISwcInternalBehavior value = null;
+
+            var vm = new ComplexSelectionViewModel
+                         {
+                             SelectionMode = SelectionMode.OneReferenceOnly,
+                             ShowPropertyView = false,
+                             IsExpanded = true,
+                         };
+
+            // The current reference is passed as the preselection; a null value means nothing is
+            // preselected.
+            bool? result = vm.ShowDialog<ISwcInternalBehavior>(this, null, new IBaseElement[] { Element.BehaviorRef.Value });
+            if (result.HasValue && result.Value)
+            {
+                // In OneReferenceOnly mode at most one element is expected; any element that is
+                // not an ISwcInternalBehavior is skipped and leaves the reference unchanged.
+                foreach (var element in vm.GetSelectedElements())
+                {
+                    value = element as ISwcInternalBehavior;
+                    if (value != null)
+                        UpdateErrorState(Element.BehaviorRef.TrySet(value), "BehaviorRef");
+                }
+            }
+
+            // Raised even when the dialog is cancelled, so the displayed name always matches the
+            // element.
+            OnPropertyChanged("BehaviorRef");
+        }
+
+        /// <summary>
+        /// Determines whether the NewInternalBehaviorCommmand can be executed.
+        /// </summary>
+        /// <param name="obj">Not used</param>
+        /// <returns>Returns always <value>true</value>.</returns>
+        private bool CanInternalBehavior(object obj)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Delete Reference from InternalBehavior
+        /// </summary>
+        /// <param name="obj"></param>
+        private void DeleteInternalBehavior(object obj)
+        {
+            if (Element.BehaviorRef.Value != null)
+            {
+                UpdateErrorState(Element.BehaviorRef.TryClear(), "BehaviorRef");
+
+                OnPropertyChanged("BehaviorRef");
+            }
+        }
+
+        /// <summary>
+        /// Determines whether the DeleteInternalBehaviorCommand can be executed
+        /// </summary>
+        /// <param name="obj"></param>
+        /// <returns></returns>
+        private bool CanDeleteInternalBehavior(object obj)
+        {
+            // Clearing is offered only while a reference exists, which matches the null check
+            // inside DeleteInternalBehavior.
+            if (Element.BehaviorRef.Value == null)
+                return false;
+            return true;
+        }
+
         #endregion
 
         #region | Private |

@@ -187,5 +187,15 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDi
     {
         /// <summary>The dialog that opened this selection dialog (set by the caller).</summary>
         public GuiFoundation.ViewModels.Dialogs.IViewModel CallerViewModel { get; set; }
+
+        /// <summary>
+        /// Shows the dialog over <paramref name="caller"/> with the elements of type <typeparamref name="T"/> (older API).
+        /// Showing a dialog is the host's: the stand-in answers as a dialog the user cancelled.
+        /// </summary>
+        public bool? ShowDialog<T>(GuiFoundation.ViewModels.Dialogs.IViewModel caller, DomainModel.EntityFoundation.Core.IBaseElement owner, DomainModel.EntityFoundation.Core.IBaseElement[] preSelectedElements)
+        {
+            CallerViewModel = caller;
+            return false;
+        }
     }
 }

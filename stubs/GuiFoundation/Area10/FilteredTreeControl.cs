@@ -17,7 +17,7 @@ namespace torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl
     {
         Single, SingleOnly, SingleSelection, SingleLeafSelection, SingleBrowse, SINGLE_NODE, AllowOneElement,
         SingleSelectionAllOrInstancesFilter, Multi, Multiple, MultiSelection, MultipleSelection, MultiCheck,
-        MultipleWithCascade, MultiAllSelection, Independent, Enable, LockSelection
+        MultipleWithCascade, MultiAllSelection, OneReferenceOnly, Independent, Enable, LockSelection
     }
 
     /// <summary>The tree of a selection dialog: its top nodes, the selected and the focused node.</summary>
