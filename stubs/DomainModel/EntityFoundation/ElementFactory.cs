@@ -27,18 +27,18 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
         /// <summary>Makes an element of the given type owned by <paramref name="owner"/>; a non-element type gives its default.</summary>
         public static T CreateOwned<T>(IBaseElement owner)
         {
-            if (!typeof(T).IsInterface)
-            {
-                return default(T);
-            }
+            return typeof(T).IsInterface ? (T)CreateOwned(typeof(T), owner) : default(T);
+        }
 
-            object element = Create(typeof(T));
+        private static object CreateOwned(Type elementType, IBaseElement owner)
+        {
+            object element = Create(elementType);
             if (element is IBaseElement baseElement)
             {
                 baseElement.Owner = owner;
             }
 
-            return (T)element;
+            return element;
         }
 
         private sealed class ElementInterceptor : IInterceptor
@@ -152,12 +152,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     if (descriptor == null && type.IsInterface && FindProperty(proxy, property) == null)
                     {
                         // No property X to hold it: the element keeps the X it makes, and GetX() returns it.
-                        descriptor = Create(type);
-                        if (descriptor is IBaseElement made)
-                        {
-                            made.Owner = proxy as IBaseElement;
-                        }
-
+                        descriptor = CreateOwned(type, proxy as IBaseElement);
                         values[property] = descriptor;
                     }
 
@@ -173,8 +168,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 object made = madeFor.FirstOrDefault(entry => entry.Item1 == kind && ReferenceEquals(entry.Item2, item))?.Item3;
                 if (made == null)
                 {
-                    made = Create(type);
-                    ((IBaseElement)made).Owner = proxy as IBaseElement;
+                    made = CreateOwned(type, proxy as IBaseElement);
                     madeFor.Add(Tuple.Create(kind, item, made));
                 }
 
