@@ -407,6 +407,14 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CompositionSw
             requiredComSpecsViewModel.DisplayPortQualifier = true;
         }
 
+        public override void BeforeOpeningDialog()
+        {
+            base.BeforeOpeningDialog();
+            // Subscribed after base setup so selection changes recompute the mode from then on.
+            SelectedComSpecPorts.CollectionChanged += SelectedComSpecPortsOnCollectionChanged;
+            DataMappingRefImpl = new DataMappingSetTabViewModelImpl(this, Element.DataTypeMappingRefs, Element.GatherUsedApplicationDataTypes);
+        }
+
         /// <summary>
         /// Releases resources in the ViewModel.
         /// </summary>

@@ -1004,6 +1004,12 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior
             DialogWidth = 730;
         }
 
+        public override void BeforeOpeningDialog()
+        {
+            base.BeforeOpeningDialog();
+            DataMappingRefImpl = new DataMappingSetTabViewModelImpl(this, Element.DataTypeMappingRefs, Element.GatherUsedApplicationDataTypes);
+        }
+
         /// <summary>
         /// Each grid is refreshed only when its tab is shown, so edits made while another tab was
         /// active become visible. Tabs are matched by their localised header text.

@@ -374,6 +374,12 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
 			}
 		}
 
+		public override void BeforeOpeningDialog()
+		{
+			base.BeforeOpeningDialog();
+			DataMappingRefImpl = new DataMappingSetTabViewModelImpl(this, base.Element.DataTypeMappingRefs, base.Element.GatherUsedApplicationDataTypes);
+		}
+
 		/// <summary>
 		/// Disposes all commands and data mapping wrappers to support proper garbage collection.
 		/// </summary>

@@ -81,6 +81,12 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
 
     #region Overrides of ViewModelBase
 
+    public override void BeforeOpeningDialog()
+    {
+      base.BeforeOpeningDialog();
+      DataMappingRefImpl = new DataMappingSetTabViewModelImpl(this, Element.DataTypeMappingRefs, Element.GatherUsedApplicationDataTypes);
+    }
+
     /// <summary>
     /// Unsubscribes before disposing so the port list no longer calls into the disposed grid, and
     /// resets the field so a later read would build a fresh one.
