@@ -422,7 +422,15 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
             // Hooked before the base call, so any event raised during the base opening logic is
             // already observed.
             this.AddEntityPropertyChangedEvent();
+            this.AddShortNameChangedEvent();
             base.BeforeOpeningDialog();
+        }
+
+        public override void BeforeClosingDialog()
+        {
+            this.Element.ShortName.PropertyChanged -= this.OnShortNameChanged;
+            this.AddEntityPropertyChangedEvent(true);
+            base.BeforeClosingDialog();
         }
 
         private void ClearExclusiveAreas()
@@ -455,6 +463,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
         {
             if (this.serverCallPoint != null)
             {
+                this.operations.CollectionChanged -= this.serverCallPoint.OnCollectionChanged;
                 this.serverCallPoint.Dispose();
             }
 

@@ -147,8 +147,8 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
             }
         }
 
-        // ServerCallPoint, UnhookServerCallPointEventHandler and AddEntityPropertyChangedEvent stand in none of the
-        // nine pieces of this class; they are written from their callers.
+        // ServerCallPoint, UnhookServerCallPointEventHandler and AddShortNameChangedEvent stand in none of the
+        // nine pieces of this class; they are written from their callers and from the handler OnShortNameChanged.
 
         /// <summary>
         /// The server call points of the runnable and its asynchronous server call result points, one row each.
@@ -164,6 +164,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
                         Element.ServerCallPoints.Cast<IIdentifiable>().Concat(Element.AsynchronousServerCallResultPoints));
                     serverCallPoint = new Autosar403.SWComponentTemplate.InternalBehavior.Runnable.OperationGridCollectionViewModel(
                         operations, AddSynchronousServerCallPoint, this);
+                    operations.CollectionChanged += serverCallPoint.OnCollectionChanged;
                     UnhookServerCallPointEventHandler();
                     Element.ServerCallPoints.CollectionChanged += ServerCallPointsOnCollectionChanged;
                     Element.AsynchronousServerCallResultPoints.CollectionChanged += AsynchronousServerCallPointsOnCollectionChanged;
@@ -186,7 +187,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
         /// Follows renames of the runnable, so that OnShortNameChanged can carry the symbol along; the short name
         /// at opening is the first old name.
         /// </summary>
-        private void AddEntityPropertyChangedEvent()
+        private void AddShortNameChangedEvent()
         {
             oldShortName = Element.ShortName.Value;
             Element.ShortName.PropertyChanged -= OnShortNameChanged;
