@@ -30,6 +30,10 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Imp
         /// </summary>
         public override void BeforeClosingDialog()
         {
+            // Each command field is created only when a binding first reads its property, so
+            // either can still be null here.
+            newInternalBehavior?.Dispose();
+            deleteInternalBehavior?.Dispose();
 
             // Detaches the entity property handlers registered in BeforeOpeningDialog, so the
             // element no longer raises change notifications into a closed view model.
