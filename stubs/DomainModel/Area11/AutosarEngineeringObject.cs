@@ -18,9 +18,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTempla
         ICreateableListDescriptor<string> RevisionLabels { get; }
         string[] GetValidCategories();
         ElementCheckResult TrySetCategory(string category);
-
-        /// <summary>Replaces the file URI <paramref name="oldUri"/> by <paramref name="newUri"/>.</summary>
-        ElementCheckResult UpdateEngineeringObjectFileUri(string oldUri, string newUri);
     }
 
     /// <summary>The host's checks of revision labels.</summary>

@@ -65,12 +65,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         ICreateableListDescriptor<IRoleBasedPortAssignment> AssignedPorts { get; }
         ICreateableListDescriptor<IRoleBasedDataAssignment> AssignedDatas { get; }
         ICreateableListDescriptor<IRoleBasedDataTypeAssignment> AssignedDataTypes { get; }
-
-        /// <summary>Sets the dependency up for the NV block use case (its role assignments and needs).</summary>
-        ElementCheckResult TryCreateNvRamUseCase(NvRamUseCaseEnum useCase);
-
-        /// <summary>The NV block use case the dependency is set up for; <paramref name="repairMessage"/> tells what is amiss.</summary>
-        NvRamUseCaseEnum GetNvRamUseCase(out string repairMessage);
     }
 
     public partial interface IRoleBasedDataTypeAssignment
@@ -145,12 +139,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 
-    public partial interface IRoleBasedPortAssignment
-    {
-        /// <summary>The assigned port as the dialogs show it ("port: interface").</summary>
-        string GetPortDescription();
-    }
-
     public partial interface ISwcInternalBehavior
     {
         IARListDescriptor<IDataTypeMappingSet> DataTypeMappingRefs { get; }
@@ -195,24 +183,5 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.NvBlockCom
         IARPropertyDescriptor<ITimingEvent> TimingEventRef { get; }
         IARPropertyDescriptor<bool?> SupportDirtyFlag { get; }
         ICreateableListDescriptor<IRoleBasedPortAssignment> ClientServerPorts { get; }
-    }
-}
-
-namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ServiceNeeds
-{
-    public partial interface IEcuStateMgrUserNeeds
-    {
-        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment GetCurrentModePort();
-        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment SetCurrentModePort(SWComponentTemplate.Components.IPortPrototype port);
-        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment GetBootTargetPort();
-        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment SetBootTargetPort(SWComponentTemplate.Components.IPortPrototype port);
-        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment GetShutdownTargetPort();
-        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment SetShutdownTargetPort(SWComponentTemplate.Components.IPortPrototype port);
-        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment GetStateRequestPort();
-        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment SetStateRequestPort(SWComponentTemplate.Components.IPortPrototype port);
-        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment GetAlarmClockPort();
-        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment SetAlarmClockPort(SWComponentTemplate.Components.IPortPrototype port);
-        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment GetTimePort();
-        SWComponentTemplate.SwcInternalBehavior.IRoleBasedPortAssignment SetTimePort(SWComponentTemplate.Components.IPortPrototype port);
     }
 }

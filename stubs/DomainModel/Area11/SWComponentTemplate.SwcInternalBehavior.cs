@@ -1,6 +1,5 @@
 // Stand-in for the host application's domain model (AUTOSAR software component internal behavior):
 // not part of this project.
-using System.Collections.Generic;
 using System.Linq;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
@@ -116,7 +115,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     /// <summary>An event that starts a runnable.</summary>
     public partial interface IRTEEvent : IIdentifiable
     {
-        IEnumerable<IWaitPoint> GetReferencingWaitPoints();
         string GetActivationInfo();
     }
 
@@ -226,6 +224,12 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
         public static ElementCheckResult TrySetExitedModeIref(ISwcModeSwitchEvent modeSwitchEvent, IAbstractRequiredPortPrototype port, IModeDeclaration mode)
         {
+            if (modeSwitchEvent.Activation.Value == ModeActivationKindEnum.ENTRYEXIT && modeSwitchEvent.ModeIrefs.Count == 0)
+            {
+                // The entered mode's place comes first (still empty), so the exited mode is the second entry.
+                modeSwitchEvent.ModeIrefs.AddNew();
+            }
+
             return SetModeIref(modeSwitchEvent, GetExitedModeIref(modeSwitchEvent), port, mode);
         }
 
@@ -316,9 +320,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         ICreateableListDescriptor<IPortDefinedArgumentValue> PortArgValues { get; }
         IARPropertyDescriptor<bool?> EnableTakeAddress { get; }
         IARPropertyDescriptor<bool?> IndirectApi { get; }
-
-        /// <summary>The name of the element the option refers to (its port); false when there is none.</summary>
-        bool TryGetReferredElement(out string referredElement);
     }
 
     /// <summary>A value a port passes to the runnables of its server operations.</summary>
@@ -359,15 +360,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     /// <summary>What an included data type set may refer to: data types.</summary>
     public partial interface IDataTypeRefs : IAutosarDataType
     {
-    }
-}
-
-namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes
-{
-    public partial interface IImplementationDataType
-    {
-        /// <summary>The data type a TYPE_REFERENCE type refers to (null when it resolves to none).</summary>
-        IImplementationDataType ResolveReference();
     }
 }
 

@@ -30,9 +30,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         /// <summary>The exclusive areas the runnable can enter (one entry per reference).</summary>
         ICreateableListDescriptor<CommonStructure.InternalBehavior.IExclusiveArea> CanEnters { get; }
 
-        /// <summary>The data type and prototype of each argument the operation of the event passes to the runnable.</summary>
-        IEnumerable<KeyValuePair<IAutosarDataType, IARObject>> GetArgumentInformation(IOperationInvokedEvent operationInvokedEvent);
-
         /// <summary>Removes from <paramref name="references"/> each area already in <paramref name="referencedExclusiveAreas"/> (and adds the others to it).</summary>
         void RemoveDuplicateExclusiveAreaReferences(ICreateableListDescriptor<CommonStructure.InternalBehavior.IExclusiveArea> references, HashSet<CommonStructure.InternalBehavior.IExclusiveArea> referencedExclusiveAreas);
     }
@@ -74,8 +71,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         ICreateablePropertyDescriptor<IPTriggerInAtomicSwcTypeInstanceRef> TriggerIref { get; }
         ICreateablePropertyDescriptor<IExternalTriggeringPointIdent> Ident { get; }
 
-        /// <summary>The short name of the point's identity, or null when it has none.</summary>
-        string TryGetShortName();
         ElementCheckResult TrySetGeneratedShortName();
         bool DeleteForComfortableAccess();
     }
@@ -96,12 +91,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     {
         /// <summary>The readable name of the event's kind.</summary>
         string ElementType { get; }
-    }
-
-    public partial interface IAutosarParameterRef : IARObject
-    {
-        /// <summary>The accessed parameter: the instance ref's target, else the local parameter.</summary>
-        IParameterDataPrototype GetParameter();
     }
 
     /// <summary>The host's helpers for the exclusive areas of a runnable.</summary>

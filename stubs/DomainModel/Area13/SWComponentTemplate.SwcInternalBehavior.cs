@@ -67,12 +67,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         IARPropertyDescriptor<IPerInstanceMemory> UsedPimRef { get; }
     }
 
-    public partial interface IAutosarVariableRef
-    {
-        /// <summary>The variable the reference reaches (null when it reaches none).</summary>
-        IIdentifiable GetVariable();
-    }
-
     /// <summary>A port assigned to a service need in a role.</summary>
     public partial interface IRoleBasedPortAssignment : IARObject
     {

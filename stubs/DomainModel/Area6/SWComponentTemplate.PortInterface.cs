@@ -11,7 +11,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface.DataPrototypeMappingSubtypes;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
-using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CommonStructure.ImplementationDataType;
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface
 {
@@ -122,12 +121,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterf
         IARReferenceDescriptor<IFirstDataPrototypeRef> FirstDataPrototypeRef { get; }
         IARReferenceDescriptor<ISecondDataPrototypeRef> SecondDataPrototypeRef { get; }
         ICreateableListDescriptor<ISubElementMapping> SubElementMappings { get; }
-
-        /// <summary>The elements of the first data prototype's type that no sub-element mapping maps yet.</summary>
-        IEnumerable<IIdentifiable> GetFirstUnmappedNodesAndLeafs(IFirstDataPrototypeRef dataPrototype);
-
-        /// <summary>The elements of the second data prototype's type that no sub-element mapping maps yet.</summary>
-        IEnumerable<IIdentifiable> GetSecondUnmappedNodesAndLeafs(ISecondDataPrototypeRef dataPrototype);
     }
 
     public partial interface ISubElementMapping : IARObject
@@ -145,18 +138,14 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterf
     {
         /// <summary>Why the reference does not fit <paramref name="dataPrototype"/>; null when it fits.</summary>
         RawMessage CheckConsistency(IAutosarDataPrototype dataPrototype);
-
-        string GetCompositePath();
     }
 
     public partial interface IImplementationDataTypeSubElementRef : ISubElementRef
     {
-        void SetCompositeElementRef(IAutosarDataPrototype dataPrototype, ICompositeElementRef element);
     }
 
     public partial interface IApplicationCompositeDataTypeSubElementRef : ISubElementRef
     {
-        void SetCompositeElementRef(IAutosarDataPrototype dataPrototype, ICompositeElementRef element);
     }
 
     /// <summary>Adding the kinds of elements that the lists of these elements hold.</summary>
@@ -270,15 +259,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaratio
     {
         /// <summary>Deletes the element after asking the user where needed; whether it was deleted.</summary>
         bool DeleteForComfortableAccess();
-    }
-}
-
-namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.AutosarDataPrototypeSubtypes
-{
-    public partial interface ITypeTref
-    {
-        /// <summary>The elements inside this type (record elements, array elements, ...), by path.</summary>
-        IDictionary<string, ICompositeElementRef> GetCompositeElementRefs();
     }
 }
 

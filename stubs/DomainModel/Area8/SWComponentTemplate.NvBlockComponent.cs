@@ -1,5 +1,4 @@
 // Stand-in for the host application's domain model (AUTOSAR NV block components): not part of this project.
-using System.Collections.Generic;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
@@ -22,9 +21,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.NvBlockCom
         ICreateablePropertyDescriptor<IAutosarVariableRef> WrittenNvData { get; }
         ICreateablePropertyDescriptor<IAutosarVariableRef> WrittenReadNvData { get; }
         ICreateablePropertyDescriptor<IAutosarVariableRef> NvRamBlockElement { get; }
-
-        /// <summary>The set ones of ReadNvData, WrittenNvData and WrittenReadNvData.</summary>
-        IList<IAutosarVariableRef> GetAllWrittenReadNvData();
     }
 }
 

@@ -154,10 +154,11 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
             SelectedElement = wrapper;
         }
 
+        /// <summary>Adds the row of the element the dialog's add delegate made; null or an empty text means nothing was added.</summary>
         protected virtual void NewElement(object obj)
         {
             TBaseElement element = addNewElement?.Invoke();
-            if (element != null && !this.Any(wrapper => ReferenceEquals(wrapper.Element, element)))
+            if (element != null && !(element is string text && text.Length == 0) && !this.Any(wrapper => ReferenceEquals(wrapper.Element, element)))
             {
                 Add((TElementWrapper)CreateWrapper(element));
             }
