@@ -42,7 +42,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IAsynchronousServerCallResultPoint : IIdentifiable
     {
         IARPropertyDescriptor<IAsynchronousServerCallPoint> AsynchronousServerCallPointRef { get; }
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IInternalTriggeringPoint : IIdentifiable
@@ -156,11 +155,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IOperationInvokedEvent : IRTEEvent
     {
         ICreateablePropertyDescriptor<IPOperationInAtomicSwcInstanceRef> OperationIref { get; }
-    }
-
-    public partial interface IAsynchronousServerCallReturnsEvent : IRTEEvent
-    {
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IExternalTriggerOccurredEvent : IRTEEvent

@@ -41,7 +41,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     {
         ICreateablePropertyDescriptor<IROperationInAtomicSwcInstanceRef> OperationIref { get; }
         IPrimitiveDescriptor<double?> Timeout { get; }
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IAsynchronousServerCallPoint : IServerCallPoint
@@ -55,7 +54,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IRunnableEntityArgument : IARObject
     {
         IARPropertyDescriptor<string> Symbol { get; }
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IVariableAccess : IIdentifiable
@@ -89,7 +87,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     {
         ICreateablePropertyDescriptor<IPModeGroupInAtomicSwcInstanceRef> ModeGroupIref { get; }
         ElementCheckResult TrySetGeneratedShortName();
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IRTEEvent : IIdentifiable

@@ -37,12 +37,3 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
     {
     }
 }
-
-namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ResourceConsumption
-{
-    public partial interface IResourceConsumption
-    {
-        /// <summary>Deletes the element after asking the user where the host asks; true when it was deleted.</summary>
-        bool DeleteForComfortableAccess();
-    }
-}

@@ -38,7 +38,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
         IEnumerable<IExclusiveArea> GetCanEnterExclusiveAreas();
         IEnumerable<IExclusiveArea> GetRunsInsideExclusiveAreas();
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IWaitPoint
@@ -100,19 +99,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         {
             return Parameter == null;
         }
-    }
-}
-
-namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
-{
-    public partial interface IParameterDataPrototype
-    {
-        bool DeleteForComfortableAccess();
-    }
-
-    public partial interface IVariableDataPrototype
-    {
-        bool DeleteForComfortableAccess();
     }
 }
 

@@ -175,27 +175,22 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary.SwDataDefPropsC
 {
     public partial interface ISwBitRepresentation : IARObject
     {
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface ISwCalprmAxisSet : IARObject
     {
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface ISwDataDependency : IARObject
     {
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface ISwHostVariable : IARObject
     {
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface ISwPointerTargetProps : IARObject
     {
-        bool DeleteForComfortableAccess();
     }
 }
 

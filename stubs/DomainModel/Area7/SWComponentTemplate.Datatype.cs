@@ -95,8 +95,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
 
     public partial interface IApplicationRecordElement : IApplicationCompositeElementDataPrototype
     {
-        /// <summary>Deletes the element after asking the user where needed; true when it is gone.</summary>
-        bool DeleteForComfortableAccess();
     }
 
     public enum ArraySizeHandlingEnum { ALL_INDICES_DIFFERENT_ARRAY_SIZE, ALL_INDICES_SAME_ARRAY_SIZE, INHERITED_FROM_ARRAY_ELEMENT_TYPE_SIZE }

@@ -121,7 +121,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
     public partial interface ISwcInternalBehavior
     {
-        ElementCheckResult DeleteForComfortableAccess();
     }
 }
 

@@ -30,8 +30,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Compositio
         IARPropertyDescriptor<ISwComponentPrototype> ContextComponentRef { get; }
         ISwComponentPrototype GetComponentPrototype();
         IPortPrototype GetPortPrototype();
-        /// <summary>Deletes the reference (and what only it holds); true on success.</summary>
-        ElementCheckResult DeleteForComfortableAccess();
     }
 
     public partial interface IPPortInCompositionInstanceRef : IPortInCompositionTypeInstanceRef

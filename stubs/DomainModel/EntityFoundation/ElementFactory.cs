@@ -52,6 +52,9 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 
             private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
+            /// <summary>The text an element made from a text (an invalid value, a size, a limit, ...) was made from.</summary>
+            private string text;
+
             /// <summary>What CreateOrGetX(item) made, per X and item (e.g. the com spec of a port for one data element).</summary>
             private readonly List<Tuple<string, object, object>> madeFor = new List<Tuple<string, object, object>>();
 
@@ -59,52 +62,184 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             {
                 string name = invocation.Method.Name;
                 Type returnType = invocation.Method.ReturnType;
-                if (invocation.Method.IsSpecialName && name.StartsWith("get_", StringComparison.Ordinal) && invocation.Arguments.Length == 0)
+                object[] arguments = invocation.Arguments;
+                object proxy = invocation.Proxy;
+                string setName = SetName(name);
+                if (invocation.Method.IsSpecialName && name.StartsWith("get_", StringComparison.Ordinal) && arguments.Length == 0)
                 {
-                    invocation.ReturnValue = Get(invocation.Proxy, name.Substring(4), returnType);
+                    invocation.ReturnValue = Get(proxy, name.Substring(4), returnType);
                 }
-                else if (invocation.Method.IsSpecialName && name.StartsWith("set_", StringComparison.Ordinal) && invocation.Arguments.Length == 1)
+                else if (invocation.Method.IsSpecialName && name.StartsWith("set_", StringComparison.Ordinal) && arguments.Length == 1)
                 {
-                    values[name.Substring(4)] = invocation.Arguments[0];
+                    values[name.Substring(4)] = arguments[0];
                 }
-                else if (name == "Delete" && invocation.Arguments.Length == 0)
+                else if ((name == "Delete" || name == "DeleteForComfortableAccess") && arguments.Length == 0)
                 {
-                    Delete(invocation.Proxy);
+                    Delete(proxy);
+                    invocation.ReturnValue = Done(returnType);
                 }
-                else if (name.StartsWith("CreateOrGet", StringComparison.Ordinal) && invocation.Arguments.Length == 0)
+                else if (name.StartsWith("CreateOrGet", StringComparison.Ordinal) && arguments.Length == 0)
                 {
-                    invocation.ReturnValue = CreateOrGet(invocation.Proxy, name.Substring("CreateOrGet".Length), returnType);
+                    invocation.ReturnValue = CreateOrGet(proxy, name.Substring("CreateOrGet".Length), returnType);
                 }
-                else if (name.StartsWith("TrySet", StringComparison.Ordinal) && invocation.Arguments.Length == 1
-                         && Get(invocation.Proxy, name.Substring("TrySet".Length), FindProperty(invocation.Proxy, name.Substring("TrySet".Length))?.PropertyType ?? typeof(void)) is ISingleValueDescriptor single)
+                else if (name.StartsWith("TrySetNew", StringComparison.Ordinal) && arguments.Length == 0)
                 {
-                    single.Set(invocation.Arguments[0]);
-                    invocation.ReturnValue = DefaultOf(returnType);
+                    invocation.ReturnValue = SetNew(proxy, name.Substring("TrySetNew".Length)) ? Done(returnType) : Failed(returnType);
                 }
-                else if (!invocation.Method.IsSpecialName && name.StartsWith("Get", StringComparison.Ordinal) && invocation.Arguments.Length == 0
-                         && values.TryGetValue(name.Substring("Get".Length), out object made) && returnType.IsInstanceOfType(made))
+                else if (setName != null && arguments.Length > 0)
                 {
-                    invocation.ReturnValue = made;
+                    invocation.ReturnValue = TrySet(proxy, setName, arguments) ? Done(returnType) : Failed(returnType);
                 }
-                else if (name.StartsWith("TrySet", StringComparison.Ordinal) && invocation.Arguments.Length == 1
-                         && FindProperty(invocation.Proxy, name.Substring("TrySet".Length)) == null)
+                else if (name.StartsWith("CreateOrGet", StringComparison.Ordinal) && arguments.Length == 1 && returnType.IsInterface)
                 {
-                    // No property X to hold it: the element keeps the X it is given, and GetX() returns it.
-                    values[name.Substring("TrySet".Length)] = invocation.Arguments[0];
-                    invocation.ReturnValue = DefaultOf(returnType);
+                    invocation.ReturnValue = CreateOrGetFor(proxy, name.Substring("CreateOrGet".Length), arguments[0], returnType);
                 }
-                else if (name.StartsWith("CreateOrGet", StringComparison.Ordinal) && invocation.Arguments.Length == 1 && returnType.IsInterface)
+                else if (!invocation.Method.IsSpecialName && TryRead(proxy, name, arguments.Length, returnType, out object read))
                 {
-                    invocation.ReturnValue = CreateOrGetFor(invocation.Proxy, name.Substring("CreateOrGet".Length), invocation.Arguments[0], returnType);
+                    invocation.ReturnValue = read;
                 }
-                else if (!invocation.Method.IsSpecialName && name.StartsWith("Get", StringComparison.Ordinal) && invocation.Arguments.Length == 1)
+                else if (!invocation.Method.IsSpecialName && name.StartsWith("Get", StringComparison.Ordinal) && arguments.Length == 1)
                 {
-                    invocation.ReturnValue = MadeFor(name.Substring("Get".Length), invocation.Arguments[0], returnType) ?? DefaultOf(returnType);
+                    invocation.ReturnValue = MadeFor(name.Substring("Get".Length), arguments[0], returnType) ?? DefaultOf(returnType);
                 }
                 else
                 {
                     invocation.ReturnValue = DefaultOf(returnType);
                 }
+            }
+
+            /// <summary>X of TrySetX (or of the host's short form TrySX), else null.</summary>
+            private static string SetName(string name)
+            {
+                string rest = name.StartsWith("TrySet", StringComparison.Ordinal) ? name.Substring("TrySet".Length)
+                    : name.StartsWith("TryS", StringComparison.Ordinal) ? name.Substring("TryS".Length) : null;
+                return !string.IsNullOrEmpty(rest) && char.IsUpper(rest[0]) ? rest : null;
+            }
+
+            /// <summary>
+            /// TrySetX(v) stores v as X; with an item (TrySetX(item, v) where GetX(item) reads it) it stores v for that item;
+            /// further arguments (TrySetX(v, reuse)) change nothing of what is stored.
+            /// </summary>
+            private bool TrySet(object proxy, string property, object[] arguments)
+            {
+                System.Reflection.MethodInfo getter = arguments.Length == 2 ? FindMethod(proxy, "Get" + property, 1) : null;
+                if (getter == null)
+                {
+                    return Store(proxy, property, arguments[0]);
+                }
+
+                int itemIndex = getter.GetParameters()[0].ParameterType.IsInstanceOfType(arguments[0]) ? 0 : 1;
+                madeFor.RemoveAll(entry => entry.Item1 == property && Equals(entry.Item2, arguments[itemIndex]));
+                madeFor.Add(Tuple.Create(property, arguments[itemIndex], arguments[1 - itemIndex]));
+                return true;
+            }
+
+            /// <summary>Stores the value as X: into X's descriptor, else as X itself; a text where X is an element makes that element.</summary>
+            private bool Store(object proxy, string property, object value)
+            {
+                System.Reflection.PropertyInfo found = FindProperty(proxy, property);
+                Type type = found?.PropertyType ?? (FindMethod(proxy, "Get" + property, 0) ?? FindMethod(proxy, property, 0))?.ReturnType ?? typeof(object);
+                if (found != null && Get(proxy, property, type) is ISingleValueDescriptor single)
+                {
+                    if (!Fit(proxy, type.GetGenericArguments()[0], ref value))
+                    {
+                        return false;
+                    }
+
+                    single.Set(value);
+                    return true;
+                }
+
+                if (!Fit(proxy, type, ref value))
+                {
+                    return false;
+                }
+
+                values[property] = value;
+                return true;
+            }
+
+            private static bool Fits(Type type, object value)
+            {
+                return value == null ? !type.IsValueType || Nullable.GetUnderlyingType(type) != null
+                    : type.IsInstanceOfType(value) || (Nullable.GetUnderlyingType(type)?.IsInstanceOfType(value) ?? false);
+            }
+
+            /// <summary>Whether the value can be stored as the type; a text for an element type becomes an element made from it.</summary>
+            private static bool Fit(object proxy, Type type, ref object value)
+            {
+                if (Fits(type, value))
+                {
+                    return true;
+                }
+
+                if (value is string text && type.IsInterface)
+                {
+                    value = text.Length == 0 ? null : CreateOwned(type, proxy as IBaseElement);
+                    if (value != null)
+                    {
+                        InterceptorOf(value).text = text;
+                    }
+
+                    return true;
+                }
+
+                return false;
+            }
+
+            /// <summary>TrySetNewX(): a new X in X's descriptor, else a new X kept as X.</summary>
+            private bool SetNew(object proxy, string property)
+            {
+                System.Reflection.PropertyInfo found = FindProperty(proxy, property);
+                Type type = found?.PropertyType ?? (FindMethod(proxy, "Get" + property, 0) ?? FindMethod(proxy, property, 0))?.ReturnType;
+                if (found != null && Get(proxy, property, type) is ISingleValueDescriptor single)
+                {
+                    single.SetNewValue();
+                    return true;
+                }
+
+                if (type == null || !type.IsInterface)
+                {
+                    return false;
+                }
+
+                values[property] = CreateOwned(type, proxy as IBaseElement);
+                return true;
+            }
+
+            /// <summary>X(), GetX(), ReadableX() and CalculatedX(...) read what is stored as X; a ReadableX() of an element made from a text reads the text.</summary>
+            private bool TryRead(object proxy, string name, int argumentCount, Type returnType, out object read)
+            {
+                string property = name.StartsWith("Calculated", StringComparison.Ordinal) ? name.Substring("Calculated".Length)
+                    : argumentCount > 0 ? null
+                    : name.StartsWith("Readable", StringComparison.Ordinal) ? name.Substring("Readable".Length)
+                    : name.StartsWith("Get", StringComparison.Ordinal) ? name.Substring("Get".Length) : name;
+                read = null;
+                if (string.IsNullOrEmpty(property) || returnType == typeof(void))
+                {
+                    return false;
+                }
+
+                System.Reflection.PropertyInfo found = FindProperty(proxy, property);
+                object held = found != null ? Get(proxy, property, found.PropertyType) : values.TryGetValue(property, out object kept) ? kept : null;
+                if (held is ISingleValueDescriptor single && !returnType.IsInstanceOfType(held))
+                {
+                    held = single.BoxedValue;
+                }
+
+                if (held != null && Fits(returnType, held))
+                {
+                    read = held;
+                    return true;
+                }
+
+                if (text != null && name.StartsWith("Readable", StringComparison.Ordinal) && returnType == typeof(string))
+                {
+                    read = text;
+                    return true;
+                }
+
+                return false;
             }
 
             private object Get(object proxy, string property, Type type)
@@ -120,6 +255,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     value = Guid.NewGuid();
                 }
 
+                value = value ?? EmptySequence(type);
                 if (value == null)
                 {
                     return DefaultOf(type);
@@ -178,7 +314,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             /// <summary>GetX(item): what CreateOrGetX(item), or CreateOrGet...X(item) (a kind of X), made for the item.</summary>
             private object MadeFor(string kind, object item, Type type)
             {
-                return madeFor.Where(entry => ReferenceEquals(entry.Item2, item) && entry.Item1.EndsWith(kind, StringComparison.Ordinal) && type.IsInstanceOfType(entry.Item3))
+                return madeFor.Where(entry => Equals(entry.Item2, item) && entry.Item1.EndsWith(kind, StringComparison.Ordinal) && type.IsInstanceOfType(entry.Item3))
                     .OrderBy(entry => entry.Item1 == kind ? 0 : 1).Select(entry => entry.Item3).FirstOrDefault();
             }
 
@@ -187,9 +323,20 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 return proxy.GetType().GetInterfaces().Select(i => i.GetProperty(property)).FirstOrDefault(p => p != null);
             }
 
-            /// <summary>Removes the element from the lists of its owner and clears the owner's values that hold it.</summary>
+            private static System.Reflection.MethodInfo FindMethod(object proxy, string method, int parameterCount)
+            {
+                return proxy.GetType().GetInterfaces().SelectMany(i => i.GetMethods()).FirstOrDefault(m => m.Name == method && m.GetParameters().Length == parameterCount);
+            }
+
+            private static ElementInterceptor InterceptorOf(object element)
+            {
+                return (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault();
+            }
+
+            /// <summary>Marks the element deleted, removes it from the lists of its owner and clears the owner's values that hold it.</summary>
             private void Delete(object proxy)
             {
+                values["IsDeleted"] = true;
                 if (!(values.TryGetValue("Owner", out object owner) && owner is IProxyTargetAccessor accessor))
                 {
                     return;
@@ -212,6 +359,42 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 }
             }
 
+            /// <summary>The answer of an action that was done: true, or a check result of success.</summary>
+            private static object Done(Type type)
+            {
+                return type == typeof(bool) ? true : DefaultOf(type);
+            }
+
+            /// <summary>The answer of an action that could not be done: false, or a failed check result.</summary>
+            private static object Failed(Type type)
+            {
+                return type == typeof(ElementCheckResult) ? ElementCheckResult.Fail("The element cannot hold this value.") : DefaultOf(type);
+            }
+
+            /// <summary>An empty sequence of the type (an empty list, array or dictionary); null when the type is no sequence.</summary>
+            private static object EmptySequence(Type type)
+            {
+                if (type == typeof(string) || !typeof(IEnumerable).IsAssignableFrom(type))
+                {
+                    return null;
+                }
+
+                if (type.IsArray)
+                {
+                    return Array.CreateInstance(type.GetElementType(), 0);
+                }
+
+                Type[] arguments = type.IsGenericType ? type.GetGenericArguments() : Type.EmptyTypes;
+                object list = type.IsInterface && arguments.Length == 1 ? MakeDescriptor(null, typeof(IList<>).MakeGenericType(arguments)) : null;
+                if (type.IsInstanceOfType(list))
+                {
+                    return list;
+                }
+
+                Type made = !type.IsInterface ? type : arguments.Length == 2 ? typeof(Dictionary<,>).MakeGenericType(arguments) : typeof(ArrayList);
+                return type.IsAssignableFrom(made) && made.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(made) : null;
+            }
+
             private static object DefaultOf(Type type)
             {
                 if (type == typeof(void))
@@ -224,7 +407,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     return ElementCheckResult.Empty;
                 }
 
-                return type.IsValueType ? Activator.CreateInstance(type) : null;
+                return type.IsValueType ? Activator.CreateInstance(type) : EmptySequence(type);
             }
         }
     }
