@@ -65,6 +65,39 @@ namespace SoftwareSystems.Tests.DataDictionary
         }
 
         [Fact]
+        public void TextsAndCodesAreKeptWhereTheFieldsReadThem()
+        {
+            var owner = ElementFactory.Create<IHasSwDataDefProps>();
+            var viewModel = Create(owner);
+
+            viewModel.InvalidValue = "255";
+            viewModel.SwMaxTextSize = "12";
+            viewModel.SwValueBlockSize = "4";
+            viewModel.CseCode = 3u;
+            viewModel.CseCodeFactor = 2;
+
+            Assert.Equal("255", viewModel.InvalidValue);
+            Assert.Equal("12", viewModel.SwMaxTextSize);
+            Assert.Equal("4", viewModel.SwValueBlockSize);
+            Assert.Equal(3u, viewModel.CseCode);
+            Assert.Equal(2, viewModel.CseCodeFactor);
+        }
+
+        [Fact]
+        public void ClearingASubElementDeletesIt()
+        {
+            var owner = ElementFactory.Create<IHasSwDataDefProps>();
+            var bitRepresentation = owner.CreateOrGetSwDataDefProps().SwBitRepresentation.SetNew();
+            var viewModel = Create(owner);
+
+            viewModel.ClearCommandSwBitRepresentation.Execute(null);
+
+            Assert.True(bitRepresentation.IsDeleted);
+            Assert.Null(owner.GetSwDataDefProps().SwBitRepresentation.Value);
+            Assert.Equal(string.Empty, viewModel.SwBitRepresentation);
+        }
+
+        [Fact]
         public void AnExistingSubElementIsShownByItsPropertyNameAndCannotBeCreatedAgain()
         {
             var owner = ElementFactory.Create<IHasSwDataDefProps>();

@@ -206,9 +206,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IVariableAccess : IIdentifiable
     {
         ICreateablePropertyDescriptor<IAutosarVariableRef> AccessedVariable { get; }
-
-        /// <summary>Gives the access a generated short name.</summary>
-        ElementCheckResult TrySetGeneratedShortName();
     }
 
     public partial interface IAutosarVariableRef : IARObject

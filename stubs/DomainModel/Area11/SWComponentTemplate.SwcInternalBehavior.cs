@@ -87,7 +87,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public static class ModeAccessPointExtension
     {
         /// <summary>Names the access point after its port and mode group ("Port_ModeGroup").</summary>
-        public static ElementCheckResult TrySetGeneratedShortName(IModeAccessPoint accessPoint)
+        public static ElementCheckResult TrySetGeneratedShortName(this IModeAccessPoint accessPoint)
         {
             IModeGroupInAtomicSwcInstanceRef modeGroupIref = accessPoint.ModeGroupIref?.Value;
             IModeAccessPointIdent ident = accessPoint.Ident.Value ?? accessPoint.Ident.SetNew();

@@ -62,19 +62,10 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         bool IsValidForDialog();
     }
 
-    public partial interface IModeAccessPoint : IARObject
-    {
-        ElementCheckResult TrySetGeneratedShortName();
-    }
-
     public partial interface IExternalTriggeringPoint : IARObject
     {
         ICreateablePropertyDescriptor<IPTriggerInAtomicSwcTypeInstanceRef> TriggerIref { get; }
         ICreateablePropertyDescriptor<IExternalTriggeringPointIdent> Ident { get; }
-
-        /// <summary>The short name of the point's identity, or null when it has none.</summary>
-        string TryGetShortName();
-        ElementCheckResult TrySetGeneratedShortName();
         bool DeleteForComfortableAccess();
     }
 
@@ -86,7 +77,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IModeSwitchPoint : IIdentifiable
     {
         ICreateablePropertyDescriptor<IPModeGroupInAtomicSwcInstanceRef> ModeGroupIref { get; }
-        ElementCheckResult TrySetGeneratedShortName();
     }
 
     public partial interface IRTEEvent : IIdentifiable

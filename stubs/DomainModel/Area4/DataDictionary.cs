@@ -131,9 +131,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary
         ElementCheckResult TrySetSwIntendedResolution(double? value);
         ElementCheckResult TrySetSwInterpolationMethod(string value);
         ElementCheckResult TrySetSwIsVirtual(bool? value);
-        ElementCheckResult TrySetCseCodeFactor(int? value);
-        ElementCheckResult TrySetCseCode(uint? value);
-        ElementCheckResult TrySetSwMaxTextSize(string value);
         ElementCheckResult TrySetBaseTypeRef(ISwBaseType value);
         ElementCheckResult TrySetCompuMethodRef(ICompuMethod value);
         ElementCheckResult TrySetDataConstrRef(IDataConstr value);

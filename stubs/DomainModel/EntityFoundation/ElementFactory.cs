@@ -55,6 +55,9 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             /// <summary>The text an element made from a text (an invalid value, a size, a limit, ...) was made from.</summary>
             private string text;
 
+            /// <summary>Of an XProxy that edits X of its element as a text: the element's interceptor, the element and X.</summary>
+            private Tuple<ElementInterceptor, object, string> standsFor;
+
             /// <summary>What CreateOrGetX(item) made, per X and item (e.g. the com spec of a port for one data element).</summary>
             private readonly List<Tuple<string, object, object>> madeFor = new List<Tuple<string, object, object>>();
 
@@ -65,7 +68,12 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 object[] arguments = invocation.Arguments;
                 object proxy = invocation.Proxy;
                 string setName = SetName(name);
-                if (invocation.Method.IsSpecialName && name.StartsWith("get_", StringComparison.Ordinal) && arguments.Length == 0)
+                if (standsFor != null && (name == "get_ReadableContent" || name == "TrySetReadableContent"))
+                {
+                    invocation.ReturnValue = name == "get_ReadableContent" ? standsFor.Item1.TextOf(standsFor.Item2, standsFor.Item3)
+                        : standsFor.Item1.Store(standsFor.Item2, standsFor.Item3, arguments[0]) ? Done(returnType) : Failed(returnType);
+                }
+                else if (invocation.Method.IsSpecialName && name.StartsWith("get_", StringComparison.Ordinal) && arguments.Length == 0)
                 {
                     invocation.ReturnValue = Get(proxy, name.Substring(4), returnType);
                 }
@@ -155,8 +163,46 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     return false;
                 }
 
+                if (found == null && Props(proxy, property) is ISingleValueDescriptor props)
+                {
+                    // X is kept in this element's XProps (made when needed); setting it again tells the listeners of XProps.
+                    object holder = props.BoxedValue ?? props.SetNewValue();
+                    InterceptorOf(holder).values[property] = value;
+                    props.Set(holder);
+                    return true;
+                }
+
                 values[property] = value;
                 return true;
+            }
+
+            /// <summary>The descriptor of this element's XProps, which keeps its X; null when it has none.</summary>
+            private object Props(object proxy, string property)
+            {
+                System.Reflection.PropertyInfo found = FindProperty(proxy, property + "Props");
+                return found == null ? null : Get(proxy, found.Name, found.PropertyType) as ISingleValueDescriptor;
+            }
+
+            /// <summary>What is stored as X: X's descriptor, X itself, or the X kept in XProps; null when nothing is.</summary>
+            private object Held(object proxy, string property)
+            {
+                System.Reflection.PropertyInfo found = FindProperty(proxy, property);
+                if (found != null)
+                {
+                    return Get(proxy, property, found.PropertyType);
+                }
+
+                object holder = (Props(proxy, property) as ISingleValueDescriptor)?.BoxedValue;
+                return values.TryGetValue(property, out object kept) ? kept
+                    : holder != null && InterceptorOf(holder).values.TryGetValue(property, out kept) ? kept : null;
+            }
+
+            /// <summary>X as a text: the text, or the text an element was made from; empty when there is none.</summary>
+            private string TextOf(object proxy, string property)
+            {
+                object held = Held(proxy, property);
+                held = held is ISingleValueDescriptor single ? single.BoxedValue : held;
+                return held as string ?? (held == null ? null : InterceptorOf(held)?.text) ?? string.Empty;
             }
 
             private static bool Fits(Type type, object value)
@@ -220,8 +266,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     return false;
                 }
 
-                System.Reflection.PropertyInfo found = FindProperty(proxy, property);
-                object held = found != null ? Get(proxy, property, found.PropertyType) : values.TryGetValue(property, out object kept) ? kept : null;
+                object held = Held(proxy, property);
                 if (held is ISingleValueDescriptor single && !returnType.IsInstanceOfType(held))
                 {
                     held = single.BoxedValue;
@@ -256,9 +301,16 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 }
 
                 value = value ?? EmptySequence(type);
+                if (value == null && property.EndsWith("Proxy", StringComparison.Ordinal) && type.IsInterface && type.GetProperty("ReadableContent") != null)
+                {
+                    // An XProxy edits X of this element as a text.
+                    value = CreateOwned(type, proxy as IBaseElement);
+                    InterceptorOf(value).standsFor = Tuple.Create(this, proxy, property.Substring(0, property.Length - "Proxy".Length));
+                }
+
                 if (value == null)
                 {
-                    return DefaultOf(type);
+                    return text != null && type == typeof(string) && property.StartsWith("Readable", StringComparison.Ordinal) ? text : DefaultOf(type);
                 }
 
                 values[property] = value;
