@@ -38,7 +38,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     {
         ICreateablePropertyDescriptor<IROperationInAtomicSwcInstanceRef> OperationIref { get; }
         IPrimitiveDescriptor<double?> Timeout { get; }
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IAsynchronousServerCallPoint : IServerCallPoint
@@ -52,7 +51,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IRunnableEntityArgument : IARObject
     {
         IARPropertyDescriptor<string> Symbol { get; }
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IVariableAccess : IIdentifiable
@@ -61,17 +59,10 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         bool IsValidForDialog();
     }
 
-    public partial interface IModeAccessPoint : IARObject
-    {
-        ElementCheckResult TrySetGeneratedShortName();
-    }
-
     public partial interface IExternalTriggeringPoint : IARObject
     {
         ICreateablePropertyDescriptor<IPTriggerInAtomicSwcTypeInstanceRef> TriggerIref { get; }
         ICreateablePropertyDescriptor<IExternalTriggeringPointIdent> Ident { get; }
-
-        ElementCheckResult TrySetGeneratedShortName();
         bool DeleteForComfortableAccess();
     }
 
@@ -83,8 +74,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IModeSwitchPoint : IIdentifiable
     {
         ICreateablePropertyDescriptor<IPModeGroupInAtomicSwcInstanceRef> ModeGroupIref { get; }
-        ElementCheckResult TrySetGeneratedShortName();
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IRTEEvent : IIdentifiable

@@ -33,12 +33,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
             return portValues.Concat(arguments).ToList();
         }
 
-        /// <summary>The short name of the point's identity, or null when it has none.</summary>
-        public static string TryGetShortName(this IExternalTriggeringPoint triggeringPoint)
-        {
-            return triggeringPoint.Ident.Value?.ShortName.Value;
-        }
-
         /// <summary>The variable the reference reaches: the instance ref's target, else the local variable (null when it reaches none).</summary>
         public static IIdentifiable GetVariable(this IAutosarVariableRef variableRef)
         {
