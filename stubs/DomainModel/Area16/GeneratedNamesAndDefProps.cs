@@ -81,3 +81,31 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary
         }
     }
 }
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.ComputationMethod
+{
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.Documentation.TextModel;
+
+    /// <summary>The description of a scale as one text.</summary>
+    public static class CompuScaleExtension
+    {
+        /// <summary>Sets the description to one paragraph holding the text; an empty text removes it.</summary>
+        public static ElementCheckResult TrySetDesc(this ICompuScale scale, string value)
+        {
+            if (string.IsNullOrEmpty(value))
+            {
+                return scale.Desc.TryClear();
+            }
+
+            IMultiLanguageOverviewParagraph desc = scale.Desc.SetNew();
+            ILOverviewParagraph paragraph = ElementFactory.CreateOwned<ILOverviewParagraph>(desc);
+            IMixedContent content = ElementFactory.Create<IMixedContent>();
+            IMixedContentElement textElement = ElementFactory.Create<IMixedContentElement>();
+            ElementFactory.Keep(textElement, nameof(textElement.StringElement), value);
+            content.MixedContentElements.Add(textElement);
+            ElementFactory.Keep(paragraph, nameof(paragraph.MixedContent), content);
+            desc.L2.Add(paragraph);
+            return ElementCheckResult.Empty;
+        }
+    }
+}

@@ -41,7 +41,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.ComputationMethod
 
         ElementCheckResult TrySetLowerLimit(string value);
         ElementCheckResult TrySetUpperLimit(string value);
-        ElementCheckResult TrySetDesc(string value);
         ElementCheckResult TrySetShortLabel(string value);
         ElementCheckResult TrySetSymbol(string value);
     }

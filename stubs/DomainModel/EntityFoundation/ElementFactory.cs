@@ -30,6 +30,12 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             return typeof(T).IsInterface ? (T)CreateOwned(typeof(T), owner) : default(T);
         }
 
+        /// <summary>Keeps the value as the element's X, for the stand-in's helpers that build the parts of an element (X has no setter).</summary>
+        internal static void Keep(object element, string property, object value)
+        {
+            (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault()?.Keep(property, value);
+        }
+
         private static object CreateOwned(Type elementType, IBaseElement owner)
         {
             object element = Create(elementType);
@@ -114,6 +120,11 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 {
                     invocation.ReturnValue = DefaultOf(returnType);
                 }
+            }
+
+            internal void Keep(string property, object value)
+            {
+                values[property] = value;
             }
 
             /// <summary>X of TrySetX (or of the host's short form TrySX), else null.</summary>
