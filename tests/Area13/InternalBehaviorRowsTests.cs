@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior.Runnable.ExclusiveArea;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
@@ -170,6 +171,26 @@ namespace SoftwareSystems.Tests.Area13
             var wrapper = new PortApiOptionWrapper { Element = option };
             Assert.Equal(string.Empty, wrapper.PortRef);
             Assert.Equal("?, ?", wrapper.PortArgValues);
+        }
+
+        [Fact]
+        public void SwitchingAnAreasUsageMovesItBetweenTheRunnablesListsAndTheAreaNamesItsRunnables()
+        {
+            var behavior = ElementFactory.Create<ISwcInternalBehavior>();
+            var area = behavior.ExclusiveAreas.AddNew();
+            IRunnableEntity entering = behavior.Runnables.AddNew();
+            entering.ShortName.Set("R1");
+            entering.CanEnters.Add(area);
+            IRunnableEntity inside = behavior.Runnables.AddNew();
+            inside.ShortName.Set("R2");
+            inside.CanEnters.Add(area);
+            var row = new ExclusiveAreaWrapper(inside, area, ExclusiveAreaUsage.UsageType.CanEnter);
+
+            row.UsageViewModel.SelectedItem = ExclusiveAreaUsage.UsageDict[ExclusiveAreaUsage.UsageType.RunsInside];
+
+            Assert.Empty(inside.CanEnters);
+            Assert.Equal(new[] { area }, inside.RunsInsides);
+            Assert.Equal("R1, R2", new ExclusiveAreaWrap { Element = area }.StartOnEventRef);
         }
     }
 }

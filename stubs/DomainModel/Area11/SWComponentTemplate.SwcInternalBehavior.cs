@@ -20,10 +20,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IRunnableEntity : IIdentifiable
     {
         ICreateableListDescriptor<IModeAccessPoint> ModeAccessPoints { get; }
-        ElementCheckResult AddCanEnterExclusiveArea(CommonStructure.InternalBehavior.IExclusiveArea exclusiveArea);
-        ElementCheckResult RemoveCanEnterExclusiveArea(CommonStructure.InternalBehavior.IExclusiveArea exclusiveArea);
-        ElementCheckResult AddRunsInsideExclusiveArea(CommonStructure.InternalBehavior.IExclusiveArea exclusiveArea);
-        ElementCheckResult RemoveRunsInsideExclusiveArea(CommonStructure.InternalBehavior.IExclusiveArea exclusiveArea);
         ICreateableListDescriptor<IModeSwitchPoint> ModeSwitchPoints { get; }
     }
 

@@ -32,9 +32,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
         /// <summary>The data type and prototype of each argument the operation of the event passes to the runnable.</summary>
         IEnumerable<KeyValuePair<IAutosarDataType, IARObject>> GetArgumentInformation(IOperationInvokedEvent operationInvokedEvent);
-
-        /// <summary>Removes from <paramref name="references"/> each area already in <paramref name="referencedExclusiveAreas"/> (and adds the others to it).</summary>
-        void RemoveDuplicateExclusiveAreaReferences(ICreateableListDescriptor<CommonStructure.InternalBehavior.IExclusiveArea> references, HashSet<CommonStructure.InternalBehavior.IExclusiveArea> referencedExclusiveAreas);
     }
 
     public partial interface IServerCallPoint : IIdentifiable

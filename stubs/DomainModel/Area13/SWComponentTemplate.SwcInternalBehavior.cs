@@ -35,9 +35,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     {
         /// <summary>The behavior the runnable belongs to.</summary>
         new ISwcInternalBehavior Owner { get; }
-
-        IEnumerable<IExclusiveArea> GetCanEnterExclusiveAreas();
-        IEnumerable<IExclusiveArea> GetRunsInsideExclusiveAreas();
     }
 
     public partial interface IWaitPoint
