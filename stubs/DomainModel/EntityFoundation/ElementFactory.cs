@@ -92,6 +92,10 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     Delete(proxy);
                     invocation.ReturnValue = Done(returnType);
                 }
+                else if ((name.StartsWith("MoveUp", StringComparison.Ordinal) || name.StartsWith("MoveDown", StringComparison.Ordinal)) && arguments.Length == 1)
+                {
+                    invocation.ReturnValue = Move(arguments[0], name.StartsWith("MoveUp", StringComparison.Ordinal) ? -1 : 1, returnType);
+                }
                 else if (name.StartsWith("CreateOrGet", StringComparison.Ordinal) && arguments.Length == 0)
                 {
                     invocation.ReturnValue = CreateOrGet(proxy, name.Substring("CreateOrGet".Length), returnType);
@@ -125,6 +129,16 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             internal void Keep(string property, object value)
             {
                 values[property] = value;
+            }
+
+            /// <summary>MoveUp/MoveDown(item): moves the item one place in the list of this element that holds it; the new index, or -1 when it did not move.</summary>
+            private object Move(object item, int step, Type returnType)
+            {
+                IList list = values.Values.OfType<IList>().FirstOrDefault(held => held.Contains(item));
+                int newIndex = list == null ? -1 : list.IndexOf(item) + step;
+                bool moved = newIndex >= 0 && newIndex < list.Count
+                    && (ElementCheckResult)list.GetType().GetMethod("TryMove").Invoke(list, new[] { item, newIndex });
+                return returnType == typeof(int) ? moved ? newIndex : -1 : moved ? Done(returnType) : Failed(returnType);
             }
 
             /// <summary>X of TrySetX (or of the host's short form TrySX), else null.</summary>
