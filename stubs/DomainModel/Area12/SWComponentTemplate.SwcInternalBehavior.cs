@@ -29,9 +29,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
         /// <summary>The exclusive areas the runnable can enter (one entry per reference).</summary>
         ICreateableListDescriptor<CommonStructure.InternalBehavior.IExclusiveArea> CanEnters { get; }
-
-        /// <summary>Removes from <paramref name="references"/> each area already in <paramref name="referencedExclusiveAreas"/> (and adds the others to it).</summary>
-        void RemoveDuplicateExclusiveAreaReferences(ICreateableListDescriptor<CommonStructure.InternalBehavior.IExclusiveArea> references, HashSet<CommonStructure.InternalBehavior.IExclusiveArea> referencedExclusiveAreas);
     }
 
     public partial interface IServerCallPoint : IIdentifiable
