@@ -1,6 +1,5 @@
 // Stand-in for the host application's domain model (AUTOSAR software component internal behavior):
 // not part of this project.
-using System.Collections.Generic;
 using System.Linq;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
@@ -20,10 +19,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IRunnableEntity : IIdentifiable
     {
         ICreateableListDescriptor<IModeAccessPoint> ModeAccessPoints { get; }
-        ElementCheckResult AddCanEnterExclusiveArea(CommonStructure.InternalBehavior.IExclusiveArea exclusiveArea);
-        ElementCheckResult RemoveCanEnterExclusiveArea(CommonStructure.InternalBehavior.IExclusiveArea exclusiveArea);
-        ElementCheckResult AddRunsInsideExclusiveArea(CommonStructure.InternalBehavior.IExclusiveArea exclusiveArea);
-        ElementCheckResult RemoveRunsInsideExclusiveArea(CommonStructure.InternalBehavior.IExclusiveArea exclusiveArea);
         ICreateableListDescriptor<IModeSwitchPoint> ModeSwitchPoints { get; }
     }
 
@@ -42,7 +37,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IAsynchronousServerCallResultPoint : IIdentifiable
     {
         IARPropertyDescriptor<IAsynchronousServerCallPoint> AsynchronousServerCallPointRef { get; }
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IInternalTriggeringPoint : IIdentifiable
@@ -88,7 +82,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public static class ModeAccessPointExtension
     {
         /// <summary>Names the access point after its port and mode group ("Port_ModeGroup").</summary>
-        public static ElementCheckResult TrySetGeneratedShortName(IModeAccessPoint accessPoint)
+        public static ElementCheckResult TrySetGeneratedShortName(this IModeAccessPoint accessPoint)
         {
             IModeGroupInAtomicSwcInstanceRef modeGroupIref = accessPoint.ModeGroupIref?.Value;
             IModeAccessPointIdent ident = accessPoint.Ident.Value ?? accessPoint.Ident.SetNew();
@@ -116,7 +110,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     /// <summary>An event that starts a runnable.</summary>
     public partial interface IRTEEvent : IIdentifiable
     {
-        IEnumerable<IWaitPoint> GetReferencingWaitPoints();
         string GetActivationInfo();
     }
 
@@ -156,11 +149,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IOperationInvokedEvent : IRTEEvent
     {
         ICreateablePropertyDescriptor<IPOperationInAtomicSwcInstanceRef> OperationIref { get; }
-    }
-
-    public partial interface IAsynchronousServerCallReturnsEvent : IRTEEvent
-    {
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IExternalTriggerOccurredEvent : IRTEEvent
@@ -226,6 +214,12 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
         public static ElementCheckResult TrySetExitedModeIref(ISwcModeSwitchEvent modeSwitchEvent, IAbstractRequiredPortPrototype port, IModeDeclaration mode)
         {
+            if (modeSwitchEvent.Activation.Value == ModeActivationKindEnum.ENTRYEXIT && modeSwitchEvent.ModeIrefs.Count == 0)
+            {
+                // The entered mode's place comes first (still empty), so the exited mode is the second entry.
+                modeSwitchEvent.ModeIrefs.AddNew();
+            }
+
             return SetModeIref(modeSwitchEvent, GetExitedModeIref(modeSwitchEvent), port, mode);
         }
 
@@ -316,9 +310,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         ICreateableListDescriptor<IPortDefinedArgumentValue> PortArgValues { get; }
         IARPropertyDescriptor<bool?> EnableTakeAddress { get; }
         IARPropertyDescriptor<bool?> IndirectApi { get; }
-
-        /// <summary>The name of the element the option refers to (its port); false when there is none.</summary>
-        bool TryGetReferredElement(out string referredElement);
     }
 
     /// <summary>A value a port passes to the runnables of its server operations.</summary>
@@ -359,15 +350,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     /// <summary>What an included data type set may refer to: data types.</summary>
     public partial interface IDataTypeRefs : IAutosarDataType
     {
-    }
-}
-
-namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes
-{
-    public partial interface IImplementationDataType
-    {
-        /// <summary>The data type a TYPE_REFERENCE type refers to (null when it resolves to none).</summary>
-        IImplementationDataType ResolveReference();
     }
 }
 

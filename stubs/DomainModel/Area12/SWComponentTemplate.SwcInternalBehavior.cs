@@ -29,19 +29,12 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
         /// <summary>The exclusive areas the runnable can enter (one entry per reference).</summary>
         ICreateableListDescriptor<CommonStructure.InternalBehavior.IExclusiveArea> CanEnters { get; }
-
-        /// <summary>The data type and prototype of each argument the operation of the event passes to the runnable.</summary>
-        IEnumerable<KeyValuePair<IAutosarDataType, IARObject>> GetArgumentInformation(IOperationInvokedEvent operationInvokedEvent);
-
-        /// <summary>Removes from <paramref name="references"/> each area already in <paramref name="referencedExclusiveAreas"/> (and adds the others to it).</summary>
-        void RemoveDuplicateExclusiveAreaReferences(ICreateableListDescriptor<CommonStructure.InternalBehavior.IExclusiveArea> references, HashSet<CommonStructure.InternalBehavior.IExclusiveArea> referencedExclusiveAreas);
     }
 
     public partial interface IServerCallPoint : IIdentifiable
     {
         ICreateablePropertyDescriptor<IROperationInAtomicSwcInstanceRef> OperationIref { get; }
         IPrimitiveDescriptor<double?> Timeout { get; }
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IAsynchronousServerCallPoint : IServerCallPoint
@@ -55,7 +48,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IRunnableEntityArgument : IARObject
     {
         IARPropertyDescriptor<string> Symbol { get; }
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IVariableAccess : IIdentifiable
@@ -64,19 +56,10 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         bool IsValidForDialog();
     }
 
-    public partial interface IModeAccessPoint : IARObject
-    {
-        ElementCheckResult TrySetGeneratedShortName();
-    }
-
     public partial interface IExternalTriggeringPoint : IARObject
     {
         ICreateablePropertyDescriptor<IPTriggerInAtomicSwcTypeInstanceRef> TriggerIref { get; }
         ICreateablePropertyDescriptor<IExternalTriggeringPointIdent> Ident { get; }
-
-        /// <summary>The short name of the point's identity, or null when it has none.</summary>
-        string TryGetShortName();
-        ElementCheckResult TrySetGeneratedShortName();
         bool DeleteForComfortableAccess();
     }
 
@@ -88,20 +71,12 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IModeSwitchPoint : IIdentifiable
     {
         ICreateablePropertyDescriptor<IPModeGroupInAtomicSwcInstanceRef> ModeGroupIref { get; }
-        ElementCheckResult TrySetGeneratedShortName();
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IRTEEvent : IIdentifiable
     {
         /// <summary>The readable name of the event's kind.</summary>
         string ElementType { get; }
-    }
-
-    public partial interface IAutosarParameterRef : IARObject
-    {
-        /// <summary>The accessed parameter: the instance ref's target, else the local parameter.</summary>
-        IParameterDataPrototype GetParameter();
     }
 
     /// <summary>The host's helpers for the exclusive areas of a runnable.</summary>

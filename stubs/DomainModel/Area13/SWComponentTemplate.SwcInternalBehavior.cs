@@ -35,10 +35,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     {
         /// <summary>The behavior the runnable belongs to.</summary>
         new ISwcInternalBehavior Owner { get; }
-
-        IEnumerable<IExclusiveArea> GetCanEnterExclusiveAreas();
-        IEnumerable<IExclusiveArea> GetRunsInsideExclusiveAreas();
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IWaitPoint
@@ -65,12 +61,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         ICreateablePropertyDescriptor<IAutosarVariableRef> UsedDataElement { get; }
         ICreateablePropertyDescriptor<IAutosarParameterRef> UsedParameterElement { get; }
         IARPropertyDescriptor<IPerInstanceMemory> UsedPimRef { get; }
-    }
-
-    public partial interface IAutosarVariableRef
-    {
-        /// <summary>The variable the reference reaches (null when it reaches none).</summary>
-        IIdentifiable GetVariable();
     }
 
     /// <summary>A port assigned to a service need in a role.</summary>
@@ -100,19 +90,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         {
             return Parameter == null;
         }
-    }
-}
-
-namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
-{
-    public partial interface IParameterDataPrototype
-    {
-        bool DeleteForComfortableAccess();
-    }
-
-    public partial interface IVariableDataPrototype
-    {
-        bool DeleteForComfortableAccess();
     }
 }
 
