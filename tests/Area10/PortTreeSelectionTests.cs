@@ -14,38 +14,31 @@ using Xunit;
 
 namespace SoftwareSystems.Tests.Area10
 {
-    /// <summary>A provided port that a port API option may refer to.</summary>
-    public interface IApiPPort : IPPortPrototype, IPortRef
-    {
-    }
-
     public class PortTreeSelectionTests
     {
         private const string GetInterface = nameof(IPortPrototype.GetInterface);
 
-        private static void Own(IBaseElement owner, params IBaseElement[] owned)
+        private static T Port<T>(IAtomicSwComponentType component, IPortInterface portInterface) where T : class, IPortPrototype
         {
-            foreach (IBaseElement element in owned)
-            {
-                ((IList<IBaseElement>)owner.OwnedEntities).Add(element);
-            }
+            T port = ElementFactory.CreateOwned<T>(component);
+            component.Ports.Add(port);
+            port.TrySetInterface(portInterface);
+            return port;
         }
 
         [Fact]
         public void InterfaceDialogPrunesEmptyBranchesAndPreselectsByPortAndElement()
         {
             var senderReceiver = ElementFactory.Create<ISenderReceiverInterface>();
-            var element = ElementFactory.Create<IVariableDataPrototype>();
-            Own(senderReceiver, element, ElementFactory.Create<IModeDeclaration>());
-            var port = Model.Answering<IRPortPrototype>(GetInterface, senderReceiver);
-            var emptyPort = Model.Answering<IRPortPrototype>(GetInterface, ElementFactory.Create<ISenderReceiverInterface>());
-            var package = ElementFactory.Create<IIdentifiable>();
-            Own(package, emptyPort, port);
+            IVariableDataPrototype element = senderReceiver.DataElements.AddNew();
+            var component = ElementFactory.Create<IAtomicSwComponentType>();
+            Port<IRPortPrototype>(component, ElementFactory.Create<ISenderReceiverInterface>());
+            var port = Port<IRPortPrototype>(component, senderReceiver);
             var preselection = new List<PortElementAssociation> { new PortElementAssociation(port, element) };
 
             var dialog = new InterfaceSelectionDialog("Ports", e => true, preselection,
                 typeof(IRPortPrototype), typeof(ISenderReceiverInterface), typeof(IVariableDataPrototype));
-            dialog.BuildTree(package);
+            dialog.BuildTree(component);
 
             ITreeElementViewModel root = dialog.FilteredTreeViewModel.Elements.Single();
             Assert.Equal(new object[] { port }, Model.Elements(root));
@@ -94,12 +87,10 @@ namespace SoftwareSystems.Tests.Area10
         {
             var component = ElementFactory.Create<IAtomicSwComponentType>();
             ISwcInternalBehavior behavior = component.InternalBehaviors.AddNew();
-            var withOption = Model.Answering<IApiPPort>(GetInterface, ElementFactory.Create<ISenderReceiverInterface>());
-            var withoutOption = Model.Answering<IApiPPort>(GetInterface, ElementFactory.Create<ISenderReceiverInterface>());
-            component.Ports.Add(withoutOption);
+            var withoutOption = Port<IPPortPrototype>(component, ElementFactory.Create<ISenderReceiverInterface>());
             component.Ports.Add(ElementFactory.Create<IPPortPrototype>());
-            component.Ports.Add(withOption);
-            behavior.PortApiOptions.AddNew().PortRef.Set(withOption);
+            var withOption = Port<IPPortPrototype>(component, ElementFactory.Create<ISenderReceiverInterface>());
+            behavior.PortApiOptions.AddNew().PortRef.Set((IPortRef)withOption);
             behavior.PortApiOptions.AddNew();
 
             var dialog = new PortApiOptionSelectionDialog(behavior);

@@ -2,7 +2,7 @@ using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialogs;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.RteEvents;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components.RModeInAtomicSwcInstanceRefSubtypes;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using Xunit;
 
@@ -22,8 +22,11 @@ namespace SoftwareSystems.Tests.Area11
 
             var mode = ElementFactory.Create<IModeDeclaration>();
             mode.ShortName.Set("On");
-            var port = ElementFactory.Create<IContextPortRef>();
+            var port = ElementFactory.Create<IRPortPrototype>();
             port.ShortName.Set("ModePort");
+            var modeInterface = ElementFactory.Create<IModeSwitchInterface>();
+            modeInterface.ShortName.Set("PowerModes");
+            port.RequiredInterfaceTref.Set(modeInterface);
             var group = ElementFactory.Create<IModeDeclarationGroupPrototype>();
             group.ShortName.Set("Power");
             modeIref.TargetModeDeclarationRef.Set(mode);
@@ -32,6 +35,7 @@ namespace SoftwareSystems.Tests.Area11
 
             Assert.Equal("On", wrapper.ModeDeclaration);
             Assert.Equal("ModePort", wrapper.Port);
+            Assert.Equal("PowerModes", wrapper.Interface);
             Assert.Equal("Power", wrapper.ModeDeclarationGroup);
         }
 

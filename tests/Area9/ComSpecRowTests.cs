@@ -3,6 +3,7 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDesign
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communication;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using Xunit;
@@ -90,6 +91,21 @@ namespace SoftwareSystems.Tests.Area9
             Assert.Null(port.GetModeSwitchSenderComSpec(modeGroup).ModeSwitchedAck.Value);
             Assert.False(row.TimeoutEnabled);
             Assert.Null(row.Timeout);
+        }
+
+        [Fact]
+        public void AParameterComSpecIsFoundByTheNextRowAndItsInitValueDeleted()
+        {
+            var parameter = ElementFactory.Create<IParameterDataPrototype>();
+            new ParameterProvideComSpecRowWrapper(port, parameter, grid).ComSpecExists = true;
+
+            var row = new ParameterProvideComSpecRowWrapper(port, parameter, grid);
+            Assert.True(row.ComSpecExists);
+
+            var initValue = row.comSpec.InitValue.SetNew();
+            row.DeleteInitValueCommand.Execute(null);
+            Assert.True(initValue.IsDeleted);
+            Assert.Null(row.comSpec.InitValue.Value);
         }
 
         [Fact]

@@ -1,9 +1,11 @@
+using System.Linq;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.DataConstraints;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Properties;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.Constraints;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using Xunit;
 
@@ -77,6 +79,24 @@ namespace SoftwareSystems.Tests.DataConstraints
             Assert.Null(owner.GetSwDataDefProps().DataConstrRef.Value);
             Assert.Equal(string.Empty, viewModel.DataConstr);
             Assert.Contains(dataConstr, package.Elements);
+        }
+
+        [Fact]
+        public void ANewConstraintGoesIntoTheOwnersPackageWhereTheNextCreateFindsIt()
+        {
+            var package = ElementFactory.Create<IARPackage>();
+            var owner = ElementFactory.CreateOwned<IApplicationPrimitiveDataType>(package);
+            owner.ShortName.Set("Speed");
+
+            Create(owner).CreateDataConstrCommand.Execute(null);
+            IDataConstr made = owner.GetSwDataDefProps().DataConstrRef.Value;
+            Assert.Equal("Speed_DC", made.ShortName.Value);
+            Assert.Contains(made, package.Elements);
+
+            owner.GetSwDataDefProps().DataConstrRef.Clear();
+            Create(owner).CreateDataConstrCommand.Execute(null);
+            Assert.Same(made, owner.GetSwDataDefProps().DataConstrRef.Value);
+            Assert.Single(package.Elements.OfType<IDataConstr>());
         }
     }
 }

@@ -19,9 +19,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterf
     {
         ICreateablePropertyDescriptor<IBooleanValueVariationPoint> IsService { get; }
         IARPropertyDescriptor<ServiceProviderEnum> ServiceKind { get; }
-
-        /// <summary>The elements of the interface that mappings map (data elements, operations, triggers, ...).</summary>
-        IEnumerable<IIdentifiable> GetInterfaceElements();
     }
 
     public partial interface IDataInterface : IPortInterface
@@ -311,19 +308,5 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CommonStructure.I
 
             return string.Join(".", names);
         }
-    }
-}
-
-namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition
-{
-    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
-
-    public partial interface ISwConnector
-    {
-        /// <summary>The port at the connector's first (left) end.</summary>
-        IPortPrototype GetLeftPortPrototype();
-
-        /// <summary>The port at the connector's second (right) end.</summary>
-        IPortPrototype GetRightPortPrototype();
     }
 }

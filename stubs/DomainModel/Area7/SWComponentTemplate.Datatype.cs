@@ -120,7 +120,8 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
         bool IsClassic();
     }
 
-    public partial interface IParameterDataPrototype : IAutosarDataPrototype
+    public partial interface IParameterDataPrototype : IAutosarDataPrototype, PortInterface.DataPrototypeMappingSubtypes.IFirstDataPrototypeRef,
+        PortInterface.DataPrototypeMappingSubtypes.ISecondDataPrototypeRef
     {
         IARPropertyDescriptor<IValueSpecification> InitValue { get; }
 
@@ -128,7 +129,8 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
         IConstantValueHelper GetInitValueProxy();
     }
 
-    public partial interface IVariableDataPrototype : IAutosarDataPrototype
+    public partial interface IVariableDataPrototype : IAutosarDataPrototype, PortInterface.DataPrototypeMappingSubtypes.IFirstDataPrototypeRef,
+        PortInterface.DataPrototypeMappingSubtypes.ISecondDataPrototypeRef
     {
         IARPropertyDescriptor<IValueSpecification> InitValue { get; }
 

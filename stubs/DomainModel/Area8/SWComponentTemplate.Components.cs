@@ -18,11 +18,13 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
         IPortInterface GetInterface();
     }
 
-    public partial interface IAbstractProvidedPortPrototype : IPortPrototype
+    public partial interface IAbstractProvidedPortPrototype : IPortPrototype, POperationInAtomicSwcInstanceRefSubtypes.IContextPPortRef,
+        PModeGroupInAtomicSwcInstanceRefSubtypes.IContextPPortRef
     {
     }
 
-    public partial interface IAbstractRequiredPortPrototype : IPortPrototype
+    public partial interface IAbstractRequiredPortPrototype : IPortPrototype, RVariableInAtomicSwcInstanceRefSubtypes.IContextRPortRef,
+        RModeGroupInAtomicSWCInstanceRefSubtypes.IContextRPortRef, ROperationInAtomicSwcInstanceRefSubtypes.IContextRPortRef, RModeInAtomicSwcInstanceRefSubtypes.IContextPortRef
     {
     }
 

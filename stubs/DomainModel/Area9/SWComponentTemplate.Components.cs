@@ -48,7 +48,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
         INvRequireComSpec GetNvRequireComSpec(IVariableDataPrototype nvData);
         INvRequireComSpec CreateOrGetNvRequireComSpec(IVariableDataPrototype nvData);
 
-        IParameterProvideComSpec GetParameterSenderComSpec(IParameterDataPrototype parameter);
         IParameterProvideComSpec CreateOrGetParameterProvideComSpec(IParameterDataPrototype parameter);
         IParameterRequireComSpec GetParameterReceiverComSpec(IParameterDataPrototype parameter);
         IParameterRequireComSpec CreateOrGetParameterReceiverComSpec(IParameterDataPrototype parameter);

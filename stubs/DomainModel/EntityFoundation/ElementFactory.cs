@@ -14,6 +14,8 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
     {
         private static readonly ProxyGenerator Generator = new ProxyGenerator();
 
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<Type, Type[]> PortRefKinds = new System.Collections.Concurrent.ConcurrentDictionary<Type, Type[]>();
+
         public static T Create<T>() where T : class
         {
             return (T)Create(typeof(T));
@@ -21,13 +23,33 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 
         public static object Create(Type elementType)
         {
-            return Generator.CreateInterfaceProxyWithoutTarget(elementType, new ElementInterceptor());
+            return Generator.CreateInterfaceProxyWithoutTarget(elementType, PortRefKinds.GetOrAdd(elementType, PortRefKindsOf), new ElementInterceptor());
+        }
+
+        /// <summary>
+        /// The port reference kinds (an I...PortRef of a ...Subtypes namespace that is a port and declares nothing) whose bases the element has:
+        /// a port is each of them, as the code casts it.
+        /// </summary>
+        private static Type[] PortRefKindsOf(Type elementType)
+        {
+            return typeof(IBaseElement).Assembly.GetTypes()
+                .Where(kind => kind.IsInterface && kind.Name.EndsWith("PortRef", StringComparison.Ordinal) && (kind.Namespace?.EndsWith("Subtypes", StringComparison.Ordinal) ?? false)
+                               && typeof(AUTOSAR.SWComponentTemplate.Components.IPortPrototype).IsAssignableFrom(kind) && !kind.IsAssignableFrom(elementType)
+                               && kind.GetInterfaces().All(baseKind => baseKind.IsAssignableFrom(elementType))
+                               && kind.GetMembers(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).Length == 0)
+                .ToArray();
         }
 
         /// <summary>Makes an element of the given type owned by <paramref name="owner"/>; a non-element type gives its default.</summary>
         public static T CreateOwned<T>(IBaseElement owner)
         {
             return typeof(T).IsInterface ? (T)CreateOwned(typeof(T), owner) : default(T);
+        }
+
+        /// <summary>What CreateOrGetX(item) of the element made for the item (X = kind), for the stand-in's helpers whose name says another X; null when nothing.</summary>
+        internal static object MadeFor(object element, string kind, object item)
+        {
+            return (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault()?.MadeFor(kind, item, typeof(object));
         }
 
         /// <summary>Keeps the value as the element's X, for the stand-in's helpers that build the parts of an element (X has no setter).</summary>
@@ -81,11 +103,15 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 }
                 else if (invocation.Method.IsSpecialName && name.StartsWith("get_", StringComparison.Ordinal) && arguments.Length == 0)
                 {
-                    invocation.ReturnValue = Get(proxy, name.Substring(4), returnType);
+                    invocation.ReturnValue = Navigate(proxy, name.Substring(4), returnType, out object found) ? found : Get(proxy, name.Substring(4), returnType);
                 }
                 else if (invocation.Method.IsSpecialName && name.StartsWith("set_", StringComparison.Ordinal) && arguments.Length == 1)
                 {
                     values[name.Substring(4)] = arguments[0];
+                }
+                else if (name == "GetProject" && arguments.Length == 0)
+                {
+                    invocation.ReturnValue = new Project(OwnersOf(proxy).Last());
                 }
                 else if ((name == "Delete" || name == "DeleteForComfortableAccess") && arguments.Length == 0)
                 {
@@ -131,6 +157,55 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 values[property] = value;
             }
 
+            /// <summary>RootX: the topmost owner (or the element itself); OwningX: the nearest owner of X's type; OwnedX: the elements it holds and owns.</summary>
+            private bool Navigate(object proxy, string property, Type type, out object found)
+            {
+                found = null;
+                if (values.ContainsKey(property) || !type.IsInterface)
+                {
+                    return false;
+                }
+
+                if (property.StartsWith("Owned", StringComparison.Ordinal) && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IEnumerable<>))
+                {
+                    Type itemType = type.GetGenericArguments()[0];
+                    IList owned = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(itemType));
+                    foreach (object child in Held().Where(child => itemType.IsInstanceOfType(child) && ReferenceEquals(OwnersOf(child).ElementAtOrDefault(1), proxy)).Distinct())
+                    {
+                        owned.Add(child);
+                    }
+
+                    found = owned;
+                    return true;
+                }
+
+                if (type.IsGenericType || !(property.StartsWith("Root", StringComparison.Ordinal) || property.StartsWith("Owning", StringComparison.Ordinal)))
+                {
+                    return false;
+                }
+
+                found = property.StartsWith("Root", StringComparison.Ordinal) ? OwnersOf(proxy).Last() : OwnersOf(proxy).Skip(1).FirstOrDefault(type.IsInstanceOfType);
+                found = type.IsInstanceOfType(found) ? found : null;
+                return true;
+            }
+
+            /// <summary>The element, its owner, the owner's owner, ... up to the topmost.</summary>
+            private static IEnumerable<object> OwnersOf(object element)
+            {
+                for (; element != null; element = InterceptorOf(element) is ElementInterceptor interceptor && interceptor.values.TryGetValue("Owner", out object owner) ? owner : null)
+                {
+                    yield return element;
+                }
+            }
+
+            /// <summary>The elements this element holds: its values, the values of its descriptors, the items of its lists, what it made for items.</summary>
+            private IEnumerable<object> Held()
+            {
+                return values.Where(entry => entry.Key != "Owner").Select(entry => entry.Value)
+                    .SelectMany(held => held is ISingleValueDescriptor single ? new[] { single.BoxedValue } : held is IList list ? list.Cast<object>() : new[] { held })
+                    .Concat(madeFor.Select(entry => entry.Item3)).Where(held => held is IProxyTargetAccessor);
+            }
+
             /// <summary>MoveUp/MoveDown(item): moves the item one place in the list of this element that holds it; the new index, or -1 when it did not move.</summary>
             private object Move(object item, int step, Type returnType)
             {
@@ -170,9 +245,9 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             /// <summary>Stores the value as X: into X's descriptor, else as X itself; a text where X is an element makes that element.</summary>
             private bool Store(object proxy, string property, object value)
             {
-                System.Reflection.PropertyInfo found = FindProperty(proxy, property);
+                System.Reflection.PropertyInfo found = FindProperty(proxy, property) ?? FindTref(proxy, property);
                 Type type = found?.PropertyType ?? (FindMethod(proxy, "Get" + property, 0) ?? FindMethod(proxy, property, 0))?.ReturnType ?? typeof(object);
-                if (found != null && Get(proxy, property, type) is ISingleValueDescriptor single)
+                if (found != null && Get(proxy, found.Name, type) is ISingleValueDescriptor single)
                 {
                     if (!Fit(proxy, type.GetGenericArguments()[0], ref value))
                     {
@@ -211,10 +286,10 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             /// <summary>What is stored as X: X's descriptor, X itself, or the X kept in XProps; null when nothing is.</summary>
             private object Held(object proxy, string property)
             {
-                System.Reflection.PropertyInfo found = FindProperty(proxy, property);
+                System.Reflection.PropertyInfo found = FindProperty(proxy, property) ?? FindTref(proxy, property);
                 if (found != null)
                 {
-                    return Get(proxy, property, found.PropertyType);
+                    return Get(proxy, found.Name, found.PropertyType);
                 }
 
                 object holder = (Props(proxy, property) as ISingleValueDescriptor)?.BoxedValue;
@@ -389,7 +464,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             }
 
             /// <summary>GetX(item): what CreateOrGetX(item), or CreateOrGet...X(item) (a kind of X), made for the item.</summary>
-            private object MadeFor(string kind, object item, Type type)
+            internal object MadeFor(string kind, object item, Type type)
             {
                 return madeFor.Where(entry => Equals(entry.Item2, item) && entry.Item1.EndsWith(kind, StringComparison.Ordinal) && type.IsInstanceOfType(entry.Item3))
                     .OrderBy(entry => entry.Item1 == kind ? 0 : 1).Select(entry => entry.Item3).FirstOrDefault();
@@ -398,6 +473,13 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             private static System.Reflection.PropertyInfo FindProperty(object proxy, string property)
             {
                 return proxy.GetType().GetInterfaces().Select(i => i.GetProperty(property)).FirstOrDefault(p => p != null);
+            }
+
+            /// <summary>The type reference (...XTref) that holds X (a port's interface), else null.</summary>
+            private static System.Reflection.PropertyInfo FindTref(object proxy, string property)
+            {
+                return proxy.GetType().GetInterfaces().SelectMany(i => i.GetProperties())
+                    .FirstOrDefault(p => p.Name.EndsWith(property + "Tref", StringComparison.Ordinal));
             }
 
             private static System.Reflection.MethodInfo FindMethod(object proxy, string method, int parameterCount)
