@@ -2,7 +2,6 @@ using System.Linq;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialogs;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components.RModeInAtomicSwcInstanceRefSubtypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
@@ -12,16 +11,11 @@ using ModeIrefType = torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSel
 
 namespace SoftwareSystems.Tests.Area10
 {
-    /// <summary>A required port that a mode instance ref may name as its context port.</summary>
-    public interface IModeRPort : IRPortPrototype, IContextPortRef
-    {
-    }
-
     public class ModeIrefSelectionDialogTests
     {
         private readonly IAtomicSwComponentType component = ElementFactory.Create<IAtomicSwComponentType>();
         private readonly IRTEEvent rteEvent;
-        private readonly IModeRPort port;
+        private readonly IRPortPrototype port;
         private readonly IModeDeclaration first;
         private readonly IModeDeclaration second;
 
@@ -33,8 +27,11 @@ namespace SoftwareSystems.Tests.Area10
             modeSwitch.ModeGroup.SetNew().TypeTref.Set(group);
             first = group.ModeDeclarations.AddNew();
             second = group.ModeDeclarations.AddNew();
-            port = Model.Answering<IModeRPort>(nameof(IPortPrototype.GetInterface), modeSwitch);
-            component.Ports.Add(Model.Answering<IRPortPrototype>(nameof(IPortPrototype.GetInterface), ElementFactory.Create<ISenderReceiverInterface>()));
+            var dataPort = ElementFactory.CreateOwned<IRPortPrototype>(component);
+            dataPort.TrySetInterface(ElementFactory.Create<ISenderReceiverInterface>());
+            component.Ports.Add(dataPort);
+            port = ElementFactory.CreateOwned<IRPortPrototype>(component);
+            port.TrySetInterface(modeSwitch);
             component.Ports.Add(port);
         }
 

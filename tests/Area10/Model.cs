@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Castle.DynamicProxy;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
@@ -39,36 +38,6 @@ namespace SoftwareSystems.Tests.Area10
         public static IEnumerable<object> Elements(ITreeElementViewModel parent)
         {
             return parent.Children.OfType<ReferrableTreeElementViewModel>().Select(node => (object)node.Element).ToList();
-        }
-
-        /// <summary>An element of type <typeparamref name="T"/> whose method <paramref name="method"/> answers <paramref name="answer"/>.</summary>
-        public static T Answering<T>(string method, object answer) where T : class
-        {
-            return (T)new ProxyGenerator().CreateInterfaceProxyWithTarget(typeof(T), ElementFactory.Create<T>(), new Answer(method, answer));
-        }
-
-        private sealed class Answer : IInterceptor
-        {
-            private readonly string method;
-            private readonly object answer;
-
-            public Answer(string method, object answer)
-            {
-                this.method = method;
-                this.answer = answer;
-            }
-
-            public void Intercept(IInvocation invocation)
-            {
-                if (invocation.Method.Name == method)
-                {
-                    invocation.ReturnValue = answer;
-                }
-                else
-                {
-                    invocation.Proceed();
-                }
-            }
         }
     }
 

@@ -47,11 +47,13 @@ namespace SoftwareSystems.Tests.Area10
             senderReceiver.Owner = package;
             var query = new ModelQuery(senderReceiver);
 
-            var accepting = new SpecialInterfaceSelectionViewModel(Model.Answering<IRPortPrototype>(nameof(IPortPrototype.CheckSetInterface), true)) { DialogManager = query };
+            var accepting = new SpecialInterfaceSelectionViewModel(ElementFactory.Create<IRPortPrototype>()) { DialogManager = query };
             accepting.BuildTree<IPortInterface>(null, null);
             Assert.Equal(new object[] { senderReceiver }, Model.Elements(accepting.FilteredTreeViewModel.Elements.Single()));
 
-            var rejecting = new SpecialInterfaceSelectionViewModel(Model.Answering<IRPortPrototype>(nameof(IPortPrototype.CheckSetInterface), false)) { DialogManager = query };
+            var deletedPort = ElementFactory.Create<IRPortPrototype>();
+            deletedPort.Delete();
+            var rejecting = new SpecialInterfaceSelectionViewModel(deletedPort) { DialogManager = query };
             rejecting.BuildTree<IPortInterface>(null, null);
             Assert.Empty(rejecting.FilteredTreeViewModel.Elements.Single().Children);
         }

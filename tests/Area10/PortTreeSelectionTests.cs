@@ -16,8 +16,6 @@ namespace SoftwareSystems.Tests.Area10
 {
     public class PortTreeSelectionTests
     {
-        private const string GetInterface = nameof(IPortPrototype.GetInterface);
-
         private static T Port<T>(IAtomicSwComponentType component, IPortInterface portInterface) where T : class, IPortPrototype
         {
             T port = ElementFactory.CreateOwned<T>(component);
@@ -56,17 +54,18 @@ namespace SoftwareSystems.Tests.Area10
         {
             var component = ElementFactory.Create<IAtomicSwComponentType>();
             ISwcInternalBehavior behavior = component.InternalBehaviors.AddNew();
-            var constant = Model.Answering<IParameterDataPrototype>("IsComAxis", true);
-            var shared = Model.Answering<IParameterDataPrototype>("IsComAxis", true);
-            var portParameter = Model.Answering<IParameterDataPrototype>("IsComAxis", true);
-            behavior.ConstantMemorys.Add(constant);
-            behavior.ConstantMemorys.AddNew();
-            behavior.SharedParameters.Add(shared);
+            var axisType = ElementFactory.Create<IApplicationPrimitiveDataType>();
+            axisType.Category.Set("COM_AXIS");
+            IParameterDataPrototype constant = behavior.ConstantMemorys.AddNew();
+            constant.TypeTref.Set(axisType);
+            behavior.ConstantMemorys.AddNew().TypeTref.Set(ElementFactory.Create<IApplicationPrimitiveDataType>());
+            IParameterDataPrototype shared = behavior.SharedParameters.AddNew();
+            shared.TypeTref.Set(axisType);
             var parameterInterface = ElementFactory.Create<IParameterInterface>();
-            parameterInterface.Parameters.Add(portParameter);
-            var port = Model.Answering<IRPortPrototype>(GetInterface, parameterInterface);
-            component.Ports.Add(port);
-            component.Ports.Add(Model.Answering<IRPortPrototype>(GetInterface, ElementFactory.Create<ISenderReceiverInterface>()));
+            IParameterDataPrototype portParameter = parameterInterface.Parameters.AddNew();
+            portParameter.TypeTref.Set(axisType);
+            var port = Port<IRPortPrototype>(component, parameterInterface);
+            Port<IRPortPrototype>(component, ElementFactory.Create<ISenderReceiverInterface>());
 
             var dialog = new ComAxisParameterSelectionDialog(behavior, new ParameterInstance(port, portParameter));
             dialog.BuildTree(null);

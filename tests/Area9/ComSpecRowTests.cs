@@ -113,8 +113,11 @@ namespace SoftwareSystems.Tests.Area9
         {
             var modeGroup = ElementFactory.Create<IModeDeclarationGroupPrototype>();
             var row = new ModeSwitchReceiverComSpecRowWrapper(port, modeGroup, grid) { ComSpecExists = true };
+            row.RevalidateAfterSubDialog();
+            Assert.True(row.ComSpecExists);
 
-            // The stand-in's com spec answers its check with false, as an invalid one does.
+            // The sub-dialog removed the com spec.
+            port.GetModeSwitchReceiverComSpec(modeGroup).Delete();
             row.RevalidateAfterSubDialog();
 
             Assert.False(row.ComSpecExists);

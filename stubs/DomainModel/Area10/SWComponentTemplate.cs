@@ -128,12 +128,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
     {
         SwImplPolicyEnum GetSwImplPolicy();
     }
-
-    public partial interface IParameterDataPrototype : IIdentifiable
-    {
-        /// <summary>Whether the parameter is a COM axis (can be shared as an axis by curves and maps).</summary>
-        bool IsComAxis();
-    }
 }
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior

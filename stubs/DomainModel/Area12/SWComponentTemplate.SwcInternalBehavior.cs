@@ -53,12 +53,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         IARPropertyDescriptor<string> Symbol { get; }
     }
 
-    public partial interface IVariableAccess : IIdentifiable
-    {
-        /// <summary>Whether the access refers to data the dialog can show.</summary>
-        bool IsValidForDialog();
-    }
-
     public partial interface IExternalTriggeringPoint : IARObject
     {
         ICreateablePropertyDescriptor<IPTriggerInAtomicSwcTypeInstanceRef> TriggerIref { get; }

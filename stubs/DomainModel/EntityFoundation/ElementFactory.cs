@@ -138,6 +138,11 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 {
                     invocation.ReturnValue = CreateOrGetFor(proxy, name.Substring("CreateOrGet".Length), arguments[0], returnType);
                 }
+                else if ((name.StartsWith("Check", StringComparison.Ordinal) || name.StartsWith("IsValid", StringComparison.Ordinal)) && returnType == typeof(bool))
+                {
+                    // A check the dialog acts on: valid, unless the element was deleted.
+                    invocation.ReturnValue = !(values.TryGetValue("IsDeleted", out object deleted) && true.Equals(deleted));
+                }
                 else if (!invocation.Method.IsSpecialName && TryRead(proxy, name, arguments.Length, returnType, out object read))
                 {
                     invocation.ReturnValue = read;
