@@ -16,6 +16,8 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 
         private static readonly System.Collections.Concurrent.ConcurrentDictionary<Type, Type[]> PortRefKinds = new System.Collections.Concurrent.ConcurrentDictionary<Type, Type[]>();
 
+        private static readonly Lazy<Type[]> IconKinds = new Lazy<Type[]>(IconKindsOf);
+
         public static T Create<T>() where T : class
         {
             return (T)Create(typeof(T));
@@ -23,7 +25,23 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 
         public static object Create(Type elementType)
         {
-            return Generator.CreateInterfaceProxyWithoutTarget(elementType, PortRefKinds.GetOrAdd(elementType, PortRefKindsOf), new ElementInterceptor());
+            Type[] kinds = PortRefKinds.GetOrAdd(elementType, PortRefKindsOf).Concat(IconKinds.Value.Where(kind => !kind.IsAssignableFrom(elementType))).ToArray();
+            return Generator.CreateInterfaceProxyWithoutTarget(elementType, kinds, new ElementInterceptor());
+        }
+
+        /// <summary>Every element has an icon (the host's IContainsIcons), where that interface and WPF can be loaded (not under Mono).</summary>
+        private static Type[] IconKindsOf()
+        {
+            try
+            {
+                Type icons = Type.GetType("torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.IContainsIcons, torneTec.SystemDesk.DomainDialogs.EntityFoundation");
+                Generator.CreateInterfaceProxyWithoutTarget(icons, new ElementInterceptor());
+                return new[] { icons };
+            }
+            catch (Exception)
+            {
+                return Type.EmptyTypes;
+            }
         }
 
         /// <summary>
@@ -406,6 +424,12 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 }
 
                 value = value ?? EmptySequence(type);
+                if (value == null && type.IsClass && !type.IsAbstract && type != typeof(string) && type != typeof(object) && type.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    // A value of a class type (an icon's image, export information) is an empty one rather than null.
+                    value = Activator.CreateInstance(type);
+                }
+
                 if (value == null && property.EndsWith("Proxy", StringComparison.Ordinal) && type.IsInterface && type.GetProperty("ReadableContent") != null)
                 {
                     // An XProxy edits X of this element as a text.
