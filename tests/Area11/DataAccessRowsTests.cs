@@ -62,6 +62,7 @@ namespace SoftwareSystems.Tests.Area11
             row.AddTo(runnable.DataSendPoints);
             Assert.Single(runnable.DataSendPoints);
             Assert.Same(port, runnable.DataSendPoints[0].AccessedVariable.Value.AutosarVariableIref.Value.PortPrototypeRef.Value);
+            Assert.Equal("Read_Speed, Speed_Value", row.Names);
 
             row.RemoveFrom(runnable.DataSendPoints);
             Assert.Empty(runnable.DataSendPoints);
