@@ -193,7 +193,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 {
                     Type itemType = type.GetGenericArguments()[0];
                     IList owned = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(itemType));
-                    foreach (object child in Held().Where(child => itemType.IsInstanceOfType(child) && ReferenceEquals(OwnersOf(child).ElementAtOrDefault(1), proxy)).Distinct())
+                    foreach (object child in HeldElements().Where(child => itemType.IsInstanceOfType(child) && ReferenceEquals(OwnersOf(child).ElementAtOrDefault(1), proxy)).Distinct())
                     {
                         owned.Add(child);
                     }
@@ -222,7 +222,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             }
 
             /// <summary>The elements this element holds: its values, the values of its descriptors, the items of its lists, what it made for items.</summary>
-            private IEnumerable<object> Held()
+            private IEnumerable<object> HeldElements()
             {
                 return values.Where(entry => entry.Key != "Owner").Select(entry => entry.Value)
                     .SelectMany(held => held is ISingleValueDescriptor single ? new[] { single.BoxedValue } : held is IList list ? list.Cast<object>() : new[] { held })
@@ -342,7 +342,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     return true;
                 }
 
-                if (value is string text && type.IsInterface)
+                if (value is string text && type.IsInterface && !type.IsGenericType)
                 {
                     value = text.Length == 0 ? null : CreateOwned(type, proxy as IBaseElement);
                     if (value != null)
