@@ -24,5 +24,12 @@ namespace SoftwareSystems.Tests.Area20
 
             Assert.Equal("Init, Main (WaitForInit)", new RteEventWrapper { Element = rteEvent }.StartOnEventRef);
         }
+
+        [Fact]
+        public void EventRowShowsTheKindOfEvent()
+        {
+            var timing = ElementFactory.Create<ITimingEvent>();
+            Assert.Equal("TimingEvent", new RteEventWrapper { Element = timing }.EventType);
+        }
     }
 }

@@ -26,7 +26,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
         public static object Create(Type elementType)
         {
             Type[] kinds = PortRefKinds.GetOrAdd(elementType, PortRefKindsOf).Concat(IconKinds.Value.Where(kind => !kind.IsAssignableFrom(elementType))).ToArray();
-            return Generator.CreateInterfaceProxyWithoutTarget(elementType, kinds, new ElementInterceptor());
+            return Generator.CreateInterfaceProxyWithoutTarget(elementType, kinds, new ElementInterceptor { Kind = elementType });
         }
 
         /// <summary>Every element has an icon (the host's IContainsIcons), where that interface and WPF can be loaded (not under Mono).</summary>
@@ -97,6 +97,9 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                   typeof(torneTec.SystemDesk.Entities.EntityFoundation.Core.ICreateableListDescriptor<>) };
 
             private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+            /// <summary>The domain interface the element was made of: its ElementType.</summary>
+            internal Type Kind;
 
             /// <summary>The text an element made from a text (an invalid value, a size, a limit, ...) was made from.</summary>
             private string text;
@@ -415,6 +418,16 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 if (values.TryGetValue(property, out object value))
                 {
                     return value;
+                }
+
+                if (property == "ElementType" && type == typeof(string) && Kind != null)
+                {
+                    return Kind.Name.Substring(1);
+                }
+
+                if (property == "ReadableRunnableCategory" && proxy is AUTOSAR.SWComponentTemplate.SwcInternalBehavior.IRunnableEntity runnable)
+                {
+                    return AUTOSAR.SWComponentTemplate.SwcInternalBehavior.RunnableCategoryExtension.RunnableCategory(runnable);
                 }
 
                 value = MakeDescriptor(proxy, type);
