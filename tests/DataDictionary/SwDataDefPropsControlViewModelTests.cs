@@ -27,11 +27,12 @@ namespace SoftwareSystems.Tests.DataDictionary
         }
 
         [Fact]
-        public void TheFirstEditMakesThePropertiesAndAFieldWithAValueStaysEnabled()
+        public void FieldsAndCreateButtonsOfWhatThePropertiesHoldStartEnabledAndTheFirstEditMakesThem()
         {
             var owner = ElementFactory.Create<IHasSwDataDefProps>();
             var viewModel = Create(owner);
-            Assert.False(viewModel.IsEnabledDisplayFormat);
+            Assert.True(viewModel.IsEnabledDisplayFormat);
+            Assert.True(viewModel.CanCreateSwBitRepresentation);
 
             viewModel.DisplayFormat = "%5.2f";
 
@@ -41,12 +42,12 @@ namespace SoftwareSystems.Tests.DataDictionary
         }
 
         [Fact]
-        public void AnInvalidValueWithoutTextShowsABlankWhenTheOwnerAllowsNone()
+        public void AnInvalidValueWithoutTextShowsEmptyWhereTheOwnerAllowsOne()
         {
             var owner = ElementFactory.Create<IHasSwDataDefProps>();
             owner.CreateOrGetSwDataDefProps().InvalidValue.SetNew();
 
-            Assert.Equal(" ", Create(owner).InvalidValue);
+            Assert.Equal(string.Empty, Create(owner).InvalidValue);
         }
 
         [Fact]

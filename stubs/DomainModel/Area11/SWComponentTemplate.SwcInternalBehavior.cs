@@ -320,9 +320,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     {
         IARPropertyDescriptor<IImplementationDataType> ValueTypeTref { get; }
         ICreateablePropertyDescriptor<IValueSpecification> Value { get; }
-
-        /// <summary>The helper that edits the argument's value.</summary>
-        torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.IConstantValueHelper GetValueProxy();
     }
 }
 

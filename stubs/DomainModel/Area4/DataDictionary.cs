@@ -64,32 +64,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary
     {
         ISwDataDefPropsContent GetSwDataDefProps();
         ISwDataDefPropsContent CreateOrGetSwDataDefProps();
-
-        Multiplicity AdditionalNativeTypeQualifierMultiplicity { get; }
-        Multiplicity DisplayFormatMultiplicity { get; }
-        Multiplicity InvalidValueMultiplicity { get; }
-        Multiplicity SwAlignmentMultiplicity { get; }
-        Multiplicity SwCalibrationAccessMultiplicity { get; }
-        Multiplicity SwImplPolicyMultiplicity { get; }
-        Multiplicity SwIntendedResolutionMultiplicity { get; }
-        Multiplicity SwInterpolationMethodMultiplicity { get; }
-        Multiplicity SwIsVirtualMultiplicity { get; }
-        Multiplicity SwRefreshTimingMultiplicity { get; }
-        Multiplicity SwTextPropsMultiplicity { get; }
-        Multiplicity SwValueBlockSizeMultiplicity { get; }
-        Multiplicity BaseTypeMultiplicity { get; }
-        Multiplicity CompuMethodMultiplicity { get; }
-        Multiplicity DataConstrMultiplicity { get; }
-        Multiplicity ImplementationDataTypeMultiplicity { get; }
-        Multiplicity SwAddrMethodMultiplicity { get; }
-        Multiplicity SwBitRepresentationMultiplicity { get; }
-        Multiplicity SwCalprmAxisSetMultiplicity { get; }
-        Multiplicity SwDataDependencyMultiplicity { get; }
-        Multiplicity SwHostVariableMultiplicity { get; }
-        Multiplicity SwPointerTargetPropsMultiplicity { get; }
-        Multiplicity SwRecordLayoutMultiplicity { get; }
-        Multiplicity UnitMultiplicity { get; }
-        Multiplicity ValueAxisDataTypeMultiplicity { get; }
     }
 
     /// <summary>The data definition properties of an element.</summary>
@@ -124,7 +98,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary
 
         ElementCheckResult TrySetAdditionalNativeTypeQualifier(string value);
         ElementCheckResult TrySetDisplayFormat(string value);
-        ElementCheckResult TrySetInvalidValue(string value);
         ElementCheckResult TrySetSwAlignment(uint? value);
         ElementCheckResult TrySetSwCalibrationAccess(SwCalibrationAccessEnum value);
         ElementCheckResult TrySetSwImplPolicy(SwImplPolicyEnum value);
@@ -206,7 +179,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants
     /// <summary>A value specification.</summary>
     public partial interface IValueSpecification : IARObject
     {
-        string ReadableString();
     }
 }
 

@@ -13,9 +13,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants
         /// <summary>The value this one stands for (itself, or the value a reference leads to).</summary>
         IValueSpecification GetResultingValue();
 
-        /// <summary>Opens the value for editing in a dialog; the edits are kept if CommitDialog is set when it is disposed.</summary>
-        IValueDialogContainer OpenDialog();
-
         bool DeleteForComfortableAccess();
     }
 
@@ -27,9 +24,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants
     public partial interface IConstantSpecification : IIdentifiable
     {
         IARPropertyDescriptor<IValueSpecification> ValueSpec { get; }
-
-        /// <summary>The helper that edits the constant's value.</summary>
-        IConstantValueHelper GetValueSpecProxy();
     }
 }
 

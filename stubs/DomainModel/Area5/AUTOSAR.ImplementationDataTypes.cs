@@ -17,7 +17,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
     {
         ICreateableListDescriptor<IImplementationDataTypeElement> SubElements { get; }
         IARPropertyDescriptor<string> TypeEmitter { get; }
-        IValueSpecification InvalidValue { get; }
 
         bool CheckCategoryAndStructure();
         IAbstractImplementationDataType GetAbstractTypeReference();
@@ -29,7 +28,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         ElementCheckResult TrySetTypeReference(IImplementationDataType typeReference);
         ElementCheckResult TrySetBaseType(ISwBaseType baseType);
         ElementCheckResult TrySetCompuMethod(ICompuMethod compuMethod);
-        ElementCheckResult TrySetInvalidValue(string invalidValue);
         ElementCheckResult TrySetEffectiveArraySize(string arraySize);
         ElementCheckResult TrySetEffectiveArraySizeSemantics(ArraySizeSemanticsEnum arraySizeSemantics);
         void MoveUp(IImplementationDataTypeElement subElement);
@@ -39,7 +37,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
     public partial interface IImplementationDataTypeElement : IIdentifiable, IHasSwDataDefProps, INotifyPropertyChanged
     {
         ICreateableListDescriptor<IImplementationDataTypeElement> SubElements { get; }
-        IValueSpecification InvalidValue { get; }
 
         bool CheckCategoryAndStructure();
         IImplementationDataType GetTypeReference();
@@ -52,7 +49,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         ElementCheckResult TrySetTypeReference(IImplementationDataType typeReference);
         ElementCheckResult TrySetBaseType(ISwBaseType baseType);
         ElementCheckResult TrySetCompuMethod(ICompuMethod compuMethod);
-        ElementCheckResult TrySetInvalidValue(string invalidValue);
         ElementCheckResult TrySetEffectiveArraySize(string arraySize);
         ElementCheckResult TrySetEffectiveArraySizeSemantics(ArraySizeSemanticsEnum arraySizeSemantics);
         void MoveUp(IImplementationDataTypeElement subElement);

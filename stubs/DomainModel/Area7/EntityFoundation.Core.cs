@@ -5,8 +5,5 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
     {
         /// <summary>Success when the element may be changed.</summary>
         ElementCheckResult CheckIsWriteable();
-
-        /// <summary>Opens the element for editing in a dialog; the edits are kept if CommitDialog is set when it is disposed.</summary>
-        AUTOSAR.CommonStructure.Constants.IValueDialogContainer OpenDialog();
     }
 }

@@ -31,20 +31,16 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
         ICompuMethod CompuMethod { get; }
         IUnit Unit { get; }
         IDataConstr DataConstr { get; }
-        IValueSpecification InvalidValue { get; }
         IIntegerValueVariationPoint SwMaxTextSize { get; }
         INumericalValueVariationPoint BlockSize { get; }
         ArraySizeSemanticsEnum ArraySizeSemantics { get; }
         IApplicationPrimitiveDataType SharedXInputAxis { get; set; }
         IApplicationPrimitiveDataType SharedYInputAxis { get; set; }
-        ISwRecordLayout RecordLayout { get; set; }
         IApplicationPrimitiveDataType InputVariableType { get; set; }
-        IApplicationPrimitiveDataType ValueAxisDataType { get; set; }
         int? NumberOfBasePoints { get; set; }
 
         ElementCheckResult TrySetCompuMethod(ICompuMethod compuMethod);
         ElementCheckResult TrySetUnit(IUnit unit);
-        ElementCheckResult TrySetInvalidValue(string value);
         ElementCheckResult TrySetSwMaxTextSize(string value);
         ElementCheckResult TrySetBlockSize(string value);
         ElementCheckResult TrySetArraySizeSemantics(ArraySizeSemanticsEnum value);
@@ -123,17 +119,11 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
     public partial interface IParameterDataPrototype : IAutosarDataPrototype
     {
         IARPropertyDescriptor<IValueSpecification> InitValue { get; }
-
-        /// <summary>The helper that edits the init value.</summary>
-        IConstantValueHelper GetInitValueProxy();
     }
 
     public partial interface IVariableDataPrototype : IAutosarDataPrototype
     {
         IARPropertyDescriptor<IValueSpecification> InitValue { get; }
-
-        /// <summary>The helper that edits the init value.</summary>
-        IConstantValueHelper GetInitValueProxy();
     }
 
     public partial interface IDataTypeMap : IARObject

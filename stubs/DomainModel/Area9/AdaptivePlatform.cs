@@ -49,12 +49,10 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDe
     public partial interface IFieldSenderComSpec : ISenderComSpec
     {
         ICreateablePropertyDescriptor<IValueSpecification> InitValue { get; }
-        IConstantValueHelper GetInitValueProxy();
     }
 
     public partial interface IPersistencyDataComSpec : IPortComSpec
     {
-        IConstantValueHelper GetInitValueProxy();
     }
 
     public partial interface IPersistencyDataRequiredComSpec : IPersistencyDataComSpec, IRPortComSpec

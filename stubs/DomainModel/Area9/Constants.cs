@@ -6,14 +6,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateCl
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 
-namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants
-{
-    public partial interface IValueSpecification
-    {
-        string ReadableConstantString();
-    }
-}
-
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Filter
 {
     public partial interface IDataFilter : IARObject

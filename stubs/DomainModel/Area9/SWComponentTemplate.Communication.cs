@@ -64,7 +64,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communicat
     public partial interface INonqueuedSenderComSpec : ISenderComSpec
     {
         ICreateablePropertyDescriptor<IValueSpecification> InitValue { get; }
-        IConstantValueHelper GetInitValueProxy();
     }
 
     public partial interface IReceiverComSpec : IRPortComSpec
@@ -94,7 +93,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communicat
         IARPropertyDescriptor<bool?> EnableUpdate { get; }
         ICreateablePropertyDescriptor<IValueSpecification> InitValue { get; }
         ICreateablePropertyDescriptor<IDataFilter> Filter { get; }
-        IConstantValueHelper GetInitValueProxy();
     }
 
     public partial interface IClientComSpec : IRPortComSpec
@@ -133,25 +131,20 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communicat
     {
         ICreateablePropertyDescriptor<IValueSpecification> RamBlockInitValue { get; }
         ICreateablePropertyDescriptor<IValueSpecification> RomBlockInitValue { get; }
-        IConstantValueHelper GetRamBlockInitValueProxy();
-        IConstantValueHelper GetRomBlockInitValueProxy();
     }
 
     public partial interface INvRequireComSpec : IRPortComSpec
     {
         ICreateablePropertyDescriptor<IValueSpecification> InitValue { get; }
-        IConstantValueHelper GetInitValueProxy();
     }
 
     public partial interface IParameterProvideComSpec : IPPortComSpec
     {
         ICreateablePropertyDescriptor<IValueSpecification> InitValue { get; }
-        IConstantValueHelper GetInitValueProxy();
     }
 
     public partial interface IParameterRequireComSpec : IRPortComSpec
     {
         ICreateablePropertyDescriptor<IValueSpecification> InitValue { get; }
-        IConstantValueHelper GetInitValueProxy();
     }
 }
