@@ -6,7 +6,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateCl
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.VariantHandling;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
-using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CompuMethods;
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.ComputationMethod
 {
@@ -15,12 +14,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.ComputationMethod
         IARPropertyDescriptor<IUnit> UnitRef { get; }
         ICreateablePropertyDescriptor<ICompu> CompuInternalToPhys { get; }
         ICreateablePropertyDescriptor<ICompu> CompuPhysToInternal { get; }
-
-        /// <summary>The internal-to-physical conversion as the dialog edits it; null when there is none.</summary>
-        IConversion CompuInternalToPhysProxy { get; }
-
-        /// <summary>The physical-to-internal conversion as the dialog edits it; null when there is none.</summary>
-        IConversion CompuPhysToInternalProxy { get; }
     }
 
     /// <summary>One direction of a computation method.</summary>
