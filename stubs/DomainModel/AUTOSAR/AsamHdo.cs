@@ -1,5 +1,4 @@
 // Stand-in for the host application's domain model (AUTOSAR AsamHdo): not part of this project.
-using torneTec.SystemDesk.DomainModel.AUTOSAR.Documentation.TextModel;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 
@@ -32,7 +31,8 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.Units
 
     public partial interface ISingleLanguageUnitNames : IARObject
     {
-        IMixedContent MixedContent { get; }
+        /// <summary>The texts of the name.</summary>
+        IARListDescriptor<string> MixedContent { get; }
     }
 
     public partial interface IUnit : IIdentifiable
