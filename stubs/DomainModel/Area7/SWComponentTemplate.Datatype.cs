@@ -116,12 +116,14 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
         bool IsClassic();
     }
 
-    public partial interface IParameterDataPrototype : IAutosarDataPrototype
+    public partial interface IParameterDataPrototype : IAutosarDataPrototype, PortInterface.DataPrototypeMappingSubtypes.IFirstDataPrototypeRef,
+        PortInterface.DataPrototypeMappingSubtypes.ISecondDataPrototypeRef
     {
         IARPropertyDescriptor<IValueSpecification> InitValue { get; }
     }
 
-    public partial interface IVariableDataPrototype : IAutosarDataPrototype
+    public partial interface IVariableDataPrototype : IAutosarDataPrototype, PortInterface.DataPrototypeMappingSubtypes.IFirstDataPrototypeRef,
+        PortInterface.DataPrototypeMappingSubtypes.ISecondDataPrototypeRef
     {
         IARPropertyDescriptor<IValueSpecification> InitValue { get; }
     }
