@@ -3,6 +3,7 @@ using System.Linq;
 using Castle.DynamicProxy;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.DataType;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.AutosarTopLevelStructure;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.DataTypeMapSubtypes;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
@@ -13,21 +14,29 @@ namespace SoftwareSystems.Tests.Area7
 {
     public class ConsistentAdtRemapTests
     {
-        private readonly IDataTypeMappingSet mappingSet = ElementFactory.Create<IDataTypeMappingSet>();
+        private readonly IDataTypeMappingSet mappingSet;
         private readonly List<IDataTypeMap> usedIn = new List<IDataTypeMap>();
+        private readonly IDataTypeMap otherTypesMap;
         private readonly ConsistentAdtRemapImpl remapper;
 
         public ConsistentAdtRemapTests()
         {
+            // The model: a package with the data type and a mapping set with three maps of it and one of another type.
+            var package = ElementFactory.Create<IAutosar>().ArPackages.AddNew();
+            var dataType = ElementFactory.CreateOwned<IApplicationPrimitiveDataType>(package);
+            package.Elements.Add(dataType);
+            mappingSet = ElementFactory.CreateOwned<IDataTypeMappingSet>(package);
+            package.Elements.Add(mappingSet);
             mappingSet.ShortName.Set("Mappings");
             for (int i = 0; i < 3; i++)
             {
                 usedIn.Add(mappingSet.DataTypeMaps.AddNew());
+                usedIn[i].ApplicationDataTypeRef.Set(dataType);
             }
 
-            // The data type whose maps the analysis gathers: the maps above.
-            var dataType = (IApplicationDataType)new ProxyGenerator().CreateInterfaceProxyWithTarget(
-                typeof(IApplicationDataType), ElementFactory.Create<IApplicationDataType>(), new GatherInterceptor(usedIn));
+            otherTypesMap = mappingSet.DataTypeMaps.AddNew();
+            otherTypesMap.ApplicationDataTypeRef.Set(ElementFactory.Create<IApplicationPrimitiveDataType>());
+
             var dialog = new DialogStandIn();
             remapper = new ConsistentAdtRemapImpl(dialog.ViewModel, dataType);
             dialog.Remapper = remapper;
@@ -54,7 +63,7 @@ namespace SoftwareSystems.Tests.Area7
 
             remapper.DataTypeMaps.DeleteCommand.Execute(null);
 
-            Assert.Equal(new[] { usedIn[2] }, mappingSet.DataTypeMaps);
+            Assert.Equal(new[] { usedIn[2], otherTypesMap }, mappingSet.DataTypeMaps);
             Assert.Equal(new[] { usedIn[2] }, remapper.DataTypeMaps.Select(row => row.Element));
         }
 
@@ -93,28 +102,6 @@ namespace SoftwareSystems.Tests.Area7
                 invocation.ReturnValue = invocation.Method.Name == "get_ConsistentAdtRemapper" ? Remapper
                     : invocation.Method.ReturnType.IsValueType && invocation.Method.ReturnType != typeof(void)
                         ? System.Activator.CreateInstance(invocation.Method.ReturnType) : null;
-            }
-        }
-
-        private sealed class GatherInterceptor : IInterceptor
-        {
-            private readonly List<IDataTypeMap> maps;
-
-            public GatherInterceptor(List<IDataTypeMap> maps)
-            {
-                this.maps = maps;
-            }
-
-            public void Intercept(IInvocation invocation)
-            {
-                if (invocation.Method.Name == nameof(IApplicationDataType.GatherUsedInDataTypeMaps))
-                {
-                    ((List<IDataTypeMap>)invocation.Arguments[0]).AddRange(maps);
-                }
-                else
-                {
-                    invocation.Proceed();
-                }
             }
         }
     }

@@ -22,7 +22,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         IAbstractImplementationDataType GetAbstractTypeReference();
         ISwBaseType GetBaseType();
         ICompuMethod GetCompuMethod();
-        PropertyInheritance GetCompuMethodInheritance();
         INumericalValueVariationPoint GetEffectiveArraySize();
         ArraySizeSemanticsEnum GetEffectiveArraySizeSemantics();
         ElementCheckResult TrySetTypeReference(IImplementationDataType typeReference);
@@ -42,7 +41,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         IImplementationDataType GetTypeReference();
         ISwBaseType GetBaseType();
         ICompuMethod GetCompuMethod();
-        PropertyInheritance GetCompuMethodInheritance();
         INumericalValueVariationPoint GetEffectiveArraySize();
         ArraySizeSemanticsEnum GetEffectiveArraySizeSemantics();
         DataDictionary.SwDataDefPropsContentSubtypes.ISwPointerTargetProps GetSwDataPointerDefProps();

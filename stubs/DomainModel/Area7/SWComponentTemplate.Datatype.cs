@@ -22,8 +22,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
 
     public partial interface IApplicationDataType : IAutosarDataType, IHasSwDataDefProps
     {
-        /// <summary>Adds to <paramref name="maps"/> the data type maps that map this type.</summary>
-        void GatherUsedInDataTypeMaps(List<IDataTypeMap> maps);
     }
 
     public partial interface IApplicationPrimitiveDataType : IApplicationDataType
@@ -59,13 +57,11 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
         IApplicationDataType ElementTypeTRef { get; }
 
         ICreateablePropertyDescriptor<IApplicationArrayElement> Element { get; }
-        IPositiveIntegerValueVariationPoint MaxNumberOfElements { get; }
         ArraySizeSemanticsEnum ArraySizeSemantics { get; }
         ArraySizeHandlingEnum ArraySizeHandling { get; }
         IARPropertyDescriptor<string> DynamicArraySizeProfile { get; }
 
         ElementCheckResult TrySetElementTypeTRef(IApplicationDataType type);
-        ElementCheckResult TrySetMaxNumberOfElements(string value);
         ElementCheckResult TrySetArraySizeSemantics(ArraySizeSemanticsEnum value);
         ElementCheckResult TrySetArraySizeHandling(ArraySizeHandlingEnum value);
     }
@@ -99,9 +95,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
     {
         ICreateableListDescriptor<IDataTypeMap> DataTypeMaps { get; }
         ICreateableListDescriptor<IModeRequestTypeMap> ModeRequestTypeMaps { get; }
-
-        /// <summary>Maps the application data types of <paramref name="elementsToAutoAssign"/> to the given implementation data types, making new ones where none fits.</summary>
-        AutoAssignmentReport AutoAssignAndCreateIdts(IEnumerable<IImplementationDataType> implementationDataTypes, bool assignToSameName, bool assignToUnique, IEnumerable<IDataTypeMap> elementsToAutoAssign);
     }
 
     public partial interface IDataPrototype : IIdentifiable
@@ -140,8 +133,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.A
     /// <summary>What the type reference of a data prototype may point to.</summary>
     public partial interface ITypeTref : IIdentifiable
     {
-        /// <summary>Whether the type belongs to the classic platform.</summary>
-        bool IsClassicDataType { get; }
     }
 }
 

@@ -1,7 +1,5 @@
 // Stand-in for the host application's data type helpers: not part of this project.
-using System.Collections.Generic;
 using torneTec.SystemDesk.Core;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes;
 
 namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.SWComponentTemplate.Datatype
 {
@@ -13,12 +11,5 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.SWComponentTempla
 
         /// <summary>How many maps were left without an implementation data type.</summary>
         public int UnassignedCount { get; set; }
-
-        /// <summary>A warning about implementation data types unfit for an automatic assignment; null when all are fit
-        /// (the stand-in knows no unfit type).</summary>
-        public static RawMessage TestIdtQuality(IEnumerable<IImplementationDataType> implementationDataTypes)
-        {
-            return null;
-        }
     }
 }
