@@ -25,6 +25,5 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTempla
     {
         IARPropertyDescriptor<uint?> CseCode { get; }
         IARPropertyDescriptor<int?> CseCodeFactor { get; }
-        string GetReadableString();
     }
 }

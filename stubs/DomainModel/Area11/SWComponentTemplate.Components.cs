@@ -29,7 +29,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
     public partial interface IRModeInAtomicSwcInstanceRef : IARObject
     {
         IARPropertyDescriptor<IModeDeclarationGroupPrototype> ContextModeDeclarationGroupPrototypeRef { get; }
-        string GetReadableString();
     }
 
     public partial interface IRVariableInAtomicSwcInstanceRef : IARObject

@@ -112,7 +112,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IRTEEvent : IIdentifiable
     {
         IEnumerable<IWaitPoint> GetReferencingWaitPoints();
-        string GetActivationInfo();
     }
 
     public partial interface IBackgroundEvent : IRTEEvent
