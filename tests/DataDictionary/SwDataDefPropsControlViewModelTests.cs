@@ -1,6 +1,8 @@
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.DataDictionary;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using Xunit;
 
@@ -48,6 +50,19 @@ namespace SoftwareSystems.Tests.DataDictionary
             owner.CreateOrGetSwDataDefProps().InvalidValue.SetNew();
 
             Assert.Equal(string.Empty, Create(owner).InvalidValue);
+        }
+
+        [Fact]
+        public void AnInvalidValueTypedAsANumberRefusesTextAndIsWhereTheDataTypeReadsIt()
+        {
+            var owner = ElementFactory.Create<IApplicationPrimitiveDataType>();
+            var viewModel = Create(owner);
+
+            viewModel.InvalidValue = "255";
+            viewModel.InvalidValue = "none";
+
+            Assert.Equal("255", viewModel.InvalidValue);
+            Assert.IsAssignableFrom<INumericalValueSpecification>(owner.InvalidValue);
         }
 
         [Fact]
