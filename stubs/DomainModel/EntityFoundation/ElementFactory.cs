@@ -16,6 +16,8 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 
         private static readonly System.Collections.Concurrent.ConcurrentDictionary<Type, Type[]> PortRefKinds = new System.Collections.Concurrent.ConcurrentDictionary<Type, Type[]>();
 
+        private static readonly Lazy<Type[]> IconKinds = new Lazy<Type[]>(IconKindsOf);
+
         public static T Create<T>() where T : class
         {
             return (T)Create(typeof(T));
@@ -23,7 +25,23 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 
         public static object Create(Type elementType)
         {
-            return Generator.CreateInterfaceProxyWithoutTarget(elementType, PortRefKinds.GetOrAdd(elementType, PortRefKindsOf), new ElementInterceptor());
+            Type[] kinds = PortRefKinds.GetOrAdd(elementType, PortRefKindsOf).Concat(IconKinds.Value.Where(kind => !kind.IsAssignableFrom(elementType))).ToArray();
+            return Generator.CreateInterfaceProxyWithoutTarget(elementType, kinds, new ElementInterceptor());
+        }
+
+        /// <summary>Every element has an icon (the host's IContainsIcons), where that interface and WPF can be loaded (not under Mono).</summary>
+        private static Type[] IconKindsOf()
+        {
+            try
+            {
+                Type icons = Type.GetType("torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.IContainsIcons, torneTec.SystemDesk.DomainDialogs.EntityFoundation");
+                Generator.CreateInterfaceProxyWithoutTarget(icons, new ElementInterceptor());
+                return new[] { icons };
+            }
+            catch (Exception)
+            {
+                return Type.EmptyTypes;
+            }
         }
 
         /// <summary>
@@ -138,6 +156,11 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 {
                     invocation.ReturnValue = CreateOrGetFor(proxy, name.Substring("CreateOrGet".Length), arguments[0], returnType);
                 }
+                else if ((name.StartsWith("Check", StringComparison.Ordinal) || name.StartsWith("IsValid", StringComparison.Ordinal)) && returnType == typeof(bool))
+                {
+                    // A check the dialog acts on: valid, unless the element was deleted.
+                    invocation.ReturnValue = !(values.TryGetValue("IsDeleted", out object deleted) && true.Equals(deleted));
+                }
                 else if (!invocation.Method.IsSpecialName && TryRead(proxy, name, arguments.Length, returnType, out object read))
                 {
                     invocation.ReturnValue = read;
@@ -170,7 +193,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 {
                     Type itemType = type.GetGenericArguments()[0];
                     IList owned = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(itemType));
-                    foreach (object child in Held().Where(child => itemType.IsInstanceOfType(child) && ReferenceEquals(OwnersOf(child).ElementAtOrDefault(1), proxy)).Distinct())
+                    foreach (object child in HeldElements().Where(child => itemType.IsInstanceOfType(child) && ReferenceEquals(OwnersOf(child).ElementAtOrDefault(1), proxy)).Distinct())
                     {
                         owned.Add(child);
                     }
@@ -199,7 +222,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             }
 
             /// <summary>The elements this element holds: its values, the values of its descriptors, the items of its lists, what it made for items.</summary>
-            private IEnumerable<object> Held()
+            private IEnumerable<object> HeldElements()
             {
                 return values.Where(entry => entry.Key != "Owner").Select(entry => entry.Value)
                     .SelectMany(held => held is ISingleValueDescriptor single ? new[] { single.BoxedValue } : held is IList list ? list.Cast<object>() : new[] { held })
@@ -319,7 +342,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     return true;
                 }
 
-                if (value is string text && type.IsInterface)
+                if (value is string text && type.IsInterface && !type.IsGenericType)
                 {
                     value = text.Length == 0 ? null : CreateOwned(type, proxy as IBaseElement);
                     if (value != null)
@@ -401,6 +424,12 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 }
 
                 value = value ?? EmptySequence(type);
+                if (value == null && type.IsClass && !type.IsAbstract && type != typeof(string) && type != typeof(object) && type.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    // A value of a class type (an icon's image, export information) is an empty one rather than null.
+                    value = Activator.CreateInstance(type);
+                }
+
                 if (value == null && property.EndsWith("Proxy", StringComparison.Ordinal) && type.IsInterface && type.GetProperty("ReadableContent") != null)
                 {
                     // An XProxy edits X of this element as a text.
