@@ -1,6 +1,8 @@
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.DataDictionary;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using Xunit;
 
@@ -27,11 +29,12 @@ namespace SoftwareSystems.Tests.DataDictionary
         }
 
         [Fact]
-        public void TheFirstEditMakesThePropertiesAndAFieldWithAValueStaysEnabled()
+        public void FieldsAndCreateButtonsOfWhatThePropertiesHoldStartEnabledAndTheFirstEditMakesThem()
         {
             var owner = ElementFactory.Create<IHasSwDataDefProps>();
             var viewModel = Create(owner);
-            Assert.False(viewModel.IsEnabledDisplayFormat);
+            Assert.True(viewModel.IsEnabledDisplayFormat);
+            Assert.True(viewModel.CanCreateSwBitRepresentation);
 
             viewModel.DisplayFormat = "%5.2f";
 
@@ -41,12 +44,25 @@ namespace SoftwareSystems.Tests.DataDictionary
         }
 
         [Fact]
-        public void AnInvalidValueWithoutTextShowsABlankWhenTheOwnerAllowsNone()
+        public void AnInvalidValueWithoutTextShowsEmptyWhereTheOwnerAllowsOne()
         {
             var owner = ElementFactory.Create<IHasSwDataDefProps>();
             owner.CreateOrGetSwDataDefProps().InvalidValue.SetNew();
 
-            Assert.Equal(" ", Create(owner).InvalidValue);
+            Assert.Equal(string.Empty, Create(owner).InvalidValue);
+        }
+
+        [Fact]
+        public void AnInvalidValueTypedAsANumberRefusesTextAndIsWhereTheDataTypeReadsIt()
+        {
+            var owner = ElementFactory.Create<IApplicationPrimitiveDataType>();
+            var viewModel = Create(owner);
+
+            viewModel.InvalidValue = "255";
+            viewModel.InvalidValue = "none";
+
+            Assert.Equal("255", viewModel.InvalidValue);
+            Assert.IsAssignableFrom<INumericalValueSpecification>(owner.InvalidValue);
         }
 
         [Fact]

@@ -110,7 +110,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     /// <summary>An event that starts a runnable.</summary>
     public partial interface IRTEEvent : IIdentifiable
     {
-        string GetActivationInfo();
     }
 
     public partial interface IBackgroundEvent : IRTEEvent
@@ -317,9 +316,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     {
         IARPropertyDescriptor<IImplementationDataType> ValueTypeTref { get; }
         ICreateablePropertyDescriptor<IValueSpecification> Value { get; }
-
-        /// <summary>The helper that edits the argument's value.</summary>
-        torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.IConstantValueHelper GetValueProxy();
     }
 }
 

@@ -17,19 +17,16 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
     {
         ICreateableListDescriptor<IImplementationDataTypeElement> SubElements { get; }
         IARPropertyDescriptor<string> TypeEmitter { get; }
-        IValueSpecification InvalidValue { get; }
 
         bool CheckCategoryAndStructure();
         IAbstractImplementationDataType GetAbstractTypeReference();
         ISwBaseType GetBaseType();
         ICompuMethod GetCompuMethod();
-        PropertyInheritance GetCompuMethodInheritance();
         INumericalValueVariationPoint GetEffectiveArraySize();
         ArraySizeSemanticsEnum GetEffectiveArraySizeSemantics();
         ElementCheckResult TrySetTypeReference(IImplementationDataType typeReference);
         ElementCheckResult TrySetBaseType(ISwBaseType baseType);
         ElementCheckResult TrySetCompuMethod(ICompuMethod compuMethod);
-        ElementCheckResult TrySetInvalidValue(string invalidValue);
         ElementCheckResult TrySetEffectiveArraySize(string arraySize);
         ElementCheckResult TrySetEffectiveArraySizeSemantics(ArraySizeSemanticsEnum arraySizeSemantics);
         void MoveUp(IImplementationDataTypeElement subElement);
@@ -39,20 +36,17 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
     public partial interface IImplementationDataTypeElement : IIdentifiable, IHasSwDataDefProps, INotifyPropertyChanged
     {
         ICreateableListDescriptor<IImplementationDataTypeElement> SubElements { get; }
-        IValueSpecification InvalidValue { get; }
 
         bool CheckCategoryAndStructure();
         IImplementationDataType GetTypeReference();
         ISwBaseType GetBaseType();
         ICompuMethod GetCompuMethod();
-        PropertyInheritance GetCompuMethodInheritance();
         INumericalValueVariationPoint GetEffectiveArraySize();
         ArraySizeSemanticsEnum GetEffectiveArraySizeSemantics();
         DataDictionary.SwDataDefPropsContentSubtypes.ISwPointerTargetProps GetSwDataPointerDefProps();
         ElementCheckResult TrySetTypeReference(IImplementationDataType typeReference);
         ElementCheckResult TrySetBaseType(ISwBaseType baseType);
         ElementCheckResult TrySetCompuMethod(ICompuMethod compuMethod);
-        ElementCheckResult TrySetInvalidValue(string invalidValue);
         ElementCheckResult TrySetEffectiveArraySize(string arraySize);
         ElementCheckResult TrySetEffectiveArraySizeSemantics(ArraySizeSemanticsEnum arraySizeSemantics);
         void MoveUp(IImplementationDataTypeElement subElement);

@@ -22,8 +22,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
 
     public partial interface IApplicationDataType : IAutosarDataType, IHasSwDataDefProps
     {
-        /// <summary>Adds to <paramref name="maps"/> the data type maps that map this type.</summary>
-        void GatherUsedInDataTypeMaps(List<IDataTypeMap> maps);
     }
 
     public partial interface IApplicationPrimitiveDataType : IApplicationDataType
@@ -31,20 +29,16 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
         ICompuMethod CompuMethod { get; }
         IUnit Unit { get; }
         IDataConstr DataConstr { get; }
-        IValueSpecification InvalidValue { get; }
         IIntegerValueVariationPoint SwMaxTextSize { get; }
         INumericalValueVariationPoint BlockSize { get; }
         ArraySizeSemanticsEnum ArraySizeSemantics { get; }
         IApplicationPrimitiveDataType SharedXInputAxis { get; set; }
         IApplicationPrimitiveDataType SharedYInputAxis { get; set; }
-        ISwRecordLayout RecordLayout { get; set; }
         IApplicationPrimitiveDataType InputVariableType { get; set; }
-        IApplicationPrimitiveDataType ValueAxisDataType { get; set; }
         int? NumberOfBasePoints { get; set; }
 
         ElementCheckResult TrySetCompuMethod(ICompuMethod compuMethod);
         ElementCheckResult TrySetUnit(IUnit unit);
-        ElementCheckResult TrySetInvalidValue(string value);
         ElementCheckResult TrySetSwMaxTextSize(string value);
         ElementCheckResult TrySetBlockSize(string value);
         ElementCheckResult TrySetArraySizeSemantics(ArraySizeSemanticsEnum value);
@@ -63,13 +57,11 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
         IApplicationDataType ElementTypeTRef { get; }
 
         ICreateablePropertyDescriptor<IApplicationArrayElement> Element { get; }
-        IPositiveIntegerValueVariationPoint MaxNumberOfElements { get; }
         ArraySizeSemanticsEnum ArraySizeSemantics { get; }
         ArraySizeHandlingEnum ArraySizeHandling { get; }
         IARPropertyDescriptor<string> DynamicArraySizeProfile { get; }
 
         ElementCheckResult TrySetElementTypeTRef(IApplicationDataType type);
-        ElementCheckResult TrySetMaxNumberOfElements(string value);
         ElementCheckResult TrySetArraySizeSemantics(ArraySizeSemanticsEnum value);
         ElementCheckResult TrySetArraySizeHandling(ArraySizeHandlingEnum value);
     }
@@ -103,9 +95,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
     {
         ICreateableListDescriptor<IDataTypeMap> DataTypeMaps { get; }
         ICreateableListDescriptor<IModeRequestTypeMap> ModeRequestTypeMaps { get; }
-
-        /// <summary>Maps the application data types of <paramref name="elementsToAutoAssign"/> to the given implementation data types, making new ones where none fits.</summary>
-        AutoAssignmentReport AutoAssignAndCreateIdts(IEnumerable<IImplementationDataType> implementationDataTypes, bool assignToSameName, bool assignToUnique, IEnumerable<IDataTypeMap> elementsToAutoAssign);
     }
 
     public partial interface IDataPrototype : IIdentifiable
@@ -124,18 +113,12 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
         PortInterface.DataPrototypeMappingSubtypes.ISecondDataPrototypeRef
     {
         IARPropertyDescriptor<IValueSpecification> InitValue { get; }
-
-        /// <summary>The helper that edits the init value.</summary>
-        IConstantValueHelper GetInitValueProxy();
     }
 
     public partial interface IVariableDataPrototype : IAutosarDataPrototype, PortInterface.DataPrototypeMappingSubtypes.IFirstDataPrototypeRef,
         PortInterface.DataPrototypeMappingSubtypes.ISecondDataPrototypeRef
     {
         IARPropertyDescriptor<IValueSpecification> InitValue { get; }
-
-        /// <summary>The helper that edits the init value.</summary>
-        IConstantValueHelper GetInitValueProxy();
     }
 
     public partial interface IDataTypeMap : IARObject
@@ -150,8 +133,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.A
     /// <summary>What the type reference of a data prototype may point to.</summary>
     public partial interface ITypeTref : IIdentifiable
     {
-        /// <summary>Whether the type belongs to the classic platform.</summary>
-        bool IsClassicDataType { get; }
     }
 }
 
