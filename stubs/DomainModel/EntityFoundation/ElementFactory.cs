@@ -16,6 +16,9 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 
         private static readonly System.Collections.Concurrent.ConcurrentDictionary<Type, Type[]> PortRefKinds = new System.Collections.Concurrent.ConcurrentDictionary<Type, Type[]>();
 
+        /// <summary>An element's ToString() is its readable text (the host's elements override it).</summary>
+        private static readonly ProxyGenerationOptions Options = new ProxyGenerationOptions { BaseTypeForInterfaceProxy = typeof(Element) };
+
         private static readonly Lazy<Type[]> IconKinds = new Lazy<Type[]>(IconKindsOf);
 
         public static T Create<T>() where T : class
@@ -26,7 +29,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
         public static object Create(Type elementType)
         {
             Type[] kinds = PortRefKinds.GetOrAdd(elementType, PortRefKindsOf).Concat(IconKinds.Value.Where(kind => !kind.IsAssignableFrom(elementType))).ToArray();
-            return Generator.CreateInterfaceProxyWithoutTarget(elementType, kinds, new ElementInterceptor { Kind = elementType });
+            return Generator.CreateInterfaceProxyWithoutTarget(elementType, kinds, Options, new ElementInterceptor { Kind = elementType });
         }
 
         /// <summary>Every element has an icon (the host's IContainsIcons), where that interface and WPF can be loaded (not under Mono).</summary>
@@ -85,6 +88,17 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             }
 
             return element;
+        }
+
+        /// <summary>The base of every element: its ToString() is its readable text.</summary>
+        public class Element
+        {
+            public override string ToString()
+            {
+                Type kind = (this as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault()?.Kind;
+                return this is AUTOSAR.GenericStructure.GeneralTemplateClasses.IMultidimensionalTime time
+                    ? AUTOSAR.GenericStructure.GeneralTemplateClasses.MultidimensionalTimeExtension.GetReadableString(time) : kind?.Name ?? base.ToString();
+            }
         }
 
         private sealed class ElementInterceptor : IInterceptor
