@@ -58,7 +58,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes
 {
     /// <summary>The host's resolution of type references.</summary>
-    public static class ImplementationDataTypeReferenceExtension
+    public static partial class ImplementationDataTypeReferenceExtension
     {
         /// <summary>The data type a TYPE_REFERENCE type refers to (its data definition's implementation data type; null when it resolves to none).</summary>
         public static IImplementationDataType ResolveReference(this IImplementationDataType type)

@@ -19,13 +19,9 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         IARPropertyDescriptor<string> TypeEmitter { get; }
 
         bool CheckCategoryAndStructure();
-        IAbstractImplementationDataType GetAbstractTypeReference();
-        ISwBaseType GetBaseType();
         ICompuMethod GetCompuMethod();
         INumericalValueVariationPoint GetEffectiveArraySize();
         ArraySizeSemanticsEnum GetEffectiveArraySizeSemantics();
-        ElementCheckResult TrySetTypeReference(IImplementationDataType typeReference);
-        ElementCheckResult TrySetBaseType(ISwBaseType baseType);
         ElementCheckResult TrySetCompuMethod(ICompuMethod compuMethod);
         ElementCheckResult TrySetEffectiveArraySize(string arraySize);
         ElementCheckResult TrySetEffectiveArraySizeSemantics(ArraySizeSemanticsEnum arraySizeSemantics);
@@ -38,14 +34,9 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         ICreateableListDescriptor<IImplementationDataTypeElement> SubElements { get; }
 
         bool CheckCategoryAndStructure();
-        IImplementationDataType GetTypeReference();
-        ISwBaseType GetBaseType();
         ICompuMethod GetCompuMethod();
         INumericalValueVariationPoint GetEffectiveArraySize();
         ArraySizeSemanticsEnum GetEffectiveArraySizeSemantics();
-        DataDictionary.SwDataDefPropsContentSubtypes.ISwPointerTargetProps GetSwDataPointerDefProps();
-        ElementCheckResult TrySetTypeReference(IImplementationDataType typeReference);
-        ElementCheckResult TrySetBaseType(ISwBaseType baseType);
         ElementCheckResult TrySetCompuMethod(ICompuMethod compuMethod);
         ElementCheckResult TrySetEffectiveArraySize(string arraySize);
         ElementCheckResult TrySetEffectiveArraySizeSemantics(ArraySizeSemanticsEnum arraySizeSemantics);
