@@ -1,10 +1,9 @@
-using System.Collections.Generic;
 using System.Linq;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Composition;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.InternalBehavior;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using Xunit;
@@ -31,13 +30,18 @@ namespace SoftwareSystems.Tests.Area8
         }
 
         [Fact]
-        public void AutoAssignGathersTheTypesForEachSelectedSetAndShowsTheHint()
+        public void AutoAssignMapsTheApplicationTypesTheComponentUsesInEachSelectedSetAndShowsTheHint()
         {
-            var sets = MappingSets();
-            sets.Add(ElementFactory.Create<IDataTypeMappingSet>());
-            sets.Add(ElementFactory.Create<IDataTypeMappingSet>());
-            var gathered = new List<IInternalBehavior>();
-            var tab = new DataMappingSetTabViewModelImpl(ElementFactory.Create<IPropertyViewModel>(), sets, (types, behavior) => gathered.Add(behavior));
+            var component = ElementFactory.Create<IParameterSwComponentType>();
+            var speed = ElementFactory.Create<IApplicationPrimitiveDataType>();
+            var senderReceiver = ElementFactory.Create<ISenderReceiverInterface>();
+            senderReceiver.DataElements.AddNew().TypeTref.Set(speed);
+            var port = ElementFactory.CreateOwned<IPPortPrototype>(component);
+            port.ProvidedInterfaceTref.Set(senderReceiver);
+            component.Ports.Add(port);
+            component.DataTypeMappingRefs.Add(ElementFactory.Create<IDataTypeMappingSet>());
+            component.DataTypeMappingRefs.Add(ElementFactory.Create<IDataTypeMappingSet>());
+            var tab = new DataMappingSetTabViewModelImpl(ElementFactory.Create<IPropertyViewModel>(), component.DataTypeMappingRefs, component.GatherUsedApplicationDataTypes);
             foreach (var row in tab.DataTypeMappingRefs)
             {
                 tab.DataTypeMappingRefs.SelectedElements.Add(row);
@@ -45,7 +49,7 @@ namespace SoftwareSystems.Tests.Area8
 
             tab.AutoAssignCommand.Execute(null);
 
-            Assert.Equal(new IInternalBehavior[] { null, null }, gathered);
+            Assert.All(component.DataTypeMappingRefs, set => Assert.Same(speed, Assert.Single(set.DataTypeMaps).ApplicationDataTypeRef.Value));
             Assert.True(tab.DisplayHint);
         }
     }

@@ -73,6 +73,17 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
                 .Where(map => ReferenceEquals(map.ApplicationDataTypeRef.Value, dataType)));
         }
 
+        /// <summary>Adds a map of each given application data type that the mapping set does not map yet.</summary>
+        public static ElementCheckResult TryUpdateDataMappings(this IDataTypeMappingSet mappingSet, HashSet<IApplicationDataType> applicationDataTypes)
+        {
+            foreach (IApplicationDataType dataType in applicationDataTypes.Where(type => mappingSet.DataTypeMaps.All(map => !ReferenceEquals(map.ApplicationDataTypeRef.Value, type))))
+            {
+                mappingSet.DataTypeMaps.AddNew().ApplicationDataTypeRef.Set(dataType);
+            }
+
+            return ElementCheckResult.Empty;
+        }
+
         private static IEnumerable<IPackageableElement> ElementsOf(IEnumerable<IARPackage> packages)
         {
             return packages.SelectMany(package => package.Elements.Concat(ElementsOf(package.ArPackages)));

@@ -10,17 +10,8 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
 {
-    using System.Collections.Generic;
-    using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
-
     public partial interface IApplicationDataType : IIdentifiable
     {
-    }
-
-    public partial interface IDataTypeMappingSet
-    {
-        /// <summary>Adds the data type maps the given application data types lack.</summary>
-        ElementCheckResult TryUpdateDataMappings(HashSet<IApplicationDataType> applicationDataTypes);
     }
 }
 
