@@ -3,16 +3,20 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using torneTec.SystemDesk.Components;
+using torneTec.SystemDesk.Core;
+using torneTec.SystemDesk.Core.Special;
+using torneTec.SystemDesk.Core.WorkingDirectory;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attributes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+using torneTec.SystemDesk.GuiFoundation.Helper.Dialogs;
 using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
 
 namespace SoftwareSystems.Example
 {
     /// <summary>
     /// Does the host application's part for one element: Example.exe IUnit makes an IUnit, finds the view model whose
-    /// EntityType names it, asks the licence check, and shows the dialog.
+    /// EntityType names it, asks the licence check, registers the host's services, and shows the dialog.
     /// </summary>
     public static class Program
     {
@@ -40,6 +44,9 @@ namespace SoftwareSystems.Example
                 return 1;
             }
 
+            ServiceProvider.Register<IWorkingDirectoryManager>(new WorkingDirectoryManager());
+            ServiceProvider.Register<IEnvironmentManager>(new EnvironmentManager());
+            ServiceProvider.Register<IDialogManager>(new DialogManager());
             var viewModel = (IViewModel)Activator.CreateInstance(match.type);
             viewModel.Entity = element;
             viewModel.BeforeOpeningDialog();

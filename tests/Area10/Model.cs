@@ -7,7 +7,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBeh
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
-using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
 
 namespace SoftwareSystems.Tests.Area10
 {
@@ -69,22 +68,6 @@ namespace SoftwareSystems.Tests.Area10
                     invocation.Proceed();
                 }
             }
-        }
-    }
-
-    /// <summary>The host's model queries over a fixed set of elements.</summary>
-    internal class ModelQuery : IDialogManager
-    {
-        private readonly object[] elements;
-
-        public ModelQuery(params object[] elements)
-        {
-            this.elements = elements;
-        }
-
-        public IEnumerable<T> QueryElements<T>() where T : class
-        {
-            return elements.OfType<T>();
         }
     }
 }

@@ -8,6 +8,7 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBeh
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.AutosarParameterRefSubtypes;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
+using SoftwareSystems.Tests.Area17;
 using Xunit;
 
 namespace SoftwareSystems.Tests.Area10
@@ -45,14 +46,14 @@ namespace SoftwareSystems.Tests.Area10
             var package = ElementFactory.Create<IIdentifiable>();
             var senderReceiver = ElementFactory.Create<ISenderReceiverInterface>();
             senderReceiver.Owner = package;
-            var query = new ModelQuery(senderReceiver);
+            Host.Start();
 
-            var accepting = new SpecialInterfaceSelectionViewModel(Model.Answering<IRPortPrototype>(nameof(IPortPrototype.CheckSetInterface), true)) { DialogManager = query };
-            accepting.BuildTree<IPortInterface>(null, null);
+            var accepting = new SpecialInterfaceSelectionViewModel(Model.Answering<IRPortPrototype>(nameof(IPortPrototype.CheckSetInterface), true));
+            accepting.BuildTree<IPortInterface>(package, null);
             Assert.Equal(new object[] { senderReceiver }, Model.Elements(accepting.FilteredTreeViewModel.Elements.Single()));
 
-            var rejecting = new SpecialInterfaceSelectionViewModel(Model.Answering<IRPortPrototype>(nameof(IPortPrototype.CheckSetInterface), false)) { DialogManager = query };
-            rejecting.BuildTree<IPortInterface>(null, null);
+            var rejecting = new SpecialInterfaceSelectionViewModel(Model.Answering<IRPortPrototype>(nameof(IPortPrototype.CheckSetInterface), false));
+            rejecting.BuildTree<IPortInterface>(package, null);
             Assert.Empty(rejecting.FilteredTreeViewModel.Elements.Single().Children);
         }
     }

@@ -7,6 +7,7 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
+using SoftwareSystems.Tests.Area17;
 using Xunit;
 
 namespace SoftwareSystems.Tests.Area10
@@ -51,7 +52,10 @@ namespace SoftwareSystems.Tests.Area10
             inside.TypeTref.Set(type);
             second.TypeTref.Set(type);
 
-            var dialog = new ProviderIrefSelectionDialog { DialogManager = new ModelQuery(inside, second, ElementFactory.Create<ISwComponentPrototype>()), PreselectedContextComponent = second };
+            ElementFactory.Create<ISwComponentPrototype>().Owner = ElementFactory.Create<ISwComponentType>();
+            Host.Start();
+
+            var dialog = new ProviderIrefSelectionDialog { PreselectedContextComponent = second };
             dialog.FilteredTreeViewModel.SelectedElements.Add(prPort);
             dialog.BuildTree(composition);
 

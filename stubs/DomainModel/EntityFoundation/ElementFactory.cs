@@ -21,7 +21,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 
         public static object Create(Type elementType)
         {
-            return Generator.CreateInterfaceProxyWithoutTarget(elementType, new ElementInterceptor());
+            return ModelElements.Add(Generator.CreateInterfaceProxyWithoutTarget(elementType, new ElementInterceptor()));
         }
 
         /// <summary>Makes an element of the given type owned by <paramref name="owner"/>; a non-element type gives its default.</summary>

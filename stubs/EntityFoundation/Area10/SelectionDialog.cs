@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using torneTec.SystemDesk.Core;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl;
@@ -34,8 +35,8 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDi
             }
         }
 
-        /// <summary>The host's access to the model (set by the host before the tree is built).</summary>
-        public IDialogManager DialogManager { get; set; }
+        /// <summary>The host's access to the model, from the host's services.</summary>
+        public IDialogManager DialogManager => ServiceProvider.TryGetService<IDialogManager>();
 
         /// <summary>
         /// What the host does when it shows the dialog: builds the tree anew below <paramref name="owner"/> (with the
@@ -134,15 +135,5 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Dialogs.SelectionDi
     /// <summary>A generic selection dialog that a calling dialog opens.</summary>
     public partial class ComplexSelectionViewModel : GenericSelectionViewModel
     {
-    }
-}
-
-namespace torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs
-{
-    /// <summary>The host's dialog manager: here only its access to the elements of the model.</summary>
-    public partial interface IDialogManager
-    {
-        /// <summary>All elements of type <typeparamref name="T"/> in the model.</summary>
-        IEnumerable<T> QueryElements<T>() where T : class;
     }
 }
