@@ -42,7 +42,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IAsynchronousServerCallResultPoint : IIdentifiable
     {
         IARPropertyDescriptor<IAsynchronousServerCallPoint> AsynchronousServerCallPointRef { get; }
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IInternalTriggeringPoint : IIdentifiable
@@ -88,7 +87,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public static class ModeAccessPointExtension
     {
         /// <summary>Names the access point after its port and mode group ("Port_ModeGroup").</summary>
-        public static ElementCheckResult TrySetGeneratedShortName(IModeAccessPoint accessPoint)
+        public static ElementCheckResult TrySetGeneratedShortName(this IModeAccessPoint accessPoint)
         {
             IModeGroupInAtomicSwcInstanceRef modeGroupIref = accessPoint.ModeGroupIref?.Value;
             IModeAccessPointIdent ident = accessPoint.Ident.Value ?? accessPoint.Ident.SetNew();
@@ -156,11 +155,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     public partial interface IOperationInvokedEvent : IRTEEvent
     {
         ICreateablePropertyDescriptor<IPOperationInAtomicSwcInstanceRef> OperationIref { get; }
-    }
-
-    public partial interface IAsynchronousServerCallReturnsEvent : IRTEEvent
-    {
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface IExternalTriggerOccurredEvent : IRTEEvent

@@ -131,9 +131,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary
         ElementCheckResult TrySetSwIntendedResolution(double? value);
         ElementCheckResult TrySetSwInterpolationMethod(string value);
         ElementCheckResult TrySetSwIsVirtual(bool? value);
-        ElementCheckResult TrySetCseCodeFactor(int? value);
-        ElementCheckResult TrySetCseCode(uint? value);
-        ElementCheckResult TrySetSwMaxTextSize(string value);
         ElementCheckResult TrySetBaseTypeRef(ISwBaseType value);
         ElementCheckResult TrySetCompuMethodRef(ICompuMethod value);
         ElementCheckResult TrySetDataConstrRef(IDataConstr value);
@@ -175,27 +172,22 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary.SwDataDefPropsC
 {
     public partial interface ISwBitRepresentation : IARObject
     {
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface ISwCalprmAxisSet : IARObject
     {
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface ISwDataDependency : IARObject
     {
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface ISwHostVariable : IARObject
     {
-        bool DeleteForComfortableAccess();
     }
 
     public partial interface ISwPointerTargetProps : IARObject
     {
-        bool DeleteForComfortableAccess();
     }
 }
 
