@@ -29,9 +29,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 
         /// <summary>The exclusive areas the runnable can enter (one entry per reference).</summary>
         ICreateableListDescriptor<CommonStructure.InternalBehavior.IExclusiveArea> CanEnters { get; }
-
-        /// <summary>The data type and prototype of each argument the operation of the event passes to the runnable.</summary>
-        IEnumerable<KeyValuePair<IAutosarDataType, IARObject>> GetArgumentInformation(IOperationInvokedEvent operationInvokedEvent);
     }
 
     public partial interface IServerCallPoint : IIdentifiable
@@ -80,12 +77,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     {
         /// <summary>The readable name of the event's kind.</summary>
         string ElementType { get; }
-    }
-
-    public partial interface IAutosarParameterRef : IARObject
-    {
-        /// <summary>The accessed parameter: the instance ref's target, else the local parameter.</summary>
-        IParameterDataPrototype GetParameter();
     }
 
     /// <summary>The host's helpers for the exclusive areas of a runnable.</summary>
