@@ -48,11 +48,13 @@ namespace SoftwareSystems.Tests.Area10
             senderReceiver.Owner = package;
             Host.Start();
 
-            var accepting = new SpecialInterfaceSelectionViewModel(Model.Answering<IRPortPrototype>(nameof(IPortPrototype.CheckSetInterface), true));
+            var accepting = new SpecialInterfaceSelectionViewModel(ElementFactory.Create<IRPortPrototype>());
             accepting.BuildTree<IPortInterface>(package, null);
             Assert.Equal(new object[] { senderReceiver }, Model.Elements(accepting.FilteredTreeViewModel.Elements.Single()));
 
-            var rejecting = new SpecialInterfaceSelectionViewModel(Model.Answering<IRPortPrototype>(nameof(IPortPrototype.CheckSetInterface), false));
+            var deletedPort = ElementFactory.Create<IRPortPrototype>();
+            deletedPort.Delete();
+            var rejecting = new SpecialInterfaceSelectionViewModel(deletedPort);
             rejecting.BuildTree<IPortInterface>(package, null);
             Assert.Empty(rejecting.FilteredTreeViewModel.Elements.Single().Children);
         }

@@ -3,6 +3,7 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDesign
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communication;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using Xunit;
@@ -93,12 +94,30 @@ namespace SoftwareSystems.Tests.Area9
         }
 
         [Fact]
+        public void AParameterComSpecIsFoundByTheNextRowAndItsInitValueDeleted()
+        {
+            var parameter = ElementFactory.Create<IParameterDataPrototype>();
+            new ParameterProvideComSpecRowWrapper(port, parameter, grid).ComSpecExists = true;
+
+            var row = new ParameterProvideComSpecRowWrapper(port, parameter, grid);
+            Assert.True(row.ComSpecExists);
+
+            var initValue = row.comSpec.InitValue.SetNew();
+            row.DeleteInitValueCommand.Execute(null);
+            Assert.True(initValue.IsDeleted);
+            Assert.Null(row.comSpec.InitValue.Value);
+        }
+
+        [Fact]
         public void AComSpecTheCheckRejectsIsDroppedAfterTheSubDialog()
         {
             var modeGroup = ElementFactory.Create<IModeDeclarationGroupPrototype>();
             var row = new ModeSwitchReceiverComSpecRowWrapper(port, modeGroup, grid) { ComSpecExists = true };
+            row.RevalidateAfterSubDialog();
+            Assert.True(row.ComSpecExists);
 
-            // The stand-in's com spec answers its check with false, as an invalid one does.
+            // The sub-dialog removed the com spec.
+            port.GetModeSwitchReceiverComSpec(modeGroup).Delete();
             row.RevalidateAfterSubDialog();
 
             Assert.False(row.ComSpecExists);
