@@ -110,7 +110,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     /// <summary>An event that starts a runnable.</summary>
     public partial interface IRTEEvent : IIdentifiable
     {
-        string GetActivationInfo();
     }
 
     public partial interface IBackgroundEvent : IRTEEvent
