@@ -4,6 +4,8 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateCl
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
+using SoftwareSystems.Tests.Area17;
 using Xunit;
 
 namespace SoftwareSystems.Tests.Area11
@@ -36,18 +38,47 @@ namespace SoftwareSystems.Tests.Area11
             Assert.False(configuration.ShowConfigurationTypeWarningMessage);
         }
 
-        [Fact]
-        public void BlueprintPackageIsFoundByItsPathFromTheRoot()
+        /// <summary>The package AUTOSAR_NvM/ClientServerInterfaces below <paramref name="root"/>, where the blueprint interfaces lie.</summary>
+        private static IARPackage BlueprintPackage(IAutosar root)
         {
-            var root = ElementFactory.Create<IAutosar>();
             IARPackage nvm = root.ArPackages.AddNew();
             nvm.ShortName.Set("AUTOSAR_NvM");
             IARPackage interfaces = nvm.ArPackages.AddNew();
             interfaces.ShortName.Set("ClientServerInterfaces");
+            return interfaces;
+        }
+
+        [Fact]
+        public void BlueprintPackageIsFoundByItsPathFromTheRoot()
+        {
+            var root = ElementFactory.Create<IAutosar>();
+            IARPackage interfaces = BlueprintPackage(root);
 
             Assert.Same(interfaces, NvBlockConfigurationViewModel.GetArPackage(new[] { "AUTOSAR_NvM", "ClientServerInterfaces" }, root));
             Assert.Null(NvBlockConfigurationViewModel.GetArPackage(new[] { "AUTOSAR_NvM", "Other" }, root));
             Assert.Null(NvBlockConfigurationViewModel.GetInterfaceFromPackage("NvMMirror", new[] { "AUTOSAR_Other" }, root));
+        }
+
+        [Fact]
+        public void AddAdminCommandAddsARequiredPortOfTheBlueprintInterface()
+        {
+            var root = ElementFactory.Create<IAutosar>();
+            IARPackage interfaces = BlueprintPackage(root);
+            var admin = ElementFactory.CreateOwned<IClientServerInterface>(interfaces);
+            admin.ShortName.Set("NvMAdmin");
+            interfaces.Elements.Add(admin);
+            var component = ElementFactory.CreateOwned<IAtomicSwComponentType>(root.ArPackages.AddNew());
+            ISwcServiceDependency dependency = component.InternalBehaviors.AddNew().ServiceDependencys.AddNew();
+            Host.Start();
+
+            var configuration = new NvBlockConfigurationViewModel(dependency, null);
+            configuration.CmdAddAdminInterface.Execute(null);
+
+            IPortPrototype port = Assert.IsAssignableFrom<IRPortPrototype>(Assert.Single(component.Ports));
+            Assert.Same(admin, port.GetInterface());
+            Assert.Same(port, Assert.Single(dependency.AssignedPorts, assignment => assignment.Role.Value == "NvMAdmin").PortPrototypeRef.Value);
+            Assert.Equal("NvMAdmin: NvMAdmin", configuration.AdminInterface);
+            Assert.False(configuration.CmdAddAdminInterface.CanExecute(null));
         }
 
         [Fact]
