@@ -5,7 +5,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.AutosarParameterRefSubtypes;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
 using SoftwareSystems.Tests.Area17;
@@ -13,11 +12,6 @@ using Xunit;
 
 namespace SoftwareSystems.Tests.Area10
 {
-    /// <summary>A parameter that a parameter access may name as its local parameter.</summary>
-    public interface ILocalParameter : IParameterDataPrototype, ILocalParameterRef
-    {
-    }
-
     public class ParameterAndInterfaceSelectionTests
     {
         [Fact]
@@ -25,7 +19,7 @@ namespace SoftwareSystems.Tests.Area10
         {
             var behavior = ElementFactory.Create<ISwcInternalBehavior>();
             IRunnableEntity runnable = behavior.Runnables.AddNew();
-            var accessed = ElementFactory.Create<ILocalParameter>();
+            var accessed = ElementFactory.Create<IParameterDataPrototype>();
             behavior.PerInstanceParameters.Add(accessed);
             behavior.PerInstanceParameters.AddNew();
             runnable.ParameterAccesss.AddNew().AccessedParameter.SetNew().LocalParameterRef.Set(accessed);

@@ -1,7 +1,6 @@
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStructure.ImplementationDataTypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.BaseTypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary.SwDataDefPropsContentSubtypes;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using Xunit;
@@ -20,10 +19,10 @@ namespace SoftwareSystems.Tests.CommonStructure
         private static string TypeOf(IImplementationDataType typeReference, ISwBaseType baseType, ISwPointerTargetProps pointerTarget)
         {
             IImplementationDataTypeElement element = new Answers<IImplementationDataTypeElement>()
-                .On("GetTypeReference", typeReference)
-                .On("GetBaseType", baseType)
                 .On("GetSwDataPointerDefProps", pointerTarget)
                 .Create();
+            element.TrySetTypeReference(typeReference);
+            element.TrySetBaseType(baseType);
             return new ImplementationDataTypeElementWrapper { Element = element }.Type;
         }
 
@@ -31,9 +30,8 @@ namespace SoftwareSystems.Tests.CommonStructure
         public void TheTypeColumnShowsTheTypeReferenceElseTheBaseTypeElseThePointerTarget()
         {
             var target = Named<IImplementationDataType>("Target");
-            ISwDataDefPropsContent pointerProps = ElementFactory.Create<ISwDataDefPropsContent>();
-            pointerProps.ImplementationDataTypeRef.Set(target);
-            ISwPointerTargetProps pointer = new Answers<ISwPointerTargetProps>().On("GetSwDataDefProps", pointerProps).Create();
+            var pointer = ElementFactory.Create<ISwPointerTargetProps>();
+            pointer.CreateOrGetSwDataDefProps().ImplementationDataTypeRef.Set(target);
 
             Assert.Equal("Ref", TypeOf(Named<IImplementationDataType>("Ref"), Named<ISwBaseType>("uint8"), pointer));
             Assert.Equal("uint8", TypeOf(null, Named<ISwBaseType>("uint8"), pointer));

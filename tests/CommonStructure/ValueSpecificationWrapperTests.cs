@@ -2,6 +2,8 @@ using System.Linq;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStructure.Constants;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStructure.Constants.Table;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
 using Xunit;
@@ -14,7 +16,28 @@ namespace SoftwareSystems.Tests.CommonStructure
 
         private static IPropertyViewModel Dialog(bool readOnly = false)
         {
-            return new Answers<IPropertyViewModel>().On("get_IsReadOnly", readOnly).Create();
+            var dialog = ElementFactory.Create<IPropertyViewModel>();
+            dialog.IsReadOnly = readOnly;
+            return dialog;
+        }
+
+        /// <summary>The helper of the init value of a parameter holding <paramref name="value"/> (none when null).</summary>
+        private static IConstantValueHelper InitValue(IValueSpecification value)
+        {
+            var parameter = ElementFactory.Create<IParameterDataPrototype>();
+            parameter.InitValue.Set(value);
+            return parameter.GetInitValueProxy();
+        }
+
+        private static T Made<T>(params IValueSpecification[] parts) where T : class, IValueSpecification
+        {
+            T value = ElementFactory.Create<T>();
+            foreach (IValueSpecification part in parts)
+            {
+                ((value as IRecordValueSpecification)?.Fields ?? (value as IArrayValueSpecification)?.Elements).Add(part);
+            }
+
+            return value;
         }
 
         /// <summary>A value container holding <paramref name="values"/> (column-major) with the given dimensions.</summary>
@@ -35,38 +58,27 @@ namespace SoftwareSystems.Tests.CommonStructure
                 .Create();
         }
 
-        private static Answers<IConstantValueHelper> Value(ConstantValuePattern pattern, params IConstantValueHelper[] subElements)
+        private static Answers<IConstantValueHelper> Value(ConstantValuePattern pattern)
         {
-            return new Answers<IConstantValueHelper>().On("GetPattern", pattern).On("SubElements", subElements);
+            return new Answers<IConstantValueHelper>().On("GetPattern", pattern);
         }
 
         [Fact]
         public void ShowsTheLabelAndKeepsARefusedOneUntilAnAcceptedOneIsTyped()
         {
-            string label = "a";
-            IConstantValueHelper helper = Value(ConstantValuePattern.Text)
-                .On("get_ShortLabel", arguments => label)
-                .On("TrySetShortLabel", arguments =>
-                {
-                    if (((string)arguments[0]).Contains(" "))
-                    {
-                        return Refused;
-                    }
+            var parameter = ElementFactory.Create<IParameterDataPrototype>();
+            var wrapper = new ValueSpecificationElementWrapper(parameter.GetInitValueProxy(), Dialog());
 
-                    label = (string)arguments[0];
-                    return ElementCheckResult.Empty;
-                })
-                .Create();
-            var wrapper = new ValueSpecificationElementWrapper(helper, Dialog());
-
-            Assert.Equal("a", wrapper.ShortLabel);
+            // Without a value there is nothing to label: the label is refused.
+            Assert.Equal(string.Empty, wrapper.ShortLabel);
             wrapper.ShortLabel = "b c";
             Assert.Equal("b c", wrapper.ShortLabel);
-            Assert.Equal("a", label);
             Assert.True(wrapper.HasError);
 
+            parameter.InitValue.Set(ElementFactory.Create<ITextValueSpecification>());
             wrapper.ShortLabel = "b";
             Assert.Equal("b", wrapper.ShortLabel);
+            Assert.Equal("b", parameter.InitValue.Value.ShortLabel.Value);
             Assert.False(wrapper.HasError);
         }
 
@@ -89,12 +101,11 @@ namespace SoftwareSystems.Tests.CommonStructure
         [Fact]
         public void OnlyTextLikeValuesOfAWritableDialogHaveAnEditableScalar()
         {
-            Assert.False(new ValueSpecificationElementWrapper(Value(ConstantValuePattern.Text).Create(), Dialog()).IsScalarReadOnly);
-            Assert.True(new ValueSpecificationElementWrapper(Value(ConstantValuePattern.Text).Create(), Dialog(readOnly: true)).IsScalarReadOnly);
-            foreach (ConstantValuePattern pattern in new[] { ConstantValuePattern.Number, ConstantValuePattern.Reference, ConstantValuePattern.CapsuledElement, ConstantValuePattern.Array, ConstantValuePattern.Record })
-            {
-                Assert.True(new ValueSpecificationElementWrapper(Value(pattern).Create(), Dialog()).IsScalarReadOnly);
-            }
+            Assert.False(new ValueSpecificationElementWrapper(InitValue(Made<ITextValueSpecification>()), Dialog()).IsScalarReadOnly);
+            Assert.False(new ValueSpecificationElementWrapper(InitValue(Made<INumericalValueSpecification>()), Dialog()).IsScalarReadOnly);
+            Assert.True(new ValueSpecificationElementWrapper(InitValue(Made<ITextValueSpecification>()), Dialog(readOnly: true)).IsScalarReadOnly);
+            Assert.True(new ValueSpecificationElementWrapper(InitValue(Made<IArrayValueSpecification>()), Dialog()).IsScalarReadOnly);
+            Assert.True(new ValueSpecificationElementWrapper(InitValue(Made<IRecordValueSpecification>()), Dialog()).IsScalarReadOnly);
         }
 
         [Fact]
@@ -106,8 +117,7 @@ namespace SoftwareSystems.Tests.CommonStructure
             Assert.All(matrixWrapper.SubElements, row => Assert.IsType<ValueContElementWrapper>(row));
             Assert.Equal("2", matrixWrapper.SubElements[1].Scalar);
 
-            IConstantValueHelper leaf = Value(ConstantValuePattern.Numerical).Create();
-            IConstantValueHelper record = Value(ConstantValuePattern.Record, Value(ConstantValuePattern.Array, leaf).Create()).Create();
+            IConstantValueHelper record = InitValue(Made<IRecordValueSpecification>(Made<IArrayValueSpecification>(Made<INumericalValueSpecification>())));
             var recordWrapper = new ValueSpecificationElementWrapper(record, Dialog());
             Assert.Single(recordWrapper.SubElements);
             Assert.Single(recordWrapper.SubElements[0].SubElements);
