@@ -6,7 +6,6 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBeh
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
-using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
 
 namespace SoftwareSystems.Tests.Area10
 {
@@ -38,22 +37,6 @@ namespace SoftwareSystems.Tests.Area10
         public static IEnumerable<object> Elements(ITreeElementViewModel parent)
         {
             return parent.Children.OfType<ReferrableTreeElementViewModel>().Select(node => (object)node.Element).ToList();
-        }
-    }
-
-    /// <summary>The host's model queries over a fixed set of elements.</summary>
-    internal class ModelQuery : IDialogManager
-    {
-        private readonly object[] elements;
-
-        public ModelQuery(params object[] elements)
-        {
-            this.elements = elements;
-        }
-
-        public IEnumerable<T> QueryElements<T>() where T : class
-        {
-            return elements.OfType<T>();
         }
     }
 }

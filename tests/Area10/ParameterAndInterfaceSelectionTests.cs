@@ -5,18 +5,13 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.AutosarParameterRefSubtypes;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
+using SoftwareSystems.Tests.Area17;
 using Xunit;
 
 namespace SoftwareSystems.Tests.Area10
 {
-    /// <summary>A parameter that a parameter access may name as its local parameter.</summary>
-    public interface ILocalParameter : IParameterDataPrototype, ILocalParameterRef
-    {
-    }
-
     public class ParameterAndInterfaceSelectionTests
     {
         [Fact]
@@ -24,7 +19,7 @@ namespace SoftwareSystems.Tests.Area10
         {
             var behavior = ElementFactory.Create<ISwcInternalBehavior>();
             IRunnableEntity runnable = behavior.Runnables.AddNew();
-            var accessed = ElementFactory.Create<ILocalParameter>();
+            var accessed = ElementFactory.Create<IParameterDataPrototype>();
             behavior.PerInstanceParameters.Add(accessed);
             behavior.PerInstanceParameters.AddNew();
             runnable.ParameterAccesss.AddNew().AccessedParameter.SetNew().LocalParameterRef.Set(accessed);
@@ -45,16 +40,16 @@ namespace SoftwareSystems.Tests.Area10
             var package = ElementFactory.Create<IIdentifiable>();
             var senderReceiver = ElementFactory.Create<ISenderReceiverInterface>();
             senderReceiver.Owner = package;
-            var query = new ModelQuery(senderReceiver);
+            Host.Start();
 
-            var accepting = new SpecialInterfaceSelectionViewModel(ElementFactory.Create<IRPortPrototype>()) { DialogManager = query };
-            accepting.BuildTree<IPortInterface>(null, null);
+            var accepting = new SpecialInterfaceSelectionViewModel(ElementFactory.Create<IRPortPrototype>());
+            accepting.BuildTree<IPortInterface>(package, null);
             Assert.Equal(new object[] { senderReceiver }, Model.Elements(accepting.FilteredTreeViewModel.Elements.Single()));
 
             var deletedPort = ElementFactory.Create<IRPortPrototype>();
             deletedPort.Delete();
-            var rejecting = new SpecialInterfaceSelectionViewModel(deletedPort) { DialogManager = query };
-            rejecting.BuildTree<IPortInterface>(null, null);
+            var rejecting = new SpecialInterfaceSelectionViewModel(deletedPort);
+            rejecting.BuildTree<IPortInterface>(package, null);
             Assert.Empty(rejecting.FilteredTreeViewModel.Elements.Single().Children);
         }
     }

@@ -29,7 +29,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
         public static object Create(Type elementType)
         {
             Type[] kinds = PortRefKinds.GetOrAdd(elementType, PortRefKindsOf).Concat(IconKinds.Value.Where(kind => !kind.IsAssignableFrom(elementType))).ToArray();
-            return Generator.CreateInterfaceProxyWithoutTarget(elementType, kinds, Options, new ElementInterceptor { Kind = elementType });
+            return ModelElements.Add(Generator.CreateInterfaceProxyWithoutTarget(elementType, kinds, Options, new ElementInterceptor { Kind = elementType }));
         }
 
         /// <summary>Every element has an icon (the host's IContainsIcons), where that interface and WPF can be loaded (not under Mono).</summary>
