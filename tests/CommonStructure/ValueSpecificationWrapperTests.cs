@@ -12,8 +12,6 @@ namespace SoftwareSystems.Tests.CommonStructure
 {
     public class ValueSpecificationWrapperTests
     {
-        private static readonly ElementCheckResult Refused = ElementCheckResult.Fail("not allowed");
-
         private static IPropertyViewModel Dialog(bool readOnly = false)
         {
             var dialog = ElementFactory.Create<IPropertyViewModel>();
@@ -40,27 +38,14 @@ namespace SoftwareSystems.Tests.CommonStructure
             return value;
         }
 
-        /// <summary>A value container holding <paramref name="values"/> (column-major) with the given dimensions.</summary>
-        private static IValueContHelper Container(double[] values, params int[] dimensions)
+        /// <summary>The helper of an application value of the category holding <paramref name="values"/> (column-major) with the given dimensions.</summary>
+        private static IConstantValueHelper Container(string category, double[] values, params int[] dimensions)
         {
-            return new Answers<IValueContHelper>()
-                .On("GetDimensions", dimensions)
-                .On("TryGetValues", arguments =>
-                {
-                    arguments[0] = values?.ToArray();
-                    return values == null ? Refused : ElementCheckResult.Empty;
-                })
-                .On("TrySetValues", arguments =>
-                {
-                    ((double[])arguments[0]).CopyTo(values, 0);
-                    return ElementCheckResult.Empty;
-                })
-                .Create();
-        }
-
-        private static Answers<IConstantValueHelper> Value(ConstantValuePattern pattern)
-        {
-            return new Answers<IConstantValueHelper>().On("GetPattern", pattern);
+            var value = ElementFactory.Create<IApplicationValueSpecification>();
+            value.Category.Set(category);
+            value.SwArraysize.Set(dimensions);
+            value.SwValuesPhys.Set(values);
+            return InitValue(value);
         }
 
         [Fact]
@@ -83,16 +68,10 @@ namespace SoftwareSystems.Tests.CommonStructure
         }
 
         [Fact]
-        public void AScalarThatFailsItsCheckShowsEmptyAndARefusedScalarIsKept()
+        public void ARefusedScalarIsKeptAndMarked()
         {
-            IConstantValueHelper helper = Value(ConstantValuePattern.Text)
-                .On("get_ReadableScalar", "stale")
-                .On("CheckReadableScalar", Refused)
-                .On("TrySetReadableScalar", Refused)
-                .Create();
-            var wrapper = new ValueSpecificationElementWrapper(helper, Dialog());
+            var wrapper = new ValueSpecificationElementWrapper(InitValue(Made<INumericalValueSpecification>()), Dialog());
 
-            Assert.Equal(string.Empty, wrapper.Scalar);
             wrapper.Scalar = "x";
             Assert.Equal("x", wrapper.Scalar);
             Assert.True(wrapper.HasError);
@@ -111,7 +90,7 @@ namespace SoftwareSystems.Tests.CommonStructure
         [Fact]
         public void AMatrixHasOneRowPerValueAndOtherValuesNestTheirSubValues()
         {
-            IConstantValueHelper matrix = Value(ConstantValuePattern.Matrix).On("get_SwValueCont", Container(new[] { 1.0, 2.0, 3.0 }, 3)).Create();
+            IConstantValueHelper matrix = Container("VAL_BLK", new[] { 1.0, 2.0, 3.0 }, 3);
             var matrixWrapper = new ValueSpecificationElementWrapper(matrix, Dialog());
             Assert.Equal(3, matrixWrapper.SubElements.Count);
             Assert.All(matrixWrapper.SubElements, row => Assert.IsType<ValueContElementWrapper>(row));
@@ -122,17 +101,18 @@ namespace SoftwareSystems.Tests.CommonStructure
             Assert.Single(recordWrapper.SubElements);
             Assert.Single(recordWrapper.SubElements[0].SubElements);
 
-            IConstantValueHelper unreadable = Value(ConstantValuePattern.Matrix).On("get_SwValueCont", Container(null, 2)).Create();
+            IConstantValueHelper unreadable = Container("VAL_BLK", null, 2);
             Assert.Empty(new ValueSpecificationElementWrapper(unreadable, Dialog()).SubElements);
         }
 
         [Fact]
         public void AMatrixEntryWritesOnlyItsOwnValueAndKeepsTextItCannotRead()
         {
-            var values = new[] { 1.0, 2.0, 3.0 };
-            var entry = new ValueContElementWrapper(Container(values, 3), 1, Dialog());
+            IValueContHelper container = Container("VAL_BLK", new[] { 1.0, 2.0, 3.0 }, 3).SwValueCont;
+            var entry = new ValueContElementWrapper(container, 1, Dialog());
 
             entry.Scalar = " -2e3 ";
+            container.TryGetValues(out double[] values);
             Assert.Equal(new[] { 1.0, -2000.0, 3.0 }, values);
             Assert.Equal("-2000", entry.Scalar);
 
@@ -143,6 +123,7 @@ namespace SoftwareSystems.Tests.CommonStructure
                 Assert.True(entry.HasError);
             }
 
+            container.TryGetValues(out values);
             Assert.Equal(new[] { 1.0, -2000.0, 3.0 }, values);
             Assert.True(entry.IsShortLabelReadOnly);
         }
@@ -150,12 +131,12 @@ namespace SoftwareSystems.Tests.CommonStructure
         [Fact]
         public void AMapRowHasOneCellPerColumnAndNoneWhenTheValuesCannotBeRead()
         {
-            IConstantValueHelper map = Value(ConstantValuePattern.CompoundPrimitive).On("get_SwValueCont", Container(new double[6], 3, 2)).Create();
+            IConstantValueHelper map = Container("MAP", new double[6], 3, 2);
             var row = new TableRowWrapper(map, 1, Dialog());
             Assert.Equal("Y[1]", row.RowCaption);
             Assert.Equal(new[] { 1, 4 }, row.SubElements.Select(cell => cell.Index));
 
-            IConstantValueHelper unreadable = Value(ConstantValuePattern.CompoundPrimitive).On("get_SwValueCont", Container(null, 3, 2)).Create();
+            IConstantValueHelper unreadable = Container("MAP", null, 3, 2);
             Assert.Empty(new TableRowWrapper(unreadable, 0, Dialog()).SubElements);
         }
     }

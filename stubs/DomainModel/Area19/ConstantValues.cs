@@ -29,6 +29,14 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants
     public partial interface IApplicationValueSpecification
     {
         IARPropertyDescriptor<double?> Value { get; }
+
+        /// <summary>VAL_BLK for a value block, CURVE, MAP, ... for a compound primitive; its numbers are then in the value container.</summary>
+        IARPropertyDescriptor<string> Category { get; }
+
+        /// <summary>The value container: its dimensions and its numbers (column-major).</summary>
+        IARPropertyDescriptor<int[]> SwArraysize { get; }
+
+        IARPropertyDescriptor<double[]> SwValuesPhys { get; }
     }
 
     /// <summary>A value given as a text.</summary>
@@ -160,8 +168,9 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
 
         public string ReadableScalar => Value is IRecordValueSpecification || Value is IArrayValueSpecification ? string.Empty : Value.ReadableString();
 
-        /// <summary>No value of the stand-in keeps its numbers in a value container: it is never a matrix or compound primitive.</summary>
-        public IValueContHelper SwValueCont => null;
+        /// <summary>The value container of a value block or compound primitive; null for other values.</summary>
+        public IValueContHelper SwValueCont => GetPattern() == ConstantValuePattern.Matrix || GetPattern() == ConstantValuePattern.CompoundPrimitive
+            ? new ValueContHelper((IApplicationValueSpecification)Value) : null;
 
         public ConstantValuePattern GetPattern()
         {
@@ -179,8 +188,10 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
                     return ConstantValuePattern.Text;
                 case INumericalValueSpecification _:
                     return ConstantValuePattern.Numerical;
-                case IApplicationValueSpecification _:
-                    return ConstantValuePattern.Application;
+                case IApplicationValueSpecification application:
+                    return application.Category.Value == "VAL_BLK" ? ConstantValuePattern.Matrix
+                        : application.Category.Value != null && application.Category.Value != "VALUE" && application.Category.Value != "BOOLEAN" ? ConstantValuePattern.CompoundPrimitive
+                        : ConstantValuePattern.Application;
                 default:
                     return ConstantValuePattern.None;
             }
@@ -306,6 +317,9 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
             private readonly List<Layout> parts;
             private string label;
 
+            /// <summary>Of an application value (a value block or compound primitive): the category of its data type.</summary>
+            private string category;
+
             private Layout(char kind, IEnumerable<Layout> parts = null)
             {
                 this.kind = kind;
@@ -322,7 +336,9 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
                     case IApplicationArrayDataType array:
                         return new Layout('[', Enumerable.Repeat(Of(array.ElementTypeTRef), Count(array.MaxNumberOfElements?.ReadableContent())));
                     case IApplicationPrimitiveDataType primitive:
-                        return new Layout(primitive.Category.Value == "STRING" ? 't' : 'n');
+                        return primitive.Category.Value == "STRING" ? new Layout('t')
+                            : primitive.Category.Value == null || primitive.Category.Value == "VALUE" || primitive.Category.Value == "BOOLEAN" ? new Layout('n')
+                            : new Layout('a') { category = primitive.Category.Value };
                     case IImplementationDataType type:
                         return OfImplementation(type.Category.Value, type.SubElements, type.GetEffectiveArraySize(), type.GetAbstractTypeReference());
                     case IImplementationDataTypeElement element:
@@ -355,7 +371,7 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
 
             private Layout Labelled(string shortLabel)
             {
-                var labelled = new Layout(kind, parts) { label = shortLabel };
+                var labelled = new Layout(kind, parts) { label = shortLabel, category = category };
                 return labelled;
             }
 
@@ -365,8 +381,10 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
                 IValueSpecification value = kind == '{' ? ElementFactory.CreateOwned<IRecordValueSpecification>(owner)
                     : kind == '[' ? ElementFactory.CreateOwned<IArrayValueSpecification>(owner)
                     : kind == 't' ? ElementFactory.CreateOwned<ITextValueSpecification>(owner)
+                    : kind == 'a' ? ElementFactory.CreateOwned<IApplicationValueSpecification>(owner)
                     : (IValueSpecification)ElementFactory.CreateOwned<INumericalValueSpecification>(owner);
                 value.ShortLabel.Set(label);
+                (value as IApplicationValueSpecification)?.Category.Set(category);
                 IList<IValueSpecification> list = (value as IRecordValueSpecification)?.Fields ?? (value as IArrayValueSpecification)?.Elements;
                 foreach (Layout part in parts.Where(part => part != null))
                 {
