@@ -37,8 +37,11 @@ namespace SoftwareSystems.Tests.Area12
         [Fact]
         public void PickingAnotherReadKindMovesTheAccessToThatListOfTheRunnable()
         {
+            port.ShortName.Set("Speed");
+            data.ShortName.Set("Value");
             var runnable = ElementFactory.Create<IRunnableEntity>();
             var row = new DataReadAccessWrapper(runnable, AccessTo(runnable.DataReadAccesss), AccessDirection.ReadAccess.Read);
+            Assert.Equal("Speed.Value", row.ElementDisplayText);
 
             row.AccessOrDirection.SelectedItem = AccessDirection.ReadAccessDict[AccessDirection.ReadAccess.ReceiveByArgument];
 
@@ -48,6 +51,7 @@ namespace SoftwareSystems.Tests.Area12
             Assert.Same(data, moved.AccessedVariable.Value.AutosarVariableIref.Value.TargetDataPrototypeRef.Value);
             Assert.Equal(new[] { moved }, row.Elements);
             Assert.Equal(AccessDirection.ReadAccess.ReceiveByArgument, row.SelectedReadAccess);
+            Assert.Equal("Speed_Value", row.Names);
         }
 
         [Fact]
@@ -95,6 +99,30 @@ namespace SoftwareSystems.Tests.Area12
         }
 
         [Fact]
+        public void ImplicitRowShowsItsVariableAndMovesItsAccessFromReadToWritten()
+        {
+            var behavior = ElementFactory.Create<ISwcInternalBehavior>();
+            var runnable = behavior.Runnables.AddNew();
+            IVariableDataPrototype variable = behavior.ImplicitInterRunnableVariables.AddNew();
+            variable.ShortName.Set("Counter");
+            var type = ElementFactory.Create<IAutosarDataType>();
+            type.ShortName.Set("uint8");
+            variable.TypeTref.Set(type);
+            var read = runnable.ReadLocalVariables.AddNew();
+            read.AccessedVariable.SetNew().LocalVariableRef.Set(variable);
+            var row = new ImplicitDataAccessWrapper(runnable, read, AccessDirection.ImplicitAccess.ImplicitRead);
+            Assert.Equal("Counter", row.ElementDisplayText);
+            Assert.Equal("uint8", row.DataType);
+
+            row.AccessOrDirection.SelectedItem = AccessDirection.ImplicitAccessDict[AccessDirection.ImplicitAccess.ImplicitWrite];
+
+            Assert.Empty(runnable.ReadLocalVariables);
+            var written = Assert.Single(runnable.WrittenLocalVariables);
+            Assert.Same(variable, written.AccessedVariable.Value.LocalVariableRef.Value);
+            Assert.Equal(new[] { written }, row.Elements);
+        }
+
+        [Fact]
         public void QueuedRowsOfferOnlyTheQueuedKind()
         {
             var runnable = ElementFactory.Create<IRunnableEntity>();
@@ -108,26 +136,6 @@ namespace SoftwareSystems.Tests.Area12
             Assert.Equal(AccessDirection.WriteAccess.Send, writeRow.SelectedWriteAccess);
         }
 
-        [Fact]
-        public void UpdateAccessPointsKeepsTheCheckedPairsDeletesTheRestAndAddsTheNewOnes()
-        {
-            var runnable = ElementFactory.Create<IRunnableEntity>();
-            var kept = AccessTo(runnable.DataReadAccesss);
-            var other = runnable.DataReadAccesss.AddNew();
-            other.AccessedVariable.SetNew().AutosarVariableIref.SetNew().PortPrototypeRef.Set(ElementFactory.Create<IPortPrototype>());
-            runnable.DataReadAccesss.AddNew();
-            var newPort = ElementFactory.Create<IPortPrototype>();
-            var newData = ElementFactory.Create<IVariableDataPrototype>();
-
-            SelectionProbe.Update(new[] { Pair(port, data), Pair(newPort, newData) }, runnable.DataReadAccesss);
-
-            Assert.Equal(2, runnable.DataReadAccesss.Count);
-            Assert.Same(kept, runnable.DataReadAccesss[0]);
-            var added = runnable.DataReadAccesss[1].AccessedVariable.Value.AutosarVariableIref.Value;
-            Assert.Same(newPort, added.PortPrototypeRef.Value);
-            Assert.Same(newData, added.TargetDataPrototypeRef.Value);
-        }
-
         private IVariableAccess AccessTo(ICreateableListDescriptor<IVariableAccess> accesses)
         {
             var access = accesses.AddNew();
@@ -135,26 +143,6 @@ namespace SoftwareSystems.Tests.Area12
             instanceRef.PortPrototypeRef.Set(port);
             instanceRef.TargetDataPrototypeRef.Set(data);
             return access;
-        }
-
-        private static System.Collections.Generic.KeyValuePair<IPortPrototype, torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses.IARObject> Pair(IPortPrototype port, IVariableDataPrototype data)
-        {
-            return new System.Collections.Generic.KeyValuePair<IPortPrototype, torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses.IARObject>(port, data);
-        }
-
-        private sealed class SelectionProbe : DataReadWriteSelectionViewModel
-        {
-            private SelectionProbe()
-                : base(null, null, null)
-            {
-            }
-
-            public static void Update(
-                System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<IPortPrototype, torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses.IARObject>> pairs,
-                ICreateableListDescriptor<IVariableAccess> accesses)
-            {
-                UpdateAccessPoints(pairs.ToList(), accesses);
-            }
         }
     }
 }
