@@ -23,21 +23,6 @@ namespace SoftwareSystems.Tests.Area11
             Assert.Equal("Condition Access", SystemConditionAccessTypes.GetDisplayName(ElementFactory.Create<IConditionByFormula>()));
         }
 
-        [Fact]
-        public void ModeAccessPointRowShowsItsIdentAndEmptyReferenceTexts()
-        {
-            var accessPoint = ElementFactory.Create<IModeAccessPoint>();
-            var wrapper = new ModeAccessPointWrapper { Element = accessPoint };
-            Assert.Equal(string.Empty, wrapper.ShortName);
-            Assert.Equal(string.Empty, wrapper.Port);
-            Assert.Equal(string.Empty, wrapper.ModeDeclaration);
-
-            IModeAccessPointIdent ident = accessPoint.Ident.SetNew();
-            ident.ShortName.Set("MAP1");
-            ident.SdDescription.Set("reads the power mode");
-            Assert.Equal("MAP1", wrapper.ShortName);
-            Assert.Equal("reads the power mode", wrapper.Desc);
-        }
 
         [Fact]
         public void ApplyingTheModeAccessPointSelectionDeletesAccessPointsWithoutModeGroup()

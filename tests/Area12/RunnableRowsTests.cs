@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Runnable;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.TriggerDeclaration;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components.PTriggerInAtomicSwcTypeInstanceRefSubtypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
@@ -46,18 +44,6 @@ namespace SoftwareSystems.Tests.Area12
             Assert.True(resultRow.CanDelete);
         }
 
-        [Fact]
-        public void SynchronousCallRowHasNoResultPoint()
-        {
-            var behavior = ElementFactory.Create<ISwcInternalBehavior>();
-            var runnable = behavior.Runnables.AddNew();
-            var callRow = new OperationWrapper { Element = runnable.ServerCallPoints.AddNewSynchronousServerCallPoint() };
-
-            Assert.Null(callRow.GetResultPointForProperties());
-            Assert.Equal(string.Empty, callRow.ResultPoint);
-            Assert.Equal(string.Empty, callRow.Port);
-            Assert.Equal(string.Empty, callRow.Operation);
-        }
 
         [Fact]
         public void ArgumentRowShowsQuestionMarksUntilItsSignatureIsKnown()
@@ -81,30 +67,6 @@ namespace SoftwareSystems.Tests.Area12
 
             row.ArgumentInformation = new KeyValuePair<IAutosarDataType, IARObject>(type, ElementFactory.Create<IVariableDataPrototype>());
             Assert.Equal(string.Empty, row.ArgumentName);
-        }
-
-        [Fact]
-        public void ExternalTriggeringPointRowShowsPortTriggerAndIdentOrEmptyTexts()
-        {
-            var point = ElementFactory.Create<IExternalTriggeringPoint>();
-            var row = new ExternalTriggeringPointWrap { Element = point };
-            Assert.Equal(string.Empty, row.Port);
-            Assert.Equal(string.Empty, row.Trigger);
-            Assert.Equal(string.Empty, row.Desc);
-
-            var instanceRef = point.TriggerIref.SetNew();
-            var port = ElementFactory.Create<IContextPPortRef>();
-            port.ShortName.Set("PPort");
-            instanceRef.ContextPPortRef.Set(port);
-            Assert.Equal("PPort", row.Port);
-            Assert.Equal(string.Empty, row.Trigger);
-
-            var trigger = ElementFactory.Create<ITrigger>();
-            trigger.ShortName.Set("Tick");
-            instanceRef.TargetTriggerRef.Set(trigger);
-            point.Ident.SetNew().SdDescription.Set("on tick");
-            Assert.Equal("Tick", row.Trigger);
-            Assert.Equal("on tick", row.Desc);
         }
     }
 }

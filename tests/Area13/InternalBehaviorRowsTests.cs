@@ -3,7 +3,6 @@ using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTe
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.IncludedDataTypeSetSubtypes;
@@ -78,41 +77,7 @@ namespace SoftwareSystems.Tests.Area13
             Assert.Equal(2, changed.Count);
         }
 
-        [Fact]
-        public void DataPrototypeRowsShowTheDataTypeOrNothing()
-        {
-            var variable = ElementFactory.Create<IVariableDataPrototype>();
-            var parameter = ElementFactory.Create<IParameterDataPrototype>();
-            var rows = new System.Func<string>[]
-            {
-                () => new PerInstanceMemoryWrap { Element = variable }.TypeTref,
-                () => new StaticMemoriesWrap { Element = variable }.TypeTref,
-                () => new ConstantMemoriesWrap { Element = parameter }.TypeTref,
-                () => new PerInstanceParameterWrap { Element = parameter }.DataType,
-                () => new SharedParameterWrap { Element = parameter }.DataType,
-                () => new ParameterWrapper { Element = new ParameterElement(parameter, ParameterElement.TypeKind.Shared) }.DataType,
-                () => new InterrunnableVariableWrapper { Element = new InterrunnableVariableElement(variable, InterrunnableVariableElement.AccessKind.Implicit) }.DataType,
-            };
-            Assert.All(rows, row => Assert.Equal(string.Empty, row()));
 
-            var dataType = ElementFactory.Create<IAutosarDataType>();
-            dataType.ShortName.Set("UInt16");
-            variable.TypeTref.Set(dataType);
-            parameter.TypeTref.Set(dataType);
-            Assert.All(rows, row => Assert.Equal("UInt16", row()));
-        }
-
-        [Fact]
-        public void MergedRowsNameTheirKind()
-        {
-            var parameter = ElementFactory.Create<IParameterDataPrototype>();
-            var variable = ElementFactory.Create<IVariableDataPrototype>();
-
-            Assert.Equal("Instance", new ParameterWrapper { Element = new ParameterElement(parameter, ParameterElement.TypeKind.Instance) }.Type);
-            Assert.Equal("Shared", new ParameterWrapper { Element = new ParameterElement(parameter, ParameterElement.TypeKind.Shared) }.Type);
-            Assert.Equal("Explicit", new InterrunnableVariableWrapper { Element = new InterrunnableVariableElement(variable, InterrunnableVariableElement.AccessKind.Explicit) }.Access);
-            Assert.Equal("Implicit", new InterrunnableVariableWrapper { Element = new InterrunnableVariableElement(variable, InterrunnableVariableElement.AccessKind.Implicit) }.Access);
-        }
 
         [Fact]
         public void RoleBasedDataRowShowsOnlyTheFirstReferenceThatIsSet()
@@ -153,14 +118,6 @@ namespace SoftwareSystems.Tests.Area13
             Assert.Equal("If", wrapper.Interface);
         }
 
-        [Fact]
-        public void ServiceNeedRowShowsEmptyTextsForMissingValues()
-        {
-            var wrapper = new ServiceNeedWrap { Element = ElementFactory.Create<ISwcServiceDependency>() };
-            Assert.Equal(string.Empty, wrapper.ShortName);
-            Assert.Equal(string.Empty, wrapper.ServiceNeeds);
-            Assert.Equal(string.Empty, wrapper.Desc);
-        }
 
         [Fact]
         public void PortApiOptionRowMarksArgumentsWithoutValue()

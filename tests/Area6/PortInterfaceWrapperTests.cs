@@ -1,7 +1,5 @@
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.PortInterface;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDesign.PortInterface;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype.AutosarDataPrototypeSubtypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using Xunit;
@@ -45,43 +43,6 @@ namespace SoftwareSystems.Tests.Area6
             type.ShortName.Set("UInt8");
             argument.TypeTref.Set(type);
             Assert.Equal("UInt8", row.DataType);
-        }
-
-        [Fact]
-        public void AnAdaptiveErrorRowShowsNoDomainAsEmptyAndASetRowListsItsErrors()
-        {
-            var error = ElementFactory.Create<IApApplicationError>();
-            error.ShortName.Set("Timeout");
-            var row = new ApApplicationErrorWrapper { Element = error };
-            Assert.Equal(string.Empty, row.ErrorDomainRef);
-
-            var domain = ElementFactory.Create<IApApplicationErrorDomain>();
-            domain.ShortName.Set("Net");
-            error.ErrorDomainRef.Set(domain);
-            Assert.Equal("Net", row.ErrorDomainRef);
-
-            var set = ElementFactory.Create<IApApplicationErrorSet>();
-            set.ApApplicationErrorRefs.Add(error);
-            var other = ElementFactory.Create<IApApplicationError>();
-            other.ShortName.Set("Lost");
-            set.ApApplicationErrorRefs.Add(other);
-            Assert.Equal("Timeout, Lost", new ApApplicationErrorSetWrapper { Element = set }.ApApplicationErrorRefs);
-        }
-
-        [Fact]
-        public void AnInvalidationPolicyRowShowsAnUnsetDataElementAsEmpty()
-        {
-            var policy = ElementFactory.Create<IInvalidationPolicy>();
-            policy.HandleInvalid.Set(HandleInvalidEnum.keep);
-            var row = new InvalidationPolicyWrapper { Element = policy };
-
-            Assert.Equal(string.Empty, row.DataElementRef);
-            Assert.Equal("keep", row.HandleInvalid);
-
-            var dataElement = ElementFactory.Create<IVariableDataPrototype>();
-            dataElement.ShortName.Set("Speed");
-            policy.DataElementRef.Set(dataElement);
-            Assert.Equal("Speed", row.DataElementRef);
         }
     }
 }

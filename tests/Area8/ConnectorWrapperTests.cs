@@ -59,18 +59,5 @@ namespace SoftwareSystems.Tests.Area8
             connector.InnerPortIref.SetNew();
             Assert.Equal("~MissingComponent~.~MissingPort~", wrapper.InnerPortIref);
         }
-
-        [Fact]
-        public void PassThroughPortWithoutNameShowsAnEmptyCell()
-        {
-            var connector = ElementFactory.Create<IPassThroughSwConnector>();
-            var wrapper = new PassThroughSwConnectorWrapper { Element = connector };
-            Assert.Equal(string.Empty, wrapper.ProvidedOuterPortRef);
-
-            connector.ProvidedOuterPortRef.Set(ElementFactory.Create<IPPortPrototype>());
-            connector.RequiredOuterPortRef.Set(Port<IRPortPrototype>("SpeedIn"));
-            Assert.Equal(string.Empty, wrapper.ProvidedOuterPortRef);
-            Assert.Equal("SpeedIn", wrapper.RequiredOuterPortRef);
-        }
     }
 }

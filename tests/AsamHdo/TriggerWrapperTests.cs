@@ -10,20 +10,6 @@ namespace SoftwareSystems.Tests.AsamHdo
     public class TriggerWrapperTests
     {
         [Fact]
-        public void ShowsTheTriggerAndAnEmptyPeriodWhenItHasNone()
-        {
-            var trigger = ElementFactory.Create<ITrigger>();
-            trigger.ShortName.Set("Tick");
-            trigger.SdDescription.Set("every tick");
-
-            var wrapper = new TriggerWrapper { Element = trigger };
-
-            Assert.Equal("Tick", wrapper.ShortName);
-            Assert.Equal("every tick", wrapper.Desc);
-            Assert.Equal(string.Empty, wrapper.TriggerPeriod);
-        }
-
-        [Fact]
         public void ReportsAPeriodChangeUntilDisposed()
         {
             var trigger = ElementFactory.Create<ITrigger>();

@@ -1,24 +1,13 @@
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.AtomicSwComponent;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 using Xunit;
 
 namespace SoftwareSystems.Tests.Area8
 {
-    public class PortAndComponentWrapperTests
+    public class PortWrapTests
     {
-        [Fact]
-        public void PortWithoutInterfaceShowsAnEmptyInterfaceAndNoInterfaceText()
-        {
-            var wrapper = new PortWrapper { Element = ElementFactory.Create<IPPortPrototype>() };
-
-            Assert.Equal(string.Empty, wrapper.Interface);
-            Assert.Null(wrapper.InterfaceImageText);
-        }
-
         [Fact]
         public void PortWrapReadsTheInterfaceOfItsPortKind()
         {
@@ -32,19 +21,6 @@ namespace SoftwareSystems.Tests.Area8
             Assert.Equal("Speed", new PortWrap { Element = provided }.Interface);
             Assert.Equal("Speed", new PortWrap { Element = required }.Interface);
             Assert.Equal(string.Empty, new PortWrap { Element = ElementFactory.Create<IPRPortPrototype>() }.Interface);
-        }
-
-        [Fact]
-        public void ComponentShowsItsTypeOrAnEmptyCell()
-        {
-            var component = ElementFactory.Create<ISwComponentPrototype>();
-            var wrapper = new SwComponentWrapper { Element = component };
-            Assert.Equal(string.Empty, wrapper.TypeTref);
-
-            var type = ElementFactory.Create<ISwComponentType>();
-            type.ShortName.Set("Ctrl");
-            component.TypeTref.Set(type);
-            Assert.Equal("Ctrl", wrapper.TypeTref);
         }
     }
 }

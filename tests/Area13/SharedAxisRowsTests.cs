@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Implementation;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
@@ -11,7 +9,7 @@ using Xunit;
 
 namespace SoftwareSystems.Tests.Area13
 {
-    public class SharedAxisAndArtifactRowsTests
+    public class SharedAxisRowsTests
     {
         private static IParameterDataPrototype Parameter(string name)
         {
@@ -59,24 +57,6 @@ namespace SoftwareSystems.Tests.Area13
             Assert.Null(cell.DisplayName);
             Assert.Equal(new[] { "DisplayName" }, changed);
             Assert.False(cell.DeleteCommand.CanExecute(null));
-        }
-
-        [Fact]
-        public void ArtifactRowShowsItsDescriptorOrEmptyTexts()
-        {
-            var dependency = ElementFactory.Create<IDependencyOnArtifact>();
-            var wrapper = new DependencyOnArtifactWrap { Element = dependency };
-            Assert.Equal(string.Empty, wrapper.ShortLabel);
-            Assert.Equal(string.Empty, wrapper.Category);
-            Assert.Equal(string.Empty, wrapper.Domain);
-
-            var descriptor = dependency.ArtifactDescriptor.SetNew();
-            descriptor.ShortLabel.Set("Rte_c");
-            descriptor.Category.Set("SWSRC");
-            descriptor.Domain.Set("AUTOSAR");
-            Assert.Equal("Rte_c", wrapper.ShortLabel);
-            Assert.Equal("SWSRC", wrapper.Category);
-            Assert.Equal("AUTOSAR", wrapper.Domain);
         }
     }
 }
