@@ -1,0 +1,56 @@
+using System.Linq;
+using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.Composition;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
+using Xunit;
+
+namespace SoftwareSystems.Tests.Components
+{
+    public class DataMappingSetTabTests
+    {
+        private static IARListDescriptor<IDataTypeMappingSet> MappingSets()
+        {
+            return new ListDescriptor<IDataTypeMappingSet>(ElementFactory.Create<ISwComponentType>());
+        }
+
+        [Fact]
+        public void TheGridShowsARowPerSetOfTheList()
+        {
+            var sets = MappingSets();
+            var tab = new DataMappingSetTabViewModelImpl(ElementFactory.Create<IPropertyViewModel>(), sets, (types, behavior) => { });
+
+            var set = ElementFactory.Create<IDataTypeMappingSet>();
+            set.ShortName.Set("Maps");
+            sets.Add(set);
+            Assert.Equal(new[] { "Maps" }, tab.DataTypeMappingRefs.Select(w => w.ShortName));
+        }
+
+        [Fact]
+        public void AutoAssignMapsTheApplicationTypesTheComponentUsesInEachSelectedSetAndShowsTheHint()
+        {
+            var component = ElementFactory.Create<IParameterSwComponentType>();
+            var speed = ElementFactory.Create<IApplicationPrimitiveDataType>();
+            var senderReceiver = ElementFactory.Create<ISenderReceiverInterface>();
+            senderReceiver.DataElements.AddNew().TypeTref.Set(speed);
+            var port = ElementFactory.CreateOwned<IPPortPrototype>(component);
+            port.ProvidedInterfaceTref.Set(senderReceiver);
+            component.Ports.Add(port);
+            component.DataTypeMappingRefs.Add(ElementFactory.Create<IDataTypeMappingSet>());
+            component.DataTypeMappingRefs.Add(ElementFactory.Create<IDataTypeMappingSet>());
+            var tab = new DataMappingSetTabViewModelImpl(ElementFactory.Create<IPropertyViewModel>(), component.DataTypeMappingRefs, component.GatherUsedApplicationDataTypes);
+            foreach (var row in tab.DataTypeMappingRefs)
+            {
+                tab.DataTypeMappingRefs.SelectedElements.Add(row);
+            }
+
+            tab.AutoAssignCommand.Execute(null);
+
+            Assert.All(component.DataTypeMappingRefs, set => Assert.Same(speed, Assert.Single(set.DataTypeMaps).ApplicationDataTypeRef.Value));
+            Assert.True(tab.DisplayHint);
+        }
+    }
+}

@@ -1,0 +1,153 @@
+using System.Collections.Generic;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior.Runnable.ExclusiveArea;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.IncludedDataTypeSetSubtypes;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+using Xunit;
+
+namespace SoftwareSystems.Tests.InternalBehavior
+{
+    public class InternalBehaviorRowsTests
+    {
+        [Fact]
+        public void RunnableRowListsTheEventsOfItsBehaviorThatStartIt()
+        {
+            var behavior = ElementFactory.Create<ISwcInternalBehavior>();
+            IRunnableEntity runnable = behavior.Runnables.AddNew();
+            IRunnableEntity other = behavior.Runnables.AddNew();
+            foreach (var (name, started) in new[] { ("Cyclic", runnable), ("Init", other), ("OnData", runnable) })
+            {
+                IRTEEvent rteEvent = behavior.Events.AddNew();
+                rteEvent.ShortName.Set(name);
+                rteEvent.StartOnEventRef.Set(started);
+            }
+
+            Assert.Equal("Cyclic, OnData", new RunnableWrap { Element = runnable }.StartOnEventRef);
+            Assert.Equal(string.Empty, new RunnableWrap { Element = behavior.Runnables.AddNew() }.StartOnEventRef);
+        }
+
+        [Fact]
+        public void RteEventRowShowsAtMostTenDisablingModesThenAnEllipsis()
+        {
+            var rteEvent = ElementFactory.Create<IRTEEvent>();
+            rteEvent.DisabledModeIrefs.AddNew();
+            for (int index = 1; index <= 10; index++)
+            {
+                var mode = ElementFactory.Create<IModeDeclaration>();
+                mode.ShortName.Set("M" + index);
+                rteEvent.DisabledModeIrefs.AddNew().TargetModeDeclarationRef.Set(mode);
+            }
+
+            var wrapper = new RteEventWrapper { Element = rteEvent };
+            Assert.Equal("M1, M2, M3, M4, M5, M6, M7, M8, M9, M10", wrapper.DisabledModeIrefs);
+
+            var eleventh = ElementFactory.Create<IModeDeclaration>();
+            eleventh.ShortName.Set("M11");
+            rteEvent.DisabledModeIrefs.AddNew().TargetModeDeclarationRef.Set(eleventh);
+            Assert.Equal("M1, M2, M3, M4, M5, M6, M7, M8, M9, M10, ...", wrapper.DisabledModeIrefs);
+        }
+
+        [Fact]
+        public void IncludedDataTypeSetRowFollowsItsDataTypesUntilDisposed()
+        {
+            var set = ElementFactory.Create<IIncludedDataTypeSet>();
+            var wrapper = new IncludedDataTypeSetWrap { Element = set };
+            var changed = new List<string>();
+            wrapper.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            wrapper.RemoveAndAddAdditionalEventHandler();
+            wrapper.RemoveAndAddAdditionalEventHandler();
+            Assert.Equal(string.Empty, wrapper.LiteralPrefix);
+
+            foreach (string name in new[] { "UInt8", "Boolean" })
+            {
+                var dataType = ElementFactory.Create<IDataTypeRefs>();
+                dataType.ShortName.Set(name);
+                set.DataTypeRefs.Add(dataType);
+            }
+
+            Assert.Equal("UInt8, Boolean", wrapper.DataTypes);
+            Assert.Equal(new[] { "DataTypes", "DataTypes" }, changed);
+
+            wrapper.Dispose();
+            set.DataTypeRefs.RemoveAt(0);
+            Assert.Equal(2, changed.Count);
+        }
+
+
+
+        [Fact]
+        public void RoleBasedDataRowShowsOnlyTheFirstReferenceThatIsSet()
+        {
+            var assignment = ElementFactory.Create<IRoleBasedDataAssignment>();
+            var memory = ElementFactory.Create<IPerInstanceMemory>();
+            memory.ShortName.Set("Pim");
+            assignment.UsedPimRef.Set(memory);
+            var wrapper = new RoleBasedDataAssignmentWrapper { Element = assignment };
+            Assert.Equal("Pim", wrapper.UsedElement);
+            Assert.Equal(string.Empty, wrapper.Role);
+
+            // A data element reference that reaches no variable hides the memory behind it.
+            assignment.UsedDataElement.SetNew();
+            Assert.Equal(string.Empty, wrapper.UsedElement);
+        }
+
+        [Fact]
+        public void RoleBasedPortRowShowsTheInterfaceOfAProvidedOrRequiredPort()
+        {
+            var assignment = ElementFactory.Create<IRoleBasedPortAssignment>();
+            var wrapper = new RoleBasedPortAssignmentWrapper { Element = assignment };
+            Assert.Equal(string.Empty, wrapper.Port);
+            Assert.Equal(string.Empty, wrapper.Interface);
+
+            var portInterface = ElementFactory.Create<IPortInterface>();
+            portInterface.ShortName.Set("If");
+            var provided = ElementFactory.Create<IPPortPrototype>();
+            provided.ShortName.Set("PPort");
+            provided.ProvidedInterfaceTref.Set(portInterface);
+            assignment.PortPrototypeRef.Set(provided);
+            Assert.Equal("PPort", wrapper.Port);
+            Assert.Equal("If", wrapper.Interface);
+
+            var required = ElementFactory.Create<IRPortPrototype>();
+            required.RequiredInterfaceTref.Set(portInterface);
+            assignment.PortPrototypeRef.Set(required);
+            Assert.Equal("If", wrapper.Interface);
+        }
+
+
+        [Fact]
+        public void PortApiOptionRowMarksArgumentsWithoutValue()
+        {
+            var option = ElementFactory.Create<IPortAPIOption>();
+            option.PortArgValues.AddNew();
+            option.PortArgValues.AddNew();
+            var wrapper = new PortApiOptionWrapper { Element = option };
+            Assert.Equal(string.Empty, wrapper.PortRef);
+            Assert.Equal("?, ?", wrapper.PortArgValues);
+        }
+
+        [Fact]
+        public void SwitchingAnAreasUsageMovesItBetweenTheRunnablesListsAndTheAreaNamesItsRunnables()
+        {
+            var behavior = ElementFactory.Create<ISwcInternalBehavior>();
+            var area = behavior.ExclusiveAreas.AddNew();
+            IRunnableEntity entering = behavior.Runnables.AddNew();
+            entering.ShortName.Set("R1");
+            entering.CanEnters.Add(area);
+            IRunnableEntity inside = behavior.Runnables.AddNew();
+            inside.ShortName.Set("R2");
+            inside.CanEnters.Add(area);
+            var row = new ExclusiveAreaWrapper(inside, area, ExclusiveAreaUsage.UsageType.CanEnter);
+
+            row.UsageViewModel.SelectedItem = ExclusiveAreaUsage.UsageDict[ExclusiveAreaUsage.UsageType.RunsInside];
+
+            Assert.Empty(inside.CanEnters);
+            Assert.Equal(new[] { area }, inside.RunsInsides);
+            Assert.Equal("R1, R2", new ExclusiveAreaWrap { Element = area }.StartOnEventRef);
+        }
+    }
+}

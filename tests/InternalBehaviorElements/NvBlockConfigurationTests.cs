@@ -1,0 +1,93 @@
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.AutosarTopLevelStructure;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
+using Xunit;
+
+namespace SoftwareSystems.Tests.InternalBehaviorElements
+{
+    public class NvBlockConfigurationTests
+    {
+        [Fact]
+        public void UndefinedUseCaseAsksForAConfigurationType()
+        {
+            var configuration = new NvBlockConfigurationViewModel(ElementFactory.Create<ISwcServiceDependency>(), null);
+
+            configuration.CheckConfigType();
+
+            Assert.True(configuration.ShowConfigurationTypeWarningMessage);
+            Assert.False(configuration.IsConfigTypeMirrorIf);
+        }
+
+        [Fact]
+        public void ChoosingAConfigurationTypeSelectsOnlyItAndClearsTheWarning()
+        {
+            var configuration = new NvBlockConfigurationViewModel(ElementFactory.Create<ISwcServiceDependency>(), null);
+            configuration.CheckConfigType();
+
+            configuration.IsConfigTypePermanentRam = true;
+            configuration.IsConfigTypeMirrorIf = false;
+
+            Assert.True(configuration.IsConfigTypePermanentRam);
+            Assert.False(configuration.IsConfigTypeMirrorIf);
+            Assert.False(configuration.IsConfigTypeTemporaryRam);
+            Assert.False(configuration.ShowConfigurationTypeWarningMessage);
+        }
+
+        /// <summary>The package AUTOSAR_NvM/ClientServerInterfaces below <paramref name="root"/>, where the blueprint interfaces lie.</summary>
+        private static IARPackage BlueprintPackage(IAutosar root)
+        {
+            IARPackage nvm = root.ArPackages.AddNew();
+            nvm.ShortName.Set("AUTOSAR_NvM");
+            IARPackage interfaces = nvm.ArPackages.AddNew();
+            interfaces.ShortName.Set("ClientServerInterfaces");
+            return interfaces;
+        }
+
+        [Fact]
+        public void BlueprintPackageIsFoundByItsPathFromTheRoot()
+        {
+            var root = ElementFactory.Create<IAutosar>();
+            IARPackage interfaces = BlueprintPackage(root);
+
+            Assert.Same(interfaces, NvBlockConfigurationViewModel.GetArPackage(new[] { "AUTOSAR_NvM", "ClientServerInterfaces" }, root));
+            Assert.Null(NvBlockConfigurationViewModel.GetArPackage(new[] { "AUTOSAR_NvM", "Other" }, root));
+            Assert.Null(NvBlockConfigurationViewModel.GetInterfaceFromPackage("NvMMirror", new[] { "AUTOSAR_Other" }, root));
+        }
+
+        [Fact]
+        public void AddAdminCommandAddsARequiredPortOfTheBlueprintInterface()
+        {
+            var root = ElementFactory.Create<IAutosar>();
+            IARPackage interfaces = BlueprintPackage(root);
+            var admin = ElementFactory.CreateOwned<IClientServerInterface>(interfaces);
+            admin.ShortName.Set("NvMAdmin");
+            interfaces.Elements.Add(admin);
+            var component = ElementFactory.CreateOwned<IAtomicSwComponentType>(root.ArPackages.AddNew());
+            ISwcServiceDependency dependency = component.InternalBehaviors.AddNew().ServiceDependencys.AddNew();
+            Host.Start();
+
+            var configuration = new NvBlockConfigurationViewModel(dependency, null);
+            configuration.CmdAddAdminInterface.Execute(null);
+
+            IPortPrototype port = Assert.IsAssignableFrom<IRPortPrototype>(Assert.Single(component.Ports));
+            Assert.Same(admin, port.GetInterface());
+            Assert.Same(port, Assert.Single(dependency.AssignedPorts, assignment => assignment.Role.Value == "NvMAdmin").PortPrototypeRef.Value);
+            Assert.Equal("NvMAdmin: NvMAdmin", configuration.AdminInterface);
+            Assert.False(configuration.CmdAddAdminInterface.CanExecute(null));
+        }
+
+        [Fact]
+        public void PortIsNamedWithoutInterfaceWhenItHasNone()
+        {
+            var port = ElementFactory.Create<IPortPrototype>();
+            port.ShortName.Set("NvMMirror");
+
+            Assert.Equal("NvMMirror", NvBlockConfigurationViewModel.CreatePortInterfaceName(port));
+            Assert.Equal(string.Empty, NvBlockConfigurationViewModel.CreatePortInterfaceName(null));
+        }
+    }
+}
