@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior.Runnable.ExclusiveArea;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.IB.SystemConditions;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.VariantHandling;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
@@ -148,6 +150,23 @@ namespace SoftwareSystems.Tests.InternalBehavior
             Assert.Empty(inside.CanEnters);
             Assert.Equal(new[] { area }, inside.RunsInsides);
             Assert.Equal("R1, R2", new ExclusiveAreaWrap { Element = area }.StartOnEventRef);
+        }
+
+        [Fact]
+        public void SystemConditionRowWritesTheTypedAccessIntoItsConditionOrValueAccess()
+        {
+            var condition = ElementFactory.Create<IVariationPointProxy>();
+            condition.ConditionAccess.SetNew();
+            var row = new SystemConditionWrapper { Element = condition };
+            row.Access = "true";
+            row.Access = "false";
+
+            var value = ElementFactory.Create<IVariationPointProxy>();
+            value.ValueAccess.Set(ElementFactory.Create<IIntegerValueVariationPoint>());
+            new SystemConditionWrapper { Element = value }.Access = "0x1F";
+
+            Assert.Equal("false", row.Access);
+            Assert.Equal("0x1F", value.ValueAccess.Value.MixedContent.ConcateToString());
         }
     }
 }

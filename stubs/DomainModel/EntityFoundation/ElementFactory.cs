@@ -450,6 +450,13 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     value = Guid.NewGuid();
                 }
 
+                if (value == null && type.IsInterface && type.Name.EndsWith("Descriptor", StringComparison.Ordinal))
+                {
+                    // A descriptor of a kind the stand-in has a class for (its name without the I) holds its value in that class.
+                    Type descriptorClass = type.Assembly.GetType(type.Namespace + "." + type.Name.Substring(1));
+                    value = descriptorClass != null && type.IsAssignableFrom(descriptorClass) ? Activator.CreateInstance(descriptorClass) : null;
+                }
+
                 value = value ?? EmptySequence(type);
                 if (value == null && type.IsClass && !type.IsAbstract && type != typeof(string) && type != typeof(object) && type.GetConstructor(Type.EmptyTypes) != null)
                 {
