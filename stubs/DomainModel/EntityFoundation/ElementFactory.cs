@@ -182,6 +182,10 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 {
                     invocation.ReturnValue = read;
                 }
+                else if (name.StartsWith("Get", StringComparison.Ordinal) && arguments.Length == 0 && invocation.Method.DeclaringType.Name.EndsWith("InstanceRef", StringComparison.Ordinal))
+                {
+                    invocation.ReturnValue = Referenced(proxy, name.Substring("Get".Length), returnType);
+                }
                 else if (!invocation.Method.IsSpecialName && name.StartsWith("Get", StringComparison.Ordinal) && arguments.Length == 1)
                 {
                     invocation.ReturnValue = MadeFor(name.Substring("Get".Length), arguments[0], returnType) ?? DefaultOf(returnType);
@@ -254,6 +258,18 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 bool moved = newIndex >= 0 && newIndex < list.Count
                     && (ElementCheckResult)list.GetType().GetMethod("TryMove").Invoke(list, new[] { item, newIndex });
                 return returnType == typeof(int) ? moved ? newIndex : -1 : moved ? Done(returnType) : Failed(returnType);
+            }
+
+            /// <summary>
+            /// GetX() of an instance reference: the element of X's type that one of its ...Ref descriptors names (a ...Ref whose name
+            /// starts with X's first word first, as GetContextPort() reads ContextPPortRef); null when none does.
+            /// </summary>
+            private object Referenced(object proxy, string property, Type type)
+            {
+                string firstWord = new string(property.TakeWhile((letter, index) => index == 0 || !char.IsUpper(letter)).ToArray());
+                return proxy.GetType().GetInterfaces().SelectMany(i => i.GetProperties()).Where(p => p.Name.EndsWith("Ref", StringComparison.Ordinal))
+                    .OrderBy(p => p.Name.StartsWith(firstWord, StringComparison.Ordinal) ? 0 : 1)
+                    .Select(p => (Get(proxy, p.Name, p.PropertyType) as ISingleValueDescriptor)?.BoxedValue).FirstOrDefault(type.IsInstanceOfType);
             }
 
             /// <summary>X of TrySetX (or of the host's short form TrySX), else null.</summary>
