@@ -10,9 +10,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants
 {
     public partial interface IValueSpecification : IARObject
     {
-        /// <summary>The value this one stands for (itself, or the value a reference leads to).</summary>
-        IValueSpecification GetResultingValue();
-
         bool DeleteForComfortableAccess();
     }
 
