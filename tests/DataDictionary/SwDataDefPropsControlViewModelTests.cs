@@ -1,5 +1,6 @@
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.DataDictionary;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.ComputationMethod;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
@@ -125,6 +126,22 @@ namespace SoftwareSystems.Tests.DataDictionary
             Assert.Equal("SwBitRepresentation", viewModel.SwBitRepresentation);
             Assert.True(viewModel.HasSwBitRepresentation);
             Assert.False(viewModel.CanCreateSwBitRepresentation);
+        }
+
+        [Fact]
+        public void TheCompuMethodADataTypeIsGivenIsTheOneItsPropertiesShowAndClear()
+        {
+            var type = ElementFactory.Create<IApplicationPrimitiveDataType>();
+            var compuMethod = ElementFactory.Create<ICompuMethod>();
+            compuMethod.ShortName.Set("Linear");
+            var viewModel = Create(type);
+
+            type.TrySetCompuMethod(compuMethod);
+            Assert.Equal("Linear", viewModel.CompuMethod);
+
+            viewModel.ClearCommandCompuMethod.Execute(null);
+            Assert.Equal(string.Empty, viewModel.CompuMethod);
+            Assert.Null(type.CompuMethod);
         }
     }
 }

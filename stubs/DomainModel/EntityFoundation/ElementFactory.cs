@@ -319,6 +319,12 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     return false;
                 }
 
+                if (KeptInDataDefProps(proxy, property))
+                {
+                    DataDefPropsRef(proxy, property, value != null)?.Set(value);
+                    return true;
+                }
+
                 if (found == null && Props(proxy, property) is ISingleValueDescriptor props)
                 {
                     // X is kept in this element's XProps (made when needed); setting it again tells the listeners of XProps.
@@ -339,6 +345,20 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 return found == null ? null : Get(proxy, found.Name, found.PropertyType) as ISingleValueDescriptor;
             }
 
+            /// <summary>Whether the element has data definition properties that hold its X as XRef (a data type's compu method, unit, data constraint).</summary>
+            private static bool KeptInDataDefProps(object proxy, string property)
+            {
+                return proxy is AUTOSAR.DataDictionary.IHasSwDataDefProps && typeof(AUTOSAR.DataDictionary.ISwDataDefPropsContent).GetProperty(property + "Ref") != null;
+            }
+
+            /// <summary>The XRef of the element's data definition properties (made when <paramref name="make"/>); null when it has none.</summary>
+            private static ISingleValueDescriptor DataDefPropsRef(object proxy, string property, bool make)
+            {
+                var owner = (AUTOSAR.DataDictionary.IHasSwDataDefProps)proxy;
+                object content = make ? owner.CreateOrGetSwDataDefProps() : owner.GetSwDataDefProps();
+                return content == null ? null : FindProperty(content, property + "Ref").GetValue(content, null) as ISingleValueDescriptor;
+            }
+
             /// <summary>What is stored as X: X's descriptor, X itself, or the X kept in XProps; null when nothing is.</summary>
             private object Held(object proxy, string property)
             {
@@ -346,6 +366,11 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 if (found != null)
                 {
                     return Get(proxy, found.Name, found.PropertyType);
+                }
+
+                if (KeptInDataDefProps(proxy, property))
+                {
+                    return DataDefPropsRef(proxy, property, false);
                 }
 
                 object holder = (Props(proxy, property) as ISingleValueDescriptor)?.BoxedValue;
@@ -445,6 +470,11 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 
             private object Get(object proxy, string property, Type type)
             {
+                if (KeptInDataDefProps(proxy, property))
+                {
+                    return DataDefPropsRef(proxy, property, false)?.BoxedValue;
+                }
+
                 if (values.TryGetValue(property, out object value))
                 {
                     return value;
