@@ -29,18 +29,20 @@ namespace SoftwareSystems.Tests.Components
             Assert.Equal(new[] { "Maps" }, tab.DataTypeMappingRefs.Select(w => w.ShortName));
         }
 
-        [Fact]
-        public void AutoAssignMapsTheApplicationTypesTheComponentUsesInEachSelectedSetAndShowsTheHint()
+        /// <summary>A component whose port's data element is of type <paramref name="speed"/>.</summary>
+        private static IParameterSwComponentType ComponentUsing(IApplicationPrimitiveDataType speed)
         {
             var component = ElementFactory.Create<IParameterSwComponentType>();
-            var speed = ElementFactory.Create<IApplicationPrimitiveDataType>();
             var senderReceiver = ElementFactory.Create<ISenderReceiverInterface>();
             senderReceiver.DataElements.AddNew().TypeTref.Set(speed);
             var port = ElementFactory.CreateOwned<IPPortPrototype>(component);
             port.ProvidedInterfaceTref.Set(senderReceiver);
             component.Ports.Add(port);
-            component.DataTypeMappingRefs.Add(ElementFactory.Create<IDataTypeMappingSet>());
-            component.DataTypeMappingRefs.Add(ElementFactory.Create<IDataTypeMappingSet>());
+            return component;
+        }
+
+        private static DataMappingSetTabViewModelImpl AutoAssignAll(IParameterSwComponentType component)
+        {
             var tab = new DataMappingSetTabViewModelImpl(ElementFactory.Create<IPropertyViewModel>(), component.DataTypeMappingRefs, component.GatherUsedApplicationDataTypes);
             foreach (var row in tab.DataTypeMappingRefs)
             {
@@ -48,9 +50,35 @@ namespace SoftwareSystems.Tests.Components
             }
 
             tab.AutoAssignCommand.Execute(null);
+            return tab;
+        }
+
+        [Fact]
+        public void AutoAssignMapsTheApplicationTypesTheComponentUsesInEachSelectedSetAndShowsTheHint()
+        {
+            var speed = ElementFactory.Create<IApplicationPrimitiveDataType>();
+            var component = ComponentUsing(speed);
+            component.DataTypeMappingRefs.Add(ElementFactory.Create<IDataTypeMappingSet>());
+            component.DataTypeMappingRefs.Add(ElementFactory.Create<IDataTypeMappingSet>());
+
+            var tab = AutoAssignAll(component);
 
             Assert.All(component.DataTypeMappingRefs, set => Assert.Same(speed, Assert.Single(set.DataTypeMaps).ApplicationDataTypeRef.Value));
             Assert.True(tab.DisplayHint);
+        }
+
+        [Fact]
+        public void AutoAssignChangesNoSetWhenOneIsSharedAndTheUserKeepsTheDefaultNo()
+        {
+            var component = ComponentUsing(ElementFactory.Create<IApplicationPrimitiveDataType>());
+            var shared = ElementFactory.Create<IDataTypeMappingSet>();
+            component.DataTypeMappingRefs.Add(shared);
+            component.DataTypeMappingRefs.Add(ElementFactory.Create<IDataTypeMappingSet>());
+            ElementFactory.Create<IParameterSwComponentType>().DataTypeMappingRefs.Add(shared);
+
+            AutoAssignAll(component);
+
+            Assert.All(component.DataTypeMappingRefs, set => Assert.Empty(set.DataTypeMaps));
         }
     }
 }

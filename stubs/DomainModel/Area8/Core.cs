@@ -24,7 +24,6 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
     public partial interface IBaseElement
     {
         bool CheckDelete();
-        int GetUsageCount();
     }
 
     /// <summary>An ECU configuration: the context some dialogs open in.</summary>

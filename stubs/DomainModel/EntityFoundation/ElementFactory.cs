@@ -79,6 +79,12 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault()?.Keep(property, value);
         }
 
+        /// <summary>Whether the element holds the item in one of its values, descriptors or lists, for the stand-in's usage count.</summary>
+        internal static bool Holds(object element, object item)
+        {
+            return (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault()?.HeldElements().Contains(item) ?? false;
+        }
+
         private static object CreateOwned(Type elementType, IBaseElement owner)
         {
             object element = Create(elementType);
@@ -243,7 +249,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             }
 
             /// <summary>The elements this element holds: its values, the values of its descriptors, the items of its lists, what it made for items.</summary>
-            private IEnumerable<object> HeldElements()
+            internal IEnumerable<object> HeldElements()
             {
                 return values.Where(entry => entry.Key != "Owner").Select(entry => entry.Value)
                     .SelectMany(held => held is ISingleValueDescriptor single ? new[] { single.BoxedValue } : held is IList list ? list.Cast<object>() : new[] { held })
