@@ -79,6 +79,12 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault()?.Keep(property, value);
         }
 
+        /// <summary>What CreateOrGetX(item) of the element made, for every X and item (a port's com specs).</summary>
+        internal static IEnumerable<object> Made(object element)
+        {
+            return (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault()?.MadeForItems().ToList() ?? new List<object>();
+        }
+
         /// <summary>Whether the element holds the item in one of its values, descriptors or lists, for the stand-in's usage count.</summary>
         internal static bool Holds(object element, object item)
         {
@@ -576,6 +582,11 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 }
 
                 return made;
+            }
+
+            internal IEnumerable<object> MadeForItems()
+            {
+                return madeFor.Select(entry => entry.Item3);
             }
 
             /// <summary>GetX(item): what CreateOrGetX(item), or CreateOrGet...X(item) (a kind of X), made for the item.</summary>
