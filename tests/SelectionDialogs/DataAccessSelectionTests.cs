@@ -1,5 +1,6 @@
 using System.Linq;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialogs;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
@@ -79,6 +80,21 @@ namespace SoftwareSystems.Tests.SelectionDialogs
             Assert.Equal(new[] { ((object)prPort, (object)first), (prPort, second) }, Model.Pairs(runnable.DataWriteAccesss));
             Assert.Empty(runnable.DataSendPoints);
             Assert.Same(variable, runnable.ReadLocalVariables.Single().AccessedVariable.Value.LocalVariableRef.Value);
+        }
+
+        [Fact]
+        public void UnifiedDialogSendsAndReceivesATickedQueuedElementByArgument()
+        {
+            second.CreateOrGetSwDataDefProps().TrySetSwImplPolicy(SwImplPolicyEnum.QUEUED);
+            var dialog = new UnifiedDataAccessSelectionDialog(runnable);
+            dialog.BuildTree(null);
+
+            Model.Node(Model.Node(Ports(dialog), prPort), second).IsSelected = true;
+            dialog.UpdateAccessPoints();
+
+            Assert.Equal(new[] { ((object)prPort, (object)second) }, Model.Pairs(runnable.DataSendPoints));
+            Assert.Equal(new[] { ((object)prPort, (object)second) }, Model.Pairs(runnable.DataReceivePointByArguments));
+            Assert.Empty(runnable.DataWriteAccesss);
         }
 
         [Fact]

@@ -331,9 +331,9 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     return false;
                 }
 
-                if (KeptInDataDefProps(proxy, property))
+                if (DataDefPropsName(proxy, property, false) is string keptAs)
                 {
-                    DataDefPropsRef(proxy, property, value != null)?.Set(value);
+                    DataDefPropsRef(proxy, keptAs, value != null)?.Set(value);
                     return true;
                 }
 
@@ -357,18 +357,24 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 return found == null ? null : Get(proxy, found.Name, found.PropertyType) as ISingleValueDescriptor;
             }
 
-            /// <summary>Whether the element has data definition properties that hold its X as XRef (a data type's compu method, unit, data constraint).</summary>
-            private static bool KeptInDataDefProps(object proxy, string property)
+            /// <summary>
+            /// Where the element's data definition properties hold its X: XRef (a data type's compu method, unit, data constraint), or X
+            /// itself where <paramref name="plain"/> (what GetX() reads, a data element's implementation policy); null when they do not.
+            /// </summary>
+            private static string DataDefPropsName(object proxy, string property, bool plain)
             {
-                return proxy is AUTOSAR.DataDictionary.IHasSwDataDefProps && typeof(AUTOSAR.DataDictionary.ISwDataDefPropsContent).GetProperty(property + "Ref") != null;
+                Type content = typeof(AUTOSAR.DataDictionary.ISwDataDefPropsContent);
+                return !(proxy is AUTOSAR.DataDictionary.IHasSwDataDefProps) ? null
+                    : content.GetProperty(property + "Ref") != null ? property + "Ref"
+                    : plain && content.GetProperty(property) != null ? property : null;
             }
 
-            /// <summary>The XRef of the element's data definition properties (made when <paramref name="make"/>); null when it has none.</summary>
-            private static ISingleValueDescriptor DataDefPropsRef(object proxy, string property, bool make)
+            /// <summary>The descriptor of that name of the element's data definition properties (made when <paramref name="make"/>); null when it has none.</summary>
+            private static ISingleValueDescriptor DataDefPropsRef(object proxy, string name, bool make)
             {
                 var owner = (AUTOSAR.DataDictionary.IHasSwDataDefProps)proxy;
                 object content = make ? owner.CreateOrGetSwDataDefProps() : owner.GetSwDataDefProps();
-                return content == null ? null : FindProperty(content, property + "Ref").GetValue(content, null) as ISingleValueDescriptor;
+                return content == null ? null : FindProperty(content, name).GetValue(content, null) as ISingleValueDescriptor;
             }
 
             /// <summary>What is stored as X: X's descriptor, X itself, or the X kept in XProps; null when nothing is.</summary>
@@ -380,9 +386,9 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     return Get(proxy, found.Name, found.PropertyType);
                 }
 
-                if (KeptInDataDefProps(proxy, property))
+                if (DataDefPropsName(proxy, property, true) is string name)
                 {
-                    return DataDefPropsRef(proxy, property, false);
+                    return DataDefPropsRef(proxy, name, false);
                 }
 
                 object holder = (Props(proxy, property) as ISingleValueDescriptor)?.BoxedValue;
@@ -482,9 +488,9 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 
             private object Get(object proxy, string property, Type type)
             {
-                if (KeptInDataDefProps(proxy, property))
+                if (DataDefPropsName(proxy, property, false) is string kept)
                 {
-                    return DataDefPropsRef(proxy, property, false)?.BoxedValue;
+                    return DataDefPropsRef(proxy, kept, false)?.BoxedValue;
                 }
 
                 if (values.TryGetValue(property, out object value))
