@@ -79,6 +79,18 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault()?.Keep(property, value);
         }
 
+        /// <summary>What CreateOrGetX(item) of the element made, for every X and item (a port's com specs).</summary>
+        internal static IEnumerable<object> Made(object element)
+        {
+            return (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault()?.MadeForItems().ToList() ?? new List<object>();
+        }
+
+        /// <summary>Whether the element holds the item in one of its values, descriptors or lists, for the stand-in's usage count.</summary>
+        internal static bool Holds(object element, object item)
+        {
+            return (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault()?.HeldElements().Contains(item) ?? false;
+        }
+
         private static object CreateOwned(Type elementType, IBaseElement owner)
         {
             object element = Create(elementType);
@@ -182,6 +194,10 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 {
                     invocation.ReturnValue = read;
                 }
+                else if (name.StartsWith("Get", StringComparison.Ordinal) && arguments.Length == 0 && invocation.Method.DeclaringType.Name.EndsWith("InstanceRef", StringComparison.Ordinal))
+                {
+                    invocation.ReturnValue = Referenced(proxy, name.Substring("Get".Length), returnType);
+                }
                 else if (!invocation.Method.IsSpecialName && name.StartsWith("Get", StringComparison.Ordinal) && arguments.Length == 1)
                 {
                     invocation.ReturnValue = MadeFor(name.Substring("Get".Length), arguments[0], returnType) ?? DefaultOf(returnType);
@@ -239,7 +255,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             }
 
             /// <summary>The elements this element holds: its values, the values of its descriptors, the items of its lists, what it made for items.</summary>
-            private IEnumerable<object> HeldElements()
+            internal IEnumerable<object> HeldElements()
             {
                 return values.Where(entry => entry.Key != "Owner").Select(entry => entry.Value)
                     .SelectMany(held => held is ISingleValueDescriptor single ? new[] { single.BoxedValue } : held is IList list ? list.Cast<object>() : new[] { held })
@@ -254,6 +270,18 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 bool moved = newIndex >= 0 && newIndex < list.Count
                     && (ElementCheckResult)list.GetType().GetMethod("TryMove").Invoke(list, new[] { item, newIndex });
                 return returnType == typeof(int) ? moved ? newIndex : -1 : moved ? Done(returnType) : Failed(returnType);
+            }
+
+            /// <summary>
+            /// GetX() of an instance reference: the element of X's type that one of its ...Ref descriptors names (a ...Ref whose name
+            /// starts with X's first word first, as GetContextPort() reads ContextPPortRef); null when none does.
+            /// </summary>
+            private object Referenced(object proxy, string property, Type type)
+            {
+                string firstWord = new string(property.TakeWhile((letter, index) => index == 0 || !char.IsUpper(letter)).ToArray());
+                return proxy.GetType().GetInterfaces().SelectMany(i => i.GetProperties()).Where(p => p.Name.EndsWith("Ref", StringComparison.Ordinal))
+                    .OrderBy(p => p.Name.StartsWith(firstWord, StringComparison.Ordinal) ? 0 : 1)
+                    .Select(p => (Get(proxy, p.Name, p.PropertyType) as ISingleValueDescriptor)?.BoxedValue).FirstOrDefault(type.IsInstanceOfType);
             }
 
             /// <summary>X of TrySetX (or of the host's short form TrySX), else null.</summary>
@@ -303,6 +331,12 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     return false;
                 }
 
+                if (DataDefPropsName(proxy, property, false) is string keptAs)
+                {
+                    DataDefPropsRef(proxy, keptAs, value != null)?.Set(value);
+                    return true;
+                }
+
                 if (found == null && Props(proxy, property) is ISingleValueDescriptor props)
                 {
                     // X is kept in this element's XProps (made when needed); setting it again tells the listeners of XProps.
@@ -323,6 +357,26 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 return found == null ? null : Get(proxy, found.Name, found.PropertyType) as ISingleValueDescriptor;
             }
 
+            /// <summary>
+            /// Where the element's data definition properties hold its X: XRef (a data type's compu method, unit, data constraint), or X
+            /// itself where <paramref name="plain"/> (what GetX() reads, a data element's implementation policy); null when they do not.
+            /// </summary>
+            private static string DataDefPropsName(object proxy, string property, bool plain)
+            {
+                Type content = typeof(AUTOSAR.DataDictionary.ISwDataDefPropsContent);
+                return !(proxy is AUTOSAR.DataDictionary.IHasSwDataDefProps) ? null
+                    : content.GetProperty(property + "Ref") != null ? property + "Ref"
+                    : plain && content.GetProperty(property) != null ? property : null;
+            }
+
+            /// <summary>The descriptor of that name of the element's data definition properties (made when <paramref name="make"/>); null when it has none.</summary>
+            private static ISingleValueDescriptor DataDefPropsRef(object proxy, string name, bool make)
+            {
+                var owner = (AUTOSAR.DataDictionary.IHasSwDataDefProps)proxy;
+                object content = make ? owner.CreateOrGetSwDataDefProps() : owner.GetSwDataDefProps();
+                return content == null ? null : FindProperty(content, name).GetValue(content, null) as ISingleValueDescriptor;
+            }
+
             /// <summary>What is stored as X: X's descriptor, X itself, or the X kept in XProps; null when nothing is.</summary>
             private object Held(object proxy, string property)
             {
@@ -330,6 +384,11 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 if (found != null)
                 {
                     return Get(proxy, found.Name, found.PropertyType);
+                }
+
+                if (DataDefPropsName(proxy, property, true) is string name)
+                {
+                    return DataDefPropsRef(proxy, name, false);
                 }
 
                 object holder = (Props(proxy, property) as ISingleValueDescriptor)?.BoxedValue;
@@ -429,6 +488,11 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 
             private object Get(object proxy, string property, Type type)
             {
+                if (DataDefPropsName(proxy, property, false) is string kept)
+                {
+                    return DataDefPropsRef(proxy, kept, false)?.BoxedValue;
+                }
+
                 if (values.TryGetValue(property, out object value))
                 {
                     return value;
@@ -524,6 +588,11 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 }
 
                 return made;
+            }
+
+            internal IEnumerable<object> MadeForItems()
+            {
+                return madeFor.Select(entry => entry.Item3);
             }
 
             /// <summary>GetX(item): what CreateOrGetX(item), or CreateOrGet...X(item) (a kind of X), made for the item.</summary>
