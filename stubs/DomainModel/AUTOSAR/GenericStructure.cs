@@ -17,7 +17,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTempla
     {
         IARPropertyDescriptor<string> Category { get; }
         IARPropertyDescriptor<string> SdDescription { get; }
-        string[] GetValidCategories();
         ElementCheckResult TrySetCategory(string category);
     }
 

@@ -60,6 +60,13 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CompuMethods
 
         protected ICompu Compu => Descriptor.Value;
 
+        /// <summary>The categories of a computation method: IDENTICAL, and each one a conversion is made for below.</summary>
+        internal static readonly string[] Categories =
+        {
+            "IDENTICAL", "LINEAR", "SCALE_LINEAR", "RAT_FUNC", "TEXTTABLE", "TAB_NOINTP", "BITFIELD_TEXTTABLE", "SCALE_LINEAR_AND_TEXTTABLE",
+            "SCALE_RATIONAL_AND_TEXTTABLE"
+        };
+
         public static IConversion For(ICompuMethod method, ICreateablePropertyDescriptor<ICompu> descriptor)
         {
             switch (method.Category.Value)
@@ -320,5 +327,17 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CompuMethods
         }
 
         public IRationalConversion RationalPart => new RationalConversion(Descriptor);
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses
+{
+    public static partial class ValidCategoriesExtension
+    {
+        /// <summary>The categories the element may take: those of a computation method; none known for other kinds.</summary>
+        public static string[] GetValidCategories(this IIdentifiable element)
+        {
+            return element is ICompuMethod ? (string[])SoftwareSystemHelper.CompuMethods.Conversion.Categories.Clone() : new string[0];
+        }
     }
 }
