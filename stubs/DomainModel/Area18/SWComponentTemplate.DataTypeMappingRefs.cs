@@ -1,8 +1,6 @@
 // Stand-in for the host application's domain model (the data type mapping sets an element refers to, and the
 // application data types it uses): not part of this project.
-using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.InternalBehavior;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
@@ -39,12 +37,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
                 return;
             }
 
-            var values = element.GetType().GetInterfaces().SelectMany(type => type.GetProperties())
-                .Where(property => property.GetIndexParameters().Length == 0 && property.Name != nameof(IBaseElement.Owner))
-                .Select(property => property.GetValue(element))
-                .SelectMany(value => value is ISingleValueDescriptor single ? new[] { single.BoxedValue }
-                    : value is IEnumerable list && !(value is string) ? list.Cast<object>() : new[] { value });
-            foreach (object value in values.ToList())
+            foreach (object value in ElementFactory.Held(element))
             {
                 if (value is IApplicationDataType type)
                 {

@@ -9,7 +9,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
         /// <summary>How many elements of the model use the element: those other than its owner that hold it (in a value, descriptor or list).</summary>
         public static int GetUsageCount(this IBaseElement element)
         {
-            return ModelElements.Query<IBaseElement>().Count(user => !ReferenceEquals(user, element.Owner) && ElementFactory.Holds(user, element));
+            return ModelElements.Query<IBaseElement>().Count(user => !ReferenceEquals(user, element.Owner) && ElementFactory.Held(user).Contains(element));
         }
     }
 }

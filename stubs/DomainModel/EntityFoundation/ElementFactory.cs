@@ -70,25 +70,25 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
         /// <summary>What CreateOrGetX(item) of the element made for the item (X = kind), for the stand-in's helpers whose name says another X; null when nothing.</summary>
         internal static object MadeFor(object element, string kind, object item)
         {
-            return (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault()?.MadeFor(kind, item, typeof(object));
+            return ElementInterceptor.InterceptorOf(element)?.MadeFor(kind, item, typeof(object));
         }
 
         /// <summary>Keeps the value as the element's X, for the stand-in's helpers that build the parts of an element (X has no setter).</summary>
         internal static void Keep(object element, string property, object value)
         {
-            (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault()?.Keep(property, value);
+            ElementInterceptor.InterceptorOf(element)?.Keep(property, value);
         }
 
         /// <summary>What CreateOrGetX(item) of the element made, for every X and item (a port's com specs).</summary>
         internal static IEnumerable<object> Made(object element)
         {
-            return (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault()?.MadeForItems().ToList() ?? new List<object>();
+            return ElementInterceptor.InterceptorOf(element)?.MadeForItems().ToList() ?? new List<object>();
         }
 
-        /// <summary>Whether the element holds the item in one of its values, descriptors or lists, for the stand-in's usage count.</summary>
-        internal static bool Holds(object element, object item)
+        /// <summary>The elements the element holds in its values, descriptors and lists, for the stand-in's usage count and gatherers.</summary>
+        internal static IEnumerable<object> Held(object element)
         {
-            return (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault()?.HeldElements().Contains(item) ?? false;
+            return ElementInterceptor.InterceptorOf(element)?.HeldElements().ToList() ?? new List<object>();
         }
 
         private static object CreateOwned(Type elementType, IBaseElement owner)
@@ -107,7 +107,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
         {
             public override string ToString()
             {
-                Type kind = (this as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault()?.Kind;
+                Type kind = ElementInterceptor.InterceptorOf(this)?.Kind;
                 return this is AUTOSAR.GenericStructure.GeneralTemplateClasses.IMultidimensionalTime time
                     ? AUTOSAR.GenericStructure.GeneralTemplateClasses.MultidimensionalTimeExtension.GetReadableString(time) : kind?.Name ?? base.ToString();
             }
@@ -619,7 +619,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 return proxy.GetType().GetInterfaces().SelectMany(i => i.GetMethods()).FirstOrDefault(m => m.Name == method && m.GetParameters().Length == parameterCount);
             }
 
-            private static ElementInterceptor InterceptorOf(object element)
+            internal static ElementInterceptor InterceptorOf(object element)
             {
                 return (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault();
             }
