@@ -1,6 +1,5 @@
-// Stand-in for the host application's domain model (the type reference, base type and pointer target of implementation
-// data types and their elements, kept in their data definition properties): not part of this project.
-using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.BaseTypes;
+// Stand-in for the host application's domain model (the type reference and pointer target of implementation data types
+// and their elements, kept in their data definition properties): not part of this project.
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary.SwDataDefPropsContentSubtypes;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
@@ -19,16 +18,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
             return element.GetSwDataDefProps()?.ImplementationDataTypeRef.Value as IImplementationDataType;
         }
 
-        public static ISwBaseType GetBaseType(this IImplementationDataType type)
-        {
-            return type.GetSwDataDefProps()?.BaseTypeRef.Value;
-        }
-
-        public static ISwBaseType GetBaseType(this IImplementationDataTypeElement element)
-        {
-            return element.GetSwDataDefProps()?.BaseTypeRef.Value;
-        }
-
         public static ISwPointerTargetProps GetSwDataPointerDefProps(this IImplementationDataTypeElement element)
         {
             return element.GetSwDataDefProps()?.SwPointerTargetProps.Value;
@@ -42,16 +31,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         public static ElementCheckResult TrySetTypeReference(this IImplementationDataTypeElement element, IImplementationDataType typeReference)
         {
             return element.CreateOrGetSwDataDefProps().ImplementationDataTypeRef.TrySet(typeReference);
-        }
-
-        public static ElementCheckResult TrySetBaseType(this IImplementationDataType type, ISwBaseType baseType)
-        {
-            return type.CreateOrGetSwDataDefProps().BaseTypeRef.TrySet(baseType);
-        }
-
-        public static ElementCheckResult TrySetBaseType(this IImplementationDataTypeElement element, ISwBaseType baseType)
-        {
-            return element.CreateOrGetSwDataDefProps().BaseTypeRef.TrySet(baseType);
         }
     }
 }

@@ -63,7 +63,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         /// <summary>The data type a TYPE_REFERENCE type refers to (its data definition's implementation data type; null when it resolves to none).</summary>
         public static IImplementationDataType ResolveReference(this IImplementationDataType type)
         {
-            return type.GetSwDataDefProps()?.ImplementationDataTypeRef.Value as IImplementationDataType;
+            return type.GetAbstractTypeReference() as IImplementationDataType;
         }
     }
 }

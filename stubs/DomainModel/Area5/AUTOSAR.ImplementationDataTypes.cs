@@ -19,9 +19,11 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         IARPropertyDescriptor<string> TypeEmitter { get; }
 
         bool CheckCategoryAndStructure();
+        ISwBaseType GetBaseType();
         ICompuMethod GetCompuMethod();
         INumericalValueVariationPoint GetEffectiveArraySize();
         ArraySizeSemanticsEnum GetEffectiveArraySizeSemantics();
+        ElementCheckResult TrySetBaseType(ISwBaseType baseType);
         ElementCheckResult TrySetCompuMethod(ICompuMethod compuMethod);
         ElementCheckResult TrySetEffectiveArraySize(string arraySize);
         ElementCheckResult TrySetEffectiveArraySizeSemantics(ArraySizeSemanticsEnum arraySizeSemantics);
@@ -34,9 +36,11 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         ICreateableListDescriptor<IImplementationDataTypeElement> SubElements { get; }
 
         bool CheckCategoryAndStructure();
+        ISwBaseType GetBaseType();
         ICompuMethod GetCompuMethod();
         INumericalValueVariationPoint GetEffectiveArraySize();
         ArraySizeSemanticsEnum GetEffectiveArraySizeSemantics();
+        ElementCheckResult TrySetBaseType(ISwBaseType baseType);
         ElementCheckResult TrySetCompuMethod(ICompuMethod compuMethod);
         ElementCheckResult TrySetEffectiveArraySize(string arraySize);
         ElementCheckResult TrySetEffectiveArraySizeSemantics(ArraySizeSemanticsEnum arraySizeSemantics);
