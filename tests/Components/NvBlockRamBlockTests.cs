@@ -13,12 +13,12 @@ namespace SoftwareSystems.Tests.Components
 {
     public class NvBlockRamBlockTests
     {
-        private static IImplementationDataTypeElement StructureRamBlock(INvBlockDescriptor descriptor, string elementName)
+        /// <summary>A new RAM block of the descriptor typed by a structure with one new element, which is returned.</summary>
+        private static IImplementationDataTypeElement StructureRamBlock(INvBlockDescriptor descriptor)
         {
             var type = ElementFactory.Create<IImplementationDataType>();
             type.Category.Set("STRUCTURE");
             IImplementationDataTypeElement element = type.SubElements.AddNew();
-            element.ShortName.Set(elementName);
             descriptor.RamBlock.SetNew().TypeTref.Set(type);
             return element;
         }
@@ -32,7 +32,9 @@ namespace SoftwareSystems.Tests.Components
             Assert.Equal(string.Empty, wrapper.RamBlock);
             Assert.False(wrapper.ExistsRAMBlock);
 
-            mapping.NvRamBlockElement.SetNew().AutosarVariableInImplDatatype.SetNew().TargetDataPrototypeRef.Set(StructureRamBlock(descriptor, "Counter"));
+            IImplementationDataTypeElement counter = StructureRamBlock(descriptor);
+            counter.ShortName.Set("Counter");
+            mapping.NvRamBlockElement.SetNew().AutosarVariableInImplDatatype.SetNew().TargetDataPrototypeRef.Set(counter);
             Assert.Equal("Counter", wrapper.RamBlock);
 
             var local = ElementFactory.Create<IVariableDataPrototype>();
@@ -50,7 +52,8 @@ namespace SoftwareSystems.Tests.Components
             var wrapper = new NvBlockDataMappingWrapper { Element = mapping };
             Assert.False(wrapper.CmdDeleteNvDataMappingRamBlock.CanExecute(null));
 
-            mapping.NvRamBlockElement.SetNew().AutosarVariableInImplDatatype.SetNew().TargetDataPrototypeRef.Set(StructureRamBlock(descriptor, "Counter"));
+            // A new element, named by the model as it is made.
+            mapping.NvRamBlockElement.SetNew().AutosarVariableInImplDatatype.SetNew().TargetDataPrototypeRef.Set(StructureRamBlock(descriptor));
             var changed = new List<string>();
             wrapper.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
             Assert.True(wrapper.CmdDeleteNvDataMappingRamBlock.CanExecute(null));
@@ -72,7 +75,7 @@ namespace SoftwareSystems.Tests.Components
         public void RamBlockSelectionOffersTheStructureElementsFocusesTheMappedOneAndConfirmsOnlyAVariableOrElement()
         {
             var descriptor = ElementFactory.Create<INvBlockDescriptor>();
-            IImplementationDataTypeElement counter = StructureRamBlock(descriptor, "Counter");
+            IImplementationDataTypeElement counter = StructureRamBlock(descriptor);
             INvBlockDataMapping mapping = descriptor.NvBlockDataMappings.AddNew();
             mapping.NvRamBlockElement.SetNew().AutosarVariableInImplDatatype.SetNew().TargetDataPrototypeRef.Set(counter);
 

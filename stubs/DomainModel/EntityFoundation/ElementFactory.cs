@@ -91,12 +91,18 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             return ElementInterceptor.InterceptorOf(element)?.HeldElements().ToList() ?? new List<object>();
         }
 
+        /// <summary>A new element owned by <paramref name="owner"/>; a referrable one is named after its kind, unique among the owner's elements, as the host names new elements.</summary>
         private static object CreateOwned(Type elementType, IBaseElement owner)
         {
             object element = Create(elementType);
             if (element is IBaseElement baseElement)
             {
                 baseElement.Owner = owner;
+            }
+
+            if (element is AUTOSAR.GenericStructure.GeneralTemplateClasses.IReferrable referrable)
+            {
+                referrable.ShortName.Set(ElementNameHelper.CreateNewDefaultName(owner, referrable.ElementType));
             }
 
             return element;
