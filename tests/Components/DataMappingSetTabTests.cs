@@ -5,28 +5,27 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
-using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 using Xunit;
 
 namespace SoftwareSystems.Tests.Components
 {
     public class DataMappingSetTabTests
     {
-        private static IARListDescriptor<IDataTypeMappingSet> MappingSets()
-        {
-            return new ListDescriptor<IDataTypeMappingSet>(ElementFactory.Create<ISwComponentType>());
-        }
-
         [Fact]
-        public void TheGridShowsARowPerSetOfTheList()
+        public void TheGridShowsARowPerSetOfTheListAndDeletingTheSetRemovesItsRow()
         {
-            var sets = MappingSets();
+            var sets = ElementFactory.Create<IParameterSwComponentType>().DataTypeMappingRefs;
             var tab = new DataMappingSetTabViewModelImpl(ElementFactory.Create<IPropertyViewModel>(), sets, (types, behavior) => { });
 
             var set = ElementFactory.Create<IDataTypeMappingSet>();
             set.ShortName.Set("Maps");
             sets.Add(set);
             Assert.Equal(new[] { "Maps" }, tab.DataTypeMappingRefs.Select(w => w.ShortName));
+
+            tab.DataTypeMappingRefs.SelectedElement = tab.DataTypeMappingRefs.Single();
+            tab.DeleteCommand.Execute(null);
+            Assert.Empty(sets);
+            Assert.Empty(tab.DataTypeMappingRefs);
         }
 
         /// <summary>A component whose port's data element is of type <paramref name="speed"/>.</summary>

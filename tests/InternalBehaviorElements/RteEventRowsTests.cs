@@ -8,7 +8,7 @@ namespace SoftwareSystems.Tests.InternalBehaviorElements
     public class RteEventRowsTests
     {
         [Fact]
-        public void EventRowNamesTheStartedRunnableThenEachRunnableWaitingOnTheEvent()
+        public void EventRowNamesTheStartedRunnableUntilItIsDeletedThenEachRunnableWaitingOnTheEvent()
         {
             var behavior = ElementFactory.Create<ISwcInternalBehavior>();
             IRTEEvent rteEvent = behavior.Events.AddNew();
@@ -22,7 +22,11 @@ namespace SoftwareSystems.Tests.InternalBehaviorElements
             waitPoint.TriggerRef.Set(rteEvent);
             waiting.WaitPoints.AddNew().TriggerRef.Set(behavior.Events.AddNew());
 
-            Assert.Equal("Init, Main (WaitForInit)", new RteEventWrapper { Element = rteEvent }.StartOnEventRef);
+            var row = new RteEventWrapper { Element = rteEvent };
+            Assert.Equal("Init, Main (WaitForInit)", row.StartOnEventRef);
+
+            started.Delete();
+            Assert.Equal("Main (WaitForInit)", row.StartOnEventRef);
         }
 
         [Fact]

@@ -29,20 +29,16 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 elements = Made.OfType<T>().ToList();
             }
 
-            return elements.Where(element => !IsDeleted(element as IBaseElement));
+            return elements.Where(element => !ElementFactory.IsDeleted(element));
         }
 
-        private static bool IsDeleted(IBaseElement element)
+        /// <summary>Every element the factory made, deleted or not.</summary>
+        internal static List<object> All()
         {
-            for (; element != null; element = element.Owner)
+            lock (Made)
             {
-                if (element.IsDeleted)
-                {
-                    return true;
-                }
+                return Made.ToList();
             }
-
-            return false;
         }
     }
 }

@@ -41,7 +41,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             return Target != null ? Target.ShortName.Value : ExportInformation.Path ?? string.Empty;
         }
 
-        /// <summary>The state of a reference that holds <paramref name="value"/> (no value: unset; no referrable: invalid type).</summary>
+        /// <summary>The state of a reference that holds <paramref name="value"/> (no value: unset; no referrable: invalid type; a deleted one: broken).</summary>
         public static ObjectReferenceState Of(object value)
         {
             if (value == null)
@@ -55,7 +55,9 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             }
 
             ElementNameHelper.GetMessageInfos(target, out string name, out string location);
-            return new ObjectReferenceState(target, ORTargetAccessErrorKind.NoError, null, location.TrimEnd('/') + "/" + name);
+            string path = location.TrimEnd('/') + "/" + name;
+            return ElementFactory.IsDeleted(target) ? new ObjectReferenceState(null, ORTargetAccessErrorKind.BrokenReference, "The referenced element was deleted.", path)
+                : new ObjectReferenceState(target, ORTargetAccessErrorKind.NoError, null, path);
         }
     }
 }
@@ -76,7 +78,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
 
     public partial class PropertyDescriptor<T> : IARReferenceDescriptor<T>
     {
-        ObjectReferenceState IARReferenceDescriptor<T>.AUTOSARReference => ObjectReferenceState.Of(Value);
+        ObjectReferenceState IARReferenceDescriptor<T>.AUTOSARReference => ObjectReferenceState.Of(value);
 
         ElementCheckResult IARReferenceDescriptor<T>.Set(T newValue)
         {

@@ -33,26 +33,26 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
         bool CheckClear();
     }
 
-    /// <summary>The reference of an in-memory value: it reaches its value, or is unset.</summary>
+    /// <summary>The reference of an in-memory value: it reaches its value, is unset, or is broken once its value was deleted.</summary>
     public class ValueReference : IAUTOSARReference
     {
-        private readonly object value;
+        private readonly ObjectReferenceState state;
 
         public ValueReference(object value)
         {
-            this.value = value;
+            state = ObjectReferenceState.Of(value);
         }
 
-        public ORTargetAccessErrorKind AccessError => value == null ? ORTargetAccessErrorKind.ReferenceIsUnset : ORTargetAccessErrorKind.NoError;
-        public string MessageText => string.Empty;
-        public IReferrable Target => value as IReferrable;
-        public string TargetToString => Target?.ShortName.Value ?? string.Empty;
-        public ExportInformation ExportInformation => new ExportInformation { Path = string.Empty };
+        public ORTargetAccessErrorKind AccessError => state.AccessError;
+        public string MessageText => state.MessageText ?? string.Empty;
+        public IReferrable Target => state.Target;
+        public string TargetToString => state.TargetToString();
+        public ExportInformation ExportInformation => new ExportInformation { Path = state.ExportInformation.Path };
     }
 
     public partial class PropertyDescriptor<T>
     {
-        public IAUTOSARReference AUTOSARReference => new ValueReference(Value);
+        public IAUTOSARReference AUTOSARReference => new ValueReference(value);
 
         public bool CheckClear() => true;
 

@@ -91,6 +91,12 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             return ElementInterceptor.InterceptorOf(element)?.HeldElements().ToList() ?? new List<object>();
         }
 
+        /// <summary>Whether the element, or one of its owners, was deleted.</summary>
+        internal static bool IsDeleted(object element)
+        {
+            return ElementInterceptor.IsDeleted(element);
+        }
+
         /// <summary>A new element owned by <paramref name="owner"/>; a referrable one is named after its kind, unique among the owner's elements, as the host names new elements.</summary>
         private static object CreateOwned(Type elementType, IBaseElement owner)
         {
@@ -194,7 +200,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 else if ((name.StartsWith("Check", StringComparison.Ordinal) || name.StartsWith("IsValid", StringComparison.Ordinal)) && returnType == typeof(bool))
                 {
                     // A check the dialog acts on: valid, unless the element was deleted.
-                    invocation.ReturnValue = !(values.TryGetValue("IsDeleted", out object deleted) && true.Equals(deleted));
+                    invocation.ReturnValue = !Marked;
                 }
                 else if (!invocation.Method.IsSpecialName && TryRead(proxy, name, arguments.Length, returnType, out object read))
                 {
@@ -630,30 +636,47 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 return (element as IProxyTargetAccessor)?.GetInterceptors().OfType<ElementInterceptor>().FirstOrDefault();
             }
 
-            /// <summary>Marks the element deleted, removes it from the lists of its owner and clears the owner's values that hold it.</summary>
+            /// <summary>Whether Delete marked this element deleted.</summary>
+            private bool Marked => values.TryGetValue("IsDeleted", out object deleted) && true.Equals(deleted);
+
+            internal static bool IsDeleted(object element)
+            {
+                return OwnersOf(element).Any(owner => InterceptorOf(owner)?.Marked ?? false);
+            }
+
+            /// <summary>The element and the elements it owns, theirs, ...</summary>
+            private static IEnumerable<object> Subtree(object element)
+            {
+                return new[] { element }.Concat(InterceptorOf(element).HeldElements()
+                    .Where(child => ReferenceEquals(OwnersOf(child).ElementAtOrDefault(1), element)).Distinct().SelectMany(Subtree));
+            }
+
+            /// <summary>
+            /// Marks the element deleted: the lists of the model's other elements drop it and what it owns, what was made for an item is
+            /// forgotten when it is gone, and the owner's values that hold it are cleared (other references to it then read none: broken).
+            /// </summary>
             private void Delete(object proxy)
             {
-                values["IsDeleted"] = true;
-                if (!(values.TryGetValue("Owner", out object owner) && owner is IProxyTargetAccessor accessor))
+                var gone = new HashSet<object>(Subtree(proxy));
+                object owner = values.TryGetValue("Owner", out object kept) ? kept : null;
+                foreach (object element in ModelElements.All().Where(element => !gone.Contains(element)))
                 {
-                    return;
-                }
-
-                foreach (ElementInterceptor ownerInterceptor in accessor.GetInterceptors().OfType<ElementInterceptor>())
-                {
-                    ownerInterceptor.madeFor.RemoveAll(entry => ReferenceEquals(entry.Item3, proxy));
-                    foreach (object held in ownerInterceptor.values.Values.ToList())
+                    ElementInterceptor holder = InterceptorOf(element);
+                    holder?.madeFor.RemoveAll(entry => gone.Contains(entry.Item3));
+                    foreach (object held in holder?.values.Values.ToList() ?? new List<object>())
                     {
-                        if (held is IList list && list.Contains(proxy))
+                        if (held is IList list && !list.IsFixedSize)
                         {
-                            list.Remove(proxy);
+                            list.Cast<object>().Where(gone.Contains).ToList().ForEach(list.Remove);
                         }
-                        else if (held is ISingleValueDescriptor single && ReferenceEquals(single.BoxedValue, proxy))
+                        else if (held is ISingleValueDescriptor single && ReferenceEquals(element, owner) && ReferenceEquals(single.BoxedValue, proxy))
                         {
                             single.Clear();
                         }
                     }
                 }
+
+                values["IsDeleted"] = true;
             }
 
             /// <summary>The answer of an action that was done: true, or a check result of success.</summary>

@@ -67,9 +67,10 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
 
         public IBaseElement Owner { get; }
 
-        public T Value => value;
+        /// <summary>The value; a deleted element is no longer answered (its reference is broken).</summary>
+        public T Value => ElementFactory.IsDeleted(value) ? default(T) : value;
 
-        object ISingleValueDescriptor.BoxedValue => value;
+        object ISingleValueDescriptor.BoxedValue => Value;
 
         object ISingleValueDescriptor.SetNewValue() => SetNew();
 
