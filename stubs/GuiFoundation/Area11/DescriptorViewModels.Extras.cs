@@ -12,7 +12,7 @@ namespace torneTec.SystemDesk.GuiFoundation.ViewModels.DescriptorViewModels
         /// <summary>Raised by the host when a property of the referenced element changes.</summary>
         public event Action ElementPropertiesChanged;
 
-        /// <summary>Raised by the host when the referenced element is deleted.</summary>
+        /// <summary>Raised when the field's delete leaves the reference without the element it held.</summary>
         public event Action ElementDeleted;
 
         /// <summary>Raised when another element is referenced.</summary>

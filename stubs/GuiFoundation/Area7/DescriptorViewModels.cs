@@ -47,16 +47,23 @@ namespace torneTec.SystemDesk.GuiFoundation.ViewModels.DescriptorViewModels
             CustomSelectType?.Invoke(obj);
         }
 
-        /// <summary>Clears the reference (or calls the dialog's own delete).</summary>
+        /// <summary>Clears the reference (or calls the dialog's own delete), and tells <see cref="ElementDeleted"/> when it held an element and now holds none.</summary>
         protected virtual void DeleteType(object obj)
         {
+            T deleted = descriptor.Value;
             if (CustomDeleteType != null)
             {
                 CustomDeleteType(obj);
-                return;
+            }
+            else
+            {
+                descriptor.TrySet(default(T));
             }
 
-            descriptor.TrySet(default(T));
+            if (deleted != null && descriptor.Value == null)
+            {
+                RaiseElementDeleted();
+            }
         }
     }
 }
