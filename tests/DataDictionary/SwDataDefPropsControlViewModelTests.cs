@@ -2,6 +2,7 @@ using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.DataDictionary;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.ComputationMethod;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
@@ -129,7 +130,7 @@ namespace SoftwareSystems.Tests.DataDictionary
         }
 
         [Fact]
-        public void TheCompuMethodADataTypeIsGivenIsTheOneItsPropertiesShowAndClear()
+        public void WhatADataTypeIsGivenIsWhatItsPropertiesShowAndEdit()
         {
             var type = ElementFactory.Create<IApplicationPrimitiveDataType>();
             var compuMethod = ElementFactory.Create<ICompuMethod>();
@@ -137,11 +138,22 @@ namespace SoftwareSystems.Tests.DataDictionary
             var viewModel = Create(type);
 
             type.TrySetCompuMethod(compuMethod);
+            type.TrySetSwMaxTextSize("12");
+            type.TrySetBlockSize("4");
+            type.TrySetArraySizeSemantics(ArraySizeSemanticsEnum.FIXED_SIZE);
             Assert.Equal("Linear", viewModel.CompuMethod);
+            Assert.Equal("12", viewModel.SwMaxTextSize);
+            Assert.Equal("4", viewModel.SwValueBlockSize);
+            Assert.Equal(ArraySizeSemanticsEnum.FIXED_SIZE, viewModel.ArraySizeSemantics);
 
             viewModel.ClearCommandCompuMethod.Execute(null);
             Assert.Equal(string.Empty, viewModel.CompuMethod);
             Assert.Null(type.CompuMethod);
+
+            // The type's invalid value in physical form (a STRING type's) keeps the text typed in the panel.
+            type.CreateOrGetSwDataDefProps().InvalidValue.SetNewApplicationValueSpecification();
+            viewModel.InvalidValue = "none";
+            Assert.Equal("none", viewModel.InvalidValue);
         }
     }
 }

@@ -30,6 +30,9 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants
     {
         IARPropertyDescriptor<double?> Value { get; }
 
+        /// <summary>The value where it is a text (VT, as of a STRING type) rather than a number.</summary>
+        IARPropertyDescriptor<string> Vt { get; }
+
         /// <summary>VAL_BLK for a value block, CURVE, MAP, ... for a compound primitive; its numbers are then in the value container.</summary>
         IARPropertyDescriptor<string> Category { get; }
 
@@ -92,7 +95,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                 case INumericalValueSpecification numerical:
                     return Number(numerical.Value.Value);
                 case IApplicationValueSpecification application:
-                    return Number(application.Value.Value);
+                    return application.Vt.Value ?? Number(application.Value.Value);
                 case ITextValueSpecification text:
                     return text.Value.Value ?? string.Empty;
                 case IConstantReference reference:
@@ -229,7 +232,10 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
                 case INumericalValueSpecification numerical:
                     return TrySetNumber(numerical.Value, scalar);
                 case IApplicationValueSpecification application:
-                    return TrySetNumber(application.Value, scalar);
+                    // A text that is no number is kept as the value's text, a number (or nothing) as its number.
+                    bool isText = !string.IsNullOrWhiteSpace(scalar) && !double.TryParse(scalar, NumberStyles.Float, CultureInfo.InvariantCulture, out _);
+                    application.Vt.Set(isText ? scalar : null);
+                    return isText ? application.Value.TrySet(null) : TrySetNumber(application.Value, scalar);
                 default:
                     return ElementCheckResult.Fail("This value has no scalar of its own.");
             }

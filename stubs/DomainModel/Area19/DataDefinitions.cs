@@ -83,7 +83,9 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
 {
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.VariantHandling;
 
     /// <summary>What an application primitive data type keeps in its data definition properties.</summary>
     public static partial class ApplicationPrimitiveDataTypeExtension
@@ -100,6 +102,26 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
             {
                 get => dataType.GetSwDataDefProps()?.ValueAxisDataTypeRef.Value;
                 set => (value == null ? dataType.GetSwDataDefProps() : dataType.CreateOrGetSwDataDefProps())?.ValueAxisDataTypeRef.Set(value);
+            }
+
+            /// <summary>The maximum text size, kept in the text properties.</summary>
+            public IIntegerValueVariationPoint SwMaxTextSize => dataType.GetSwDataDefProps()?.SwTextProps.Value?.SwMaxTextSize;
+
+            /// <summary>The block size, kept as the value block size.</summary>
+            public INumericalValueVariationPoint BlockSize => dataType.GetSwDataDefProps()?.SwValueBlockSize.Value;
+
+            /// <summary>The array size semantics, kept in the text properties; UNDEFINED where there are none.</summary>
+            public ArraySizeSemanticsEnum ArraySizeSemantics => dataType.GetSwDataDefProps()?.SwTextProps.Value?.ArraySizeSemantics.Value ?? ArraySizeSemanticsEnum.UNDEFINED;
+
+            public ElementCheckResult TrySetSwMaxTextSize(string value) => dataType.CreateOrGetSwDataDefProps().TrySetSwMaxTextSize(value);
+
+            public ElementCheckResult TrySetBlockSize(string value) => dataType.CreateOrGetSwDataDefProps().SwValueBlockSizeProxy.TrySetReadableContent(value);
+
+            /// <summary>Sets the array size semantics in the text properties (made when needed).</summary>
+            public ElementCheckResult TrySetArraySizeSemantics(ArraySizeSemanticsEnum value)
+            {
+                ISwDataDefPropsContent content = dataType.CreateOrGetSwDataDefProps();
+                return (content.SwTextProps.Value ?? content.SwTextProps.SetNew()).ArraySizeSemantics.TrySet(value);
             }
         }
     }

@@ -131,6 +131,8 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary
     /// <summary>The text properties of data definition properties.</summary>
     public partial interface ISwTextProps : IARObject
     {
+        /// <summary>The maximum text size, made from the text its proxy is given.</summary>
+        IIntegerValueVariationPoint SwMaxTextSize { get; }
         IFormulaExpressionProxy SwMaxTextSizeProxy { get; }
         IARPropertyDescriptor<ArraySizeSemanticsEnum> ArraySizeSemantics { get; }
     }

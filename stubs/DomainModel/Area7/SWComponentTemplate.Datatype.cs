@@ -29,9 +29,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
         ICompuMethod CompuMethod { get; }
         IUnit Unit { get; }
         IDataConstr DataConstr { get; }
-        IIntegerValueVariationPoint SwMaxTextSize { get; }
-        INumericalValueVariationPoint BlockSize { get; }
-        ArraySizeSemanticsEnum ArraySizeSemantics { get; }
         IApplicationPrimitiveDataType SharedXInputAxis { get; set; }
         IApplicationPrimitiveDataType SharedYInputAxis { get; set; }
         IApplicationPrimitiveDataType InputVariableType { get; set; }
@@ -39,9 +36,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
 
         ElementCheckResult TrySetCompuMethod(ICompuMethod compuMethod);
         ElementCheckResult TrySetUnit(IUnit unit);
-        ElementCheckResult TrySetSwMaxTextSize(string value);
-        ElementCheckResult TrySetBlockSize(string value);
-        ElementCheckResult TrySetArraySizeSemantics(ArraySizeSemanticsEnum value);
         ElementCheckResult CheckCanEditSharedXInputAxis();
         ElementCheckResult CheckCanEditSharedYInputAxis();
         ElementCheckResult CheckCanEditNumberOfBasePoints();
