@@ -102,16 +102,28 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper.CompuMethods
             return Compu == null;
         }
 
+        /// <summary>Whether the kind has a function scale (all but the tables).</summary>
+        private bool HasFunction => kind != ConversionKind.FromTables && kind != ConversionKind.TableNoInterpretation && kind != ConversionKind.BitfieldTexttable;
+
+        /// <summary>
+        /// Whether the conversion holds what its category needs: a kind with a function needs its function scale, a linear one
+        /// a function of at most offset and factor over one denominator. An empty conversion is no failed one.
+        /// </summary>
         public ElementCheckResult CheckStructure()
         {
-            return ElementCheckResult.Empty;
+            ICompuScale function = Compu?.RationalScale.Value;
+            bool linear = kind == ConversionKind.FromLinear || kind == ConversionKind.ExtendedLinear || kind == ConversionKind.LinearAndTexttable;
+            return Compu == null || !HasFunction ? ElementCheckResult.Empty
+                : function == null ? ElementCheckResult.Fail("The conversion has no function scale, which its category needs.")
+                : linear && (function.Numerator.Count > 2 || function.Denominator.Count > 1) ? ElementCheckResult.Fail("The conversion's function is not linear.")
+                : ElementCheckResult.Empty;
         }
 
         /// <summary>Makes a new conversion: empty scales, and a function scale of the identity (0 + 1x) / 1 where the kind has one.</summary>
         public ElementCheckResult TrySetNew()
         {
             ICompu made = Descriptor.SetNew();
-            if (kind != ConversionKind.FromTables && kind != ConversionKind.TableNoInterpretation && kind != ConversionKind.BitfieldTexttable)
+            if (HasFunction)
             {
                 ICompuScale scale = made.RationalScale.SetNew();
                 scale.Numerator.Add(0);

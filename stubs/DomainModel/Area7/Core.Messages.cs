@@ -9,10 +9,10 @@ namespace torneTec.SystemDesk.Core
     {
         private string text;
 
-        /// <summary>A message made of a plain text (the message of a failed model check).</summary>
-        public static RawMessage FromText(string text)
+        /// <summary>A message made of a plain text, of the given severity (a failed model check's is an error).</summary>
+        public static RawMessage FromText(string text, Severity severity = Severity.NONE)
         {
-            return new RawMessage { text = text };
+            return new RawMessage { text = text, Severity = severity };
         }
 
         public string GetMessageText()

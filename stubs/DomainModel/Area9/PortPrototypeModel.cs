@@ -39,8 +39,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
     public partial interface IPortPrototype
     {
         ElementCheckResult TrySetInterface(IPortInterface portInterface);
-        bool ContainsInvalidComSpecs(IList<RawMessage> messages);
-        ElementCheckResult TryCleanupComSpecs();
         bool CheckIsWriteable();
     }
 }

@@ -24,8 +24,8 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
         }
 
         public string MessageText { get; }
-        /// <summary>The message of a failed check (null on success).</summary>
-        public torneTec.SystemDesk.Core.RawMessage Message => Success ? null : torneTec.SystemDesk.Core.RawMessage.FromText(MessageText);
+        /// <summary>The message of a failed check, of error severity (null on success).</summary>
+        public torneTec.SystemDesk.Core.RawMessage Message => Success ? null : torneTec.SystemDesk.Core.RawMessage.FromText(MessageText, torneTec.SystemDesk.Core.Severity.Error);
         public Exception Exception { get; }
         public bool Success => MessageText == null && Exception == null;
 

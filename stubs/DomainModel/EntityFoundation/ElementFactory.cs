@@ -85,6 +85,12 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             return ElementInterceptor.InterceptorOf(element)?.MadeForItems().ToList() ?? new List<object>();
         }
 
+        /// <summary>The item CreateOrGetX(item) of the element made <paramref name="made"/> for (the interface element of a port's com spec); null when none.</summary>
+        internal static object ItemOf(object element, object made)
+        {
+            return ElementInterceptor.InterceptorOf(element)?.ItemOf(made);
+        }
+
         /// <summary>The elements the element holds in its values, descriptors and lists, for the stand-in's usage count and gatherers.</summary>
         internal static IEnumerable<object> Held(object element)
         {
@@ -593,6 +599,11 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
             internal IEnumerable<object> MadeForItems()
             {
                 return madeFor.Select(entry => entry.Item3);
+            }
+
+            internal object ItemOf(object made)
+            {
+                return madeFor.FirstOrDefault(entry => ReferenceEquals(entry.Item3, made))?.Item2;
             }
 
             /// <summary>GetX(item): what CreateOrGetX(item), or CreateOrGet...X(item) (a kind of X), made for the item.</summary>
