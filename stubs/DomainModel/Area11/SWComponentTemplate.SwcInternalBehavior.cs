@@ -201,9 +201,32 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
             }
         }
 
+        /// <summary>
+        /// Sets the activation and keeps as many mode references as it takes, in the order they are read: one keeps the mode there
+        /// was (of its kind, else the other; an entered place without a mode counts as none), two keep the entered one first (an
+        /// empty place before an exited one alone).
+        /// </summary>
         public static ElementCheckResult TrySetActivation(ISwcModeSwitchEvent modeSwitchEvent, ModeActivationKindEnum activation)
         {
-            return modeSwitchEvent.Activation.TrySet(activation);
+            IRModeInAtomicSwcInstanceRef entered = GetEnteredModeIref(modeSwitchEvent), exited = GetExitedModeIref(modeSwitchEvent);
+            ElementCheckResult result = modeSwitchEvent.Activation.TrySet(activation);
+            if (result)
+            {
+                IRModeInAtomicSwcInstanceRef[] kept = activation == ModeActivationKindEnum.ENTRYEXIT
+                    ? new[] { entered ?? (exited == null ? null : ElementFactory.CreateOwned<IRModeInAtomicSwcInstanceRef>(modeSwitchEvent)), exited }
+                    : new[] { activation == ModeActivationKindEnum.ENTRY && entered?.TargetModeDeclarationRef.Value != null || exited == null ? entered : exited };
+                foreach (IRModeInAtomicSwcInstanceRef dropped in modeSwitchEvent.ModeIrefs.Except(kept).ToList())
+                {
+                    modeSwitchEvent.ModeIrefs.TryRemove(dropped);
+                }
+
+                if (kept[0] != null && !modeSwitchEvent.ModeIrefs.Contains(kept[0]))
+                {
+                    modeSwitchEvent.ModeIrefs.Insert(0, kept[0]);
+                }
+            }
+
+            return result;
         }
 
         public static ElementCheckResult TrySetEnteredModeIref(ISwcModeSwitchEvent modeSwitchEvent, IAbstractRequiredPortPrototype port, IModeDeclaration mode)
@@ -226,6 +249,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         {
             modeIref = modeIref ?? modeSwitchEvent.ModeIrefs.AddNew();
             modeIref.TargetModeDeclarationRef.TrySet(mode);
+            modeIref.ContextModeDeclarationGroupPrototypeRef.TrySet((port?.GetInterface() as PortInterface.IModeSwitchInterface)?.ModeGroup.Value);
             return modeIref.ContextPortRef.TrySet(port as Components.RModeInAtomicSwcInstanceRefSubtypes.IContextPortRef);
         }
     }

@@ -27,7 +27,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
 {
     public static partial class RteEventTextExtension
     {
-        /// <summary>What starts the event: its period, its modes, or the port and element (or the point) it reacts to.</summary>
+        /// <summary>What starts the event: its period, its modes, or the port and element (or the point, or the mode group) it reacts to.</summary>
         public static string GetActivationInfo(this IRTEEvent rteEvent)
         {
             switch (rteEvent)
@@ -54,6 +54,8 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
                     return InstanceRefTextExtension.Names(modeSwitchedAck.EventSourceRef.Value);
                 case IAsynchronousServerCallReturnsEvent callReturns:
                     return InstanceRefTextExtension.Names(callReturns.EventSourceRef.Value);
+                case ISwcModeManagerErrorEvent modeManagerError:
+                    return InstanceRefTextExtension.Names(modeManagerError.ModeGroupIref.Value?.ContextPPortRef.Value, modeManagerError.ModeGroupIref.Value?.TargetModeGroupRef.Value);
                 default:
                     return string.Empty;
             }
