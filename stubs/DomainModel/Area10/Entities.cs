@@ -1,6 +1,7 @@
 // Stand-in for the host application's domain model under its older namespace names (torneTec.SystemDesk.Entities.*),
 // which some selection dialogs still import: not part of this project. Declarations only; each element of the older
-// names is also an element of the current ones (IBaseElement), so ElementFactory makes and owns them alike.
+// names is also an element of the current ones (IBaseElement), so ElementFactory makes and owns them alike; the current
+// root, packages and implementation data types are also elements of the older names, so an older dialog reads a current model.
 using torneTec.SystemDesk.Entities.AUTOSAR403.GenericStructure.GeneralTemplateClasses;
 using torneTec.SystemDesk.Entities.AUTOSAR403.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.Entities.EntityFoundation.Core;
@@ -83,18 +84,41 @@ namespace torneTec.SystemDesk.Entities.AUTOSAR403.GenericStructure.GeneralTempla
     {
     }
 
+    /// <summary>A package (the current packages are packages of this name too): its packages and elements, as read under the older name.</summary>
     public partial interface IARPackage : IIdentifiable
     {
-        ICreateableListDescriptor<IARPackage> ArPackages { get; }
-        ICreateableListDescriptor<IIdentifiable> Elements { get; }
+        System.Collections.Generic.IReadOnlyCollection<IARPackage> ArPackages { get; }
+        System.Collections.Generic.IEnumerable<DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses.IIdentifiable> Elements { get; }
     }
 }
 
 namespace torneTec.SystemDesk.Entities.AUTOSAR403.AutosarTopLevelStructure
 {
+    /// <summary>The root of a model (the current root is a root of this name too), as read under the older name.</summary>
     public partial interface IAUTOSAR : IBaseElement
     {
-        ICreateableListDescriptor<IARPackage> ArPackages { get; }
+        System.Collections.Generic.IReadOnlyCollection<IARPackage> ArPackages { get; }
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AutosarTopLevelStructure
+{
+    public partial interface IAutosar : Entities.AUTOSAR403.AutosarTopLevelStructure.IAUTOSAR
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses
+{
+    public partial interface IARPackage : Entities.AUTOSAR403.GenericStructure.GeneralTemplateClasses.IARPackage
+    {
+    }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes
+{
+    public partial interface IImplementationDataType : Entities.AUTOSAR403.CommonStructure.ImplementationDataTypes.IImplementationDataType
+    {
     }
 }
 

@@ -508,7 +508,8 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     return AUTOSAR.SWComponentTemplate.SwcInternalBehavior.RunnableCategoryExtension.RunnableCategory(runnable);
                 }
 
-                value = MakeDescriptor(proxy, type);
+                // One X under all the element's names: made as its own kind declares X, where that answers the name X is read under too.
+                value = MakeDescriptor(proxy, Kind?.GetProperty(property)?.PropertyType ?? type) is object made && type.IsInstanceOfType(made) ? made : MakeDescriptor(proxy, type);
                 if (value == null && property == "SdId" && type == typeof(Guid))
                 {
                     value = Guid.NewGuid();
