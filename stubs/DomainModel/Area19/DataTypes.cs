@@ -49,10 +49,13 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype
 
         extension(IApplicationArrayDataType arrayType)
         {
-            /// <summary>The size kept by the array's element; an empty size while it has none; null without an element.</summary>
+            /// <summary>The size kept by the array's element; the one empty size while it has none (a read makes nothing); null without an element.</summary>
             public IPositiveIntegerValueVariationPoint MaxNumberOfElements => arrayType.Element.Value == null ? null
-                : arrayType.Element.Value.MaxNumberOfElements.Value ?? ElementFactory.Create<IPositiveIntegerValueVariationPoint>();
+                : arrayType.Element.Value.MaxNumberOfElements.Value ?? NoSize.Value;
         }
+
+        /// <summary>What every size-less array answers as its size: one empty size, made once.</summary>
+        private static readonly System.Lazy<IPositiveIntegerValueVariationPoint> NoSize = new System.Lazy<IPositiveIntegerValueVariationPoint>(ElementFactory.Create<IPositiveIntegerValueVariationPoint>);
 
         /// <summary>Sets the size (a positive integer; empty for none) on the array's element, made when needed.</summary>
         public static ElementCheckResult TrySetMaxNumberOfElements(this IApplicationArrayDataType arrayType, string value)
