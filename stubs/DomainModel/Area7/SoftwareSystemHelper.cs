@@ -37,10 +37,14 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
         /// <summary>The profiles of variable-size arrays.</summary>
         public static readonly Array VsaProfiles = new[] { "VSA_LINEAR", "VSA_SQUARE", "VSA_RECTANGULAR", "VSA_FULLY_FLEXIBLE" };
 
-        /// <summary>Where the unit of the type comes from: the stand-in has no inheritance, the unit is the type's own.</summary>
+        /// <summary>Whether the unit comes from the type's computation method (the type has none of its own), is redefined over it, or is the type's own.</summary>
         public static PropertyInheritance UnitInheritance(this IApplicationPrimitiveDataType dataType)
         {
-            return new PropertyInheritance(PropertyInheritanceEnum.NotInherited, string.Empty);
+            AUTOSAR.AsamHdo.ComputationMethod.ICompuMethod compuMethod = dataType.CompuMethod;
+            AUTOSAR.AsamHdo.Units.IUnit inherited = compuMethod?.UnitRef.Value;
+            return inherited == null ? new PropertyInheritance(PropertyInheritanceEnum.NotInherited, string.Empty)
+                : dataType.Unit == null ? new PropertyInheritance(PropertyInheritanceEnum.Inherited, $"Inherited from '{compuMethod.ShortName.Value}': '{inherited.ShortName.Value}'.")
+                : new PropertyInheritance(PropertyInheritanceEnum.Redefined, $"Redefines '{inherited.ShortName.Value}' of '{compuMethod.ShortName.Value}'.");
         }
     }
 }
