@@ -300,12 +300,12 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
       : Visibility.Collapsed;
 
     /// <summary>
-    /// Relies on the enum order: every combined-direction kind from SenderReceiverComSpecs to
-    /// ParameterComSpecs must sit in one contiguous block, so inserting or reordering members
+    /// Relies on the enum order: every combined-direction kind from ClientServerComSpecs to
+    /// SenderReceiverComSpecs must sit in one contiguous block, so inserting or reordering members
     /// changes which selections show the tab control.
     /// </summary>
-    public Visibility ShowComSpecTabControl => (comSpecControlKind >= ComSpecControlSelectionKind.SenderReceiverComSpecs)
-                                               && (comSpecControlKind <= ComSpecControlSelectionKind.ParameterComSpecs) //carefully use this comparison here
+    public Visibility ShowComSpecTabControl => (comSpecControlKind >= ComSpecControlSelectionKind.ClientServerComSpecs)
+                                               && (comSpecControlKind <= ComSpecControlSelectionKind.SenderReceiverComSpecs) //carefully use this comparison here
       ? Visibility.Visible
       : Visibility.Collapsed;
 
