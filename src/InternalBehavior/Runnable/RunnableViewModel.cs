@@ -427,10 +427,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
                         if (asynchronousServerCallResultPoint != null)
                         {
                             operations.Remove(asynchronousServerCallResultPoint);
-                            // This break leaves the Remove case once the result point is gone, so
-                            // the call point itself stays in operations and no Refresh is raised
-                            // on this path.
-                            break;
                         }
                     }
 
