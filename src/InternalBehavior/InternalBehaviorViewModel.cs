@@ -116,8 +116,8 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior
             bool result = runnable.DeleteForComfortableAccess();
 
             // external trigger and internal trigger occurred event may have been removed
-            exclusiveAreas.Refresh();
-            rteEvents.Refresh();
+            ExclusiveAreas.Refresh();
+            RteEvents.Refresh();
 
             return result;
         }
@@ -326,8 +326,8 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior
         private ObservableCollection<ParameterElement> parameterElements;
 
         /// <summary>
-        /// Merged view of per-instance and shared parameters. It exists only in this dialog and is
-        /// kept in step by ParametersOnCollectionChanged.
+        /// Merged view of per-instance and shared parameters. It exists only in this dialog, is
+        /// filled with the grid and kept in step by ParametersOnCollectionChanged.
         /// </summary>
         private ObservableCollection<ParameterElement> ParameterElements
         {
@@ -360,6 +360,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior
                     var addNewElements = new Dictionary<string, MultiGridCollectionViewModel<ParameterElement, ParameterWrapper>.AddNewElementDelegate>();
                     addNewElements.Add("Instance", (type) => { return this.AddParameter(ParameterElement.TypeKind.Instance); });
                     addNewElements.Add("Shared", (type) => { return this.AddParameter(ParameterElement.TypeKind.Shared); });
+                    this.InitParameterList();
                     parameters = new MultiGridCollectionViewModel<ParameterElement, ParameterWrapper>(
                           ParameterElements,
                           this.RemoveParameter,
@@ -685,6 +686,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior
                     var addNewElements = new Dictionary<string, MultiGridCollectionViewModel<InterrunnableVariableElement, InterrunnableVariableWrapper>.AddNewElementDelegate>();
                     addNewElements.Add("Explicit", (type) => { return this.AddInterrunnableVariable(InterrunnableVariableElement.AccessKind.Explicit); });
                     addNewElements.Add("Implicit", (type) => { return this.AddInterrunnableVariable(InterrunnableVariableElement.AccessKind.Implicit); });
+                    this.InitInterrunnableVariableList();
                     interrunnableVariables = new MultiGridCollectionViewModel<InterrunnableVariableElement, InterrunnableVariableWrapper>(
                           InterrunnableVariableElements,
                           this.RemoveInterrunnableVariable,
