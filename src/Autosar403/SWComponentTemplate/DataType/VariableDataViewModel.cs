@@ -43,10 +43,10 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
 
     private RelayCommand selectInitValueCommand;
 
-    private SwImplPolicyEnum[] swImplForSr;
-    private SwImplPolicyEnum[] swImplForStandard;
-    private SwImplPolicyEnum[] swImplForTypedPim;
-    private SwImplPolicyEnum[] swImplStaticMemory;
+    private SwImplPolicyEnum[] swImplForSr = { SwImplPolicyEnum.STANDARD, SwImplPolicyEnum.QUEUED, SwImplPolicyEnum.MEASUREMENT_POINT };
+    private SwImplPolicyEnum[] swImplForStandard = { SwImplPolicyEnum.STANDARD };
+    private SwImplPolicyEnum[] swImplForTypedPim = { SwImplPolicyEnum.STANDARD };
+    private SwImplPolicyEnum[] swImplStaticMemory = { SwImplPolicyEnum.STANDARD };
 
     public SwDataDefPropsControlViewModel SwDataDefPropsViewModel { get; private set; }
 
