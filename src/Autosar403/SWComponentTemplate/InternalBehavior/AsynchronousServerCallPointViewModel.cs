@@ -289,7 +289,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
         {
             if (Element.Owner != null && Element.Owner.Owner != null)
             {
-                RunnableSelectionDialog viewModel = new RunnableSelectionDialog(Element.Owner.Owner as ISwcInternalBehavior);
+                RunnableSelectionDialog viewModel = new RunnableSelectionDialog(Element.Owner.Owner as ISwcInternalBehavior, GuiFoundation.Controls.FilteredTreeControl.SelectionMode.Single);
                 SelectionDialogResult dialogResult = DialogManager.ShowSelectionDialog(viewModel);
                 if (dialogResult && viewModel.GetSelectedElement() != null)
                 {
