@@ -59,7 +59,6 @@ public class AsynchronousServerCallReturnsEventViewModel
     {
         // Disposed only if the property was ever read. Unread, it was never created.
         if (eventSourceRef != null) eventSourceRef.Dispose();
-        modeDisablingDependencies = null;
         AddEntityPropertyChangedEvent(true);
         base.BeforeClosingDialog();
     }

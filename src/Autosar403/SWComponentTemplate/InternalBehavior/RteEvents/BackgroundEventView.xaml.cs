@@ -40,8 +40,6 @@ public class BackgroundEventViewModel
 
     public override void BeforeClosingDialog()
     {
-        // The mode-disabling dependency list is dropped before the base close logic runs.
-        modeDisablingDependencies = null;
         base.BeforeClosingDialog();
     }
 

@@ -217,9 +217,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                 modeDisablingDependencies.Dispose();
             }
 
-            // The getter recreates the wrapper if the field was cleared, for example by a
-            // subclass. The handler is then removed from whichever instance it returns.
-            Element.DisabledModeIrefs.CollectionChanged -= ModeDisablingDependencies.OnCollectionChanged;
+            modeDisablingDependencies = null;
 
             AddEntityPropertyChangedEvent(true);
             base.BeforeClosingDialog();

@@ -115,7 +115,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
 
             this.selectedDataElementViewModel = null;
             this.dataElements = null;
-            this.modeDisablingDependencies = null;
             base.BeforeClosingDialog();
         }
 

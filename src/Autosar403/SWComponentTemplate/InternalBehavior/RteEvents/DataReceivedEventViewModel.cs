@@ -93,10 +93,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
             selectedDataElementViewModel.OnFocusedElementChanged -= OnFocusedDataElementChanged;
             selectedDataElementViewModel = null;
             dataElements = null;
-            // The field is cleared before the base close runs. The base therefore skips its own
-            // null-checked cleanup and resolves the handler through the ModeDisablingDependencies
-            // getter instead.
-            modeDisablingDependencies = null;
             base.BeforeClosingDialog();
         }
     }

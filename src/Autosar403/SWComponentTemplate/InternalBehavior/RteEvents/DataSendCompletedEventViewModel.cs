@@ -243,7 +243,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
             this.selectedDataAccessViewModel.OnFocusedElementChanged -= this.OnFocusedDataElementChanged;
 
             this.selectedDataAccessViewModel = null;
-            this.modeDisablingDependencies = null;
 
             if (this.deleteEventSourceRefCommand != null)
             {

@@ -168,8 +168,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
             this.selectedDataAccessViewModel.OnFocusedElementChanged -= this.OnFocusedDataElementChanged;
             this.selectedDataAccessViewModel = null;
 
-            this.modeDisablingDependencies = null;
-
             this.deleteEventSourceRefCommand?.Dispose();
 
             base.BeforeClosingDialog();

@@ -259,7 +259,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
             selectedTriggerViewModel.OnFocusedElementChanged -= OnFocusedDataElementChanged;
             this.selectedTriggerViewModel = null;
             this.triggerIrefs = null;
-            this.modeDisablingDependencies = null;
 
             if (null != deleteTriggerIrefCommand)
             {

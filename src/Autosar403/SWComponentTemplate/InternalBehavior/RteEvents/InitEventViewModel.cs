@@ -29,10 +29,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
 
         public override void BeforeClosingDialog()
         {
-            // Cleared before the base close logic runs so the dependencies are not held past the
-            // dialog's lifetime.
-            modeDisablingDependencies = null;
-
             base.BeforeClosingDialog();
         }
 

@@ -70,8 +70,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
 
         public override void BeforeClosingDialog()
         {
-            modeDisablingDependencies = null;
-
             // Only disposed when the getter was ever used; otherwise no descriptor exists.
             if (eventSourceRef != null)
             {

@@ -287,7 +287,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
         {
             this.selectedModeSwitchPointViewModel.OnFocusedElementChanged -= OnFocusedModeSwitchPointChanged;
             this.selectedModeSwitchPointViewModel = null;
-            this.modeDisablingDependencies = null;
             if (this.deleteEventSourceRefCommand != null)
             {
                 this.deleteEventSourceRefCommand.Dispose();

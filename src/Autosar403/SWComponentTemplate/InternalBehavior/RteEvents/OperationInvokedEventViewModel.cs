@@ -305,7 +305,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
             this.SelectedOperationViewModel.OnFocusedElementChanged -= this.OnFocusedDataElementChanged;
             selectedOperationViewModel = null;
             clientServerOperations = null;
-            modeDisablingDependencies = null;
             if (deleteOperationRrefCommand != null)
             {
                 deleteOperationRrefCommand.Dispose();

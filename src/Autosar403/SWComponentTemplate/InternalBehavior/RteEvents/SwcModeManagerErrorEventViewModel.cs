@@ -279,7 +279,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
             selectedModeGroupViewModel = null;
 
             modeDeclarationGroups = null;
-            modeDisablingDependencies = null;
             if(deleteModeGroupIrefCommand != null)
             {
                 deleteModeGroupIrefCommand.Dispose();

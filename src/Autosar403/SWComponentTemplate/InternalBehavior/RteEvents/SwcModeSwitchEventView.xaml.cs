@@ -182,9 +182,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
 
         public override void BeforeClosingDialog()
         {
-            // The field is reset before the base close logic runs.
-            this.modeDisablingDependencies = null;
-
             // Each command is created on first use only, so any of them may still be null here.
             if (this.selectEnteredModeCommand != null)
             {

@@ -58,8 +58,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
 
         public override void BeforeClosingDialog()
         {
-            this.modeDisablingDependencies = null;
-
             base.BeforeClosingDialog();
         }
 
