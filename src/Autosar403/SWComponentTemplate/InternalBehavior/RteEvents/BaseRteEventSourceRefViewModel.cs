@@ -204,9 +204,9 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                 }
 
                 this.selectedDataAccessViewModel.SelectedTreeElements.Clear();
-                // Here the flag is raised unconditionally, even when FocusedElement is already
-                // null, so the next focus change after a reset is always ignored once.
-                this.isFocuesChangedInternal = true;
+                // The flag is raised only when something is focused; with no focus no change
+                // notification follows, and a raised flag would swallow the next user pick.
+                this.isFocuesChangedInternal = this.selectedDataAccessViewModel.FocusedElement != null;
                 this.selectedDataAccessViewModel.FocusedElement = null;
             }
 

@@ -305,9 +305,8 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                 }
 
                 this.SelectedTriggerViewModel.SelectedTreeElements.Clear();
-                // Always set here, which assumes the handler fires when the focus goes to null,
-                // even if it was already null.
-                this.isFocuesChangedInternal = true;
+                // Set only when something is focused, since only then does the handler fire.
+                this.isFocuesChangedInternal = this.SelectedTriggerViewModel.FocusedElement != null;
                 this.SelectedTriggerViewModel.FocusedElement = null;
             }
 

@@ -343,7 +343,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                     element.IsSelected = false;
                 }
                 this.SelectedModeSwitchPointViewModel.SelectedTreeElements.Clear();
-                isFocuesChangedInternal = true;
+                isFocuesChangedInternal = this.SelectedModeSwitchPointViewModel.FocusedElement != null;
                 this.SelectedModeSwitchPointViewModel.FocusedElement = null;
             }
             OnPropertyChanged(() => this.ActivationInfo);

@@ -354,7 +354,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
 
                 this.SelectedOperationViewModel.SelectedTreeElements.Clear();
                 // Setting the focus to null must not be written back as a new empty reference.
-                this.isFocuesChangedInternal = true;
+                this.isFocuesChangedInternal = this.SelectedOperationViewModel.FocusedElement != null;
                 this.SelectedOperationViewModel.FocusedElement = null;
             }
 

@@ -325,7 +325,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                     element.IsSelected = false;
                 }
                 selectedModeGroupViewModel.SelectedTreeElements.Clear();
-                isFocuesChangedInternal = true;
+                isFocuesChangedInternal = selectedModeGroupViewModel.FocusedElement != null;
                 selectedModeGroupViewModel.FocusedElement = null;
             }
             OnPropertyChanged(() => ActivationInfo);
