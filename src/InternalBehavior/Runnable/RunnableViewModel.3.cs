@@ -199,7 +199,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
             }
         }
 
-        public ObservableCollection<object> SelectedDataAccesses { get; set; }
+        public ObservableCollection<object> SelectedDataAccesses { get; set; } = new ObservableCollection<object>();
 
         #endregion
 

@@ -430,6 +430,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
         {
             this.Element.ShortName.PropertyChanged -= this.OnShortNameChanged;
             this.AddEntityPropertyChangedEvent(true);
+            this.ClearServerCallPointCollection();
             base.BeforeClosingDialog();
         }
 
