@@ -287,7 +287,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
         {
             this.selectedModeSwitchPointViewModel.OnFocusedElementChanged -= OnFocusedModeSwitchPointChanged;
             this.selectedModeSwitchPointViewModel = null;
-            this.modeDisablingDependencies = null;
             if (this.deleteEventSourceRefCommand != null)
             {
                 this.deleteEventSourceRefCommand.Dispose();
@@ -344,7 +343,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                     element.IsSelected = false;
                 }
                 this.SelectedModeSwitchPointViewModel.SelectedTreeElements.Clear();
-                isFocuesChangedInternal = true;
+                isFocuesChangedInternal = this.SelectedModeSwitchPointViewModel.FocusedElement != null;
                 this.SelectedModeSwitchPointViewModel.FocusedElement = null;
             }
             OnPropertyChanged(() => this.ActivationInfo);
