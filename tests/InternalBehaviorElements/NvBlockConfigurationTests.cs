@@ -81,6 +81,23 @@ namespace SoftwareSystems.Tests.InternalBehaviorElements
         }
 
         [Fact]
+        public void RefreshShowsTheDependencysNvDataPortsInTheShownGrid()
+        {
+            ISwcServiceDependency dependency = ElementFactory.Create<ISwcServiceDependency>();
+            var port = ElementFactory.Create<IRPortPrototype>();
+            port.ShortName.Set("NvData");
+            var configuration = new NvBlockConfigurationViewModel(dependency, null);
+            Assert.Empty(configuration.NvDataPortWrapperGcVm);
+
+            IRoleBasedPortAssignment assignment = dependency.AssignedPorts.AddNew();
+            assignment.Role.Set("NvDataPort");
+            assignment.PortPrototypeRef.Set(port);
+            configuration.Refresh();
+
+            Assert.Equal("NvData", Assert.Single(configuration.NvDataPortWrapperGcVm).ShortName);
+        }
+
+        [Fact]
         public void PortIsNamedWithoutInterfaceWhenItHasNone()
         {
             var port = ElementFactory.Create<IPortPrototype>();

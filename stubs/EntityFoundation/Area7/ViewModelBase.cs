@@ -141,9 +141,13 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
             dataUpdates++;
         }
 
+        /// <summary>Ends a batch of changes; when the last batch ends, the rows are rebuilt from the source.</summary>
         public void EndDataUpdate()
         {
-            dataUpdates = Math.Max(0, dataUpdates - 1);
+            if (dataUpdates > 0 && --dataUpdates == 0)
+            {
+                Refresh();
+            }
         }
 
         /// <summary>Selects exactly this row and focuses it.</summary>
