@@ -3,7 +3,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTempla
 {
     public partial interface IARObject
     {
-        /// <summary>The AUTOSAR meta-class name of the element.</summary>
+        /// <summary>The AUTOSAR tag name of the element's kind (CLIENT-SERVER-INTERFACE).</summary>
         string AutosarType { get; }
     }
 }

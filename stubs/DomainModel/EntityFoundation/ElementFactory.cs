@@ -503,6 +503,12 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
                     return Kind.Name.Substring(1);
                 }
 
+                if (property == "AutosarType" && type == typeof(string) && Kind != null)
+                {
+                    // The AUTOSAR tag name of the kind: IClientServerInterface gives CLIENT-SERVER-INTERFACE, IARPackage AR-PACKAGE.
+                    return System.Text.RegularExpressions.Regex.Replace(Kind.Name.Substring(1), "(?<=[a-z0-9])(?=[A-Z])|(?<=[A-Z])(?=[A-Z][a-z])", "-").ToUpperInvariant();
+                }
+
                 if (property == "ReadableRunnableCategory" && proxy is AUTOSAR.SWComponentTemplate.SwcInternalBehavior.IRunnableEntity runnable)
                 {
                     return AUTOSAR.SWComponentTemplate.SwcInternalBehavior.RunnableCategoryExtension.RunnableCategory(runnable);
