@@ -16,6 +16,18 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.BaseTypes
     }
 }
 
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses
+{
+    public static partial class ValidCategoriesExtension
+    {
+        /// <summary>The categories AUTOSAR defines for a base type: of a fixed length, or void.</summary>
+        public static string[] GetValidCategories(this AsamHdo.BaseTypes.ISwBaseType baseType)
+        {
+            return new[] { "FIXED_LENGTH", "VOID" };
+        }
+    }
+}
+
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.Units
 {
     public partial interface IPhysicalDimension : IIdentifiable

@@ -16,8 +16,16 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTempla
         IARPropertyDescriptor<string> Domain { get; }
         ICreateableListDescriptor<string> EngineeringObjectFileUris { get; }
         ICreateableListDescriptor<string> RevisionLabels { get; }
-        string[] GetValidCategories();
         ElementCheckResult TrySetCategory(string category);
+    }
+
+    public static partial class ValidCategoriesExtension
+    {
+        /// <summary>The categories AUTOSAR defines for an engineering object (source code, header, object code, make file, XML, tool).</summary>
+        public static string[] GetValidCategories(this IAutosarEngineeringObject engineeringObject)
+        {
+            return CommonStructure.Implementation.AutosarEngineeringObjectExtension.Categories.Select(kind => kind.Category).ToArray();
+        }
     }
 
     /// <summary>The host's checks of revision labels.</summary>
@@ -44,6 +52,31 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
     public partial interface IDependencyOnArtifact : IIdentifiable
     {
         ICreateablePropertyDescriptor<IAutosarEngineeringObject> ArtifactDescriptor { get; }
+    }
+
+    public static class AutosarEngineeringObjectExtension
+    {
+        /// <summary>The categories of engineering objects, each with the endings of its files' names.</summary>
+        internal static readonly (string Category, string[] Endings)[] Categories =
+        {
+            ("SWSRC", new[] { ".c", ".cpp", ".cc", ".cxx", ".s", ".asm" }),
+            ("SWHDR", new[] { ".h", ".hpp", ".hh", ".hxx", ".inc" }),
+            ("SWOBJ", new[] { ".o", ".obj", ".a", ".lib", ".so", ".dll", ".elf", ".hex" }),
+            ("SWMAKE", new[] { ".mk", ".mak", ".make", "makefile" }),
+            ("SWXML", new[] { ".xml", ".arxml", ".xsd" }),
+            ("SWTOOL", new[] { ".exe", ".bat", ".cmd", ".sh", ".py", ".pl" }),
+        };
+
+        /// <summary>Sets the category whose files' names end as the engineering object's file does; another file leaves the category as it is.</summary>
+        public static void SetAutoCategory(this IAutosarEngineeringObject engineeringObject)
+        {
+            string file = (engineeringObject.EngineeringObjectFileUris.LastOrDefault() ?? string.Empty).ToLowerInvariant();
+            string category = Categories.FirstOrDefault(kind => kind.Endings.Any(ending => file.EndsWith(ending, StringComparison.Ordinal))).Category;
+            if (category != null)
+            {
+                engineeringObject.TrySetCategory(category);
+            }
+        }
     }
 }
 

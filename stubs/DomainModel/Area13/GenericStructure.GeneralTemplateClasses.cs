@@ -1,14 +1,6 @@
 // Stand-in for the host application's domain model (AUTOSAR generic structure): not part of this project.
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses
 {
-    using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
-
-    public partial interface IAutosarEngineeringObject
-    {
-        /// <summary>Sets the category that fits the engineering object's files.</summary>
-        void SetAutoCategory();
-    }
-
     public partial interface IARObject
     {
         /// <summary>The root AUTOSAR element of the model the element belongs to.</summary>
