@@ -2,15 +2,17 @@
 namespace torneTec.SystemDesk.Components
 {
     /// <summary>The licence kinds that dialogs ask for with [License].</summary>
+    /// <remarks>The callers spell None, SystemDesk and Autosar also in capitals: one licence kind under both spellings.</remarks>
     public enum LicenseType
     {
-        None, NONE, All, AnyValid, Activated, Free, Base, Basic, Standard, STANDARD_EDITION, SystemDesk_Standard,
+        None, All, AnyValid, Activated, Free, Base, Basic, Standard, STANDARD_EDITION, SystemDesk_Standard,
         Advanced, Professional, Elementary, Explicit, ExpertLicense, Foundation, Commercial, DefaultLicense,
         LocalLicense, Addon, Classic, ClosedPlus, MassProduction, ProductionCode, Platform, BasicPlatformBase,
         BasicDataDescription, BasicDialogs, BusManager, ComponentDescription, Fibex, SoftwareSystems,
-        SystemConfigurationDesk, SystemDesk, SYSTEMDESK, SystemDeskPro, SystemDeskSoftwareMode,
-        SystemDeskAUTOSARClassicAdvanced, Autosar, AUTOSAR, AUTOSAR4, Autosar403, AR4_3, AutosarFoundation,
-        ASC_DD_AUTOSAR, AUTOSAR_DOMAIN_DIALOGS, DomainDialogs_W, component_editor_software_systems
+        SystemConfigurationDesk, SystemDesk, SystemDeskPro, SystemDeskSoftwareMode,
+        SystemDeskAUTOSARClassicAdvanced, Autosar, AUTOSAR4, Autosar403, AR4_3, AutosarFoundation,
+        ASC_DD_AUTOSAR, AUTOSAR_DOMAIN_DIALOGS, DomainDialogs_W, component_editor_software_systems,
+        NONE = None, SYSTEMDESK = SystemDesk, AUTOSAR = Autosar
     }
 
     /// <summary>

@@ -85,6 +85,7 @@ namespace SoftwareSystems.Tests.CommonStructure
             Assert.True(new ValueSpecificationElementWrapper(InitValue(Made<ITextValueSpecification>()), Dialog(readOnly: true)).IsScalarReadOnly);
             Assert.True(new ValueSpecificationElementWrapper(InitValue(Made<IArrayValueSpecification>()), Dialog()).IsScalarReadOnly);
             Assert.True(new ValueSpecificationElementWrapper(InitValue(Made<IRecordValueSpecification>()), Dialog()).IsScalarReadOnly);
+            Assert.True(new ValueSpecificationElementWrapper(InitValue(Made<IConstantReference>()), Dialog()).IsScalarReadOnly);
         }
 
         [Fact]

@@ -192,6 +192,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
     {
     }
 
-    public enum ArraySizeSemanticsEnum { UNDEFINED, FIXED_SIZE, VARIABLE_SIZE, VARIABLESIZE }
+    /// <summary>The callers name the variable size VARIABLE_SIZE and VARIABLESIZE: one value under both.</summary>
+    public enum ArraySizeSemanticsEnum { UNDEFINED, FIXED_SIZE, VARIABLE_SIZE, VARIABLESIZE = VARIABLE_SIZE }
 }
 

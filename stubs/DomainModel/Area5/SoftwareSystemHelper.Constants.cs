@@ -6,11 +6,16 @@ using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
 {
     /// <summary>The kinds of constant value a value helper edits.</summary>
+    /// <remarks>
+    /// The callers name "no value yet" None, none, NoExistingElement and NullRef, and "a reference to a constant" Reference,
+    /// constantReference, LocalReference and VariableDataPrototypeIRef: one value under each group of names.
+    /// </remarks>
     public enum ConstantValuePattern
     {
         None, Invalid, Number, Numerical, Text, String, Ascii, Reference, SymbolicReference, CapsuledElement, Array, Record,
-        Matrix, CompoundPrimitive, Application, BooleanLiteral, NumericalLiteral, RecordConstant, none, literal, functionCall,
-        constantReference, noLiteral, NoExistingElement, LocalReference, NullRef, VariableDataPrototypeIRef
+        Matrix, CompoundPrimitive, Application, BooleanLiteral, NumericalLiteral, RecordConstant, literal, functionCall, noLiteral,
+        none = None, NoExistingElement = None, NullRef = None,
+        constantReference = Reference, LocalReference = Reference, VariableDataPrototypeIRef = Reference
     }
 
     /// <summary>Whether a constant can be made for a data type, or why not.</summary>

@@ -13,11 +13,16 @@ using torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewModels;
 namespace torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl
 {
     /// <summary>How many nodes of the tree the user may pick, and how.</summary>
+    /// <remarks>
+    /// The callers name "one node" Single and SingleSelection, and "several nodes" Multi, Multiple, MultiSelection and
+    /// MultipleSelection: one value under each group of names.
+    /// </remarks>
     public enum SelectionMode
     {
-        Single, SingleOnly, SingleSelection, SingleLeafSelection, SingleBrowse, SINGLE_NODE, AllowOneElement,
-        SingleSelectionAllOrInstancesFilter, Multi, Multiple, MultiSelection, MultipleSelection, MultiCheck,
-        MultipleWithCascade, MultiAllSelection, OneReferenceOnly, Independent, Enable, LockSelection
+        Single, SingleOnly, SingleLeafSelection, SingleBrowse, SINGLE_NODE, AllowOneElement,
+        SingleSelectionAllOrInstancesFilter, Multiple, MultiCheck,
+        MultipleWithCascade, MultiAllSelection, OneReferenceOnly, Independent, Enable, LockSelection,
+        SingleSelection = Single, Multi = Multiple, MultiSelection = Multiple, MultipleSelection = Multiple
     }
 
     /// <summary>The tree of a selection dialog: its top nodes, the selected and the focused node.</summary>
