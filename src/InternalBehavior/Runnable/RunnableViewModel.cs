@@ -147,9 +147,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
             }
         }
 
-        // ServerCallPoint, UnhookServerCallPointEventHandler and AddShortNameChangedEvent stand in none of the
-        // nine pieces of this class; they are written from their callers and from the handler OnShortNameChanged.
-
         /// <summary>
         /// The server call points of the runnable and its asynchronous server call result points, one row each.
         /// Built on first read; the rows follow the runnable's two lists until the collection is cleared.
