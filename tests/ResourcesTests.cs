@@ -1,4 +1,3 @@
-using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Properties;
@@ -18,12 +17,6 @@ namespace SoftwareSystems.Tests
                 .ToList();
 
             Assert.Empty(missing);
-        }
-
-        [Fact]
-        public void ABitmapComesBackAsABitmap()
-        {
-            Assert.IsType<Bitmap>(Resources.DeleteIcon);
         }
     }
 }

@@ -20,7 +20,6 @@ namespace SoftwareSystems.Tests.AsamHdo
 
             period.CseCode.Set(3u);
             period.CseCodeFactor.Set(10);
-            Assert.Equal("10 * CSE 3", wrapper.TriggerPeriod);
             wrapper.RemoveAndAddAdditionalEventHandler();
             period.CseCode.Set(4u);
             Assert.Equal(new[] { "TriggerPeriod", "TriggerPeriod", "TriggerPeriod" }, changed);

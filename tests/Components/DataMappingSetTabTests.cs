@@ -11,11 +11,18 @@ namespace SoftwareSystems.Tests.Components
 {
     public class DataMappingSetTabTests
     {
+        /// <summary>The tab as the component's dialog makes it: on the component's own list of sets and its gatherer of the types it uses.</summary>
+        private static DataMappingSetTabViewModelImpl Tab(IParameterSwComponentType component)
+        {
+            return new DataMappingSetTabViewModelImpl(ElementFactory.Create<IPropertyViewModel>(), component.DataTypeMappingRefs, component.GatherUsedApplicationDataTypes);
+        }
+
         [Fact]
         public void TheGridShowsARowPerSetOfTheListAndDeletingTheSetRemovesItsRow()
         {
-            var sets = ElementFactory.Create<IParameterSwComponentType>().DataTypeMappingRefs;
-            var tab = new DataMappingSetTabViewModelImpl(ElementFactory.Create<IPropertyViewModel>(), sets, (types, behavior) => { });
+            var component = ElementFactory.Create<IParameterSwComponentType>();
+            var sets = component.DataTypeMappingRefs;
+            var tab = Tab(component);
 
             var set = ElementFactory.Create<IDataTypeMappingSet>();
             set.ShortName.Set("Maps");
@@ -42,7 +49,7 @@ namespace SoftwareSystems.Tests.Components
 
         private static DataMappingSetTabViewModelImpl AutoAssignAll(IParameterSwComponentType component)
         {
-            var tab = new DataMappingSetTabViewModelImpl(ElementFactory.Create<IPropertyViewModel>(), component.DataTypeMappingRefs, component.GatherUsedApplicationDataTypes);
+            var tab = Tab(component);
             foreach (var row in tab.DataTypeMappingRefs)
             {
                 tab.DataTypeMappingRefs.SelectedElements.Add(row);

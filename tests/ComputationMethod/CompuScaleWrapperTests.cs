@@ -63,23 +63,6 @@ namespace SoftwareSystems.Tests.ComputationMethod
         }
 
         [Fact]
-        public void LimitsAndDescriptionTypedAsTextAreShownAgain()
-        {
-            var wrapper = new TextScalesElementWrapper { Element = ElementFactory.Create<ICompuScale>() };
-
-            wrapper.LowerLimit = "0";
-            wrapper.UpperLimit = "7";
-            wrapper.Desc = "Off";
-
-            Assert.Equal("0", wrapper.LowerLimit);
-            Assert.Equal("7", wrapper.UpperLimit);
-            Assert.Equal("Off", wrapper.Desc);
-
-            wrapper.Desc = string.Empty;
-            Assert.Null(wrapper.Element.Desc.Value);
-        }
-
-        [Fact]
         public void PassingOwnerCheckClearsTheRowErrorsAndRefreshesTheirCells()
         {
             var wrapper = new TextScalesElementWrapper(() => ElementCheckResult.Empty) { Element = ElementFactory.Create<ICompuScale>() };

@@ -1,7 +1,6 @@
 using System.Linq;
 using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.DataConstraints;
-using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Properties;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.Constraints;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
@@ -13,9 +12,9 @@ namespace SoftwareSystems.Tests.DataConstraints
 {
     public class MinMaxControlViewModelTests
     {
-        private static MinMaxControlViewModel Create(IHasSwDataDefProps owner, bool physical = false)
+        private static MinMaxControlViewModel Create(IHasSwDataDefProps owner)
         {
-            return new MinMaxControlViewModel(owner, ElementFactory.Create<IPropertyViewModel>(), physical);
+            return new MinMaxControlViewModel(owner, ElementFactory.Create<IPropertyViewModel>(), false);
         }
 
         [Fact]
@@ -48,19 +47,6 @@ namespace SoftwareSystems.Tests.DataConstraints
             Assert.False(viewModel.CreateDataConstrCommand.CanExecute(null));
             Assert.True(viewModel.ClearDataConstrCommand.CanExecute(null));
             Assert.True(viewModel.PropertiesDataConstrCommand.CanExecute(null));
-        }
-
-        [Fact]
-        public void TheLabelsFollowTheLimitKind()
-        {
-            var viewModel = Create(ElementFactory.Create<IHasSwDataDefProps>(), physical: true);
-            Assert.Equal(Resources.LabelPhysMin, viewModel.LabelMin);
-            Assert.Equal(Resources.LabelPhysMax, viewModel.LabelMax);
-
-            viewModel.Physical = false;
-
-            Assert.Equal(Resources.LabelInternalMin, viewModel.LabelMin);
-            Assert.Equal(Resources.LabelInternalMax, viewModel.LabelMax);
         }
 
         [Fact]

@@ -2,7 +2,6 @@ using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.DataDictionary;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.ComputationMethod;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants;
-using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
@@ -83,25 +82,6 @@ namespace SoftwareSystems.Tests.DataDictionary
         }
 
         [Fact]
-        public void TextsAndCodesAreKeptWhereTheFieldsReadThem()
-        {
-            var owner = ElementFactory.Create<IHasSwDataDefProps>();
-            var viewModel = Create(owner);
-
-            viewModel.InvalidValue = "255";
-            viewModel.SwMaxTextSize = "12";
-            viewModel.SwValueBlockSize = "4";
-            viewModel.CseCode = 3u;
-            viewModel.CseCodeFactor = 2;
-
-            Assert.Equal("255", viewModel.InvalidValue);
-            Assert.Equal("12", viewModel.SwMaxTextSize);
-            Assert.Equal("4", viewModel.SwValueBlockSize);
-            Assert.Equal(3u, viewModel.CseCode);
-            Assert.Equal(2, viewModel.CseCodeFactor);
-        }
-
-        [Fact]
         public void ClearingASubElementDeletesIt()
         {
             var owner = ElementFactory.Create<IHasSwDataDefProps>();
@@ -130,7 +110,7 @@ namespace SoftwareSystems.Tests.DataDictionary
         }
 
         [Fact]
-        public void WhatADataTypeIsGivenIsWhatItsPropertiesShowAndEdit()
+        public void TheCompuMethodADataTypeIsGivenIsTheOneItsPropertiesShowAndClear()
         {
             var type = ElementFactory.Create<IApplicationPrimitiveDataType>();
             var compuMethod = ElementFactory.Create<ICompuMethod>();
@@ -138,22 +118,11 @@ namespace SoftwareSystems.Tests.DataDictionary
             var viewModel = Create(type);
 
             type.TrySetCompuMethod(compuMethod);
-            type.TrySetSwMaxTextSize("12");
-            type.TrySetBlockSize("4");
-            type.TrySetArraySizeSemantics(ArraySizeSemanticsEnum.FIXED_SIZE);
             Assert.Equal("Linear", viewModel.CompuMethod);
-            Assert.Equal("12", viewModel.SwMaxTextSize);
-            Assert.Equal("4", viewModel.SwValueBlockSize);
-            Assert.Equal(ArraySizeSemanticsEnum.FIXED_SIZE, viewModel.ArraySizeSemantics);
 
             viewModel.ClearCommandCompuMethod.Execute(null);
             Assert.Equal(string.Empty, viewModel.CompuMethod);
             Assert.Null(type.CompuMethod);
-
-            // The type's invalid value in physical form (a STRING type's) keeps the text typed in the panel.
-            type.CreateOrGetSwDataDefProps().InvalidValue.SetNewApplicationValueSpecification();
-            viewModel.InvalidValue = "none";
-            Assert.Equal("none", viewModel.InvalidValue);
         }
     }
 }

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
+using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Datatype;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
-using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
 using Xunit;
 
 namespace SoftwareSystems.Tests.InternalBehavior
@@ -32,28 +32,26 @@ namespace SoftwareSystems.Tests.InternalBehavior
         }
 
         [Fact]
-        public void AxisCellClearsTheAxisAndCanSelectOnlyWhereTheMappingAllows()
+        public void TheXAxisCellShowsAndClearsTheMappingsXAxisOnlyInAWritableDialog()
         {
-            ParameterInstance? axis = new ParameterInstance(null, Parameter("Axis"));
-            bool editable = false;
-            var cell = new SharedAxisParameterCellViewModel
-            {
-                CanEditAxisParameter = () => editable,
-                GetAxisParameter = () => axis,
-                SetAxisParameter = value => axis = value,
-                DialogViewModel = ElementFactory.Create<IBaseViewModel>(),
-            };
+            var mapping = ElementFactory.Create<ISharedAxisMapping>();
+            IParameterDataPrototype yAxis = Parameter("YAxis");
+            mapping.SharedXAxisParameter = new ParameterInstance(null, Parameter("Axis"));
+            mapping.SharedYAxisParameter = new ParameterInstance(null, yAxis);
+            var dialog = ElementFactory.Create<IPropertyViewModel<ISwcInternalBehavior>>();
+            var cell = (SharedAxisParameterCellViewModel)new SharedAxisMappingWrapper { Element = mapping, DialogViewModel = dialog }.XInputAxis;
             var changed = new List<string>();
             cell.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
-
             Assert.Equal("Axis", cell.DisplayName);
-            Assert.False(cell.SelectCommand.CanExecute(null));
-            editable = true;
-            Assert.True(cell.SelectCommand.CanExecute(null));
 
+            dialog.IsReadOnly = true;
+            Assert.False(cell.DeleteCommand.CanExecute(null));
+            dialog.IsReadOnly = false;
             Assert.True(cell.DeleteCommand.CanExecute(null));
             cell.DeleteCommand.Execute(null);
-            Assert.Null(axis);
+
+            Assert.Null(mapping.SharedXAxisParameter);
+            Assert.Same(yAxis, mapping.SharedYAxisParameter.Value.Parameter);
             Assert.Null(cell.DisplayName);
             Assert.Equal(new[] { "DisplayName" }, changed);
             Assert.False(cell.DeleteCommand.CanExecute(null));
