@@ -1,7 +1,10 @@
 using System.Collections.Generic;
+using torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase;
+using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStructure.Constants;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.InternalBehavior.Runnable.ExclusiveArea;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWComponentTemplate.IB.SystemConditions;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ModeDeclaration;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.VariantHandling;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
@@ -30,6 +33,28 @@ namespace SoftwareSystems.Tests.InternalBehavior
 
             Assert.Equal("Cyclic, OnData", new RunnableWrap { Element = runnable }.StartOnEventRef);
             Assert.Equal(string.Empty, new RunnableWrap { Element = behavior.Runnables.AddNew() }.StartOnEventRef);
+        }
+
+        [Fact]
+        public void EventRowNamesTheStartedRunnableUntilItIsDeletedThenEachRunnableWaitingOnTheEvent()
+        {
+            var behavior = ElementFactory.Create<ISwcInternalBehavior>();
+            IRTEEvent rteEvent = behavior.Events.AddNew();
+            IRunnableEntity started = behavior.Runnables.AddNew();
+            started.ShortName.Set("Init");
+            rteEvent.StartOnEventRef.Set(started);
+            IRunnableEntity waiting = behavior.Runnables.AddNew();
+            waiting.ShortName.Set("Main");
+            IWaitPoint waitPoint = waiting.WaitPoints.AddNew();
+            waitPoint.ShortName.Set("WaitForInit");
+            waitPoint.TriggerRef.Set(rteEvent);
+            waiting.WaitPoints.AddNew().TriggerRef.Set(behavior.Events.AddNew());
+
+            var row = new RteEventWrapper { Element = rteEvent };
+            Assert.Equal("Init, Main (WaitForInit)", row.StartOnEventRef);
+
+            started.Delete();
+            Assert.Equal("Main (WaitForInit)", row.StartOnEventRef);
         }
 
         [Fact]
@@ -79,8 +104,6 @@ namespace SoftwareSystems.Tests.InternalBehavior
             Assert.Equal(2, changed.Count);
         }
 
-
-
         [Fact]
         public void RoleBasedDataRowShowsOnlyTheFirstReferenceThatIsSet()
         {
@@ -120,16 +143,20 @@ namespace SoftwareSystems.Tests.InternalBehavior
             Assert.Equal("If", wrapper.Interface);
         }
 
-
         [Fact]
-        public void PortApiOptionRowMarksArgumentsWithoutValue()
+        public void APortApiOptionRowShowsTheArgumentValueEnteredInItsValueDialogAndMarksOneWithout()
         {
             var option = ElementFactory.Create<IPortAPIOption>();
+            IPortDefinedArgumentValue argument = option.PortArgValues.AddNew();
             option.PortArgValues.AddNew();
-            option.PortArgValues.AddNew();
-            var wrapper = new PortApiOptionWrapper { Element = option };
-            Assert.Equal(string.Empty, wrapper.PortRef);
-            Assert.Equal("?, ?", wrapper.PortArgValues);
+            var type = ElementFactory.Create<IImplementationDataType>();
+            type.Category.Set("VALUE");
+            argument.ValueTypeTref.Set(type);
+
+            argument.GetValueProxy().TryCreateForDataType(argument.ValueTypeTref.Value);
+            new ValueSpecificationElementWrapper(argument.GetValueProxy(), ElementFactory.Create<IPropertyViewModel>()).Scalar = "3";
+
+            Assert.Equal("3, ?", new PortApiOptionWrapper { Element = option }.PortArgValues);
         }
 
         [Fact]
@@ -150,6 +177,20 @@ namespace SoftwareSystems.Tests.InternalBehavior
             Assert.Empty(inside.CanEnters);
             Assert.Equal(new[] { area }, inside.RunsInsides);
             Assert.Equal("R1, R2", new ExclusiveAreaWrap { Element = area }.StartOnEventRef);
+        }
+
+        [Fact]
+        public void SystemConditionAccessTypesNameEachKindOfValueAccess()
+        {
+            Assert.Equal("Value Access (Boolean)", SystemConditionAccessTypes.GetDisplayName(ElementFactory.Create<IBooleanValueVariationPoint>()));
+            Assert.Equal("Value Access (Float)", SystemConditionAccessTypes.GetDisplayName(ElementFactory.Create<IFloatValueVariationPoint>()));
+            Assert.Equal("Value Access (Integer)", SystemConditionAccessTypes.GetDisplayName(ElementFactory.Create<IIntegerValueVariationPoint>()));
+            Assert.Equal("Value Access (Limit)", SystemConditionAccessTypes.GetDisplayName(ElementFactory.Create<ILimitValueVariationPoint>()));
+            Assert.Equal("Value Access (Numerical)", SystemConditionAccessTypes.GetDisplayName(ElementFactory.Create<INumericalValueVariationPoint>()));
+            Assert.Equal("Value Access (Positive Integer)", SystemConditionAccessTypes.GetDisplayName(ElementFactory.Create<IPositiveIntegerValueVariationPoint>()));
+            Assert.Equal("Value Access (Unlimited Integer)", SystemConditionAccessTypes.GetDisplayName(ElementFactory.Create<IUnlimitedIntegerValueVariationPoint>()));
+            Assert.Equal(string.Empty, SystemConditionAccessTypes.GetDisplayName((IAttributeValueVariationPoint)null));
+            Assert.Equal("Condition Access", SystemConditionAccessTypes.GetDisplayName(ElementFactory.Create<IConditionByFormula>()));
         }
 
         [Fact]

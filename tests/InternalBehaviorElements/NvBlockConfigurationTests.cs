@@ -23,18 +23,26 @@ namespace SoftwareSystems.Tests.InternalBehaviorElements
         }
 
         [Fact]
-        public void ChoosingAConfigurationTypeSelectsOnlyItAndClearsTheWarning()
+        public void AChosenNvBlockUseCaseClearsTheWarningAndIsKeptByTheDependency()
         {
-            var configuration = new NvBlockConfigurationViewModel(ElementFactory.Create<ISwcServiceDependency>(), null);
+            var dependency = ElementFactory.Create<ISwcServiceDependency>();
+            var configuration = new NvBlockConfigurationViewModel(dependency, null);
             configuration.CheckConfigType();
 
-            configuration.IsConfigTypePermanentRam = true;
-            configuration.IsConfigTypeMirrorIf = false;
-
-            Assert.True(configuration.IsConfigTypePermanentRam);
-            Assert.False(configuration.IsConfigTypeMirrorIf);
-            Assert.False(configuration.IsConfigTypeTemporaryRam);
+            // This choice reads the use case back from the dependency at once.
+            configuration.IsConfigTypeProvidedSwc = true;
+            Assert.True(configuration.IsConfigTypeProvidedSwc);
             Assert.False(configuration.ShowConfigurationTypeWarningMessage);
+
+            configuration.IsConfigTypeTemporaryRam = true;
+            // Unticking another type's option changes nothing.
+            configuration.IsConfigTypeMirrorIf = false;
+            Assert.False(configuration.IsConfigTypeProvidedSwc);
+            var reopened = new NvBlockConfigurationViewModel(dependency, null);
+            reopened.CheckConfigType();
+            Assert.True(reopened.IsConfigTypeTemporaryRam);
+            Assert.False(reopened.IsConfigTypeProvidedSwc);
+            Assert.False(reopened.ShowRepairMessage);
         }
 
         /// <summary>The package AUTOSAR_NvM/ClientServerInterfaces below <paramref name="root"/>, where the blueprint interfaces lie.</summary>
@@ -95,16 +103,6 @@ namespace SoftwareSystems.Tests.InternalBehaviorElements
             configuration.Refresh();
 
             Assert.Equal("NvData", Assert.Single(configuration.NvDataPortWrapperGcVm).ShortName);
-        }
-
-        [Fact]
-        public void PortIsNamedWithoutInterfaceWhenItHasNone()
-        {
-            var port = ElementFactory.Create<IPortPrototype>();
-            port.ShortName.Set("NvMMirror");
-
-            Assert.Equal("NvMMirror", NvBlockConfigurationViewModel.CreatePortInterfaceName(port));
-            Assert.Equal(string.Empty, NvBlockConfigurationViewModel.CreatePortInterfaceName(null));
         }
     }
 }

@@ -44,7 +44,6 @@ namespace SoftwareSystems.Tests.Runnable
             Assert.True(resultRow.CanDelete);
         }
 
-
         [Fact]
         public void ArgumentRowShowsQuestionMarksUntilItsSignatureIsKnown()
         {

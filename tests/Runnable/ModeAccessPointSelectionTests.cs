@@ -10,7 +10,7 @@ using Xunit;
 
 namespace SoftwareSystems.Tests.Runnable
 {
-    public class ModeAccessPointRowsTests
+    public class ModeAccessPointSelectionTests
     {
         [Fact]
         public void ASelectedModeGroupBecomesAnAccessPointNamedAfterItsPortAndIsKeptNextTime()
@@ -40,6 +40,17 @@ namespace SoftwareSystems.Tests.Runnable
             Assert.True(GroupNode(again).IsSelected);
             again.ApplyChanges();
             Assert.Same(accessPoint, runnable.ModeAccessPoints.Single());
+        }
+
+        [Fact]
+        public void ApplyingTheSelectionDeletesAccessPointsWithoutModeGroup()
+        {
+            var runnable = ElementFactory.Create<IRunnableEntity>();
+            IModeAccessPoint unreferenced = runnable.ModeAccessPoints.AddNew();
+
+            new ModeAccessPointSelectionDialog(runnable).ApplyChanges();
+
+            Assert.DoesNotContain(unreferenced, runnable.ModeAccessPoints);
         }
 
         private static ITreeElementViewModel GroupNode(ModeAccessPointSelectionDialog dialog)
