@@ -17,23 +17,15 @@ namespace torneTec.SystemDesk.GuiFoundation.ViewModels.DescriptorViewModels
         {
             this.descriptor = descriptor;
             Owner = owner;
-            PropertyName = propertyName;
-            Filter = filter;
             AfterChange = afterChange;
             descriptor.PropertyChanged += DescriptorChanged;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public IBaseViewModel Owner { get; }
+        private IBaseViewModel Owner { get; }
 
-        public string PropertyName { get; }
-
-        public Func<T, bool> Filter { get; }
-
-        public Action AfterChange { get; }
-
-        public T Value => descriptor.Value;
+        private Action AfterChange { get; }
 
         public override void Dispose()
         {
@@ -42,7 +34,7 @@ namespace torneTec.SystemDesk.GuiFoundation.ViewModels.DescriptorViewModels
 
         private void DescriptorChanged(object sender, PropertyChangedEventArgs e)
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Value)));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Descriptor)));
             AfterChange?.Invoke();
         }
     }

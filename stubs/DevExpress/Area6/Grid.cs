@@ -19,29 +19,20 @@ namespace DevExpress.Xpf.Grid
         public static readonly DependencyProperty ItemsSourceProperty =
             DependencyProperty.Register(nameof(ItemsSource), typeof(object), typeof(DataControlBase));
 
-        public static readonly DependencyProperty FilterStringProperty =
-            DependencyProperty.Register(nameof(FilterString), typeof(string), typeof(DataControlBase));
-
         public object ItemsSource
         {
             get { return GetValue(ItemsSourceProperty); }
             set { SetValue(ItemsSourceProperty, value); }
         }
 
-        public string FilterString
-        {
-            get { return (string)GetValue(FilterStringProperty); }
-            set { SetValue(FilterStringProperty, value); }
-        }
-
         public MultiSelectMode SelectionMode { get; set; }
     }
 
-    public enum MultiSelectMode { None, Row, Cell }
+    public enum MultiSelectMode { Cell }
 
-    public enum ShowFilterPanelMode { Default, ShowAlways, Never }
+    public enum ShowFilterPanelMode { Never }
 
-    public enum GridViewNavigationStyle { None, Row, Cell }
+    public enum GridViewNavigationStyle { Cell }
 
     /// <summary>A grid: columns and a view over its items.</summary>
     public partial class GridControl : DataControlBase

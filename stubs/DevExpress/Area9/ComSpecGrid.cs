@@ -32,26 +32,20 @@ namespace DevExpress.Xpf.Core
 
 namespace DevExpress.XtraEditors.DXErrorProvider
 {
-    public enum ErrorType { None, Critical }
+    public enum ErrorType { Critical }
 }
 
 namespace DevExpress.Xpf.Editors
 {
-    /// <summary>The value an editor validates: the handler sets <see cref="IsValid"/> and the error.</summary>
+    /// <summary>The value an editor validates: the handler sets <see cref="IsValid"/> and hands the error to the editor, which shows it.</summary>
     public partial class ValidationEventArgs : RoutedEventArgs
     {
         public object Value { get; set; }
 
         public bool IsValid { get; set; }
 
-        public object ErrorContent { get; private set; }
-
-        public XtraEditors.DXErrorProvider.ErrorType ErrorType { get; private set; }
-
         public void SetError(object errorContent, XtraEditors.DXErrorProvider.ErrorType errorType)
         {
-            ErrorContent = errorContent;
-            ErrorType = errorType;
         }
     }
 }

@@ -19,7 +19,7 @@ namespace torneTec.SystemDesk.Entities.EntityFoundation.Core
 
 namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
 {
-    public partial class ListDescriptor<T> : Entities.EntityFoundation.Core.ICreateableListDescriptor<T>
+    internal partial class ListDescriptor<T> : Entities.EntityFoundation.Core.ICreateableListDescriptor<T>
     {
     }
 }

@@ -15,7 +15,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
     {
     }
 
-    public partial class PropertyDescriptor<T> : IPrimitiveDescriptor<T>
+    internal partial class PropertyDescriptor<T> : IPrimitiveDescriptor<T>
     {
         public TResult ValueAs<TResult>() where TResult : class
         {
@@ -39,7 +39,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
         ElementCheckResult TryAdd(T item, object transaction, object options);
     }
 
-    public partial class ListDescriptor<T>
+    internal partial class ListDescriptor<T>
     {
         public ElementCheckResult TryAdd(T item, object transaction, object options)
         {

@@ -7,7 +7,7 @@ using torneTec.SystemDesk.Entities.AUTOSAR403.AutosarTopLevelStructure;
 namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 {
     /// <summary>The project of a model (what an element's GetProject() answers): its root is the model's topmost element (the current root is one of the older name too).</summary>
-    public class Project : IProject
+    internal class Project : IProject
     {
         public Project(object root)
         {

@@ -5,7 +5,7 @@ using System.Linq;
 namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 {
     /// <summary>The in-memory model: the elements the element factory made, for the host's model queries.</summary>
-    public static class ModelElements
+    internal static class ModelElements
     {
         private static readonly List<object> Made = new List<object>();
 
@@ -21,7 +21,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
         }
 
         /// <summary>The elements of type <typeparamref name="T"/> in the model that are not deleted, nor below a deleted owner.</summary>
-        public static IEnumerable<T> Query<T>() where T : class
+        internal static IEnumerable<T> Query<T>() where T : class
         {
             List<T> elements;
             lock (Made)

@@ -147,7 +147,7 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
     /// Edits the value held in one place: the descriptor it is made for, or one value of a record or array. Its value is
     /// the value held there; creating puts a new value there.
     /// </summary>
-    public partial class ConstantValueHelper : IConstantValueHelper
+    internal partial class ConstantValueHelper : IConstantValueHelper
     {
         private readonly Func<IValueSpecification> read;
         private readonly Action<IValueSpecification> write;

@@ -8,7 +8,7 @@ using torneTec.SystemDesk.DomainModel.AUTOSAR.Documentation.TextModel;
 namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
 {
     /// <summary>Holds the texts of the mixed content for real.</summary>
-    public class MixedStringContentDescriptor : IMixedStringContentDescriptor
+    internal class MixedStringContentDescriptor : IMixedStringContentDescriptor
     {
         public IARListDescriptor<IMixedContentElement> MixedContentElements { get; } = new ListDescriptor<IMixedContentElement>(null);
 

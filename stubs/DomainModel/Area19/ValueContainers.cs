@@ -7,7 +7,7 @@ using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
 {
     /// <summary>Reads and writes the numbers kept in an application value's container.</summary>
-    public class ValueContHelper : IValueContHelper
+    internal class ValueContHelper : IValueContHelper
     {
         private readonly IApplicationValueSpecification value;
 

@@ -4,7 +4,7 @@ using System.Linq;
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior
 {
     /// <summary>The host's category of a runnable, from the points it has.</summary>
-    public static class RunnableCategoryExtension
+    internal static class RunnableCategoryExtension
     {
         /// <summary>"2" when it waits (a wait point or a synchronous server call), "1B" when it accesses data or servers explicitly, else "1A".</summary>
         public static string RunnableCategory(IRunnableEntity runnable)

@@ -73,7 +73,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterf
         }
 
         /// <summary>The element the reference was set to; null when it refers to none.</summary>
-        public static ICompositeElementRef GetCompositeElementRef(this ISubElementRef subElementRef)
+        internal static ICompositeElementRef GetCompositeElementRef(this ISubElementRef subElementRef)
         {
             return ReferredElements.TryGetValue(subElementRef, out ICompositeElementRef element) ? element : null;
         }

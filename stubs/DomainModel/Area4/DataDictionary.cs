@@ -16,11 +16,11 @@ using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary
 {
-    public enum MemoryAllocationKeywordPolicyTypeEnum { ADDR_METHOD_SHORT_NAME, ADDR_METHOD_SHORT_NAME_AND_ALIGNMENT }
+    public enum MemoryAllocationKeywordPolicyTypeEnum { }
 
-    public enum MemorySectionTypeEnum { CALIBRATION_VARIABLES, CALPRM, CODE, CONFIG_DATA, CONST, EXCLUDE_FROM_FLASH, VAR }
+    public enum MemorySectionTypeEnum { }
 
-    public enum SwCalibrationAccessEnum { undefined, NOT_ACCESSIBLE, READ_ONLY, READ_WRITE }
+    public enum SwCalibrationAccessEnum { undefined }
 
     /// <summary>An address method: where the data of an element is placed in memory.</summary>
     public partial interface ISwAddrMethod : IPackageableElement

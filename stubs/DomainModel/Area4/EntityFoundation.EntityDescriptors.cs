@@ -6,12 +6,6 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
 {
     public static partial class PropertyDescriptorExtensions
     {
-        /// <summary>Sets the value; <paramref name="context"/> and <paramref name="variant"/> are the host's (the stand-in has none).</summary>
-        public static ElementCheckResult TrySet<T>(this IPropertyDescriptor<T> descriptor, T value, object context, object variant)
-        {
-            return descriptor.TrySet(value);
-        }
-
         extension<T>(IPropertyDescriptor<T> descriptor)
         {
             /// <summary>The name of the element's property that holds this descriptor.</summary>

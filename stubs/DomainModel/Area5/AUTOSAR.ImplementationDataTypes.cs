@@ -70,7 +70,7 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
 namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 {
     /// <summary>Whether the user is asked before elements are deleted.</summary>
-    public enum DeletionConfirmationMode { Automatic, Always, Never }
+    public enum DeletionConfirmationMode { Automatic, Never }
 
     public partial interface IBaseElement
     {

@@ -4,11 +4,11 @@ using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ServiceNeeds
 {
-    public enum NvBlockNeedsReliabilityEnum { ErrorCorrection, ErrorDetection, NoProtection }
+    public enum NvBlockNeedsReliabilityEnum { ErrorCorrection }
 
-    public enum NvBlockNeedsWritingPriorityEnum { High, Low, Medium }
+    public enum NvBlockNeedsWritingPriorityEnum { }
 
-    public enum RamBlockStatusControlEnum { Api, NvRamManager }
+    public enum RamBlockStatusControlEnum { }
 
     /// <summary>What an NV block needs of the NV RAM manager.</summary>
     public partial interface INvBlockNeeds : IIdentifiable
@@ -46,7 +46,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
         string Description { get; }
     }
 
-    public partial class PropertyDescriptor<T>
+    internal partial class PropertyDescriptor<T>
     {
         public string Description { get; set; }
     }

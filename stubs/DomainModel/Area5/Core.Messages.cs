@@ -7,7 +7,6 @@ namespace torneTec.SystemDesk.Core
     public static class ErrorSeverities
     {
         public const Severity ERROR = Severity.Error;
-        public const Severity WARNING = Severity.Warning;
     }
 
     /// <summary>Saves the settings of a plug-in.</summary>

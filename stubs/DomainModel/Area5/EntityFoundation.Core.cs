@@ -17,7 +17,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
     /// <summary>The answer of a change made through a descriptor.</summary>
     public partial class ErrorHandlingResult
     {
-        public ErrorHandlingResult(string messageText)
+        internal ErrorHandlingResult(string messageText)
         {
             MessageText = messageText;
         }

@@ -7,7 +7,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
     /// <summary>Where a reference points to as it is written in the exchanged file.</summary>
     public partial class ReferenceExportInformation
     {
-        public ReferenceExportInformation(string path)
+        internal ReferenceExportInformation(string path)
         {
             Path = path;
         }
@@ -18,7 +18,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
     /// <summary>The state of a reference: its target, or why the target cannot be reached.</summary>
     public partial class ObjectReferenceState
     {
-        public ObjectReferenceState(IReferrable target, ORTargetAccessErrorKind accessError, string messageText, string path)
+        private ObjectReferenceState(IReferrable target, ORTargetAccessErrorKind accessError, string messageText, string path)
         {
             Target = target;
             AccessError = accessError;
@@ -42,7 +42,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
         }
 
         /// <summary>The state of a reference that holds <paramref name="value"/> (no value: unset; no referrable: invalid type; a deleted one: broken).</summary>
-        public static ObjectReferenceState Of(object value)
+        internal static ObjectReferenceState Of(object value)
         {
             if (value == null)
             {
@@ -76,7 +76,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
         ElementCheckResult Set(T value, object firstContext, object secondContext);
     }
 
-    public partial class PropertyDescriptor<T> : IARReferenceDescriptor<T>
+    internal partial class PropertyDescriptor<T> : IARReferenceDescriptor<T>
     {
         ObjectReferenceState IARReferenceDescriptor<T>.AUTOSARReference => ObjectReferenceState.Of(value);
 

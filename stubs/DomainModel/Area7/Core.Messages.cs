@@ -3,14 +3,14 @@
 namespace torneTec.SystemDesk.Core
 {
     /// <summary>The buttons a message can be answered with.</summary>
-    public enum DialogResultCode { None, OK, Cancel, Yes, No }
+    public enum DialogResultCode { OK, Yes, No }
 
     public partial class RawMessage
     {
         private string text;
 
         /// <summary>A message made of a plain text, of the given severity (a failed model check's is an error).</summary>
-        public static RawMessage FromText(string text, Severity severity = Severity.NONE)
+        internal static RawMessage FromText(string text, Severity severity = Severity.NONE)
         {
             return new RawMessage { text = text, Severity = severity };
         }
@@ -23,7 +23,7 @@ namespace torneTec.SystemDesk.Core
         /// <summary>Hands the message to the host's message system.</summary>
         public MessageHelper.SubmittedMessageAdapter Submit()
         {
-            return new MessageHelper.SubmittedMessageAdapter(this);
+            return new MessageHelper.SubmittedMessageAdapter();
         }
     }
 
@@ -32,27 +32,20 @@ namespace torneTec.SystemDesk.Core
         /// <summary>A submitted message: the host shows it on Display.</summary>
         public class SubmittedMessageAdapter
         {
-            public SubmittedMessageAdapter(RawMessage message)
-            {
-                Message = message;
-            }
-
-            public RawMessage Message { get; }
-
-            public DialogResultCode DefaultButton { get; private set; } = DialogResultCode.OK;
+            private DialogResultCode defaultButton = DialogResultCode.OK;
 
             /// <summary>The answer of the last Display.</summary>
             public DialogResultCode DialogResult { get; private set; }
 
             public void SetDefaultButton(DialogResultCode button)
             {
-                DefaultButton = button;
+                defaultButton = button;
             }
 
             /// <summary>Shows the message; no user answers here, so the answer is the default button.</summary>
             public SubmittedMessageAdapter Display()
             {
-                DialogResult = DefaultButton;
+                DialogResult = defaultButton;
                 return this;
             }
         }

@@ -9,7 +9,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
         ElementCheckResult CheckSet(T value);
     }
 
-    public partial class PropertyDescriptor<T>
+    internal partial class PropertyDescriptor<T>
     {
         /// <summary>The stand-in knows no rule against a value: every value may be set.</summary>
         public ElementCheckResult CheckSet(T value)

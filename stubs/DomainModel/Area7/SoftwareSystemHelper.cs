@@ -18,7 +18,7 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
     /// <summary>Where the value of a property comes from, and a text that tells it.</summary>
     public partial class PropertyInheritance
     {
-        public PropertyInheritance(PropertyInheritanceEnum kind, string readableInfo)
+        internal PropertyInheritance(PropertyInheritanceEnum kind, string readableInfo)
         {
             Kind = kind;
             ReadableInfo = readableInfo;

@@ -16,7 +16,6 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
         ORTargetAccessErrorKind AccessError { get; }
         string MessageText { get; }
         IReferrable Target { get; }
-        string TargetToString { get; }
         ExportInformation ExportInformation { get; }
     }
 
@@ -24,7 +23,6 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
     {
         IAUTOSARReference AUTOSARReference { get; }
         bool CheckClear();
-        void Set(T value, uint? index, string path);
         ElementCheckResult TrySet(T value, uint? index, string path);
     }
 
@@ -34,7 +32,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
     }
 
     /// <summary>The reference of an in-memory value: it reaches its value, is unset, or is broken once its value was deleted.</summary>
-    public class ValueReference : IAUTOSARReference
+    internal class ValueReference : IAUTOSARReference
     {
         private readonly ObjectReferenceState state;
 
@@ -46,22 +44,19 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
         public ORTargetAccessErrorKind AccessError => state.AccessError;
         public string MessageText => state.MessageText ?? string.Empty;
         public IReferrable Target => state.Target;
-        public string TargetToString => state.TargetToString();
         public ExportInformation ExportInformation => new ExportInformation { Path = state.ExportInformation.Path };
     }
 
-    public partial class PropertyDescriptor<T>
+    internal partial class PropertyDescriptor<T>
     {
         public IAUTOSARReference AUTOSARReference => new ValueReference(value);
 
         public bool CheckClear() => true;
 
-        public void Set(T newValue, uint? index, string path) => Set(newValue);
-
         public ElementCheckResult TrySet(T newValue, uint? index, string path) => TrySet(newValue);
     }
 
-    public partial class ListDescriptor<T>
+    internal partial class ListDescriptor<T>
     {
         public bool CheckClear() => true;
     }

@@ -146,7 +146,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components
         }
 
         /// <summary>Adds a new element of kind <typeparamref name="TItem"/> owned by the list's element.</summary>
-        public static TItem AddNewOfKind<TList, TItem>(this ICreateableListDescriptor<TList> list) where TItem : class, TList
+        internal static TItem AddNewOfKind<TList, TItem>(this ICreateableListDescriptor<TList> list) where TItem : class, TList
         {
             TItem item = ElementFactory.CreateOwned<TItem>((list as ListDescriptor<TList>)?.Owner);
             list.Add(item);

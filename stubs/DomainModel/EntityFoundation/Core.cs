@@ -17,7 +17,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
     {
         public static readonly ElementCheckResult Empty = new ElementCheckResult((string)null, (Exception)null);
 
-        public ElementCheckResult(string messageText, Exception exception)
+        private ElementCheckResult(string messageText, Exception exception)
         {
             MessageText = messageText;
             Exception = exception;
@@ -27,7 +27,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
         /// <summary>The message of a failed check, of error severity (null on success).</summary>
         public torneTec.SystemDesk.Core.RawMessage Message => Success ? null : torneTec.SystemDesk.Core.RawMessage.FromText(MessageText, torneTec.SystemDesk.Core.Severity.Error);
         public Exception Exception { get; }
-        public bool Success => MessageText == null && Exception == null;
+        internal bool Success => MessageText == null && Exception == null;
 
         public static ElementCheckResult Fail(string messageText, Exception exception = null)
         {

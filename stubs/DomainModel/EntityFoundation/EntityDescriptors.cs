@@ -27,7 +27,6 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
     {
         T SetNew(bool commitTransaction = true, bool checkForUsage = true, bool SetXmlElementCreated = false);
         ElementCheckResult TrySetNew(out T value, bool commitTransaction);
-        ElementCheckResult TrySetNew();
     }
 
     public partial interface IARListDescriptor<T> : IList<T>, INotifyCollectionChanged, INotifyPropertyChanged
@@ -54,7 +53,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
     }
 
     /// <summary>A single value of an element.</summary>
-    public partial class PropertyDescriptor<T> : ICreateablePropertyDescriptor<T>, ISingleValueDescriptor
+    internal partial class PropertyDescriptor<T> : ICreateablePropertyDescriptor<T>, ISingleValueDescriptor
     {
         private T value;
 
@@ -109,15 +108,10 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
             newValue = SetNew(commitTransaction);
             return ElementCheckResult.Empty;
         }
-
-        public ElementCheckResult TrySetNew()
-        {
-            return TrySetNew(out _, true);
-        }
     }
 
     /// <summary>A list of an element: AddNew makes an element of the item type owned by the list's element.</summary>
-    public partial class ListDescriptor<T> : ObservableCollection<T>, ICreateableListDescriptor<T>
+    internal partial class ListDescriptor<T> : ObservableCollection<T>, ICreateableListDescriptor<T>
     {
         public ListDescriptor(IBaseElement owner)
         {

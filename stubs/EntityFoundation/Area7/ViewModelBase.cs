@@ -43,7 +43,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         /// <summary>Shows the message of a failed check at the property, or clears it on success.</summary>
         public void UpdateErrorState(ElementCheckResult result, string propertyName)
         {
-            UpdateErrorState(result == null || result.Success ? null : result.MessageText, propertyName);
+            UpdateErrorState(result?.MessageText, propertyName);
         }
     }
 

@@ -48,11 +48,6 @@ namespace torneTec.SystemDesk.GuiFoundation.ViewModels.DescriptorViewModels
             selectedElementChanged?.Invoke();
         }
 
-        internal void RaiseElementPropertiesChanged()
-        {
-            ElementPropertiesChanged?.Invoke();
-        }
-
         internal void RaiseElementDeleted()
         {
             ElementDeleted?.Invoke();

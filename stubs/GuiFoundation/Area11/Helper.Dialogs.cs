@@ -37,13 +37,13 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
     /// <summary>The answer of the open-file dialog: true when confirmed, and the files chosen.</summary>
     public partial class OpenFileDialogResult
     {
-        public OpenFileDialogResult(bool confirmed, IEnumerable<string> fileNames)
+        internal OpenFileDialogResult(bool confirmed, IEnumerable<string> fileNames)
         {
             Confirmed = confirmed;
             FileNames = new List<string>(fileNames ?? new string[0]);
         }
 
-        public bool Confirmed { get; }
+        internal bool Confirmed { get; }
 
         public IList<string> FileNames { get; }
 
@@ -96,7 +96,7 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
         /// <summary>Switches on the filter of this name and returns it, to set its conditions.</summary>
         public SelectionFilterItem Add(string filterName)
         {
-            var item = new SelectionFilterItem(filterName);
+            var item = new SelectionFilterItem();
             items.Add(item);
             return item;
         }
@@ -109,12 +109,9 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
     /// <summary>A filter of a selection dialog: which elements it lets through, and which are shown at first.</summary>
     public partial class SelectionFilterItem
     {
-        public SelectionFilterItem(string name)
+        internal SelectionFilterItem()
         {
-            Name = name;
         }
-
-        public string Name { get; }
 
         public Func<IBaseElement, string, bool> FilterCondition { get; set; }
 

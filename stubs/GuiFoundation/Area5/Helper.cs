@@ -27,5 +27,5 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
 namespace torneTec.SystemDesk.GuiFoundation.Controls
 {
     /// <summary>The kind of an info box.</summary>
-    public enum InfoType { Info, Warning, Error }
+    public enum InfoType { Warning, Error }
 }

@@ -20,13 +20,13 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Dialogs
     {
         private readonly List<IBaseElement> selectedElements;
 
-        public SelectionDialogResult(bool confirmed, IEnumerable<IBaseElement> selectedElements)
+        internal SelectionDialogResult(bool confirmed, IEnumerable<IBaseElement> selectedElements)
         {
             Confirmed = confirmed;
             this.selectedElements = selectedElements?.ToList() ?? new List<IBaseElement>();
         }
 
-        public bool Confirmed { get; }
+        internal bool Confirmed { get; }
 
         public IEnumerable<IBaseElement> GetSelectedElements()
         {
