@@ -38,7 +38,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         public double DialogMinWidth { get; set; }
 
         /// <summary>The error message of each property, by property name.</summary>
-        public Dictionary<string, string> Errors { get; } = new Dictionary<string, string>();
+        private Dictionary<string, string> Errors { get; } = new Dictionary<string, string>();
 
         public virtual void BeforeOpeningDialog()
         {

@@ -90,7 +90,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTr
     /// <summary>A node for any model element (older API).</summary>
     public partial class BaseElementTreeElementViewModel : TreeElementViewModel
     {
-        public BaseElementTreeElementViewModel(Entities.EntityFoundation.Core.IBaseElement element)
+        internal BaseElementTreeElementViewModel(Entities.EntityFoundation.Core.IBaseElement element)
         {
             Element = element;
         }

@@ -34,7 +34,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         }
 
         /// <summary>Deletes the element of a row through the dialog's remove delegate.</summary>
-        protected bool RemoveSourceElement(TBaseElement element)
+        internal bool RemoveSourceElement(TBaseElement element)
         {
             return removeElement != null && removeElement(element);
         }

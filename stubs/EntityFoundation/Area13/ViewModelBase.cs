@@ -19,16 +19,12 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
 
     public abstract partial class BaseGridCollectionViewModel<TBaseElement, TElementWrapper>
     {
-        /// <summary>The columns (wrapper properties) the grid sorts its rows by, first to last.</summary>
-        public IReadOnlyList<string> SortPropertyNames { get; private set; } = new string[0];
-
         /// <summary>Whether a deletion of several rows is done as one data update of the grid.</summary>
         public bool DoBeginEndDataUpdateForMultiDelete { get; set; } = true;
 
-        /// <summary>Makes the grid sort its rows by the named columns.</summary>
+        /// <summary>Makes the grid sort its rows by the named columns: the host's grid sorts them as it shows them.</summary>
         public void SortBy(params string[] propertyNames)
         {
-            SortPropertyNames = (propertyNames ?? new string[0]).ToList();
         }
     }
 

@@ -107,7 +107,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         }
 
         /// <summary>Adds the row of a new element unless it is null or already shown.</summary>
-        protected void AddRow(TBaseElement element)
+        internal void AddRow(TBaseElement element)
         {
             if (element != null && !this.Any(wrapper => ReferenceEquals(wrapper.Element, element)))
             {

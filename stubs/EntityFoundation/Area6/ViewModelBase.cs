@@ -47,28 +47,15 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         }
     }
 
-    /// <summary>
-    /// The rows of a reference list: removing a row removes the reference through the dialog's delegates; an element the
-    /// user picks is added through the dialog's add delegate.
-    /// </summary>
+    /// <summary>The rows of a reference list: removing a row removes the reference through the dialog's delegates.</summary>
     public partial class CustomAttributeCollectionViewModel<TBaseElement, TElementWrapper> : BaseGridCollectionViewModel<TBaseElement, TElementWrapper>
         where TBaseElement : class
         where TElementWrapper : IElementWrapperBase<TBaseElement>, new()
     {
-        private readonly Action<TBaseElement> addElement;
-
         public CustomAttributeCollectionViewModel(IEnumerable<TBaseElement> enumerable, RemoveElementDelegate removeElementDelegate,
             MultiRemoveElementDelegate multiRemoveElement, Action<TBaseElement> addElement, IPropertyViewModel dialogViewModel)
             : base(enumerable, removeElementDelegate, multiRemoveElement, null, dialogViewModel)
         {
-            this.addElement = addElement;
-        }
-
-        /// <summary>Adds the reference to an element the user picked, and its row.</summary>
-        public void AddElement(TBaseElement element)
-        {
-            addElement?.Invoke(element);
-            AddRow(element);
         }
     }
 }

@@ -70,10 +70,9 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         private readonly AddNewElementDelegate addNewElement;
         private RelayCommand newCommand;
         private RelayCommand deleteCommand;
-        private RelayCommand propertiesCommand;
         private int dataUpdates;
 
-        protected BaseGridCollectionViewModel(IEnumerable<TBaseElement> enumerable, RemoveElementDelegate removeElementDelegate,
+        internal BaseGridCollectionViewModel(IEnumerable<TBaseElement> enumerable, RemoveElementDelegate removeElementDelegate,
             MultiRemoveElementDelegate multiRemoveElement, AddNewElementDelegate addNewElement, IPropertyViewModel dialogViewModel)
         {
             Source = enumerable;
@@ -85,9 +84,9 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         }
 
         /// <summary>The elements the rows show.</summary>
-        public IEnumerable<TBaseElement> Source { get; private set; }
+        private IEnumerable<TBaseElement> Source { get; set; }
 
-        public IPropertyViewModel DialogViewModel { get; private set; }
+        private IPropertyViewModel DialogViewModel { get; set; }
 
         /// <summary>The selected rows.</summary>
         public ObservableCollection<TElementWrapper> SelectedElements { get; } = new ObservableCollection<TElementWrapper>();
@@ -101,8 +100,6 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
         public ICommand NewCommand => newCommand ?? (newCommand = new RelayCommand(NewElement, obj => addNewElement != null));
 
         public ICommand DeleteCommand => deleteCommand ?? (deleteCommand = new RelayCommand(DeleteElement, CanDelete));
-
-        public ICommand PropertiesCommand => propertiesCommand ?? (propertiesCommand = new RelayCommand(PropertiesElement, obj => SelectedElement != null));
 
         /// <summary>Makes the row of one element.</summary>
         public virtual IElementWrapperBase<TBaseElement> CreateWrapper(TBaseElement element)
@@ -168,7 +165,7 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
             }
         }
 
-        protected virtual void DeleteElement(object obj)
+        private void DeleteElement(object obj)
         {
             List<TBaseElement> elements = SelectedElements.Select(wrapper => wrapper.Element).ToList();
             if (elements.Count > 1 && multiRemoveElement != null)
@@ -202,7 +199,6 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
             Clear();
             newCommand?.Dispose();
             deleteCommand?.Dispose();
-            propertiesCommand?.Dispose();
             DialogViewModel = null;
         }
     }

@@ -22,12 +22,9 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.DialogBase.Attribut
         public EntityTypeInContextAttribute(Type entityType, Type contextType)
         {
             EntityType = entityType;
-            ContextType = contextType;
         }
 
         public Type EntityType { get; }
-
-        public Type ContextType { get; }
     }
 }
 

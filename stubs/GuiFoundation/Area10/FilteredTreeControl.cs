@@ -100,7 +100,7 @@ namespace torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl
             }
         }
 
-        protected virtual void OnPropertyChanged(string propertyName)
+        private void OnPropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
@@ -252,7 +252,7 @@ namespace torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewMod
             }
         }
 
-        protected virtual void OnPropertyChanged(string propertyName)
+        private void OnPropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
@@ -300,7 +300,7 @@ namespace torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewMod
     /// <summary>A node for any model element.</summary>
     public partial class BaseElementTreeElementViewModel : TreeElementViewModel
     {
-        public BaseElementTreeElementViewModel(IBaseElement element)
+        internal BaseElementTreeElementViewModel(IBaseElement element)
         {
             Element = element;
         }
@@ -312,15 +312,12 @@ namespace torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeControl.ViewMod
     public partial class CustomTreeElementViewModel : TreeElementViewModel
     {
         /// <param name="text">The text of the node.</param>
-        /// <param name="icon">The icon of the node (the host's image; kept as given).</param>
+        /// <param name="icon">The icon of the node (the host's image, which the host shows).</param>
         public CustomTreeElementViewModel(string text, object icon = null)
         {
             Text = text;
-            Icon = icon;
         }
 
         public string Text { get; }
-
-        public object Icon { get; }
     }
 }

@@ -6,7 +6,7 @@ using torneTec.SystemDesk.GuiFoundation.ViewModels.Dialogs;
 
 namespace torneTec.SystemDesk.GuiFoundation.Helper.Logic
 {
-    /// <summary>A grid cell that shows a file path (as written) and knows the path it resolves to.</summary>
+    /// <summary>A grid cell that shows a file path (as written; the path it resolves to is the host's to open).</summary>
     public partial class FileCellViewModel : INotifyPropertyChanged, IDisposable
     {
         private string displayText;
@@ -14,15 +14,9 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Logic
         public FileCellViewModel(string displayText, string resolvedPath, IBaseViewModel owner)
         {
             this.displayText = displayText;
-            ResolvedPath = resolvedPath;
-            Owner = owner;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
-
-        public IBaseViewModel Owner { get; private set; }
-
-        public string ResolvedPath { get; }
 
         /// <summary>The path as written; setting it raises PropertyChanged("DisplayText").</summary>
         public string DisplayText
@@ -37,7 +31,6 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.Logic
 
         public void Dispose()
         {
-            Owner = null;
         }
     }
 }

@@ -36,18 +36,15 @@ namespace torneTec.SystemDesk.GuiFoundation.ViewModels.CellViewModels
         }
     }
 
-    /// <summary>An item of a choice: its text and the tool tip shown with it.</summary>
+    /// <summary>An item of a choice: its text (the tool tip given with it is the host's to show).</summary>
     public partial class ToolTipWrapper
     {
         public ToolTipWrapper(string text, string toolTip)
         {
             Text = text;
-            ToolTip = toolTip;
         }
 
-        public string Text { get; }
-
-        public string ToolTip { get; }
+        private string Text { get; }
 
         public override string ToString()
         {

@@ -5,7 +5,7 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.PropertyChanged
     public abstract partial class NotifyPropertyChanged
     {
         /// <summary>Drops every handler.</summary>
-        protected void ClearPropertyChanged()
+        internal void ClearPropertyChanged()
         {
             PropertyChanged = null;
         }

@@ -15,7 +15,7 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.PropertyChanged
         }
 
         /// <summary>Raises <see cref="PropertyChanged"/>; a subclass with its own event raises that one instead.</summary>
-        protected virtual void RaisePropertyChanged(string propertyName)
+        internal virtual void RaisePropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
@@ -23,7 +23,7 @@ namespace torneTec.SystemDesk.GuiFoundation.Helper.PropertyChanged
 
     public partial class BasePropertyChanged : NotifyPropertyChanged
     {
-        protected override void RaisePropertyChanged(string propertyName)
+        internal override void RaisePropertyChanged(string propertyName)
         {
             OnPropertyChanged(propertyName);
         }
