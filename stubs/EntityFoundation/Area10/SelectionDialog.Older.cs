@@ -98,15 +98,12 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls.FilteredTr
         public Entities.EntityFoundation.Core.IBaseElement Element { get; }
     }
 
-    /// <summary>A node that shows a text, not a model element (older API).</summary>
+    /// <summary>A node that shows a text (the host shows it), not a model element (older API).</summary>
     public partial class CustomTreeElementViewModel : TreeElementViewModel
     {
         public CustomTreeElementViewModel(string text)
         {
-            Text = text;
         }
-
-        public string Text { get; }
     }
 }
 
