@@ -32,11 +32,11 @@ namespace SoftwareSystems.Tests.PortInterfaces
         public void AnArgumentRowJoinsPolicyAndDirectionAndShowsNoTypeAsEmpty()
         {
             var argument = ElementFactory.Create<IArgumentDataPrototype>();
-            argument.Direction.Set(ArgumentDirectionEnum.IN);
-            argument.ServerArgumentImplPolicy.Set(ServerArgumentImplPolicyEnum.USE_ARGUMENT_TYPE);
+            argument.Direction.Set(ArgumentDirectionEnum.INOUT);
+            argument.ServerArgumentImplPolicy.Set(ServerArgumentImplPolicyEnum.USE_VOID);
             var row = new ArgumentDataWrapper { Element = argument };
 
-            Assert.Equal("USE_ARGUMENT_TYPE/ IN", row.Direction);
+            Assert.Equal("USE_VOID/ INOUT", row.Direction);
             Assert.Equal(string.Empty, row.DataType);
 
             var type = ElementFactory.Create<IAutosarDataType>();

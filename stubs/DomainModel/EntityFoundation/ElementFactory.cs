@@ -48,13 +48,14 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
         }
 
         /// <summary>
-        /// The port reference kinds (an I...PortRef of a ...Subtypes namespace that is a port and declares nothing) whose bases the element has:
+        /// The port reference kinds (an I...PortRef or I...PortPrototypeRef of a ...Subtypes namespace that is a port and declares nothing) whose bases the element has:
         /// a port is each of them, as the code casts it.
         /// </summary>
         private static Type[] PortRefKindsOf(Type elementType)
         {
             return typeof(IBaseElement).Assembly.GetTypes()
-                .Where(kind => kind.IsInterface && kind.Name.EndsWith("PortRef", StringComparison.Ordinal) && (kind.Namespace?.EndsWith("Subtypes", StringComparison.Ordinal) ?? false)
+                .Where(kind => kind.IsInterface && (kind.Name.EndsWith("PortRef", StringComparison.Ordinal) || kind.Name.EndsWith("PortPrototypeRef", StringComparison.Ordinal))
+                               && (kind.Namespace?.EndsWith("Subtypes", StringComparison.Ordinal) ?? false)
                                && typeof(AUTOSAR.SWComponentTemplate.Components.IPortPrototype).IsAssignableFrom(kind) && !kind.IsAssignableFrom(elementType)
                                && kind.GetInterfaces().All(baseKind => baseKind.IsAssignableFrom(elementType))
                                && kind.GetMembers(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).Length == 0)
@@ -312,14 +313,20 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 
             /// <summary>
             /// TrySetX(v) stores v as X; with an item (TrySetX(item, v) where GetX(item) reads it) it stores v for that item;
-            /// further arguments (TrySetX(v, reuse)) change nothing of what is stored.
+            /// further arguments (TrySetX(v, reuse)) change nothing of what is stored. A new category keeps the sub-elements it holds.
             /// </summary>
             private bool TrySet(object proxy, string property, object[] arguments)
             {
                 System.Reflection.MethodInfo getter = arguments.Length == 2 ? FindMethod(proxy, "Get" + property, 1) : null;
                 if (getter == null)
                 {
-                    return Store(proxy, property, arguments[0]);
+                    bool stored = Store(proxy, property, arguments[0]);
+                    if (stored && property == "Category")
+                    {
+                        AUTOSAR.CommonStructure.ImplementationDataTypes.ImplementationDataTypeStructureExtension.KeepSubElementsOfCategory(proxy);
+                    }
+
+                    return stored;
                 }
 
                 int itemIndex = getter.GetParameters()[0].ParameterType.IsInstanceOfType(arguments[0]) ? 0 : 1;
@@ -506,6 +513,12 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
 
             private object Get(object proxy, string property, Type type)
             {
+                if (property == "Unit" && proxy is AUTOSAR.SWComponentTemplate.Datatype.IApplicationPrimitiveDataType primitive)
+                {
+                    // The unit the type has: its own, else the one its computation method gives.
+                    return DataDefPropsRef(proxy, "UnitRef", false)?.BoxedValue ?? primitive.CompuMethod?.UnitRef.Value;
+                }
+
                 if (DataDefPropsName(proxy, property, false) is string kept)
                 {
                     return DataDefPropsRef(proxy, kept, false)?.BoxedValue;

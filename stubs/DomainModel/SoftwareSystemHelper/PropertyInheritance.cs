@@ -43,7 +43,7 @@ namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
             AUTOSAR.AsamHdo.ComputationMethod.ICompuMethod compuMethod = dataType.CompuMethod;
             AUTOSAR.AsamHdo.Units.IUnit inherited = compuMethod?.UnitRef.Value;
             return inherited == null ? new PropertyInheritance(PropertyInheritanceEnum.NotInherited, string.Empty)
-                : dataType.Unit == null ? new PropertyInheritance(PropertyInheritanceEnum.Inherited, $"Inherited from '{compuMethod.ShortName.Value}': '{inherited.ShortName.Value}'.")
+                : dataType.GetSwDataDefProps()?.UnitRef.Value == null ? new PropertyInheritance(PropertyInheritanceEnum.Inherited, $"Inherited from '{compuMethod.ShortName.Value}': '{inherited.ShortName.Value}'.")
                 : new PropertyInheritance(PropertyInheritanceEnum.Redefined, $"Redefines '{inherited.ShortName.Value}' of '{compuMethod.ShortName.Value}'.");
         }
     }

@@ -35,11 +35,11 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDe
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDesign.ComSpec
 {
-    public enum SenderIntentEnum { NONE }
+    public enum SenderIntentEnum { NONE, EVENT, FIELD_NOTIFIER }
 
-    public enum ClientIntentEnum { }
+    public enum ClientIntentEnum { NOT_SET, GETTER_CALL, METHOD_CALL, SETTER_CALL }
 
-    public enum ReceiverIntentEnum { NOT_SET }
+    public enum ReceiverIntentEnum { NOT_SET, EVENT, FIELD_NOTIFIER }
 
     public partial interface IReceptionComSpecProps : GenericStructure.GeneralTemplateClasses.IARObject
     {

@@ -7,7 +7,7 @@ using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDesign
 {
-    public enum SearchIntentionEnum { NotSet }
+    public enum SearchIntentionEnum { NotSet, DeployedOnly, NotDeployed }
 
     public partial interface IRPortPrototypeProps : IARObject
     {

@@ -4,7 +4,7 @@ using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.BaseTypes
 {
-    public enum ByteOrderEnum { }
+    public enum ByteOrderEnum { MOST_SIGNIFICANT_BYTE_FIRST, MOST_SIGNIFICANT_BYTE_LAST, OPAQUE }
 
     public partial interface ISwBaseType : IIdentifiable
     {

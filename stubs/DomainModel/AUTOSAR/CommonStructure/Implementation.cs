@@ -35,5 +35,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
     /// <summary>The programming language of an implementation.</summary>
     public enum ProgramminglanguageEnum
     {
+        C, CPP, JAVA
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the host application's domain model (AUTOSAR implementation data types): not part of this project.
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.BaseTypes;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.ComputationMethod;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants;
@@ -18,7 +19,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         ICreateableListDescriptor<IImplementationDataTypeElement> SubElements { get; }
         IARPropertyDescriptor<string> TypeEmitter { get; }
 
-        bool CheckCategoryAndStructure();
         ISwBaseType GetBaseType();
         ICompuMethod GetCompuMethod();
         INumericalValueVariationPoint GetEffectiveArraySize();
@@ -35,7 +35,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
     {
         ICreateableListDescriptor<IImplementationDataTypeElement> SubElements { get; }
 
-        bool CheckCategoryAndStructure();
         ISwBaseType GetBaseType();
         ICompuMethod GetCompuMethod();
         INumericalValueVariationPoint GetEffectiveArraySize();
@@ -46,6 +45,37 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         ElementCheckResult TrySetEffectiveArraySizeSemantics(ArraySizeSemanticsEnum arraySizeSemantics);
         void MoveUp(IImplementationDataTypeElement subElement);
         void MoveDown(IImplementationDataTypeElement subElement);
+    }
+
+    /// <summary>Whether the sub-elements of an implementation data type (or of its element) fit its category, and what a new category keeps of them.</summary>
+    public static class ImplementationDataTypeStructureExtension
+    {
+        public static bool CheckCategoryAndStructure(this IImplementationDataType dataType)
+        {
+            return dataType.SubElements.Count <= MostSubElements(dataType.Category.Value);
+        }
+
+        public static bool CheckCategoryAndStructure(this IImplementationDataTypeElement element)
+        {
+            return element.SubElements.Count <= MostSubElements(element.Category.Value);
+        }
+
+        /// <summary>After its category was set: deletes the sub-elements of the type (or element) that its category does not hold.</summary>
+        internal static void KeepSubElementsOfCategory(object element)
+        {
+            IList<IImplementationDataTypeElement> subElements = (element as IImplementationDataType)?.SubElements ?? (element as IImplementationDataTypeElement)?.SubElements;
+            foreach (IImplementationDataTypeElement removed in subElements?.Skip(MostSubElements(((IIdentifiable)element).Category.Value)).ToList()
+                     ?? new List<IImplementationDataTypeElement>())
+            {
+                removed.Delete();
+            }
+        }
+
+        /// <summary>VALUE and TYPE_REFERENCE hold no sub-element, ARRAY at most one, the other categories any number.</summary>
+        private static int MostSubElements(string category)
+        {
+            return category == "VALUE" || category == "TYPE_REFERENCE" ? 0 : category == "ARRAY" ? 1 : int.MaxValue;
+        }
     }
 }
 

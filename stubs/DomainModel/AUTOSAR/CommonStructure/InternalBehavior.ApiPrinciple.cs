@@ -4,6 +4,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.InternalBehavi
     /// <summary>How the RTE gives access to an exclusive area.</summary>
     public enum ApiPrincipleEnum
     {
-        NOTSET,
+        NOTSET, COMMON, PER_EXECUTABLE
     }
 }

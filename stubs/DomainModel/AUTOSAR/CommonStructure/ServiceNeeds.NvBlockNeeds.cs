@@ -4,11 +4,11 @@ using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ServiceNeeds
 {
-    public enum NvBlockNeedsReliabilityEnum { ErrorCorrection }
+    public enum NvBlockNeedsReliabilityEnum { ErrorCorrection, ErrorDetection, NoProtection }
 
-    public enum NvBlockNeedsWritingPriorityEnum { }
+    public enum NvBlockNeedsWritingPriorityEnum { High, Low, Medium }
 
-    public enum RamBlockStatusControlEnum { }
+    public enum RamBlockStatusControlEnum { Api, NvRamManager }
 
     /// <summary>What an NV block needs of the NV RAM manager.</summary>
     public partial interface INvBlockNeeds : IIdentifiable

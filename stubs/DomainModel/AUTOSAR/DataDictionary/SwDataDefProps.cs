@@ -16,11 +16,11 @@ using torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors;
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary
 {
-    public enum MemoryAllocationKeywordPolicyTypeEnum { }
+    public enum MemoryAllocationKeywordPolicyTypeEnum { ADDR_METHOD_SHORT_NAME, ADDR_METHOD_SHORT_NAME_AND_ALIGNMENT }
 
-    public enum MemorySectionTypeEnum { }
+    public enum MemorySectionTypeEnum { CALIBRATION_VARIABLES, CALPRM, CODE, CONFIG_DATA, CONST, EXCLUDE_FROM_FLASH, VAR }
 
-    public enum SwCalibrationAccessEnum { undefined }
+    public enum SwCalibrationAccessEnum { undefined, NOT_ACCESSIBLE, READ_ONLY, READ_WRITE }
 
     /// <summary>An address method: where the data of an element is placed in memory.</summary>
     public partial interface ISwAddrMethod : IPackageableElement
@@ -194,7 +194,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
     {
     }
 
-    /// <summary>The callers name the variable size VARIABLE_SIZE and VARIABLESIZE: one value under both.</summary>
-    public enum ArraySizeSemanticsEnum { UNDEFINED, FIXED_SIZE, VARIABLE_SIZE, VARIABLESIZE = VARIABLE_SIZE }
+    public enum ArraySizeSemanticsEnum { UNDEFINED, FIXED_SIZE, VARIABLESIZE }
 }
 

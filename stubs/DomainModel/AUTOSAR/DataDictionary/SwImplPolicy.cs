@@ -2,5 +2,5 @@
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary
 {
     /// <summary>The callers name const and standard in two spellings (CONST/Const, STANDARD/standard): one value under both.</summary>
-    public enum SwImplPolicyEnum { CONST, MEASUREMENT_POINT, OVERWRITE, QUEUED, STANDARD, undefined, ConstVolatile, QConst, QConstVolatile, Const = CONST, standard = STANDARD }
+    public enum SwImplPolicyEnum { CONST, FIXED, MEASUREMENT_POINT, OVERWRITE, QUEUED, STANDARD, undefined, ConstVolatile, QConst, QConstVolatile, Const = CONST, standard = STANDARD }
 }

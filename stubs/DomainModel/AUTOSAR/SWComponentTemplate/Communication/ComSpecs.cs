@@ -15,12 +15,12 @@ using torneTec.SystemDesk.DomainModel.SoftwareSystemHelper;
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Communication
 {
-    public enum HandleOutOfRangeEnum { NONE, REPLACE }
+    public enum HandleOutOfRangeEnum { NONE, DEFAULT, EXTERNAL_REPLACEMENT, IGNORE, INVALID, SATURATE, REPLACE }
 
-    public enum HandleOutOfRangeStatusEnum { NONE }
+    public enum HandleOutOfRangeStatusEnum { NONE, INDICATE, SILENT }
 
     /// <summary>The callers name "no timeout handling" both <c>NONE</c> and <c>None</c>: one answer under both names.</summary>
-    public enum HandleTimeoutEnum { NONE, None = NONE }
+    public enum HandleTimeoutEnum { NONE, None = NONE, REPLACE, REPLACE_BY_TIMEOUT_SUBSTITUTION_VALUE }
 
     /// <summary>The communication specification of a port for one element of its interface.</summary>
     public partial interface IPortComSpec : IARObject

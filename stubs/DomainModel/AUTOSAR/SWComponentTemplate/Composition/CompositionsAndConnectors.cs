@@ -44,8 +44,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Compositio
 
     public partial interface IAssemblySwConnector : ISwConnector
     {
-        ISwComponentPrototype GetLeftComponentPrototype();
-        ISwComponentPrototype GetRightComponentPrototype();
         ICreateablePropertyDescriptor<IPPortInCompositionInstanceRef> ProviderIref { get; }
         ICreateablePropertyDescriptor<IRPortInCompositionInstanceRef> RequesterIref { get; }
     }

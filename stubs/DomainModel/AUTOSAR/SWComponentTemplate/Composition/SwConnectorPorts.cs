@@ -29,7 +29,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterf
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Composition
 {
-    /// <summary>The ports at the two ends of a connector: the provided (or inner) port left, the required (or outer) port right.</summary>
+    /// <summary>The ports at the two ends of a connector, and their components: the provided (or inner) port left, the required (or outer) port right.</summary>
     public static class SwConnectorPortsExtension
     {
         public static IPortPrototype GetLeftPortPrototype(this ISwConnector connector)
@@ -44,6 +44,18 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Compositio
             return connector is IAssemblySwConnector assembly ? assembly.RequesterIref.Value?.TargetRPortRef.Value as IPortPrototype
                 : connector is IDelegationSwConnector delegation ? delegation.OuterPortRef.Value as IPortPrototype
                 : (connector as IPassThroughSwConnector)?.RequiredOuterPortRef.Value;
+        }
+
+        /// <summary>The component of the assembly connector's provided port: its provider's context component.</summary>
+        public static ISwComponentPrototype GetLeftComponentPrototype(this IAssemblySwConnector connector)
+        {
+            return connector.ProviderIref.Value?.ContextComponentRef.Value;
+        }
+
+        /// <summary>The component of the assembly connector's required port: its requester's context component.</summary>
+        public static ISwComponentPrototype GetRightComponentPrototype(this IAssemblySwConnector connector)
+        {
+            return connector.RequesterIref.Value?.ContextComponentRef.Value;
         }
 
         private static IPortPrototype InnerPort(IPortInCompositionTypeInstanceRef innerPortIref)

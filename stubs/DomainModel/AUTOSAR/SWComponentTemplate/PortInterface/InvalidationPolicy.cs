@@ -14,5 +14,5 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterf
     }
 
     /// <summary>How a receiver handles an invalid value of a data element.</summary>
-    public enum HandleInvalidEnum { none }
+    public enum HandleInvalidEnum { none, keep, replace, dontInvalidate, externalReplacement }
 }

@@ -34,9 +34,9 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterf
         IARPropertyDescriptor<int?> ErrorCode { get; }
     }
 
-    public enum ArgumentDirectionEnum { IN }
+    public enum ArgumentDirectionEnum { IN, INOUT, OUT }
 
-    public enum ServerArgumentImplPolicyEnum { USE_ARGUMENT_TYPE }
+    public enum ServerArgumentImplPolicyEnum { USE_ARGUMENT_TYPE, USE_ARRAY_BASE_TYPE, USE_POINTER_TO_BASE_TYPE, USE_VOID }
 
     public partial interface IArgumentDataPrototype : IAutosarDataPrototype, AUTOSAR.DataDictionary.IHasSwDataDefProps
     {
@@ -232,7 +232,12 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AdaptivePlatform.ApplicationDe
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ServiceNeeds
 {
-    public enum ServiceProviderEnum { }
+    public enum ServiceProviderEnum
+    {
+        ANY_STANDARDIZED, BASIC_SOFTWARE_MODE_MANAGER, COM_MANAGER, CRYPTO_SERVICE_MANAGER, DEFAULT_ERROR_TRACER,
+        DIAGNOSTIC_COMMUNICATION_MANAGER, DIAGNOSTIC_EVENT_MANAGER, ECU_MANAGER, FUNCTION_INHIBITION_MANAGER,
+        NON_VOLATILE_RAM_MANAGER, OPERATING_SYSTEM, WATCHDOG_MANAGER
+    }
 }
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.VariantHandling

@@ -116,7 +116,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterf
         ICreateableListDescriptor<IVariableDataPrototype> NvDatas { get; }
     }
 
-    public partial interface IParameterInterface : IPortInterface
+    public partial interface IParameterInterface : IDataInterface
     {
         ICreateableListDescriptor<IParameterDataPrototype> Parameters { get; }
     }
