@@ -346,14 +346,14 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Cod
             // While the dialog is open, entity property change events are registered without
             // create; the flag is switched to true just before closing, and both calls come before
             // the base call.
-            AddEntityPropertyChangedEvent(false);
+            AddEntityPropertyChangedEvent(create:false);
             base.BeforeOpeningDialog();
         }
 
         /// <inheritdoc/>
         public override void BeforeClosingDialog()
         {
-            AddEntityPropertyChangedEvent(true);
+            AddEntityPropertyChangedEvent(create: true);
             base.BeforeClosingDialog();
         }
         #endregion Overridden methods

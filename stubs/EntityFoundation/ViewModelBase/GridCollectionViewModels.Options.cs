@@ -9,11 +9,12 @@ namespace torneTec.SystemDesk.DomainDialogs.EntityFoundation.ViewModelBase
     {
         /// <summary>
         /// Follows the changes of the element, or with true stops following them; the dialogs name the flag
-        /// <paramref name="remove"/>, <paramref name="attach"/> or <paramref name="create"/> and pass false on opening, true on closing.
+        /// <paramref name="remove"/>, <paramref name="attach"/>, <paramref name="create"/> or <paramref name="removeProperty"/> and pass false on opening,
+        /// true on closing.
         /// </summary>
-        protected void AddEntityPropertyChangedEvent(bool? remove = null, bool? attach = null, bool? create = null)
+        protected void AddEntityPropertyChangedEvent(bool? remove = null, bool? attach = null, bool? create = null, bool? removeProperty = null)
         {
-            AddEntityPropertyChangedEvent(remove ?? attach ?? create ?? false);
+            AddEntityPropertyChangedEvent(remove ?? attach ?? create ?? removeProperty ?? false);
         }
     }
 

@@ -60,7 +60,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
         {
             // Subscribes to model property changes while the dialog is open; the matching call
             // with removeProperty true on closing must stay paired with it.
-            AddEntityPropertyChangedEvent(false);
+            AddEntityPropertyChangedEvent(removeProperty: false);
             base.BeforeOpeningDialog();
         }
 
@@ -69,7 +69,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
         /// </summary>
         public override void BeforeClosingDialog()
         {
-            AddEntityPropertyChangedEvent(true);
+            AddEntityPropertyChangedEvent(removeProperty: true);
             base.BeforeClosingDialog();
         }
 
