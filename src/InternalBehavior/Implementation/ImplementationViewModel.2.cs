@@ -8,9 +8,8 @@ using SelectionMode = torneTec.SystemDesk.GuiFoundation.Controls.FilteredTreeCon
 namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Implementation
 {
     /// <summary>
-    /// The 'Implemnation' dialog's older version: what it adds to the software component implementation dialog
-    /// (following the element's properties, the select/clear commands of the behavior reference, clearing the reference
-    /// errors on a tab change).
+    /// The software component implementation dialog's part that follows the element's properties while the dialog is
+    /// open, selects and clears the behavior reference, and clears the reference errors on a tab change.
     /// </summary>
     public partial class SwcImplementationViewModel
     {

@@ -15,16 +15,11 @@ public abstract partial class ImplementationViewModel<T1, T2>
 {
 	/// <summary>
 	/// Lets the user pick files and adds one dependency on an artifact per file to the grid: its artifact
-	/// descriptor gets the file (relative to the project's working directory where the host can tell), a short
-	/// label made from the file name (each character the label refuses becomes "_") and the category that fits.
-	/// Does nothing while the grid has not been built.
+	/// descriptor gets the file (relative to the project's working directory), a short label made from the file
+	/// name (each character the label refuses becomes "_") and the category that fits.
 	/// </summary>
 	private void AddMultipleFiles(GridCollectionViewModel<IDependencyOnArtifact, DependencyOnArtifactWrap> artifacts)
 	{
-		if (artifacts == null)
-		{
-			return;
-		}
 		var configuration = new OpenFileDialogConfiguration
 		{
 			Multiselect = true,
@@ -40,17 +35,9 @@ public abstract partial class ImplementationViewModel<T1, T2>
 		foreach (string filepath in result.FileNames)
 		{
 			DependencyOnArtifactWrap row = artifacts.AddNew();
-			if (row == null)
-			{
-				continue;
-			}
 			var artifact = row.Element.ArtifactDescriptor.Value ?? row.Element.ArtifactDescriptor.SetNew();
-			string uri = filepath;
-			var workingDirectoryManager = ServiceProvider.TryGetService<IWorkingDirectoryManager>();
-			if (workingDirectoryManager != null && project != null)
-			{
-				uri = workingDirectoryManager.ReplaceProjectDirWorkingDirectoryValueByProjectDirWorkingDirectory(filepath, Path.GetDirectoryName(project.File.Value), project.Name.Value);
-			}
+			string uri = ServiceProvider.TryGetService<IWorkingDirectoryManager>().ReplaceProjectDirWorkingDirectoryValueByProjectDirWorkingDirectory(filepath,
+				Path.GetDirectoryName(project.File.Value), project.Name.Value);
 			var shortLabel = new StringBuilder();
 			foreach (char character in Path.GetFileName(filepath) ?? string.Empty)
 			{
