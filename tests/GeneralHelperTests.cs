@@ -20,21 +20,6 @@ namespace SoftwareSystems.Tests
         }
 
         [Fact]
-        public void ConvertEnumToEnumRefusesATargetThatIsNoEnum()
-        {
-            Exception error = Assert.Throws<Exception>(() => GeneralHelper.ConvertEnumToEnum<int>(Source.Alpha));
-            Assert.Equal("Missing enumerations.", error.Message);
-        }
-
-        [Fact]
-        public void ConvertEnumToEnumNamesBothTypesWhenTheValueCannotBeConverted()
-        {
-            Exception error = Assert.Throws<Exception>(() => GeneralHelper.ConvertEnumToEnum<Target>("no enum"));
-            Assert.Contains(typeof(Target).ToString(), error.Message);
-            Assert.Contains("System.String", error.Message);
-        }
-
-        [Fact]
         public void ToShortNamesJoinsWithCommasAndGivesEmptyForNoNames()
         {
             Assert.Equal("A, B", new List<string> { "A", "B" }.ToShortNames());

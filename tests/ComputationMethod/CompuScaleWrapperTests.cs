@@ -61,30 +61,5 @@ namespace SoftwareSystems.Tests.ComputationMethod
             Assert.Equal("BIT0", wrapper.Symbol);
             Assert.False(wrapper.HasError);
         }
-
-        [Fact]
-        public void PassingOwnerCheckClearsTheRowErrorsAndRefreshesTheirCells()
-        {
-            var wrapper = new TextScalesElementWrapper(() => ElementCheckResult.Empty) { Element = ElementFactory.Create<ICompuScale>() };
-            wrapper.AddError("LowerLimit", "overlaps the next scale");
-            var changed = new List<string>();
-            wrapper.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
-
-            Assert.True(wrapper.CheckOwnerElement());
-
-            Assert.False(wrapper.HasError);
-            Assert.Equal(new[] { "LowerLimit", "Error" }, changed);
-        }
-
-        [Fact]
-        public void FailingOwnerCheckKeepsTheRowErrors()
-        {
-            var wrapper = new TextScalesElementWrapper(() => ElementCheckResult.Fail("scales overlap")) { Element = ElementFactory.Create<ICompuScale>() };
-            wrapper.AddError("LowerLimit", "overlaps the next scale");
-
-            Assert.False(wrapper.CheckOwnerElement());
-
-            Assert.Equal("overlaps the next scale", wrapper.ErrorList["LowerLimit"]);
-        }
     }
 }

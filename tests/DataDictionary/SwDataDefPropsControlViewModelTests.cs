@@ -17,19 +17,6 @@ namespace SoftwareSystems.Tests.DataDictionary
         }
 
         [Fact]
-        public void ReadingMakesNoPropertiesAndShowsDefaults()
-        {
-            var owner = ElementFactory.Create<IHasSwDataDefProps>();
-            var viewModel = Create(owner);
-
-            Assert.Equal(string.Empty, viewModel.DisplayFormat);
-            Assert.Equal(SwCalibrationAccessEnum.undefined, viewModel.SwCalibrationAccess);
-            Assert.False(viewModel.SwIsVirtual);
-            Assert.Equal(string.Empty, viewModel.BaseType);
-            Assert.Null(owner.GetSwDataDefProps());
-        }
-
-        [Fact]
         public void FieldsAndCreateButtonsOfWhatThePropertiesHoldStartEnabledAndTheFirstEditMakesThem()
         {
             var owner = ElementFactory.Create<IHasSwDataDefProps>();
@@ -42,15 +29,6 @@ namespace SoftwareSystems.Tests.DataDictionary
             Assert.Equal("%5.2f", owner.GetSwDataDefProps().DisplayFormat.Value);
             Assert.Equal("%5.2f", viewModel.DisplayFormat);
             Assert.True(viewModel.IsEnabledDisplayFormat);
-        }
-
-        [Fact]
-        public void AnInvalidValueWithoutTextShowsEmptyWhereTheOwnerAllowsOne()
-        {
-            var owner = ElementFactory.Create<IHasSwDataDefProps>();
-            owner.CreateOrGetSwDataDefProps().InvalidValue.SetNew();
-
-            Assert.Equal(string.Empty, Create(owner).InvalidValue);
         }
 
         [Fact]

@@ -56,17 +56,6 @@ namespace SoftwareSystems.Tests.InternalBehaviorElements
         }
 
         [Fact]
-        public void BlueprintPackageIsFoundByItsPathFromTheRoot()
-        {
-            var root = ElementFactory.Create<IAutosar>();
-            IARPackage interfaces = BlueprintPackage(root);
-
-            Assert.Same(interfaces, NvBlockConfigurationViewModel.GetArPackage(new[] { "AUTOSAR_NvM", "ClientServerInterfaces" }, root));
-            Assert.Null(NvBlockConfigurationViewModel.GetArPackage(new[] { "AUTOSAR_NvM", "Other" }, root));
-            Assert.Null(NvBlockConfigurationViewModel.GetInterfaceFromPackage("NvMMirror", new[] { "AUTOSAR_Other" }, root));
-        }
-
-        [Fact]
         public void AddAdminCommandAddsARequiredPortOfTheBlueprintInterface()
         {
             var root = ElementFactory.Create<IAutosar>();

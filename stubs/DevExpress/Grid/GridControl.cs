@@ -153,25 +153,13 @@ namespace DevExpress.Xpf.Grid.DragDrop
 
 namespace DevExpress.Utils.Localization
 {
-    /// <summary>A table of texts by identifier; <see cref="Active"/> is the one in use (process-wide).</summary>
+    /// <summary>A table of texts by identifier, filled by PopulateStringTable when the grid asks for a text; <see cref="Active"/> is the one in use (process-wide).</summary>
     public partial class XtraLocalizer<T>
         where T : struct
     {
         private readonly System.Collections.Generic.Dictionary<T, string> strings = new System.Collections.Generic.Dictionary<T, string>();
-        private bool populated;
 
         public static XtraLocalizer<T> Active { get; set; }
-
-        public string GetLocalizedString(T id)
-        {
-            if (!populated)
-            {
-                populated = true;
-                PopulateStringTable();
-            }
-
-            return strings.TryGetValue(id, out string text) ? text : id.ToString();
-        }
 
         protected virtual void PopulateStringTable()
         {
