@@ -64,8 +64,12 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         internal static void KeepSubElementsOfCategory(object element)
         {
             IList<IImplementationDataTypeElement> subElements = (element as IImplementationDataType)?.SubElements ?? (element as IImplementationDataTypeElement)?.SubElements;
-            foreach (IImplementationDataTypeElement removed in subElements?.Skip(MostSubElements(((IIdentifiable)element).Category.Value)).ToList()
-                     ?? new List<IImplementationDataTypeElement>())
+            if (subElements == null)
+            {
+                return;
+            }
+
+            foreach (IImplementationDataTypeElement removed in subElements.Skip(MostSubElements(((IIdentifiable)element).Category.Value)).ToList())
             {
                 removed.Delete();
             }
