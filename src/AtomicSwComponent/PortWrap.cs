@@ -27,14 +27,14 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.AtomicSwComponent
 
                 if (pPortPrototype != null)
                 {
-                    return pPortPrototype.ProvidedInterfaceTref.Value.ShortName.Value;
+                    return pPortPrototype.ProvidedInterfaceTref.Value?.ShortName.Value ?? string.Empty;
                 }
 
                 IRPortPrototype rPortPrototype = Element as IRPortPrototype;
 
                 if (rPortPrototype != null)
                 {
-                    return rPortPrototype.RequiredInterfaceTref.Value.ShortName.Value;
+                    return rPortPrototype.RequiredInterfaceTref.Value?.ShortName.Value ?? string.Empty;
                 }
 
                 return string.Empty;
