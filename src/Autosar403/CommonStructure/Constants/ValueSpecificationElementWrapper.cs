@@ -144,6 +144,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStr
                 switch (this.Element.GetPattern())
                 {
                     case ConstantValuePattern.Number:
+                        return false;
                     case ConstantValuePattern.Reference:
                     case ConstantValuePattern.CapsuledElement:
                     case ConstantValuePattern.Array:
