@@ -219,6 +219,16 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStr
         /// </summary>
         public override void BeforeOpeningDialog()
         {
+            if (this.elements == null || this.tableElements == null || this.PasteTableDataCommand == null)
+            {
+                this.elements ??= new ObservableCollection<ValueSpecificationElementWrapper>();
+                this.tableElements ??= new ObservableCollection<TableRowWrapper>();
+                this.PasteTableDataCommand ??= new RelayCommand(PasteTableData, _ => !this.IsReadOnly);
+                this.OnPropertyChanged("Elements");
+                this.OnPropertyChanged("TableElements");
+                this.OnPropertyChanged("PasteTableDataCommand");
+            }
+
             this.Elements.Clear();
             this.TableElements.Clear();
             this.InitializeElements();
