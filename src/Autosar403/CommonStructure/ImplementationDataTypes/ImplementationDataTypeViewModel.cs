@@ -859,6 +859,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStr
             {
                 this.Element.SubElements.CollectionChanged -= this.structureElements.OnCollectionChanged;
                 this.structureElements.Dispose();
+                this.structureElements = null;
             }
 
             // Must match the subscription in BeforeOpeningDialog, otherwise each opening adds
