@@ -203,11 +203,11 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStr
 		protected override void OnSelectedTabChange()
 		{
 			base.OnPropertyChanged(string.Empty);
-			// The modes grid is refreshed only when its tab is shown; this assumes the grid was
-			// already created by binding.
+			// The modes grid is refreshed only when its tab is shown; the property creates the
+			// grid if binding has not read it yet.
 			if (this.SelectedTabItem?.Header?.ToString() == Resources.TabTitleModes)
 			{ 
-				this.modeDeclarations.Refresh();
+				this.ModeDeclarations.Refresh();
 			}
 			base.OnSelectedTabChange();
 		}
