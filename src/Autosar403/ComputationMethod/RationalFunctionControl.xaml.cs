@@ -29,11 +29,11 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.Computati
         {
             get
             {
-                return (string)GetValue(SpacingColumnWidthProperty);
+                return new GridLengthConverter().ConvertToInvariantString(GetValue(SpacingColumnWidthProperty));
             }
             set
             {
-                SetValue(SpacingColumnWidthProperty, value);
+                SetValue(SpacingColumnWidthProperty, (GridLength)new GridLengthConverter().ConvertFromInvariantString(value));
             }
         }
     }
