@@ -217,6 +217,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
             this.fixSymbol = true;
             OnPropertyChanged(string.Empty);
             this.fixSymbol = false;
+            OnPropertyChanged(() => Symbol);
         }
     }
 }
