@@ -35,7 +35,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
             this.getQueuedDefinition = getQueuedDefinition;
             this.selectedPropertyChangedCallback = selectedPropertyChangedCallback;
             ReferenceUnderlyingElement();
-            this.IsEnabled = isReadOnly;
+            this.IsEnabled = !isReadOnly;
         }
 
         public IBaseElement UnderlyingElement
