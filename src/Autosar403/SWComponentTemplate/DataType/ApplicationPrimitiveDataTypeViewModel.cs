@@ -1249,7 +1249,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                 // internal limits can only be used with texttables
                 HandleToInternalDataConstrSwitch();
             }
-            else if (!minMaxViewModel.Physical)
+            else if (!minMaxViewModel.Physical && !InternalLimits())
             {
                 // display physical limits, in case there are information available
                 HandleToPhysicalDataConstrSwitch();
