@@ -163,7 +163,7 @@ public abstract class BaseRteEventDataElementViewModel<TNamedEntity, TDialog> : 
             // Act only when exactly one tree element is selected and it is a data element, because
             // port and interface nodes are disabled and cannot be the target. TrySetNew replaces
             // the stored reference before either part of it is filled in.
-            if (TryGetDataIrefPropertyDescriptor(out var dataIref) && (bool)dataIref.TrySetNew(out var propertyValue, true) && ((BasicFilteredTreeViewModel)selectedDataElementViewModel).SelectedTreeElements.Count == 1 && ((BasicFilteredTreeViewModel)selectedDataElementViewModel).SelectedTreeElements[0] is ReferrableTreeElementViewModel { Element: IVariableDataPrototype } referrableTreeElementViewModel)
+            if (TryGetDataIrefPropertyDescriptor(out var dataIref) && ((BasicFilteredTreeViewModel)selectedDataElementViewModel).SelectedTreeElements.Count == 1 && ((BasicFilteredTreeViewModel)selectedDataElementViewModel).SelectedTreeElements[0] is ReferrableTreeElementViewModel { Element: IVariableDataPrototype } referrableTreeElementViewModel && (bool)dataIref.TrySetNew(out var propertyValue, true))
             {
                 IPortPrototype portPrototype = null;
                 ReferrableTreeElementViewModel referrableTreeElementViewModel2;
