@@ -172,6 +172,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
         private static bool ContainsDisabledModeIref(BaseRteEventViewModel<TNamedEntity, TDialog> viewModel, ModeIrefSelection modeIrefSelection)
         {
             return viewModel.Element.DisabledModeIrefs.Any(t => t.TargetModeDeclarationRef.Value.SdId.Equals(modeIrefSelection.ModeDeclaration.SdId)
+                                                                && t.ContextPortRef.Value != null
                                                                 && t.ContextPortRef.Value.SdId.Equals(modeIrefSelection.RPortPrototype.SdId));
         }
 
