@@ -173,7 +173,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
 
             // A new reference is created and filled only when exactly one tree node is selected
             // and it wraps an ITrigger. Otherwise it just refreshes ActivationInfo below.
-            if (Element.TriggerIref.TrySetNew(out IRTriggerInAtomicSwcInstanceRef triggerRef, true) && SelectedTriggerViewModel.SelectedTreeElements.Count == 1 && SelectedTriggerViewModel.SelectedTreeElements[0] is ReferrableTreeElementViewModel triggerElement && triggerElement.Element is ITrigger trigger)
+            if (SelectedTriggerViewModel.SelectedTreeElements.Count == 1 && SelectedTriggerViewModel.SelectedTreeElements[0] is ReferrableTreeElementViewModel triggerElement && triggerElement.Element is ITrigger trigger && Element.TriggerIref.TrySetNew(out IRTriggerInAtomicSwcInstanceRef triggerRef, true))
             {
                 triggerRef.TargetTriggerRef.TrySet(trigger);
 
@@ -349,9 +349,9 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                         }
                     }
                 }
-                // Returns true with interfaceElement still null when the port node has no matching
-                // interface child. TryGetTriggerElement then reads HasChildren on that null.
-                return true;
+                // Returns false with interfaceElement still null when the port node has no matching
+                // interface child.
+                return false;
             }
 
             return false;
