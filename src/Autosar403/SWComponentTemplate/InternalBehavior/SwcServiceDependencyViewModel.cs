@@ -1012,10 +1012,10 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                 IPortPrototypeRef portRef = getAssignment(sn).PortPrototypeRef.Value;
                 setAssignment(sn, null);
                 OnPropertyChanged(property);
-                if (AskUserDeletePort())
+                if (portRef != null && AskUserDeletePort())
                 {
-                    // portRef is null when the assignment had no port. In that case this call runs
-                    // on null.
+                    // Only reached when the assignment referenced a port. Without one, the user is
+                    // not asked.
                     portRef.DeleteForComfortableAccess();
                 }
             }
