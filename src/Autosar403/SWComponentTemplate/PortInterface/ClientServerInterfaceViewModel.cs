@@ -87,9 +87,9 @@ public class ClientServerInterfaceViewModel : AbstractPortInterfaceViewModel<ICl
         // tab was open.
         if (base.SelectedTabItem != null && base.SelectedTabItem.Tag != null && base.SelectedTabItem.Tag.ToString() == "441")
         {
-            // Assumes the Operations grid already exists when this tab is chosen; operations is
-            // still null until the property is first read.
-            operations.Refresh();
+            // The Operations grid may not exist yet; operations is still null until the property
+            // is first read, and a grid built later already shows the current model.
+            operations?.Refresh();
         }
         base.OnSelectedTabChange();
     }
