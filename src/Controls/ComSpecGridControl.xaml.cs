@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -54,7 +55,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Controls
 
                 // IsOverflow rejects text whose value TryParse turned into an infinity or lost,
                 // which TryParse alone accepts.
-                if (!double.TryParse(str, out double value) || value.IsOverflow(str))
+                if (!double.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out double value) || value.IsOverflow(str))
                 {
                     e.IsValid = false;
                     e.SetError("Number must be a double.", ErrorType.Critical);
