@@ -74,11 +74,12 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialo
                     {
                         SelectedTreeElements.Add(changedViewModel);
                     }
+                    removedList.Remove(changedViewModel.Element);
                 }
                 else if (changedViewModel != null && !changedViewModel.IsSelected && SelectedTreeElements.Contains(changedViewModel))
                 {
-                    // An area selected again after removal stays in removedList, so the caller
-                    // sees it in both lists; a repeat deselection adds it twice.
+                    // A deselected area is recorded in removedList; selecting it again takes it
+                    // out, so the caller never sees it in both lists.
                     SelectedTreeElements.Remove(changedViewModel);
                     removedList.Add(changedViewModel.Element);
                 }
