@@ -49,7 +49,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialo
                     ITreeElementViewModel node = new ReferrableTreeElementViewModel(feature);
                     node.Owner = swcPrototypeNode;
                     swcPrototypeNode.Children.Add(node);
-                    if (FilteredTreeViewModel.SelectedTreeElements != null &&
+                    if (FilteredTreeViewModel.SelectedElements != null &&
                      FilteredTreeViewModel.SelectedElements.Contains(feature) &&
                      PreselectedContextComponent == swComponentPrototype)
                     {
