@@ -63,7 +63,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialo
                         {
                             // Preselect when any existing wait point triggers on this event;
                             // duplicates still give a single selection.
-                            if (runnableEntity.WaitPoints.Count(x => x.TriggerRef == rteEvent) != 0)
+                            if (runnableEntity.WaitPoints.Count(x => x.TriggerRef.Value == rteEvent) != 0)
                             {
                                 treeElementViewModel.IsSelected = true;
                             }

@@ -197,7 +197,7 @@ namespace torneTec.SystemDesk.Entities.AUTOSAR403.SWComponentTemplate.SwcInterna
     public partial interface IWaitPoint : IIdentifiable
     {
         /// <summary>The event the wait point waits on.</summary>
-        IRTEEvent TriggerRef { get; }
+        DomainModel.EntityFoundation.EntityDescriptors.IARPropertyDescriptor<IRTEEvent> TriggerRef { get; }
     }
 
     public partial interface IRunnableEntity
