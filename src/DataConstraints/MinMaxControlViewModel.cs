@@ -184,13 +184,13 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.DataConstraints
 
                 if (!physLimits)
                 {
-                    // The TrySet result is dropped here, so a rejected value leaves the old limit
-                    // and the refreshed field shows it again.
-                    limitConfig.TrySetStrongestInternalMin(value);
+                    // The TrySet message text becomes the error for the Min field; a rejected
+                    // value leaves the old limit and the refreshed field shows it again.
+                    UpdateErrorState(limitConfig.TrySetStrongestInternalMin(value).MessageText, "Min");
                 }
                 else
                 {
-                    limitConfig.TrySetStrongestPhysMin(value);
+                    UpdateErrorState(limitConfig.TrySetStrongestPhysMin(value).MessageText, "Min");
                 }
 
                 OnPropertyChanged("Min");
@@ -232,11 +232,11 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.DataConstraints
 
                 if (!physLimits)
                 {
-                    limitConfig.TrySetStrongestInternalMax(value);
+                    UpdateErrorState(limitConfig.TrySetStrongestInternalMax(value).MessageText, "Max");
                 }
                 else
                 {
-                    limitConfig.TrySetStrongestPhysMax(value);
+                    UpdateErrorState(limitConfig.TrySetStrongestPhysMax(value).MessageText, "Max");
                 }
 
                 OnPropertyChanged("Max");
