@@ -614,6 +614,9 @@ public abstract partial class ImplementationViewModel<T1, T2> : NamedEntityPrope
 		// again, instead of handing out a disposed one.
 		compilers = null;
 		codeDescriptor = null;
+		requiredArtifacts = null;
+		generatedArtifacts = null;
+		requiredGeneratorTools = null;
 		base.BeforeClosingDialog();
 	}
 
