@@ -164,8 +164,8 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
             // Operation, port and timeout are copied from the old call point before it is removed
             // below, so the new call keeps the same target.
             var operationReference = newCallPoint.OperationIref.SetNew(SetXmlElementCreated: true);
-            operationReference.TargetRequiredOperationRef.Set(element.OperationIref.Value.TargetRequiredOperationRef.Value);
-            operationReference.ContextRPortRef.Set(element.OperationIref.Value.ContextRPortRef.Value);
+            operationReference.TargetRequiredOperationRef.Set(element.OperationIref.Value?.TargetRequiredOperationRef.Value);
+            operationReference.ContextRPortRef.Set(element.OperationIref.Value?.ContextRPortRef.Value);
             newCallPoint.Timeout.TrySet(element.Timeout.Value);
             ServerCallPointExtension.TrySetGeneratedShortName(newCallPoint);
           }
@@ -186,8 +186,8 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
         {
           // Operation, port and timeout are read before the delete, because after
           // DeleteForComfortableAccess the element can no longer be relied on as their source.
-          var operation = element.OperationIref.Value.TargetRequiredOperationRef.Value;
-          var port = element.OperationIref.Value.ContextRPortRef.Value;
+          var operation = element.OperationIref.Value?.TargetRequiredOperationRef.Value;
+          var port = element.OperationIref.Value?.ContextRPortRef.Value;
           var timeout = element.Timeout.Value;
           // Unlike the async path, the old point is removed first and the new one is created only
           // if the delete succeeded.
