@@ -119,10 +119,11 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
             if (dataAccessWrapper.Elements.Any(
                 wrapperElement => variableAccess.AccessedVariable.Value != null
                     && wrapperElement.AccessedVariable.Value != null
+                    && wrapperElement.AccessedVariable.Value.LocalVariableRef.Value != null
                     && wrapperElement.AccessedVariable.Value.LocalVariableRef.Value == variableAccess.AccessedVariable.Value.LocalVariableRef.Value))
             {
-                // An element only matches when both accesses have an AccessedVariable. Two null
-                // LocalVariableRef values compare equal, so such accesses are merged together.
+                // An element only matches when both accesses have an AccessedVariable. Accesses
+                // without a LocalVariableRef are never merged together.
                 return true;
             }
 
@@ -429,8 +430,9 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
                     }
                 }
 
-                // The collection-changed handler is attached on each call to the getter, not only
-                // when the collection is created.
+                // The collection-changed handler is detached and attached again on each call to
+                // the getter, so it stays attached only once.
+                Element.Arguments.CollectionChanged -= arguments.OnCollectionChanged;
                 Element.Arguments.CollectionChanged += arguments.OnCollectionChanged;
                 return arguments;
             }
