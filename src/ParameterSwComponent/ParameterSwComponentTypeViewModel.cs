@@ -61,6 +61,10 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.ParameterSwComponent
         {
             // Dropping the wrapper makes the next access build a fresh one against the current
             // Element.
+            if (this.ports != null)
+            {
+                ((INotifyCollectionChanged)this.Element.Ports).CollectionChanged -= this.ports.OnCollectionChanged;
+            }
             this.ports = null;
             base.BeforeClosingDialog();
         }
