@@ -47,13 +47,12 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior
         IPPortPrototype pPort = Element.PortPrototypeRef.Value as IPPortPrototype;
         if (pPort != null)
         {
-          // Assumes a provided port always has an interface set; a missing one throws here.
-          return pPort.ProvidedInterfaceTref.Value.ShortName.Value;
+          return pPort.ProvidedInterfaceTref.Value?.ShortName.Value ?? string.Empty;
         }
         IRPortPrototype rPort = Element.PortPrototypeRef.Value as IRPortPrototype;
         if (rPort != null)
         {
-          return rPort.RequiredInterfaceTref.Value.ShortName.Value;
+          return rPort.RequiredInterfaceTref.Value?.ShortName.Value ?? string.Empty;
         }
         // Reached for no port or a port that is neither provided nor required.
         return string.Empty;

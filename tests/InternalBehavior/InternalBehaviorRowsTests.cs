@@ -138,8 +138,9 @@ namespace SoftwareSystems.Tests.InternalBehavior
             Assert.Equal("If", wrapper.Interface);
 
             var required = ElementFactory.Create<IRPortPrototype>();
-            required.RequiredInterfaceTref.Set(portInterface);
             assignment.PortPrototypeRef.Set(required);
+            Assert.Equal(string.Empty, wrapper.Interface);
+            required.RequiredInterfaceTref.Set(portInterface);
             Assert.Equal("If", wrapper.Interface);
         }
 
