@@ -201,11 +201,11 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                 return;
             }
 
-            // Runs even when the focus is not a single operation; in that case the reference is
-            // left without a target operation.
-            if (this.Element.OperationIref.TrySetNew(out IPOperationInAtomicSwcInstanceRef instanceRef, true))
+            // Only a single selected operation replaces the reference; any other focus keeps the
+            // stored one.
+            if (this.SelectedOperationViewModel.SelectedTreeElements.Count == 1 && ((ReferrableTreeElementViewModel)this.SelectedOperationViewModel.SelectedTreeElements[0]).Element is IClientServerOperation)
             {
-                if (this.SelectedOperationViewModel.SelectedTreeElements.Count == 1 && ((ReferrableTreeElementViewModel)this.SelectedOperationViewModel.SelectedTreeElements[0]).Element is IClientServerOperation)
+                if (this.Element.OperationIref.TrySetNew(out IPOperationInAtomicSwcInstanceRef instanceRef, true))
                 {
                     var operation = (ReferrableTreeElementViewModel)this.SelectedOperationViewModel.SelectedTreeElements[0];
 
@@ -401,8 +401,8 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                         }
                     }
                 }
-                // Still true when no interface row matches; interfaceElement is then null.
-                return true;
+                // False when no interface row matches; interfaceElement is then null.
+                return false;
             }
 
             return false;
@@ -411,7 +411,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
         private bool TryGetOperationElement(IPOperationInAtomicSwcInstanceRef instanceRef, ReferrableTreeElementViewModel interfaceElement, out ReferrableTreeElementViewModel operation)
         {
             operation = null;
-            // Throws if interfaceElement is null.
             if (interfaceElement.HasChildren)
             {
                 foreach (ReferrableTreeElementViewModel item in interfaceElement.Children)
