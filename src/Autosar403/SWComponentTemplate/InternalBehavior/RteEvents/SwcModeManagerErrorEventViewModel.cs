@@ -175,15 +175,15 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                 return;
             }
 
-            // The true argument is passed to TrySetNew on every user focus change, so each pick
-            // starts from a new reference and keeps no target or port from the previous one.
-            if (Element.ModeGroupIref.TrySetNew(out var modeGroupRef, true))
+            // Only a single selected mode group leaf replaces the reference. A port or interface
+            // row is disabled in the tree, and if one still ends up selected the stored reference
+            // is kept.
+            if (selectedModeGroupViewModel.SelectedTreeElements.Count == 1 &&
+                ((ReferrableTreeElementViewModel)selectedModeGroupViewModel.SelectedTreeElements[0]).Element is IModeDeclarationGroupPrototype)
             {
-                // Only a single selected mode group leaf fills the reference. A port or interface
-                // row is disabled in the tree, and if one still ends up selected the reference
-                // created above stays empty.
-                if (selectedModeGroupViewModel.SelectedTreeElements.Count == 1 &&
-                    ((ReferrableTreeElementViewModel)selectedModeGroupViewModel.SelectedTreeElements[0]).Element is IModeDeclarationGroupPrototype)
+                // The true argument is passed to TrySetNew on every pick, so each pick starts
+                // from a new reference and keeps no target or port from the previous one.
+                if (Element.ModeGroupIref.TrySetNew(out var modeGroupRef, true))
                 {
                     var refChanged = (ReferrableTreeElementViewModel)selectedModeGroupViewModel.SelectedTreeElements[0];
                     var modeDeclarationGroup = refChanged.Element as IModeDeclarationGroupPrototype;
@@ -375,9 +375,9 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                         }
                     }
                 }
-                // Reached when the port row has children but none match, so the result is true
+                // Reached when the port row has children but none match, so the result is false
                 // with a null interfaceElement.
-                return true;
+                return false;
             }
             return false;
         }
@@ -387,8 +387,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
             out ReferrableTreeElementViewModel operation)
         {
             operation = null;
-            // Fails when interfaceElement is null, which the true-with-null case of
-            // TryGetPortInterfaceElement can produce.
             if (interfaceElement.HasChildren)
             {
                 foreach (ReferrableTreeElementViewModel atomicSwcInternalBehaviourElement in interfaceElement.Children)
