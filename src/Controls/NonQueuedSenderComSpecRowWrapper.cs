@@ -138,8 +138,8 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Controls
         private bool CanNewLocalInitValue(object obj)
         {
             // Offered only when editable, a com spec exists, no init value is set yet, and the
-            // type reports that no constant can be created; the library command shares this check.
-            return ownerView.IsNotReadOnly && GetComSpec() != null && comSpec.InitValue.Value == null && ((IAutosarDataPrototype)DataElement).TypeTref.ValueAs<IAutosarDataType>() != null && ((IAutosarDataTypeCommonBase)((IAutosarDataPrototype)DataElement).TypeTref.ValueAs<IAutosarDataType>()).CheckCanCreateConstant() == CanCreateConstantKind.No;
+            // type reports that a constant can be created; the library command shares this check.
+            return ownerView.IsNotReadOnly && GetComSpec() != null && comSpec.InitValue.Value == null && ((IAutosarDataPrototype)DataElement).TypeTref.ValueAs<IAutosarDataType>() != null && ((IAutosarDataTypeCommonBase)((IAutosarDataPrototype)DataElement).TypeTref.ValueAs<IAutosarDataType>()).CheckCanCreateConstant() == CanCreateConstantKind.Ok;
         }
 
         public override Visibility NewLocalInitValueVisible
