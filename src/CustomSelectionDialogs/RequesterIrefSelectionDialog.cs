@@ -61,7 +61,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialo
                     // A port type can appear under several prototypes, so focus needs both a
                     // matching port and the preselected prototype. Without the prototype check,
                     // focus could land on the same port under the wrong instance.
-                    if (FilteredTreeViewModel.SelectedTreeElements != null &&
+                    if (FilteredTreeViewModel.SelectedElements != null &&
                         FilteredTreeViewModel.SelectedElements.Contains(swComponentRequire) &&
                         this.PreselectedContextComponent == swComponentPrototype)
                     {
