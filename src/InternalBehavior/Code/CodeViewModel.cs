@@ -188,6 +188,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Cod
                 // model and cannot call into a disposed object.
                 Element.ArtifactDescriptors.CollectionChanged -= artifactDescriptors.OnCollectionChanged;
                 artifactDescriptors.Dispose();
+                artifactDescriptors = null;
             }
 
             // Explicitly remove the event when dialog is about to be closed.

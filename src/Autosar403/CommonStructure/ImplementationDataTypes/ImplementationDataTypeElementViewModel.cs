@@ -105,6 +105,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStr
             {
                 Element.SubElements.CollectionChanged -= structureElements.OnCollectionChanged;
                 this.structureElements.Dispose();
+                this.structureElements = null;
             }
 
             // Detached after the child view models are released, so no model event reaches a

@@ -188,6 +188,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStr
 			{ 
 				this.modeDeclarations.Dispose();
 				this.Element.ModeDeclarations.CollectionChanged -= this.modeDeclarations.OnCollectionChanged;
+				this.modeDeclarations = null;
 			}
 
 			// True removes the property changed listener added in BeforeOpeningDialog.

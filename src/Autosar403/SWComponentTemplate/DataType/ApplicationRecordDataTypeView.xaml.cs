@@ -179,6 +179,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
         // grid model.
         Element.Elements.CollectionChanged -= recordElements.OnCollectionChanged;
         recordElements.Dispose();
+        recordElements = null;
       }
 
       ConsistentAdtRemapper.Dispose();

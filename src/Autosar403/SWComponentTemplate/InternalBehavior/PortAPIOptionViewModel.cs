@@ -63,8 +63,8 @@ public class PortAPIOptionViewModel : GeneralEntityPropertyViewModel<IPortAPIOpt
     {
         get
         {
-            // Created on first access; the handler added here is only removed through Dispose in
-            // BeforeClosingDialog.
+            // Created on first access; BeforeClosingDialog removes the handler added here and
+            // drops the grid.
             if (arguments == null)
             {
                 arguments = new GridCollectionViewModel<IPortDefinedArgumentValue, PortDefinedArgumentWrapper>(Element.PortArgValues, AddNewArgument, this);
@@ -182,7 +182,9 @@ public class PortAPIOptionViewModel : GeneralEntityPropertyViewModel<IPortAPIOpt
         // Arguments is created lazily, so it may not exist if its property was never read.
         if (arguments != null)
         {
+            Element.PortArgValues.CollectionChanged -= arguments.OnCollectionChanged;
             arguments.Dispose();
+            arguments = null;
         }
 
         base.BeforeClosingDialog();
