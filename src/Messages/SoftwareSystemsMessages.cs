@@ -17,7 +17,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         /// </summary>
         private static RawMessage CreateDeleteSendPointWarningMessage()
         {
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1000, (Severity)Severity.Warning, (DialogFormat)DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1000, Severity.Warning, DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
         }
 
         internal static RawMessage DeleteSendPointWarningMessage(string variableAccess, string events)
@@ -37,7 +37,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         private static RawMessage CreateDeleteWriteDataWarningMessage()
         {
             // Number 1001 follows the same two-parameter layout as 1000.
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1001, (Severity)Severity.Warning, (DialogFormat)DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1001, Severity.Warning, DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
         }
 
         internal static RawMessage DeleteWriteDataWarningMessage(string variableAccess, string events)
@@ -56,7 +56,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         {
             // A question with no parameters, so it can be created directly without a private
             // factory.
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1010, (Severity)Severity.Question, (DialogFormat)DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1010, Severity.Question, DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
         }
         
         #endregion
@@ -67,7 +67,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         {
             // The only error here that uses the default dialog format with one free-text
             // parameter.
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1012, (Severity)Severity.Error, (DialogFormat)DialogFormat.DefaultDialogFormat, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1012, Severity.Error, DialogFormat.DefaultDialogFormat, (MessageHelper.ParameterLinkItem[])null);
         }
 
         internal static RawMessage GenericErrorMessage(string message)
@@ -84,7 +84,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         
         internal static RawMessage AskDeleteAllExistingRolesMessage()
         {
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1013, (Severity)Severity.Question, (DialogFormat)DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1013, Severity.Question, DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
         }
         
         #endregion
@@ -93,7 +93,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         
         internal static RawMessage CancelDataTypeMappingSetUpdateMessage()
         {
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1014, (Severity)Severity.Question, (DialogFormat)DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1014, Severity.Question, DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
         }
         
         #endregion
@@ -102,7 +102,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         
         internal static RawMessage EcuMUseAR32InterfaceQuestionMessage()
         {
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1015, (Severity)Severity.Question, (DialogFormat)DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1015, Severity.Question, DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
         }
         
         #endregion
@@ -111,7 +111,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         
         internal static RawMessage DeletePortPrototypeQuestionMessage()
         {
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1016, (Severity)Severity.Question, (DialogFormat)DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1016, Severity.Question, DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
         }
         
         #endregion
@@ -120,7 +120,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         
         internal static RawMessage TexttablePhysicalConstrMessage()
         {
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1017, (Severity)Severity.Info, (DialogFormat)DialogFormat.DefaultDialogFormat, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1017, Severity.Info, DialogFormat.DefaultDialogFormat, (MessageHelper.ParameterLinkItem[])null);
         }
         
         #endregion
@@ -129,7 +129,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         
         internal static RawMessage PhysicalConstraintsAreDisplayeNowMessage()
         {
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1018, (Severity)Severity.Info, (DialogFormat)DialogFormat.DefaultDialogFormat, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1018, Severity.Info, DialogFormat.DefaultDialogFormat, (MessageHelper.ParameterLinkItem[])null);
         }
         
         #endregion
@@ -138,7 +138,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         
         internal static RawMessage ImportAutosarBluePrintInterfaceMessage()
         {
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1019, (Severity)Severity.Question, (DialogFormat)DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1019, Severity.Question, DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
         }
         #endregion
 
@@ -146,7 +146,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         internal static RawMessage CannotShowPropertiesNoValueComSpecsMessage()
         {
             // Uses a message box without an icon even though the severity is Info.
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1020, (Severity)Severity.Info, (DialogFormat)DialogFormat.MessageBoxWithoutIcon, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1020, Severity.Info, DialogFormat.MessageBoxWithoutIcon, (MessageHelper.ParameterLinkItem[])null);
         }
 
         #endregion
@@ -156,7 +156,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         {
             // Numbers 1021 is skipped; the numbers shown run 1000–1027 with gaps, and each message
             // must keep a distinct number.
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1022, (Severity)Severity.Question, (DialogFormat)DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1022, Severity.Question, DialogFormat.MessageBox, (MessageHelper.ParameterLinkItem[])null);
         }
 
         internal static RawMessage DeleteDataConstrQuestion(IBaseElement dataConstr)
@@ -169,7 +169,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
             ElementNameHelper.GetMessageInfos(dataConstr, out dataConstrName, out dataConstrLocation);
             // The parameter is an entity link to the constraint itself, showing its name, rather
             // than plain text.
-            theMessage.AddParameter((LinkType)LinkType.Entity, (object)dataConstr, dataConstrName);
+            theMessage.AddParameter(LinkType.Entity, (object)dataConstr, dataConstrName);
             return theMessage;
         }
         #endregion
@@ -177,7 +177,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         #region Message SoftwareSystemsRawMessage
         private static RawMessage CreateDataConstrError()
         {
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1023, (Severity)Severity.Error, (DialogFormat)DialogFormat.DefaultDialogFormat, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1023, Severity.Error, DialogFormat.DefaultDialogFormat, (MessageHelper.ParameterLinkItem[])null);
         }
 
         internal static RawMessage DataConstrError(string dataConstr)
@@ -191,7 +191,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         #region Message: SoftwareSystemsRawMessage
         private static RawMessage CreateParseValueTableColumnCountError()
         {
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1024, (Severity)Severity.Error, (DialogFormat)DialogFormat.MessageBoxWithoutIcon, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1024, Severity.Error, DialogFormat.MessageBoxWithoutIcon, (MessageHelper.ParameterLinkItem[])null);
         }
 
         /// <summary>
@@ -212,7 +212,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         #region Message: SoftwareSystemsRawMessage
         private static RawMessage CreateParseValueTableValueError()
         {
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1025, (Severity)Severity.Error, (DialogFormat)DialogFormat.MessageBoxWithoutIcon, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1025, Severity.Error, DialogFormat.MessageBoxWithoutIcon, (MessageHelper.ParameterLinkItem[])null);
         }
 
         /// <summary>
@@ -234,7 +234,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         internal static RawMessage ParseValueTableNoValuesError()
         {
             // An error with no parameters, raised when the parsed table has no values.
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1026, (Severity)Severity.Error, (DialogFormat)DialogFormat.MessageBoxWithoutIcon, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1026, Severity.Error, DialogFormat.MessageBoxWithoutIcon, (MessageHelper.ParameterLinkItem[])null);
         }
         
         #endregion
@@ -243,7 +243,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Messages
         
         private static RawMessage CreateApplyValueTableDifferentDimensionsWarning()
         {
-            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1027, (Severity)Severity.Warning, (DialogFormat)DialogFormat.MessageBoxWithoutIcon, (MessageHelper.ParameterLinkItem[])null);
+            return RawMessage.CreateMessage("SoftwareSystems", 101, 710, 1027, Severity.Warning, DialogFormat.MessageBoxWithoutIcon, (MessageHelper.ParameterLinkItem[])null);
         }
 
         /// <summary>
