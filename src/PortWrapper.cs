@@ -40,7 +40,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems
         if (base.Element.GetInterface() != null)
           return ((IContainsIcons)base.Element.GetInterface()).ActualWpfImage.Source;
         // Without an interface, the image and its text are null rather than empty.
-        return (ImageSource) null;
+        return null;
       }
     }
 
@@ -50,7 +50,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems
       {
         if (base.Element.GetInterface() != null)
           return ((IARObject)base.Element.GetInterface()).AutosarType;
-        return (string) null;
+        return null;
       }
     }
 

@@ -81,7 +81,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.AsamHdo.U
             {
                 // TrySet may refuse the value, but the notifications below are raised regardless
                 // so the view re-reads whatever the model actually holds.
-                Element.FactorSiToUnit.TrySet((double?)value);
+                Element.FactorSiToUnit.TrySet(value);
                 OnPropertyChanged(nameof(FactorSiToUnit));
                 // IsVisibleFactor is derived from the factor, so it must be re-raised with every
                 // factor change or the factor group keeps its old visibility.
@@ -130,7 +130,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.AsamHdo.U
             {
                 // Changing the offset affects three derived visibility flags, so all of them are
                 // notified along with the value itself.
-                Element.OffsetSiToUnit.TrySet((double?)value);
+                Element.OffsetSiToUnit.TrySet(value);
                 OnPropertyChanged(nameof(OffsetSiToUnit));
                 OnPropertyChanged(nameof(IsVisibleOffset));
                 OnPropertyChanged(nameof(IsVisibleOffsetAddToken));

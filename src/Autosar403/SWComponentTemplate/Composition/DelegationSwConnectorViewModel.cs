@@ -93,7 +93,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
       {
         SelectionDialogConfiguration<IPortPrototype> configuration = new SelectionDialogConfiguration<IPortPrototype>()
         {
-          PreSelectedElements = (IEnumerable<IBaseElement>) new IBaseElement[1]
+          PreSelectedElements = new IBaseElement[1]
           {
             this.Element.OuterPortRef.Value
           },
@@ -113,7 +113,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
         RPRPrototypeSelectionDialog selection = new RPRPrototypeSelectionDialog();
         SelectionDialogResult selectionDialogResult = this.DialogManager.ShowSelectionDialog((CustomSelectionViewModel) selection, new SelectionDialogConfiguration()
         {
-          PreSelectedElements = (IEnumerable<IBaseElement>) new IBaseElement[1]
+          PreSelectedElements = new IBaseElement[1]
           {
             this.Element.OuterPortRef.Value
           },
@@ -132,7 +132,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
         PPRPrototypeSelectionDialog selection = new PPRPrototypeSelectionDialog();
         if (!(bool) this.DialogManager.ShowSelectionDialog((CustomSelectionViewModel) selection, new SelectionDialogConfiguration()
         {
-          PreSelectedElements = (IEnumerable<IBaseElement>) new IBaseElement[1]
+          PreSelectedElements = new IBaseElement[1]
           {
             this.Element.OuterPortRef.Value
           },
@@ -148,30 +148,30 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
 
     protected override void SelectTargetConnection(object obj)
     {
-      SelectionViewModel viewModel = (SelectionViewModel) null;
+      SelectionViewModel viewModel = null;
       // The dialog for the inner end follows the kind of the outer port: both kinds for none or
       // PR, requester only for R, provider only for P.
       if (this.Element.OuterPortRef.Value == null || this.Element.OuterPortRef.Value is IPRPortPrototype)
       {
-        viewModel = (SelectionViewModel) new InnerPortSelectionDialog();
+        viewModel = new InnerPortSelectionDialog();
         ((InnerPortSelectionDialog) viewModel).PreselectedContextComponent = this.Element.InnerPortIref.Value?.GetComponentPrototype();
       }
       else if (this.Element.OuterPortRef.Value is IRPortPrototype)
       {
-        viewModel = (SelectionViewModel) new RequesterIrefSelectionDialog();
+        viewModel = new RequesterIrefSelectionDialog();
         ((RequesterIrefSelectionDialog) viewModel).PreselectedContextComponent = this.Element.InnerPortIref.Value?.GetComponentPrototype();
       }
       else if (this.Element.OuterPortRef.Value is IPPortPrototype)
       {
-        viewModel = (SelectionViewModel) new ProviderIrefSelectionDialog();
+        viewModel = new ProviderIrefSelectionDialog();
         ((ProviderIrefSelectionDialog) viewModel).PreselectedContextComponent = this.Element.InnerPortIref.Value?.GetComponentPrototype();
       }
-      IPortPrototype portPrototype = (IPortPrototype) null;
+      IPortPrototype portPrototype = null;
       if (this.Element.InnerPortIref.Value != null)
         portPrototype = this.Element.InnerPortIref.Value.GetPortPrototype();
       SelectionDialogConfiguration<IPortPrototype> configuration = new SelectionDialogConfiguration<IPortPrototype>()
       {
-        PreSelectedElements = (IEnumerable<IBaseElement>) new List<IBaseElement>()
+        PreSelectedElements = new List<IBaseElement>()
         {
           (IBaseElement) portPrototype
         },
