@@ -65,14 +65,14 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialo
                 {
                     // Accesses with no accessed variable are skipped here; UpdateAccessPoints
                     // deletes them.
-                    if (runnableEntity.ReadLocalVariables.Any(item1 => item1.AccessedVariable.Value != null && item1.AccessedVariable.Value.LocalVariableRef.Value == tmpVariable))
+                    if (runnableEntity.ReadLocalVariables.Any(access => access.AccessedVariable.Value != null && access.AccessedVariable.Value.LocalVariableRef.Value == tmpVariable))
                     {
                         newItem.IsSelected = true;
                     }
                 }
                 else
                 {
-                    if (runnableEntity.WrittenLocalVariables.Any(item1 => item1.AccessedVariable.Value != null && item1.AccessedVariable.Value.LocalVariableRef.Value == tmpVariable))
+                    if (runnableEntity.WrittenLocalVariables.Any(access => access.AccessedVariable.Value != null && access.AccessedVariable.Value.LocalVariableRef.Value == tmpVariable))
                     {
                         newItem.IsSelected = true;
                     }

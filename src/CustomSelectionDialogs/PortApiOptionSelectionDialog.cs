@@ -103,11 +103,11 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialo
                         FilteredTreeViewModel.SelectedTreeElements.Add(referrableTreeElementViewModel);
                     }
                 }
-                else if (sender is ReferrableTreeElementViewModel { IsSelected: not null } referrableTreeElementViewModel1
-                         && !referrableTreeElementViewModel1.IsSelected.Value
-                         && FilteredTreeViewModel.SelectedTreeElements.Contains(referrableTreeElementViewModel1))
+                else if (sender is ReferrableTreeElementViewModel { IsSelected: not null } deselectedElement
+                         && !deselectedElement.IsSelected.Value
+                         && FilteredTreeViewModel.SelectedTreeElements.Contains(deselectedElement))
                 {
-                    FilteredTreeViewModel.SelectedTreeElements.Remove(referrableTreeElementViewModel1);
+                    FilteredTreeViewModel.SelectedTreeElements.Remove(deselectedElement);
                 }
             }
         }

@@ -137,9 +137,9 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialo
                 {
                     newList.Add(viewModel.Element);
                 }
-                else if (item is BaseElementTreeElementViewModel viewModel2)
+                else if (item is BaseElementTreeElementViewModel baseElementViewModel)
                 {
-                    newList.Add(viewModel2.Element);
+                    newList.Add(baseElementViewModel.Element);
                 }
             }
 

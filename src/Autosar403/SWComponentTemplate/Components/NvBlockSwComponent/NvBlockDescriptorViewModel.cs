@@ -571,22 +571,22 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
 
 		private void ValidateNvDataMapping(INvBlockDataMapping mapping)
 		{
-			bool flag = false;
+			bool isInvalid = false;
 			if (mapping.ReadNvData.Value != null)
 			{
-				flag |= NvBlockDataMappingsSelectionDialog.IsInvalid(mapping.ReadNvData.Value, NvBlockDataMappingsSelectionDialog.NvDataMappingRole.ReadNvData);
+				isInvalid |= NvBlockDataMappingsSelectionDialog.IsInvalid(mapping.ReadNvData.Value, NvBlockDataMappingsSelectionDialog.NvDataMappingRole.ReadNvData);
 			}
 			if (mapping.WrittenNvData.Value != null)
 			{
-				flag |= NvBlockDataMappingsSelectionDialog.IsInvalid(mapping.WrittenNvData.Value, NvBlockDataMappingsSelectionDialog.NvDataMappingRole.WrittenNvData);
+				isInvalid |= NvBlockDataMappingsSelectionDialog.IsInvalid(mapping.WrittenNvData.Value, NvBlockDataMappingsSelectionDialog.NvDataMappingRole.WrittenNvData);
 			}
 			if (mapping.WrittenReadNvData.Value != null)
 			{
-				flag |= NvBlockDataMappingsSelectionDialog.IsInvalid(mapping.WrittenReadNvData.Value, NvBlockDataMappingsSelectionDialog.NvDataMappingRole.WrittenReadNvData);
+				isInvalid |= NvBlockDataMappingsSelectionDialog.IsInvalid(mapping.WrittenReadNvData.Value, NvBlockDataMappingsSelectionDialog.NvDataMappingRole.WrittenReadNvData);
 			}
 			// The flag is sticky: one invalid mapping keeps it true. Only GetNvDataBlockMappings
 			// resets it, so validating a single mapping cannot clear an earlier invalid result.
-			IsNvBlockDataMappingInvalid = IsNvBlockDataMappingInvalid || flag;
+			IsNvBlockDataMappingInvalid = IsNvBlockDataMappingInvalid || isInvalid;
 		}
 
 		private void SelectDataMapping()
@@ -865,14 +865,14 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
 			// The question is asked once, before the loop, even when no assignment has this role.
 			// "Yes" also deletes the referenced port prototypes; any other answer removes only the
 			// assignments.
-			bool flag = SoftwareSystemsMessages.DeletePortPrototypeQuestionMessage().Submit().Display()
+			bool deletePorts = SoftwareSystemsMessages.DeletePortPrototypeQuestionMessage().Submit().Display()
 				.DialogResult == DialogResultCode.Yes;
 			// Snapshot, because item.Delete removes entries from ClientServerPorts.
 			foreach (IRoleBasedPortAssignment item in base.Element.ClientServerPorts.ToArray())
 			{
 				if (item.Role.Value == roleName)
 				{
-					if (flag && item.PortPrototypeRef.Value != null)
+					if (deletePorts && item.PortPrototypeRef.Value != null)
 					{
 						item.PortPrototypeRef.Value.Delete();
 					}

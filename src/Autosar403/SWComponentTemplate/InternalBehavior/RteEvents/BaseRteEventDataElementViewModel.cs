@@ -47,7 +47,7 @@ public abstract class BaseRteEventDataElementViewModel<TNamedEntity, TDialog> : 
         ((BasicFilteredTreeViewModel)selectedDataElementViewModel).Elements.Clear();
         foreach (IAbstractRequiredPortPrototype item in GetPortPrototypes().OfType<IAbstractRequiredPortPrototype>())
         {
-            bool flag = false;
+            bool hasDataElements = false;
             ReferrableTreeElementViewModel referrableTreeElementViewModel = new ReferrableTreeElementViewModel(item)
             {
                 IsEnabled = false
@@ -55,15 +55,15 @@ public abstract class BaseRteEventDataElementViewModel<TNamedEntity, TDialog> : 
             IPortInterface @interface = ((IPortPrototype)item).GetInterface();
             if (@interface is ISenderReceiverInterface)
             {
-                flag = AddSenderReceiverInterfaceNodes(item, referrableTreeElementViewModel);
+                hasDataElements = AddSenderReceiverInterfaceNodes(item, referrableTreeElementViewModel);
             }
             else if (@interface is INvDataInterface && (base.Element is IDataReceivedEvent || base.Element is IDataReceiveErrorEvent))
             {
-                flag = AddNvDataInterfaceNodes(item, referrableTreeElementViewModel);
+                hasDataElements = AddNvDataInterfaceNodes(item, referrableTreeElementViewModel);
             }
             // Ports without an interface of a suitable kind, or whose interface has no data
             // elements, are left out so that no empty branches appear.
-            if (flag)
+            if (hasDataElements)
             {
                 ((BasicFilteredTreeViewModel)selectedDataElementViewModel).Elements.Add(referrableTreeElementViewModel);
             }
@@ -166,14 +166,14 @@ public abstract class BaseRteEventDataElementViewModel<TNamedEntity, TDialog> : 
             if (TryGetDataIrefPropertyDescriptor(out var dataIref) && ((BasicFilteredTreeViewModel)selectedDataElementViewModel).SelectedTreeElements.Count == 1 && ((BasicFilteredTreeViewModel)selectedDataElementViewModel).SelectedTreeElements[0] is ReferrableTreeElementViewModel { Element: IVariableDataPrototype } referrableTreeElementViewModel && (bool)dataIref.TrySetNew(out var propertyValue, true))
             {
                 IPortPrototype portPrototype = null;
-                ReferrableTreeElementViewModel referrableTreeElementViewModel2;
+                ReferrableTreeElementViewModel portTreeElement;
                 // Data element nodes sit two levels below their port (port, interface, data
                 // element), so the grandparent holds the context port when the tree has that
                 // shape.
                 if (referrableTreeElementViewModel.Owner != null && referrableTreeElementViewModel.Owner.Owner != null)
                 {
-                    referrableTreeElementViewModel2 = referrableTreeElementViewModel.Owner.Owner as ReferrableTreeElementViewModel;
-                    if (referrableTreeElementViewModel2 != null && referrableTreeElementViewModel2.Element is IPortPrototype portPrototype2)
+                    portTreeElement = referrableTreeElementViewModel.Owner.Owner as ReferrableTreeElementViewModel;
+                    if (portTreeElement != null && portTreeElement.Element is IPortPrototype portPrototype2)
                     {
                         portPrototype = portPrototype2;
                     }

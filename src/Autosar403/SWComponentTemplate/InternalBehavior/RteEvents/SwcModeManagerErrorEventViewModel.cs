@@ -118,20 +118,20 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
             foreach (var item in portPrototypes)
             {
                 var isModeSwitchPortInterface = false;
-                var item1 = new ReferrableTreeElementViewModel((IReferrable)item);
+                var portNode = new ReferrableTreeElementViewModel((IReferrable)item);
                 // Port and interface rows are disabled, so only the mode group leaf can be picked.
-                item1.IsEnabled = false;
+                portNode.IsEnabled = false;
                 var portInterface = (item as IPortPrototype).GetInterface() as IModeSwitchInterface;
                 if (portInterface != null)
                 {
-                    var item11 = new ReferrableTreeElementViewModel((IReferrable) portInterface);
-                    item11.Owner = item1;
-                    item11.IsEnabled = false;
-                    item1.Children.Add(item11);
+                    var interfaceNode = new ReferrableTreeElementViewModel((IReferrable) portInterface);
+                    interfaceNode.Owner = portNode;
+                    interfaceNode.IsEnabled = false;
+                    portNode.Children.Add(interfaceNode);
                     var modeDeclarationGroup = portInterface.ModeGroup.Value;
-                    var item111 = new ReferrableTreeElementViewModel(modeDeclarationGroup);
-                    item111.Owner = item11;
-                    item11.Children.Add(item111);
+                    var modeGroupNode = new ReferrableTreeElementViewModel(modeDeclarationGroup);
+                    modeGroupNode.Owner = interfaceNode;
+                    interfaceNode.Children.Add(modeGroupNode);
                     modeDeclarationGroups.Add(ModeDeclarationGroupStruct.Create(modeDeclarationGroup, item));       
                     isModeSwitchPortInterface = true;
                     if (TryGetInstanceRef(out var instanceRef))
@@ -142,22 +142,22 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                         // A leaf is preselected only when both the stored target group and the
                         // stored context port match it by SdId. The same group reached through
                         // another port stays unselected.
-                        item111.IsSelected =
+                        modeGroupNode.IsSelected =
                             instanceRef != null && modeDeclarationGroup != null && instanceModeDeclarationGroups != null && instanceModeDeclarationGroups.SdId.Equals(modeDeclarationGroup.SdId) && instancePModeGroupInAtomicSwcInstanceRef != null &&
                             item.SdId.Equals(instancePModeGroupInAtomicSwcInstanceRef.SdId);
                     }
 
                     // IsSelected is nullable, so null counts the same as not selected.
-                    if (item111.IsSelected != null && item111.IsSelected.Value)
+                    if (modeGroupNode.IsSelected != null && modeGroupNode.IsSelected.Value)
                     {
-                        selectedModeGroupViewModel.SelectedTreeElements.Add(item111);
-                        selectedModeGroupViewModel.FocusedElement = item111;
+                        selectedModeGroupViewModel.SelectedTreeElements.Add(modeGroupNode);
+                        selectedModeGroupViewModel.FocusedElement = modeGroupNode;
                     }
                 }
 
                 if (isModeSwitchPortInterface)
                 {
-                    selectedModeGroupViewModel.Elements.Add(item1);                    
+                    selectedModeGroupViewModel.Elements.Add(portNode);                    
                 }
             }
         }
