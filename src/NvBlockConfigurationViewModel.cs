@@ -891,7 +891,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.
                 const int maximumMessageLength = 400;
                 if (message.Length > maximumMessageLength)
                 {
-                    message = message.Substring(0, 400) + "...";
+                    message = message.Substring(0, maximumMessageLength) + "...";
                 }
 
                 return message;
