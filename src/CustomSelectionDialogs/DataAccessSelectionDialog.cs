@@ -80,13 +80,9 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialo
         cacheEntryNode.Owner = portNode;
         cacheEntryNode.PropertyChanged += SelectedChangedHandler;
 
-        // Copies the loop variable for the lambda below, so the lambda compares against this
-        // iteration's element.
-        IVariableDataPrototype tmpElement = element;
-
         // Pre-checks an element only when an existing receive point names both this port and this
         // element; points with a missing variable or reference are ignored.
-        if (runnableEntity.DataReceivePointByValues.Any(item => item.AccessedVariable.Value != null && item.AccessedVariable.Value.AutosarVariableIref.Value != null && item.AccessedVariable.Value.AutosarVariableIref.Value.PortPrototypeRef.Value == portNode.Element && item.AccessedVariable.Value.AutosarVariableIref.Value.TargetDataPrototypeRef.Value == tmpElement))
+        if (runnableEntity.DataReceivePointByValues.Any(item => item.AccessedVariable.Value != null && item.AccessedVariable.Value.AutosarVariableIref.Value != null && item.AccessedVariable.Value.AutosarVariableIref.Value.PortPrototypeRef.Value == portNode.Element && item.AccessedVariable.Value.AutosarVariableIref.Value.TargetDataPrototypeRef.Value == element))
         {
           cacheEntryNode.IsSelected = true;
           // Also marks the parent chain, so the port shows as partly or fully selected from the

@@ -58,21 +58,18 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialo
                 // The handler is attached before preselection, so setting IsSelected below also
                 // puts the node in SelectedTreeElements.
                 newItem.PropertyChanged += SelectedChangedHandler;
-                // Each closure gets its own copy of the loop variable; in C# 4 a foreach variable
-                // is shared by all iterations.
-                var tmpVariable = item;
                 if (this.localVariableKind == LocalVariableKind.Read)
                 {
                     // Accesses with no accessed variable are skipped here; UpdateAccessPoints
                     // deletes them.
-                    if (runnableEntity.ReadLocalVariables.Any(access => access.AccessedVariable.Value != null && access.AccessedVariable.Value.LocalVariableRef.Value == tmpVariable))
+                    if (runnableEntity.ReadLocalVariables.Any(access => access.AccessedVariable.Value != null && access.AccessedVariable.Value.LocalVariableRef.Value == item))
                     {
                         newItem.IsSelected = true;
                     }
                 }
                 else
                 {
-                    if (runnableEntity.WrittenLocalVariables.Any(access => access.AccessedVariable.Value != null && access.AccessedVariable.Value.LocalVariableRef.Value == tmpVariable))
+                    if (runnableEntity.WrittenLocalVariables.Any(access => access.AccessedVariable.Value != null && access.AccessedVariable.Value.LocalVariableRef.Value == item))
                     {
                         newItem.IsSelected = true;
                     }

@@ -165,16 +165,14 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialo
                 parentNode.Children.Add(variableNode);
                 variableNode.Owner = parentNode;
 
-                // Local copy captured by the lambdas below.
-                var tmpVariable = variable;
                 // A variable counts as preselected if the runnable either reads or writes it.
                 // Accesses with an empty reference are ignored.
-                if (runnableEntity.ReadLocalVariables.Any(item => item.AccessedVariable.Value != null && item.AccessedVariable.Value.LocalVariableRef.Value == tmpVariable))
+                if (runnableEntity.ReadLocalVariables.Any(item => item.AccessedVariable.Value != null && item.AccessedVariable.Value.LocalVariableRef.Value == variable))
                 {
                     variableNode.IsSelected = true;
                 }
 
-                if (runnableEntity.WrittenLocalVariables.Any(item => item.AccessedVariable.Value != null && item.AccessedVariable.Value.LocalVariableRef.Value == tmpVariable))
+                if (runnableEntity.WrittenLocalVariables.Any(item => item.AccessedVariable.Value != null && item.AccessedVariable.Value.LocalVariableRef.Value == variable))
                 {
                     variableNode.IsSelected = true;
                 }
@@ -219,20 +217,19 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialo
             portNode.Children.Add(elementNode);
             elementNode.Owner = portNode;
 
-            var tmpElement = element;
             // The send/write collections must be checked before the read/receive ones. The PR
             // branch that promotes a node to fully selected only fires when ExistInSendWrite was
             // set first.
-            if (CheckSetPreselection(portNode, tmpElement, elementNode, runnableEntity.DataWriteAccesss, AccessDirection.SendWrite))
+            if (CheckSetPreselection(portNode, element, elementNode, runnableEntity.DataWriteAccesss, AccessDirection.SendWrite))
                 return;
-            if (CheckSetPreselection(portNode, tmpElement, elementNode, runnableEntity.DataSendPoints, AccessDirection.SendWrite))
+            if (CheckSetPreselection(portNode, element, elementNode, runnableEntity.DataSendPoints, AccessDirection.SendWrite))
                 return;
 
-            if (CheckSetPreselection(portNode, tmpElement, elementNode, runnableEntity.DataReadAccesss, AccessDirection.ReadReceive))
+            if (CheckSetPreselection(portNode, element, elementNode, runnableEntity.DataReadAccesss, AccessDirection.ReadReceive))
                 return;
-            if (CheckSetPreselection(portNode, tmpElement, elementNode, runnableEntity.DataReceivePointByValues, AccessDirection.ReadReceive))
+            if (CheckSetPreselection(portNode, element, elementNode, runnableEntity.DataReceivePointByValues, AccessDirection.ReadReceive))
                 return;
-            if (CheckSetPreselection(portNode, tmpElement, elementNode, runnableEntity.DataReceivePointByArguments, AccessDirection.ReadReceive))
+            if (CheckSetPreselection(portNode, element, elementNode, runnableEntity.DataReceivePointByArguments, AccessDirection.ReadReceive))
                 return;
         }
 
@@ -240,13 +237,13 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.CustomSelectionDialo
         /// Returns true only when the node has reached its final state and no further collection
         /// needs checking. A first one-direction hit on a PR port returns false.
         /// </summary>
-        private bool CheckSetPreselection(ReferrableTreeElementViewModel portNode, IVariableDataPrototype tmpElement, ReferrableTreeElementViewModel elementNode, ICreateableListDescriptor<IVariableAccess> variableAccessCollection, AccessDirection accessDirection)
+        private bool CheckSetPreselection(ReferrableTreeElementViewModel portNode, IVariableDataPrototype element, ReferrableTreeElementViewModel elementNode, ICreateableListDescriptor<IVariableAccess> variableAccessCollection, AccessDirection accessDirection)
         {
             if (variableAccessCollection.Any(item =>
             item.AccessedVariable.Value != null &&
             item.AccessedVariable.Value.AutosarVariableIref.Value != null &&
             item.AccessedVariable.Value.AutosarVariableIref.Value.PortPrototypeRef.Value == portNode.Element &&
-            item.AccessedVariable.Value.AutosarVariableIref.Value.TargetDataPrototypeRef.Value == tmpElement))
+            item.AccessedVariable.Value.AutosarVariableIref.Value.TargetDataPrototypeRef.Value == element))
             {
                 // A node on a PR port is tri-state. An access in only one direction shows it as
                 // indeterminate (null), and an access in both directions shows it as selected. The

@@ -112,11 +112,10 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
         portNode.Children.Add(elementNode);
         elementNode.Owner = portNode;
 
-        var tmpElement = element;
         // An element is preselected only when an existing access points to both this port and this
         // data element. Accesses with missing references are ignored here, and UpdateAccessPoints
         // deletes them later.
-        if (access.Any(delegate (IVariableAccess item) { return item.AccessedVariable.Value != null && item.AccessedVariable.Value.AutosarVariableIref.Value != null && item.AccessedVariable.Value.AutosarVariableIref.Value.PortPrototypeRef.Value == portNode.Element && item.AccessedVariable.Value.AutosarVariableIref.Value.TargetDataPrototypeRef.Value == tmpElement; }))
+        if (access.Any(delegate (IVariableAccess item) { return item.AccessedVariable.Value != null && item.AccessedVariable.Value.AutosarVariableIref.Value != null && item.AccessedVariable.Value.AutosarVariableIref.Value.PortPrototypeRef.Value == portNode.Element && item.AccessedVariable.Value.AutosarVariableIref.Value.TargetDataPrototypeRef.Value == element; }))
         {
           elementNode.IsSelected = true;
           // Propagates the check to the parents so the port and root nodes reflect it.
