@@ -132,7 +132,7 @@ public abstract class BaseRteEventDataElementViewModel<TNamedEntity, TDialog> : 
             // A node is preselected only when both the data element and the port match the stored
             // reference by SdId. The same interface can appear under several ports, so matching
             // the data element alone would select every copy of it.
-            referrableTreeElementViewModel.IsSelected = new bool?(iVariableDataPrototype != null && ((IBaseElement)dataElement).SdId.Equals(((IBaseElement)iVariableDataPrototype).SdId) && portPrototype != null && ((IBaseElement)port).SdId.Equals(((IBaseElement)portPrototype).SdId));
+            referrableTreeElementViewModel.IsSelected = iVariableDataPrototype != null && ((IBaseElement)dataElement).SdId.Equals(((IBaseElement)iVariableDataPrototype).SdId) && portPrototype != null && ((IBaseElement)port).SdId.Equals(((IBaseElement)portPrototype).SdId);
         }
         if (((TreeElementViewModel)referrableTreeElementViewModel).IsSelected.HasValue && ((TreeElementViewModel)referrableTreeElementViewModel).IsSelected.Value)
         {
