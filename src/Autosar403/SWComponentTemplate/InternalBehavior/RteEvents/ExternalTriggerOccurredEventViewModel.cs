@@ -349,9 +349,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                         }
                     }
                 }
-                // Returns false with interfaceElement still null when the port node has no matching
-                // interface child.
-                return false;
             }
 
             return false;

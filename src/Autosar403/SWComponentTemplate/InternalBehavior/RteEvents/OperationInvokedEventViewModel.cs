@@ -401,8 +401,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                         }
                     }
                 }
-                // False when no interface row matches; interfaceElement is then null.
-                return false;
             }
 
             return false;

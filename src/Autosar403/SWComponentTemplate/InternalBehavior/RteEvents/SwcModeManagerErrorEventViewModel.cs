@@ -375,9 +375,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                         }
                     }
                 }
-                // Reached when the port row has children but none match, so the result is false
-                // with a null interfaceElement.
-                return false;
             }
             return false;
         }
