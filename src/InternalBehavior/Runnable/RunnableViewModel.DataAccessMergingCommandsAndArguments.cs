@@ -398,6 +398,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
                     // first created. Later getter calls return the cached wrappers without
                     // checking again.
                     arguments = new GridCollectionViewModel<IRunnableEntityArgument, ArgumentWrapper>(Element.Arguments, AddNewArgument, this);
+                    Element.Arguments.CollectionChanged += arguments.OnCollectionChanged;
 
                     // Now set the expected values
                     List<KeyValuePair<IAutosarDataType, IARObject>> argINformations = GetAndCheckArgumentInformations();
@@ -430,10 +431,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior.Run
                     }
                 }
 
-                // The collection-changed handler is detached and attached again on each call to
-                // the getter, so it stays attached only once.
-                Element.Arguments.CollectionChanged -= arguments.OnCollectionChanged;
-                Element.Arguments.CollectionChanged += arguments.OnCollectionChanged;
                 return arguments;
             }
         }
