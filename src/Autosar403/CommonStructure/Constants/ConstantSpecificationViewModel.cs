@@ -164,8 +164,8 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStr
         }
 
         /// <summary>
-        /// Enables Properties and Delete. These stay disabled for invalid, capsuled, array, record
-        /// and string patterns, and are enabled for every other pattern.
+        /// Enables Properties and Delete. These stay disabled for invalid and capsuled patterns,
+        /// and are enabled for every other pattern, compound values included.
         /// </summary>
         private bool ExitsValueSpecification(object obj)
         {
@@ -174,9 +174,6 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.CommonStr
             {
                 case ConstantValuePattern.Invalid:
                 case ConstantValuePattern.CapsuledElement:
-                case ConstantValuePattern.Array:
-                case ConstantValuePattern.Record:
-                case ConstantValuePattern.String:
                     return false;
                 default:
                     return true;
