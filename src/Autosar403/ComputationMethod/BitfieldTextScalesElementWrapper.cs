@@ -35,9 +35,9 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.Computati
         {
             get
             {
-                // While the last edit was rejected, show the rejected text rather than the stored
-                // label, so the user can correct it.
-                if (hasInvalidShortLabel)
+                // While the last edit was rejected and its error is listed, show the rejected text
+                // rather than the stored label, so the user can correct it.
+                if (hasInvalidShortLabel && ErrorList.ContainsKey("ShortLabel"))
                 {
                     return tempShortLabel;
                 }
@@ -125,7 +125,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.Computati
             {
                 // Same pattern as ShortLabel: a rejected value stays visible until a valid one is
                 // set.
-                if (hasInvalidCompuConst)
+                if (hasInvalidCompuConst && ErrorList.ContainsKey("CompuConst"))
                 {
                     return tempCompuConst;
                 }
@@ -169,7 +169,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.Computati
         {
             get
             {
-                if (hasInvalidSymbol)
+                if (hasInvalidSymbol && ErrorList.ContainsKey("Symbol"))
                 {
                     return tempSymbol;
                 }

@@ -167,7 +167,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.Computati
             // value.
             get
             {
-                if (hasInvalidConstV)
+                if (hasInvalidConstV && ErrorList.ContainsKey("ConstV"))
                 {
                     return tempConstV;
                 }
@@ -275,7 +275,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.Computati
 
             get
             {
-                if (hasInvalidShortLabel)
+                if (hasInvalidShortLabel && ErrorList.ContainsKey("TextValue"))
                 {
                     return tempShortLabel;
                 }
@@ -324,7 +324,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.Computati
 
             get
             {
-                if (hasInvalidSymbol)
+                if (hasInvalidSymbol && ErrorList.ContainsKey("Symbol"))
                 {
                     return tempSymbol;
                 }
