@@ -371,10 +371,9 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
             }
             else if (portInterface is IServiceInterface)
             {
-                // A combined port on a service interface selects ServerComSpecs.
                 if (!direction.HasValue)
                 {
-                    this.comSpecControlKind = ComSpecControlSelectionKind.ServerComSpecs;
+                    this.comSpecControlKind = ComSpecControlSelectionKind.ServiceComSpecs;
                 }
                 else if (direction.Value)
                 {
