@@ -503,6 +503,10 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.InternalBehavior
             var parameters = new List<IParameterDataPrototype>();
             foreach (var item in items)
             {
+                // Resetting on every item keeps an element recorded by an earlier single delete
+                // from being removed instead of the looked-up one.
+                this.removedParameterElement = null;
+
                 if (Element.PerInstanceParameters.Contains(item.Parameter))
                 {
                     parameters.Add(item.Parameter);
