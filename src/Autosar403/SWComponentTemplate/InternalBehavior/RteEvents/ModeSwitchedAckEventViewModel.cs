@@ -86,6 +86,7 @@ namespace torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.SWCompone
                 isFocuesChangedInternal = true;
                 this.SelectedModeSwitchPointViewModel.FocusedElement = null;
             }
+            OnPropertyChanged("EventSourceRef");
             OnPropertyChanged(() => this.ActivationInfo);
         }
         /// <summary>
