@@ -562,8 +562,8 @@ public abstract partial class ImplementationViewModel<T1, T2> : NamedEntityPrope
 
 	public override void BeforeOpeningDialog()
 	{
-		// Detaches the entity property-changed event while the dialog is open. BeforeClosingDialog
-		// attaches it again.
+		// Follows the entity's property changes while the dialog is open (false on opening, as in
+		// every dialog). BeforeClosingDialog stops following them.
 		AddEntityPropertyChangedEvent(attach: false);
 		base.BeforeOpeningDialog();
 	}
@@ -607,8 +607,8 @@ public abstract partial class ImplementationViewModel<T1, T2> : NamedEntityPrope
 			base.Element.CodeDescriptors.CollectionChanged -= codeDescriptor.OnCollectionChanged;
 			codeDescriptor.Dispose();
 		}
-		// Re-attaches the entity property-changed event that BeforeOpeningDialog detached. The two
-		// calls must stay paired, or the event stays off after the dialog closes.
+		// Stops following the entity's property changes that BeforeOpeningDialog followed. The two
+		// calls must stay paired, or the closed dialog stays attached to the entity.
 		AddEntityPropertyChangedEvent(attach: true);
 		// Clearing these fields makes the next getter access build a new grid and subscribe it
 		// again, instead of handing out a disposed one.
