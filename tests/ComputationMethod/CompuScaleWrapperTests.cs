@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Castle.DynamicProxy;
 using torneTec.SystemDesk.DomainDialogs.SoftwareSystems.Autosar403.ComputationMethod;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.ComputationMethod;
 using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
@@ -60,6 +61,39 @@ namespace SoftwareSystems.Tests.ComputationMethod
             Assert.Equal("Set", scale.CompuConst.Value.Vt.Value);
             Assert.Equal("BIT0", wrapper.Symbol);
             Assert.False(wrapper.HasError);
+        }
+
+        [Fact]
+        public void RejectedSymbolStaysShownWithItsErrorUntilTheOwnerCheckClearsIt()
+        {
+            var scale = (ICompuScale)new ProxyGenerator().CreateInterfaceProxyWithTarget(
+                typeof(ICompuScale), ElementFactory.Create<ICompuScale>(), new RefusingSymbols());
+            var wrapper = new TextScalesElementWrapper(() => ElementCheckResult.Empty) { Element = scale };
+
+            wrapper.Symbol = "1st";
+
+            Assert.Equal("1st", wrapper.Symbol);
+            Assert.True(wrapper.HasError);
+
+            Assert.True(wrapper.CheckOwnerElement());
+
+            Assert.False(wrapper.HasError);
+            Assert.Equal(string.Empty, wrapper.Symbol);
+        }
+
+        /// <summary>A scale whose model refuses every symbol, as the host refuses one that is no C identifier.</summary>
+        private sealed class RefusingSymbols : IInterceptor
+        {
+            public void Intercept(IInvocation invocation)
+            {
+                if (invocation.Method.Name == nameof(ICompuScale.TrySetSymbol))
+                {
+                    invocation.ReturnValue = ElementCheckResult.Fail("The symbol is no C identifier.");
+                    return;
+                }
+
+                invocation.Proceed();
+            }
         }
     }
 }
